@@ -1,0 +1,820 @@
+using HZH_Controls.Forms;
+using log4net;
+using Microsoft.Win32;
+using MQTTnet;
+using MQTTnet.Core;
+using MQTTnet.Core.Client;
+using MQTTnet.Core.Protocol;
+using BradaVex.Class;
+using Sunny.UI;
+using System;
+using System.Collections.Generic;
+using System.Security.Policy;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using BradaVex.ConnectStyle_CAN;
+using Newtonsoft.Json.Linq;
+using Newtonsoft.Json;
+using BradaVex.Forms;
+
+
+
+
+namespace BradaVex.ConnectStyle_4G
+{
+    public class NOVA_Mqtt_SN
+    {
+        public bool NOVA_Mqtt_Connect_Status()
+        {
+            return MqttConnectFlag;
+        }
+
+        public MqttClient mqttClient = null;
+        public bool MqttConnectFlag = false;
+        public bool Update_BMS_Rev_Time = false;
+
+
+        private string sn = null;
+        public string Remote_Factory_Status = null;
+
+        public NOVA_Mqtt_SN(string sn)
+        {
+            this.sn = sn;
+            Task.Run(async
+            () =>
+            {
+                await ConnectMqttServerAsync();
+
+            });
+
+        }
+
+
+        public async Task ConnectMqttServerAsync()
+        {
+
+            if (mqttClient == null)
+            {
+                mqttClient = new MqttClientFactory().CreateMqttClient() as MqttClient;
+                mqttClient.ApplicationMessageReceived += MqttClient_ApplicationMessageReceived;
+                mqttClient.Connected += MqttClient_Connected;
+                mqttClient.Disconnected += MqttClient_Disconnected;
+            }
+
+            try
+            {
+
+
+                TimeSpan ts = DateTime.Now - new DateTime(1970, 1, 1, 0, 0, 0, 0);
+
+                string clientId = "SW_4G" + Convert.ToInt64(ts.TotalSeconds).ToString();
+                var options = new MqttClientTcpOptions
+                {
+                    Server = "broker.example",
+                    Port = 1883,
+                    ClientId = clientId,
+                    UserName = "<MQTT_USERNAME>",
+                    Password = "<MQTT_PASSWORD>",
+                    CleanSession = true,
+                };
+                await mqttClient.ConnectAsync(options);
+            }
+            catch (Exception ex)
+            {
+
+
+            }
+        }
+
+
+
+        public void MqttClient_Connected(object sender, EventArgs e)
+        {
+            Console.Write("连接成功");
+            MqttConnectFlag = true;
+            MqttClient_Sub();
+
+        }
+        public void MqttClient_Disconnected(object sender, EventArgs e)
+        {
+            Console.Write("连接不成功");
+            Process_CAN_Data.uIPage.ShowErrorTip("很抱歉，MQTT连接失败，请检查网络！");
+            MqttConnectFlag = false;
+
+        }
+
+        public void NOVA_Mqtt_Disconnected()
+        {
+
+            mqttClient.DisconnectAsync();
+        }
+
+
+        private string C_Json_Anasisly(string str, string key)
+        {
+            string Value = null;
+
+            return Value;
+        }
+
+        private void MqttClient_ApplicationMessageReceived(object sender, MqttApplicationMessageReceivedEventArgs e)
+        {
+
+            string data_topic = e.ApplicationMessage.Topic;
+            string reble_str = System.Text.Encoding.UTF8.GetString(e.ApplicationMessage.Payload);
+
+
+            string reply_topic = "v1/" + sn + "/me/telemetry";
+
+            try
+            {
+
+                if (reply_topic.Equals(data_topic))
+                {
+                    JObject ob = (JObject)JsonConvert.DeserializeObject(reble_str);
+
+                    string method = ob["Method"].ToString();
+
+                    Program.global_data.Upper_Connect_Rev_Data = 0;
+                    /**** DTU透传数据 ****/
+                    switch (method)
+                    {
+                        case "DTU":
+                            string rev_str = ob["DATA"].ToString();
+                            anasisly_data(rev_str);
+
+                            break;
+
+                        //**************** 4G模块基本信息
+                        case "GET_INFO":
+                            try
+                            {
+                                Program.bms_rev_basic_info.FourGeneration_SN = ob["SN_4G"].ToString();
+                                Program.bms_rev_basic_info.BMS_SN = Convert.ToUInt64(ob["SN_BMS"].ToString());
+                                Program.bms_rev_basic_info.SIM_IMEI = ob["SIM_IMEI"].ToString();
+                                Program.bms_rev_basic_info.SIM_CCID = ob["SIM_CCID"].ToString();
+                                Program.bms_rev_basic_info.PACK_SN = ob["PACK_SN"].ToString();
+                            }
+                            catch
+                            {
+
+                            }
+
+                            break;
+                        case "GET_VERSION":
+                            Program.bms_rev_basic_info.FourGeneration_SwVersion = ob["SwVersion"].ToString();
+                            Program.bms_rev_basic_info.FourGeneration_SwChildVersion = ob["SwChild"].ToString();
+                            Program.bms_rev_basic_info.FourGeneration_HWVersion = ob["HwVersion"].ToString();
+                            Program.bms_rev_basic_info.FourGeneration_Tpye_Mode = ob["TYPE_4G_MODULE"].ToString();
+                            break;
+                        case "GET_RSSI":
+                            Program.bms_rev_basic_info.FourGeneration_RSSI = ob["Rssi"].ToString();
+                            if (ob["Satellites_num"].ToString() != null)
+                            {
+                                Program.bms_rev_basic_info._4GNumber = ob["Satellites_num"].ToString();// 4G模块连接的卫星数量
+                            }
+
+                            break;
+                        case "GET_POSITION":
+                            Program.bms_rev_basic_info.Longitude = ob["Longitude"].ToString();
+                            Program.bms_rev_basic_info.Latitude = ob["Latitude"].ToString();
+                            break;
+
+                        //**************** 4G模块基本信息 End
+
+                        //**************** 4G模块升级步骤
+                        case "OTA_SELF":
+                            if (ob["STATUS"].ToString() == "RESET")
+                            {
+                                Program.global_data.MQTT_4G_Update_Step = 100;
+                                Process_CAN_Data.uIPage.ShowSuccessDialog("成功提示", "恭喜您,4G板固件更新成功，4G板即将复位重启！");
+
+                            }
+                            break;
+                        case "UPDATE":
+                            if (ob["STATUS"].ToString() == "Downloading")
+                            {
+                                Program.global_data.MQTT_4G_BMS_Update_Step = 2;
+                            }
+                            else if (ob["STATUS"].ToString() == "Ok")
+                            {
+                                Program.global_data.MQTT_4G_BMS_Update_Step = 3;
+                                Program.global_data.MQTT_4G_Data_Set_Item = MQTT_4G_Set_Item.Update_BMS_FirmWare_Step2;
+                            }
+                            break;
+                        case "OTA_BMS":
+                            if (ob["STATUS"].ToString() == "NotAllow")
+                            {
+                                Process_CAN_Data.uIPage.ShowErrorDialog("失败提示", "很抱歉，底板当前未处于充电状态，暂时无法更新，请稍后重试！");
+                                Program.global_data.MQTT_4G_BMS_Update_Step = 0;
+                                Program.global_data.MQTT_4G_Data_Set_Item = MQTT_4G_Set_Item.Normal_Send_Mode;
+                            }
+                            else
+                            {
+                                try
+                                {
+                                    string str = ob["STATUS"].ToString();
+                                    string[] result = str.Split('%');
+                                    int value = int.Parse(result[0]);
+                                    if (value > 0 && value <= 6)
+                                    {
+                                        if (value == 2)
+                                        {
+                                            Program.global_data.MQTT_4G_BMS_Update_Step = 6;
+                                        }
+                                        else if (value == 3)
+                                        {
+                                            Program.global_data.MQTT_4G_BMS_Update_Step = 8;
+                                        }
+                                        else if (value == 6)
+                                        {
+                                            Program.global_data.MQTT_4G_BMS_Update_Step = 9;
+                                        }
+                                    }
+                                    else if (value > 6 && value <= 99)
+                                    {
+                                        Program.global_data.MQTT_4G_BMS_Update_Step = value;
+                                        Update_BMS_Rev_Time = false;
+                                    }
+                                    else if (value >= 100 && Update_BMS_Rev_Time == false)
+                                    {
+                                        Update_BMS_Rev_Time = true;
+                                        Program.global_data.MQTT_4G_BMS_Update_Step = 100;
+                                        Process_CAN_Data.uIPage.ShowSuccessDialog("成功提示", "恭喜您,保护板固件更新成功，保护板即将复位重启，请稍等！");
+
+                                        //********** 恢复升级步骤
+
+                                        Program.global_data.MQTT_4G_BMS_Update_Step = 0;
+                                        Program.global_data.MQTT_4G_Data_Set_Item = MQTT_4G_Set_Item.Normal_Send_Mode;
+                                        Program.bms_rev_basic_info.BMS_Rev_Basic_Info_Clear();
+                                        Program.bms_rev_basic_info.MQTT_Rev_Basic_Info_Clear();
+                                        Program.global_data.MQTT_4G_Update_All_Info = 0;
+                                    }
+                                }
+                                catch
+                                {
+
+                                }
+                            }
+
+                            break;
+                        //**************** 4G模块升级步骤 End
+                        default:
+                            break;
+                    }
+                }
+            }
+            catch
+            {
+            }
+
+        }
+
+
+        private void anasisly_data(string str)
+        {
+            string rev_data = str;
+            if (str.Length % 2 != 0)
+            {
+                return;
+            }
+
+            int length = str.Length / 2;
+            if (length < 4)
+            {
+                return;
+            }
+
+            int[] rev_data_hex = new int[Math.Max(256, length)];
+
+            for (int i1 = 0; i1 < str.Length;)
+            {
+                string templete_data = str.Substring(i1, 2);
+                rev_data_hex[i1 / 2] = Convert.ToInt32(templete_data, 16);
+                i1 += 2;
+            }
+
+            if ((rev_data_hex[0] == 0xAA) && (rev_data_hex[1] == 0xBB) && (rev_data_hex[length - 2] == 0x0D) && (rev_data_hex[length - 1] == 0x0A))
+            {
+                switch (rev_data_hex[3])
+                {
+                    #region  基本信息回复
+                    case 0x02:
+                        if (rev_data_hex[20] > 0) { Program.global_data.RS485_unitPrecision = 1; } else { Program.global_data.RS485_unitPrecision = 0; }
+
+                        /*********电池数据 ***/
+                        double TotalVol = ((double)(rev_data_hex[4] * 256 + rev_data_hex[5]));
+                        double double_val = 0;
+                        double_val = ((double)(rev_data_hex[6] * 256 + rev_data_hex[7]));
+                        Program.bms_rev_basic_info.TotalVol = TotalVol / Program.bms_rev_basic_info.precision;
+                        if (double_val > 30000)
+                        {
+                            Program.bms_rev_basic_info.TotalCur = (double_val - 30000) / Program.bms_rev_basic_info.precision;
+                            Program.bms_rev_basic_info.BatStatus = Language.SelectLanguage("S_充电");
+                        }
+                        else if (double_val < 30000)
+                        {
+                            Program.bms_rev_basic_info.TotalCur = (30000 - double_val) / Program.bms_rev_basic_info.precision;
+                            Program.bms_rev_basic_info.BatStatus = Language.SelectLanguage("S_放电");
+                        }
+                        else
+                        {
+                            Program.bms_rev_basic_info.TotalCur = 0;
+                            Program.bms_rev_basic_info.BatStatus = Language.SelectLanguage("S_静置");
+                        }
+                        Program.bms_rev_basic_info.SOC = rev_data_hex[8];
+
+                        Program.bms_rev_basic_info.MaxTemp = rev_data_hex[15] - Program.global_data.TempOffset;
+                        Program.bms_rev_basic_info.MaxTempNum = rev_data_hex[16];
+                        Program.bms_rev_basic_info.MinTemp = rev_data_hex[17] - Program.global_data.TempOffset;
+                        Program.bms_rev_basic_info.MinTempNum = rev_data_hex[18];
+                        Program.bms_rev_basic_info.SOH = rev_data_hex[19];
+                        switch (rev_data_hex[20])
+                        {
+                            case 0:
+                                Program.bms_rev_basic_info.precision = 10;
+                                break;
+                            case 1:
+                                Program.bms_rev_basic_info.precision = 100;
+                                break;
+                        }
+
+                        Program.bms_rev_basic_info.AlarmLevel = rev_data_hex[23];
+
+                        Program.bms_rev_basic_info.Surplus_Capacity = (rev_data_hex[24] * 256 + rev_data_hex[25]) / Program.bms_rev_basic_info.precision;
+                        //版本号
+                        Program.bms_rev_basic_info.Software_version = rev_data_hex[26] * 256 + rev_data_hex[27];
+
+                        Program.bms_rev_basic_info.Accumulative_Discharging_Capacity = rev_data_hex[28] * 256 + rev_data_hex[29];
+
+                        Program.bms_rev_basic_info.Accumulative_Charging_Capacity = rev_data_hex[30] * 256 + rev_data_hex[31];
+
+                        Program.global_data.Rev_Basic_Info_Delay_Times = 0;
+
+                        break;
+
+                    //告警信息 两级告警
+                    case 0x03:
+                        Program.bms_rev_basic_info.Alarm_Second = rev_data_hex[6] * 256 + rev_data_hex[7];
+                        Program.bms_rev_basic_info.Alarm_First = rev_data_hex[8] * 256 + rev_data_hex[9];
+
+                        Program.global_data.Rev_Basic_Info_Delay_Times = 0;
+                        break;
+
+                    /* 回复设备状态 */
+                    case 0x04:
+                        Program.bms_rev_basic_info.InputStatus = rev_data_hex[4];
+                        Program.bms_rev_basic_info.OutputStatus = rev_data_hex[5];
+
+                        Program.global_data.Rev_Basic_Info_Delay_Times = 0;
+                        break;
+
+                    /* 回复单体电压 */
+                    case 0x10:
+                        Program.bms_rev_basic_info.BatCount = rev_data_hex[4];
+                        for (int i = 0; i < rev_data_hex[4] && i * 2 + 6 < rev_data_hex.Length && i < Program.bms_rev_basic_info.Cell_Vol.Length; i++)
+                        {
+                            Program.bms_rev_basic_info.Cell_Vol[i] = rev_data_hex[i * 2 + 5] * 256 + rev_data_hex[i * 2 + 6];
+                        }
+                        Program.global_data.Rev_Basic_Info_Delay_Times = 0;
+                        break;
+
+                    /* 回复温度信息 */
+                    case 0x30:
+                        Program.bms_rev_basic_info.TempCount = rev_data_hex[4];
+                        for (int i = 0; i < 10; i++)
+                        {
+                            if ((rev_data_hex[5 + i] - Program.global_data.TempOffset) == (-Program.global_data.TempOffset))
+                            {
+                                Program.bms_rev_basic_info.Temp_Tot[i] = 0;
+                            }
+                            else
+                            {
+                                Program.bms_rev_basic_info.Temp_Tot[i] = rev_data_hex[5 + i] - Program.global_data.TempOffset;
+                            }
+                        }
+                        Program.global_data.Rev_Basic_Info_Delay_Times = 0;
+
+                        break;
+
+                    /* 回复BMS序列号 */
+
+                    case 0x56:
+                        long i4tmp = (rev_data_hex[7] << 24 | rev_data_hex[6] << 16 | rev_data_hex[5] << 8 | rev_data_hex[4]);
+                        Program.bms_rev_basic_info.BMS_SN = (ulong)(i4tmp + 787986650000);
+                        break;
+
+                    /* 回复PCB批次 */
+
+                    case 0x62:
+                        byte[] PCB_Batch = new byte[6];
+                        PCB_Batch[0] = (byte)(rev_data_hex[4]);
+                        PCB_Batch[1] = (byte)(rev_data_hex[5]);
+                        PCB_Batch[2] = (byte)(rev_data_hex[6]);
+                        PCB_Batch[3] = (byte)(rev_data_hex[7]);
+                        PCB_Batch[4] = (byte)(rev_data_hex[8]);
+                        PCB_Batch[5] = (byte)(rev_data_hex[9]);
+                        Program.bms_rev_basic_info.PCB_Batch = Encoding.Default.GetString(PCB_Batch);
+
+                        Program.global_data.Rev_Basic_Info_Delay_Times = 0;
+                        break;
+
+                    /* 回复硬件功能版本号 */
+
+                    case 0x64:
+                        switch (rev_data_hex[4])
+                        {
+                            case 1: Program.bms_rev_basic_info.Hardware_Funcation_version = "a"; break;
+                            case 2: Program.bms_rev_basic_info.Hardware_Funcation_version = "b"; break;
+                            case 3: Program.bms_rev_basic_info.Hardware_Funcation_version = "c"; break;
+                            case 4: Program.bms_rev_basic_info.Hardware_Funcation_version = "d"; break;
+                            case 5: Program.bms_rev_basic_info.Hardware_Funcation_version = "e"; break;
+                            case 6: Program.bms_rev_basic_info.Hardware_Funcation_version = "f"; break;
+                            case 7: Program.bms_rev_basic_info.Hardware_Funcation_version = "g"; break;
+
+                        }
+                        Program.global_data.Rev_Basic_Info_Delay_Times = 0;
+                        break;
+
+                    /* 回复软件版本号 */
+                    case 0x65:
+                        Program.bms_rev_basic_info.SwChildVersion = (((int)rev_data_hex[5]) << 8) | rev_data_hex[4];
+                        Program.bms_rev_basic_info.BootVersion = (((int)rev_data_hex[7]) << 8) | rev_data_hex[6];
+
+                        Program.global_data.Rev_Basic_Info_Delay_Times = 0;
+                        break;
+
+                    /* 回复电流校准Kx */
+                    case 0x69:
+                        Program.bms_rev_basic_info.ChargeK = rev_data_hex[4];
+                        Program.global_data.Rev_Basic_Info_Delay_Times = 0;
+                        break;
+
+                    //生产模式查询
+
+                    case 0x6E:
+                        switch (rev_data_hex[4])
+                        {
+                            case 0x02:
+                                Program.bms_rev_basic_info.Manufacturer_Mode = Language.SelectLanguage("D_非工厂模式");
+                                break;
+                            default:
+                                Program.bms_rev_basic_info.Manufacturer_Mode = Language.SelectLanguage("D_工厂模式");
+                                break;
+
+                        }
+                        break;
+
+
+
+                        #endregion
+
+
+                }
+            }
+        }
+
+
+
+        public void MqttClient_Sub()
+        {
+
+            string topic = "v1/" + sn + "/me/telemetry";
+            mqttClient.SubscribeAsync(
+           new List<MQTTnet.Core.Packets.TopicFilter> { new MQTTnet.Core.Packets.TopicFilter(topic,0) }
+           );
+        }
+
+
+        public void NOVA_Mqtt_Req_4gSwersion()
+        {
+            string topic = "v1/" + sn + "/me/rpc/request";
+            string rev_data = "{\"Method\":\"GET_VERSION\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            mqttClient.PublishAsync(new[] { message });
+        }
+
+        /**************** 更新DTU产品信息 ****************/
+        public void NOVA_Mqtt_Req_BMS_SW_Child()
+        {
+            string topic = "v1/" + sn + "/me/rpc/request";
+            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D65000000000000FA0D0A\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            mqttClient.PublishAsync(new[] { message });
+        }
+        /**************** 更新电池组基本信息 ****************/
+        public void NOVA_Mqtt_Req_Basic()
+        {
+            string topic = "v1/" + sn + "/me/rpc/request";
+            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0A02000000000000CC0D0A\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            mqttClient.PublishAsync(new[] { message });
+
+
+        }
+        /**************** 更新温度信息 ****************/
+        public void NOVA_Mqtt_Req_Temp()
+        {
+            string topic = "v1/" + sn + "/me/rpc/request";
+            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0A30000000000000FA0D0A\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            mqttClient.PublishAsync(new[] { message });
+            return;
+        }
+        /**************** 更新单体电压信息 ****************/
+        public void NOVA_Mqtt_Req_Vol()
+        {
+            string topic = "v1/" + sn + "/me/rpc/request";
+            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0A10000000000000FA0D0A\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            mqttClient.PublishAsync(new[] { message });
+            return;
+        }
+
+        /**************** 更新电池设备状态 ****************/
+        public void NOVA_Mqtt_Req_Status()
+        {
+            string topic = "v1/" + sn + "/me/rpc/request";
+            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D04000000000000FA0D0A\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            mqttClient.PublishAsync(new[] { message });
+        }
+        /**************** 更新电池组状态告警信息 ****************/
+        public void NOVA_Mqtt_Req_Alarm()
+        {
+            string topic = "v1/" + sn + "/me/rpc/request";
+            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D03000000000000FA0D0A\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            mqttClient.PublishAsync(new[] { message });
+        }
+        /**************** 更新PCB批次信息 ****************/
+        public void NOVA_Mqtt_Req_Batch()
+        {
+            string topic = "v1/" + sn + "/me/rpc/request";
+            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0A62000000000000FA0D0A\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            mqttClient.PublishAsync(new[] { message });
+
+
+        }
+        /**************** 更新硬件功能版本信息 ****************/
+        public void NOVA_Mqtt_Req_HwVersion()
+        {
+            string topic = "v1/" + sn + "/me/rpc/request";
+            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0A64000000000000FA0D0A\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            mqttClient.PublishAsync(new[] { message });
+
+
+        }
+        /**************** 电流校准数据唤醒 ****************/
+        public void NOVA_Mqtt_Req_Current_K()
+        {
+            string topic = "v1/" + sn + "/me/rpc/request";
+            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D69000000000000FA0D0A\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            mqttClient.PublishAsync(new[] { message });
+
+
+        }
+        /**************** 电池SN信息 ****************/
+        public void NOVA_Mqtt_Req_BMS_SN()
+        {
+            string topic = "v1/" + sn + "/me/rpc/request";
+            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0A56000000000000FA0D0A\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            mqttClient.PublishAsync(new[] { message });
+
+
+        }
+
+        /**************** 4G模块基本信息 ****************/
+        public void NOVA_Mqtt_Req_FourData()
+        {
+            string topic = "v1/" + sn + "/me/rpc/request";
+            string rev_data = "{\"Method\":\"GET_INFO\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            mqttClient.PublishAsync(new[] { message });
+
+        }
+
+        /**************** 4G模块信号强度 ****************/
+        public void NOVA_Mqtt_Req_RSSI()
+        {
+            string topic = "v1/" + sn + "/me/rpc/request";
+            string rev_data = "{\"Method\":\"GET_RSSI\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            mqttClient.PublishAsync(new[] { message });
+
+        }
+
+        /**************** 4G模块位置 ****************/
+        public void NOVA_Mqtt_Req_Position()
+        {
+            string topic = "v1/" + sn + "/me/rpc/request";
+            string rev_data = "{\"Method\":\"GET_POSITION\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            mqttClient.PublishAsync(new[] { message });
+
+        }
+
+        /**************** 查询是否是工厂模式 ****************/
+        public void NOVA_Mqtt_Select_Factory_Mode()
+        {
+            string topic = "v1/" + sn + "/me/rpc/request";
+            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D6E0000000000000D0A\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            mqttClient.PublishAsync(new[] { message });
+
+
+        }
+
+        /**************** 设置PACK包SN数据 ****************/
+        public void NOVA_Mqtt_Set_Pack_SN()
+        {
+            string topic = "v1/" + sn + "/me/rpc/request";
+            int index_i = 0;
+            byte[] send_data = new byte[200];
+            byte[] temp_data1 = new byte[100];
+            byte[] temp_data2 = new byte[100];
+
+            temp_data1 = Encoding.Default.GetBytes(Program.rs485_set_value.Set_PACK_SN);
+            for (int i = 0; i < 100; i++)
+            {
+                if (i < (Program.rs485_set_value.Set_PACK_SN.Length))
+                {
+                    temp_data2[i] = temp_data1[i];
+                }
+                else
+                {
+                    temp_data2[i] = 0;
+                }
+            }
+
+            int length_temp = 0;
+            if ((Program.rs485_set_value.Set_PACK_SN.Length % 5) == 0)//取整
+            {
+                length_temp = Program.rs485_set_value.Set_PACK_SN.Length + 1;
+            }
+            else
+            {
+                length_temp = Program.rs485_set_value.Set_PACK_SN.Length;
+            }
+            for (index_i = 0; index_i < (length_temp + 4) / 5; index_i++)
+            {
+                send_data[0] = 0xCC;
+                send_data[1] = 0xDD;
+                send_data[2] = 0x0D;
+                send_data[3] = 0x88;
+                send_data[4] = (byte)(index_i);//从0开始
+                send_data[5] = (byte)(temp_data2[index_i * 5 + 0]);
+                send_data[6] = (byte)(temp_data2[index_i * 5 + 1]);
+                send_data[7] = (byte)(temp_data2[index_i * 5 + 2]);
+                send_data[8] = (byte)(temp_data2[index_i * 5 + 3]);
+                send_data[9] = (byte)(temp_data2[index_i * 5 + 4]);
+                send_data[10] = 0x00;
+                for (int i = 0; i < 10; i++)
+                {
+                    send_data[10] += send_data[i];
+                }
+                send_data[11] = 0x0D;
+                send_data[12] = 0x0A;
+
+                string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D88" + send_data[4].ToString("x2") +
+                    send_data[5].ToString("x2") + send_data[6].ToString("x2") + send_data[7].ToString("x2") + send_data[8].ToString("x2") + send_data[9].ToString("x2") + "000D0A\"}";
+                var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+                mqttClient.PublishAsync(new[] { message });
+                Thread.Sleep(100);
+                for (int i = 0; i < 200; i++)
+                {
+                    {
+                        send_data[i] = 0;
+                    }
+                }
+            }
+        }
+        /**************** 返回/关闭出厂模式 ****************/
+        public void NOVA_Mqtt_Set_Factory_Mode()
+        {
+
+            byte send_data = 0;
+            if (Program.rs485_set_value.Set_Factory_Mode == "工厂模式")
+            {
+                send_data = 0x89;
+            }
+            else
+            {
+                send_data = 0x02;
+            }
+
+            string topic = "v1/" + sn + "/me/rpc/request";
+            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D6F" + send_data.ToString("x2") + "0000000000000D0A\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            mqttClient.PublishAsync(new[] { message });
+        }
+        /**************** BMS SN设定 ****************/
+        public void NOVA_Mqtt_Set_SOC()
+        {
+
+            byte[] cmd = new byte[13];
+
+            byte[] temp = BitConverter.GetBytes(Program.rs485_set_value.Set_BMS_SN);
+            cmd[0] = 0xCC;
+            cmd[1] = 0xDD;
+            cmd[2] = 0x0D;
+            cmd[3] = 0x55;
+            cmd[4] = temp[0];
+            cmd[5] = temp[1];
+            cmd[6] = temp[2];
+            cmd[7] = temp[3];
+            cmd[8] = 0x00;
+            cmd[9] = 0x00;
+            cmd[10] = 0x00;
+
+            for (int i = 0; i < 10; i++)
+            {
+                cmd[10] += cmd[i];
+            }
+            cmd[11] = 0x0D;
+            cmd[12] = 0x0A;
+
+            string topic = "v1/" + sn + "/me/rpc/request";
+            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D51210000000000280D0A\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            mqttClient.PublishAsync(new[] { message });
+        }
+
+        /**************** 4G模块更新指令 ****************/
+        public void NOVA_Mqtt_Req_Update_4G(string IP, string path, string UserName, string PassWord)
+        {
+            string topic = "v1/" + sn + "/me/rpc/request";
+            string rev_data = "{\"Method\":\"OTA_SELF\",\"PATH\":" + JsonConvert.ToString(IP) + ",\"FILENAME\":" + JsonConvert.ToString(path) + ",\"USER\":" + JsonConvert.ToString(UserName) + ",\"PASSWORD\":" + JsonConvert.ToString(PassWord) + "}";
+
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+
+            mqttClient.PublishAsync(new[] { message });
+        }
+        /**************** 电池组升级指令 ****************/
+        public void NOVA_Mqtt_Req_Update_BMS_1(string IP, string path, string UserName, string PassWord)
+        {
+            string topic = "v1/" + sn + "/me/rpc/request";
+            string rev_data = "{\"Method\":\"UPDATE\",\"PATH\":" + JsonConvert.ToString(IP) + ",\"FILENAME\":" + JsonConvert.ToString(path) + ",\"USER\":" + JsonConvert.ToString(UserName) + ",\"PASSWORD\":" + JsonConvert.ToString(PassWord) + "}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            mqttClient.PublishAsync(new[] { message });
+        }
+        /**************** 电池组升级指令 ****************/
+        public void NOVA_Mqtt_Req_Update_BMS_2()
+        {
+            string topic = "v1/" + sn + "/me/rpc/request";
+            string rev_data = "{\"Method\":\"OTA_BMS\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            mqttClient.PublishAsync(new[] { message });
+        }
+        /**************** 随时随地更新 ****************/
+        public void NOVA_Mqtt_Req_Update_BMS_ANYTIME()
+        {
+            string topic = "v1/" + sn + "/me/rpc/request";
+            string rev_data = "{\"Method\":\"OTA_BMS_ANYTIME\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            mqttClient.PublishAsync(new[] { message });
+        }
+
+
+        /**************** 历史记录信息 ****************/
+
+        //历史记录头部信息
+        public void NOVA_Mqtt_Req_History_Run_HeadData()
+        {
+            string topic = "v1/" + sn + "/me/rpc/request";
+            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D580000000000000F0D0A\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            mqttClient.PublishAsync(new[] { message });
+        }
+        //请求运行历史记录信息
+        public void NOVA_Mqtt_Req_History_Run_Data()
+        {
+            string topic = "v1/" + sn + "/me/rpc/request";
+            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D580100000000000F0D0A\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            mqttClient.PublishAsync(new[] { message });
+        }
+        //历史记录头部信息
+        public void NOVA_Mqtt_Req_History_Alarm_HeadData()
+        {
+            string topic = "v1/" + sn + "/me/rpc/request";
+            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D590000000000000F0D0A\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            mqttClient.PublishAsync(new[] { message });
+        }
+        //请求告警历史记录信息
+        public void NOVA_Mqtt_Req_History_Alarm_Data()
+        {
+            string topic = "v1/" + sn + "/me/rpc/request";
+            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D590100000000000F0D0A\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            mqttClient.PublishAsync(new[] { message });
+        }
+    }
+}

@@ -1,0 +1,278 @@
+using BradaVex.ConnectStyle_4G;
+using BradaVex.ConnectStyle_CAN;
+using BradaVex.ConnectStyle_RS485;
+using log4net;
+using SunnyUI;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.IO.Ports;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using System.Linq;
+using System.Media;
+
+namespace BradaVex.Forms
+{
+    public partial class Datail_Info : Sunny.UI.UIPage
+    {
+		//校准单体电压
+		private async void uiButton2_Click(object sender, EventArgs e)
+		{
+			// The button stays disabled until the task finishes, so one batch runs at a time.
+			uiButton2.Enabled = false;
+			await Task.Run(() =>
+			{
+				lock (lockObject)
+				{
+					for (int i = 0; i < Program.bms_rev_basic_info.BatCount; i++)
+					{
+						try
+						{
+							// The accepted range is 2000 to 5000 inclusive; an empty cell converts
+							// to 0 and is rejected, while non-numeric text throws and skips that
+							// row.
+							if (Convert.ToInt32(DataGridView_Cell_Corrent.Rows[i].Cells[2].Value) < 2000 || Convert.ToInt32(DataGridView_Cell_Corrent.Rows[i].Cells[2].Value) > 5000)
+							{
+								if (Program.global_data.Language == 1)
+								{
+									Process_CAN_Data.uIPage.ShowErrorDialog("Failure Prompt", "Sorry, the parameter value is out of range, please re-enter!");
+								}
+								else
+								{
+									Process_CAN_Data.uIPage.ShowErrorDialog("失败提示", "很抱歉，参数值超范围，请重新输入!");
+								}
+
+								// This ends the loop at the first rejected row, but the sending
+								// below still runs.
+								break;
+							}
+							else
+							{
+								real_Value = Program.bms_rev_basic_info.Cell_Vol[i];
+								Input_Value = Convert.ToInt32(DataGridView_Cell_Corrent.Rows[i].Cells[2].Value);
+								if (Input_Value >= real_Value)
+								{
+									// Offset is entered minus measured, so both branches give
+									// Input_Value - real_Value; for example 3320 against 3300
+									// gives +20, and 3280 gives -20.
+									Offset_Value = Math.Abs(real_Value - Input_Value);
+								}
+								else
+								{
+									Offset_Value = -Math.Abs(real_Value - Input_Value);
+								}
+								Program.bms_rev_basic_info.BMS_Cell_Vol_Offset[i] = Offset_Value;
+							}
+
+						}
+						catch
+						{
+
+						}
+					}
+
+					if (Program.global_data.Language == 1)
+					{
+						ShowSuccessTip("Calibration of single voltage will be started. Calibration result will be returned later!");
+					}
+					else
+					{
+						ShowSuccessTip("即将开始校准单体电压，稍后返回校准结果!");
+					}
+					switch (Program.global_data.Upper_Connect_Style)
+					{
+						case 1:
+							for (int i = 0; i < Program.bms_rev_basic_info.BatCount; i++)
+							{
+								// Only the first two bytes of the offset go out, low byte first on
+								// little-endian Windows; an offset of 20 sends 0x14, 0x00.
+								byte[] toIntArray_val = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Cell_Vol_Offset[i]);
+								Process_Data_Task.CanSendData(0x758, new byte[] { 0x4E, 0x56, (byte)i, toIntArray_val[0], toIntArray_val[1], 0x00, 0x00 });
+								Thread.Sleep(10);
+							}
+							break;
+						case 2:
+							// 255 is used here, where a single-row send uses its row index.
+							Program.global_data.Corrent_Cell_Offset_Num = 255;
+							// The flag stays cleared until this send returns, with a 500 ms wait
+							// before it.
+							Program.global_data._485isSend = false;
+							Thread.Sleep(500);
+							Process_RS485_Data.Process_Corrent_Cell_Vol();
+							Program.global_data._485isSend = true;
+							break;
+						case 3:
+							Program.global_data.Corrent_Cell_Offset_Num = 255;
+							Process_RS485_Data.Process_Corrent_Cell_Vol();
+							break;
+					}
+
+
+				}
+			});
+			uiButton2.Enabled = true;
+		}
+
+		
+		private async void DataGridView_Cell_Corrent_CellContentClick(object sender, DataGridViewCellEventArgs e)
+        {
+			int Botton_Num = 0;
+			Botton_Num = e.RowIndex;
+
+			// The read column copies the live cell voltage into column 1.
+			if (e.ColumnIndex == 3)//读取
+			{
+				DataGridView_Cell_Corrent.Rows[Botton_Num].Cells[1].Value = Program.bms_rev_basic_info.Cell_Vol[Botton_Num];
+				return;
+			}
+
+
+
+			if (e.ColumnIndex == 4)
+			{
+				try
+				{
+					if (Convert.ToInt32(DataGridView_Cell_Corrent.Rows[Botton_Num].Cells[2].Value) < 2000 || Convert.ToInt32(DataGridView_Cell_Corrent.Rows[Botton_Num].Cells[2].Value) > 5000)
+					{
+						if (Program.global_data.Language == 1)
+						{
+							Process_CAN_Data.uIPage.ShowErrorDialog("Failure Prompt", "Sorry, the parameter value is out of range, please re-enter!");
+						}
+						else
+						{
+							Process_CAN_Data.uIPage.ShowErrorDialog("失败提示", "很抱歉，参数值超范围，请重新输入!");
+						}
+						
+						return;
+					}
+					else
+					{
+						real_Value = Program.bms_rev_basic_info.Cell_Vol[Botton_Num];
+						Input_Value = Convert.ToInt32(DataGridView_Cell_Corrent.Rows[Botton_Num].Cells[2].Value);
+						if (Input_Value >= real_Value)
+						{
+							Offset_Value = Math.Abs(real_Value - Input_Value);
+						}
+						else
+						{
+							Offset_Value = -Math.Abs(real_Value - Input_Value);
+						}
+					}
+
+				}
+				catch
+				{
+
+				}
+
+				Program.bms_rev_basic_info.BMS_Cell_Vol_Offset[Botton_Num] = Offset_Value;
+				Program.global_data.Corrent_Cell_Offset_Num = Botton_Num;
+
+				switch (Program.global_data.Upper_Connect_Style)
+				{
+					case 1:
+						byte[] toIntArray_val = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Cell_Vol_Offset[Program.global_data.Corrent_Cell_Offset_Num]);
+						Process_Data_Task.CanSendData(0x758, new byte[] { 0x4E, 0x56, (byte)Program.global_data.Corrent_Cell_Offset_Num, toIntArray_val[0], toIntArray_val[1], 0x00, 0x00 });
+						break;
+					case 2:
+						// CallFunction sleeps 400 ms in total, so it runs off the UI thread.
+						await Task.Run(() =>
+						{
+							CallFunction(() => { Process_RS485_Data.Process_Corrent_Cell_Vol(); });
+						});
+
+						break;
+					case 3:
+						NOVA_Mqtt.SendMqttData(Process_RS485_Data.Process_Corrent_Cell_Vol());
+						break;
+				}
+			}
+			
+		}
+
+		private void DataGridView_Basic_Data_Corrent_CurrentCellChanged(object sender, EventArgs e)//DataGridView_Basic_Data当前单元格更改事件
+		{
+			try
+			{
+				// Only row 2, column 1 gets the overlaid combo box.
+				if (DataGridView_Basic_Data_Corrent.CurrentCell.ColumnIndex == 1 && DataGridView_Basic_Data_Corrent.CurrentCell.RowIndex == 2)
+				{
+					Rectangle r = DataGridView_Basic_Data_Corrent.GetCellDisplayRectangle(DataGridView_Basic_Data_Corrent.CurrentCell.ColumnIndex, DataGridView_Basic_Data_Corrent.CurrentCell.RowIndex, false);
+					comboBox1.Left = r.Left;  //The left position of the combo box
+					comboBox1.Top = r.Top;    //The top of the combo box  
+					comboBox1.Width = r.Width; //The width of the combobox 
+					comboBox1.Height = r.Height;  //The height of the combo box
+					comboBox1.SelectedItem = DataGridView_Basic_Data_Corrent.CurrentCell.Value;
+					comboBox1.Visible = true;
+					if (Program.global_data.Language == 1)
+					{
+						comboBox1.Watermark = "Select Factory Mode state from the drop-down list on the right";
+					}
+					else
+					{
+						comboBox1.Watermark = "请在右侧下拉选择工厂模式状态";
+					}
+				}
+			}
+			catch
+			{
+
+			}
+		}
+		
+
+		/// <summary>
+		/// Both flags are set before the action and restored after it, with 200 ms waits on each
+		/// side.
+		/// </summary>
+		private static void CallFunction(System.Action action)
+		{
+			Process_RS485_Data.isDatail_Info_Update = true;
+			Program.global_data._485isSend = false;
+			Thread.Sleep(200);
+			action.Invoke();
+			Thread.Sleep(200);
+			Program.global_data._485isSend = true;
+            Process_RS485_Data.isDatail_Info_Update = false;
+        }
+
+
+		public static List<TKey> GetKeysByValue<TKey, TValue>(Dictionary<TKey, TValue> dictionary, TValue value)
+		{
+			// Returns an empty list when no value matches.
+			return dictionary
+				.Where(kvp => kvp.Value.Equals(value))
+				.Select(kvp => kvp.Key)
+				.ToList();
+		}
+
+		public void UpdatetDataGridView(Sunny.UI.UIDataGridView DG, int row, int Col, string str)
+		{
+			if (DG == null) return;
+			// Invoke blocks until the UI thread has written the cell.
+			if (DG.InvokeRequired)
+				DG.Invoke(new Action<Sunny.UI.UIDataGridView, int, int, string>(UpdatetDataGridView), DG, row, Col, str);
+			else
+			{
+				if (DG.Name == "DataGridView_Basic_Data_Corrent")
+				{
+					// The basic-data grid is written only while auto update is on, and rows past
+					// the end are ignored.
+					if (Datail_Info_Obj.isAutoUpdate) 
+					{
+						if (DG.Rows.Count > row) DG.Rows[row].Cells[Col].Value = str;
+					}
+				}
+				else
+				{
+					if (DG.Rows.Count > row) DG.Rows[row].Cells[Col].Value = str;
+				}
+					
+			}
+		}
+	}
+}
