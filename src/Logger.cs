@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel.Design.Serialization;
-using System.Diagnostics.Eventing.Reader;
 using System.IO;
 using System.Text;
 using System.Threading;

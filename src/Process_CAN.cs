@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Threading;
 
 namespace BradaVex
@@ -18,6 +20,32 @@ namespace BradaVex
 
     public partial class Process_CAN_Task
     {
+        /// <summary>
+        /// Receive loop: reads the adapter's frames and queues them for Process_Data_Task.
+        /// </summary>
+        private static void Process_CAN()
+        {
+            while (true)
+            {
+                List<VCI_CAN_OBJ> list = Program.UsbCanDev?.Recv(10);
+                if (list == null)
+                {
+                    Thread.Sleep(10);
+                    continue;
+                }
+                lock (Program.CanRxMsg)
+                {
+                    foreach (VCI_CAN_OBJ obj in list)
+                    {
+                        VCI_CAN_OBJ o = obj;
+                        CAN_Struct frame = new CAN_Struct { CAN_Id = o.ID, CAN_IDE = o.ExternFlag, CAN_DLC = o.DataLen };
+                        Array.Copy(UsbCan.GetData(ref o, false), frame.CAN_Data, 8);
+                        Program.CanRxMsg.Enqueue(frame);
+                    }
+                }
+            }
+        }
+
         /// <summary>
         /// One shared worker per process; Start again replaces the reference without stopping the
         /// previous thread.

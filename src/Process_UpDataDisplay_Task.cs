@@ -1,4 +1,3 @@
-using BradaVex.Forms.Firmware_Update_CAN;
 using System;
 using System.Windows.Forms;
 

@@ -45,6 +45,15 @@ namespace BradaVex
         public static UsbCan usbCan =null;
 
         /// <summary>
+        /// The values of global_data.Language.
+        /// </summary>
+        public enum languageData
+        {
+            Chinese = 0,
+            English = 1
+        }
+
+        /// <summary>
         /// 应用程序的主入口点。
         /// </summary>
         [STAThread]

@@ -46,6 +46,40 @@ namespace BradaVex
             WriteCAN();
             ReadCAN();
         }
+
+        /// <summary>
+        /// Sends one frame at once on Program.UsbCanDev.
+        /// </summary>
+        public void SendCAN(CANFrame frame)
+        {
+            Program.UsbCanDev.Send(frame.CAN_ID, frame.CAN_IDE == 1, frame.CAN_Data, 0, frame.CAN_DLC);
+        }
+
+        /// <summary>
+        /// Sends and empties the queued frames.
+        /// </summary>
+        public void WriteCAN()
+        {
+            while (frameWrite.Count > 0)
+            {
+                SendCAN(frameWrite[0]);
+                frameWrite.RemoveAt(0);
+            }
+        }
+
+        /// <summary>
+        /// Appends the frames the adapter has received to frameRead.
+        /// </summary>
+        public void ReadCAN()
+        {
+            List<VCI_CAN_OBJ> list = Program.UsbCanDev.Recv(0);
+            if (list == null) return;
+            foreach (VCI_CAN_OBJ obj in list)
+            {
+                VCI_CAN_OBJ o = obj;
+                frameRead.Add(new CANFrame(o.ID, o.ExternFlag, o.DataLen, UsbCan.GetData(ref o, false)));
+            }
+        }
     }
 
 }

@@ -410,6 +410,53 @@ namespace BradaVex
         }
 
         /// <summary>
+        /// 通过USB-CAN驱动器发送一帧，extend为true时发送扩展帧；len超过8时只发送前8个字节。
+        /// </summary>
+        public bool Send(uint id, bool extend, byte[] data, int offset, int len)
+        {
+            CheckCANInd(_canInd);
+            CANInfo info = _canList[_canInd];
+            lock (info.SyncObj)
+            {
+                VCI_CAN_OBJ obj = info.SendObj;
+                obj.ID = id;
+                obj.ExternFlag = (byte)(extend ? 1 : 0);
+                obj.DataLen = (byte)Math.Min(len, 8);
+                unsafe
+                {
+                    for (int i = 0; i < obj.DataLen; i++)
+                        obj.Data[i] = data[offset + i];
+                }
+                LogCANObj(true, ref obj);
+                return USB_CAN.VCI_Transmit(_deviceType, _deviceInd, _canInd, ref obj, 1) == STATUS_OK;
+            }
+        }
+
+        /// <summary>
+        /// 从CAN驱动器接收信息帧，最多等待waitTime毫秒；没有帧时返回null。
+        /// </summary>
+        public List<VCI_CAN_OBJ> Recv(int waitTime)
+        {
+            CheckCANInd(_canInd);
+            CANInfo info = _canList[_canInd];
+            lock (info.SyncObj)
+            {
+                uint count = USB_CAN.VCI_Receive(_deviceType, _deviceInd, _canInd, info.RecvBuf, (uint)info.RecvBufLen, waitTime);
+                if (count == 0 || count == 0xFFFFFFFF)
+                    return null;
+                List<VCI_CAN_OBJ> list = new List<VCI_CAN_OBJ>((int)count);
+                int size = Marshal.SizeOf(typeof(VCI_CAN_OBJ));
+                for (int i = 0; i < count; i++)
+                {
+                    VCI_CAN_OBJ obj = (VCI_CAN_OBJ)Marshal.PtrToStructure(info.RecvBuf + i * size, typeof(VCI_CAN_OBJ));
+                    LogCANObj(false, ref obj);
+                    list.Add(obj);
+                }
+                return list;
+            }
+        }
+
+        /// <summary>
         /// 配套驱动库使用的参考文本中为VCI_SetReference,但是开发包中为VCI_SetReference
         /// VCI_SetReference用于设置设备相关参数(注意类型最好用uint)
         /// </summary>
@@ -490,7 +537,7 @@ namespace BradaVex
         {
             // Returns early unless the log level is Verb or higher, so no string is built
             // otherwise.
-            if (Logger.LogLevel < LogLevel.Verb)//尽可能详细的输出信息，级别为Verb
+            if (Logger.LogLevel < Logger.LOG_LEVEL_VERB)//尽可能详细的输出信息，级别为Verb
                 return;
 
             StringBuilder s = new StringBuilder();
@@ -528,7 +575,7 @@ namespace BradaVex
             if (len < 8) len = 8;
 
             byte[] buf = new byte[len];
-            fixed (byte* src = &obj.Data.FixedElementField)
+            fixed (byte* src = obj.Data)
             {
                 if (decrypt)
                 {

@@ -3,7 +3,6 @@ using BradaVex.ConnectStyle_CAN;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Diagnostics.Eventing.Reader;
 using System.Security.Policy;
 using System.Windows.Forms;
 

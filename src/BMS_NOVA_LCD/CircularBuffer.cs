@@ -1339,7 +1339,7 @@ namespace BMS_NOVA_LCD
                         }
                         break;
                     case 0x64://硬件功能版本号
-                        Program.bms_rev_basic_info.Hardware_Funcation_versionNum = (uint)cmd[4];
+                        Program.bms_rev_basic_info.Hardware_Funcation_versionNum = cmd[4];
                         if (Forms.Factory_Parameter.factory_Parameter != null)
                         {
                             Forms.Factory_Parameter.factory_Parameter.Factory_ParameterBaseControls[cmd[3]].ValueTextBox = $"{Program.bms_rev_basic_info.Hardware_Funcation_versionNum}";

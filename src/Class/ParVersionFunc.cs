@@ -108,3 +108,16 @@ namespace BradaVex.Class
 
   
 }
+
+namespace BradaVex.Class
+{
+    /// <summary>
+    /// The links the parameter version is read over; CAN and RS485 match Upper_Connect_Style.
+    /// </summary>
+    public enum Communication_Protocol
+    {
+        CAN = 1,
+        RS485 = 2,
+        SD
+    }
+}

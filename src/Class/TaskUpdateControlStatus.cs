@@ -1,4 +1,3 @@
-using Log4NetDemo;
 using BradaVex.ConnectStyle_CAN;
 using Sunny.UI;
 using System;

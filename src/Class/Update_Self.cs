@@ -84,7 +84,7 @@ namespace BradaVex.Class
                     if (string.Compare(ftp_Version, Program.global_data.local_Version, true) != 0)
                     {
                         DialogResult result = DialogResult.None;
-                        if (Program.global_data.Language == (int)XmlManager.Language.English)
+                        if (Program.global_data.Language == (int)Program.languageData.English)
                         {
                             result = MessageBox.Show("The upper computer software of the latest version is detected on the server. Whether to update it to the latest version？", "Tips Update", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                         }

@@ -1,4 +1,3 @@
-using HZH_Controls.Forms;
 using log4net;
 using Microsoft.Win32;
 using MQTTnet;

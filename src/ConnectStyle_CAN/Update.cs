@@ -1,4 +1,3 @@
-using static BradaVex.ConnectStyle_CAN.syncUpdate;
 
 namespace BradaVex.ConnectStyle_CAN {
     public class Update {

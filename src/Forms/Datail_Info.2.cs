@@ -2,7 +2,6 @@ using BradaVex.ConnectStyle_4G;
 using BradaVex.ConnectStyle_CAN;
 using BradaVex.ConnectStyle_RS485;
 using log4net;
-using SunnyUI;
 using System;
 using System.Collections.Generic;
 using System.Data;

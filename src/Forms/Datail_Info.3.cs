@@ -1,13 +1,9 @@
 using log4net;
 using Newtonsoft.Json.Linq;
 using BradaVex.Class;
-using BradaVex.Class.CloudInterface;
-using BradaVex.Class.Public;
-using BradaVex.Config;
 using BradaVex.ConnectStyle_4G;
 using BradaVex.ConnectStyle_CAN;
 using BradaVex.ConnectStyle_RS485;
-using BradaVex.Resource;
 using Sunny.UI;
 using System;
 using System.Collections.Concurrent;

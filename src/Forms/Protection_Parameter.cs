@@ -10,9 +10,7 @@ using System.Windows.Forms;
 using BradaVex.Class;
 using System.Reflection;
 
-using static BradaVex.Class.Can_IDClass;
 using static BradaVex.ConnectStyle_CAN.Process_CAN_Data;
-using static BradaVex.Class.ClassCanBmsInfo;
 using BradaVex.ConnectStyle_RS485;
 using BradaVex.ConnectStyle_4G;
 using Sunny.UI;

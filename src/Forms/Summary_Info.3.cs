@@ -10,7 +10,6 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using HZH_Controls.Controls;
 using BradaVex.Class;
-using BradaVex.SQL;
 using DataGridViewCellStyle = System.Windows.Forms.DataGridViewCellStyle;
 
 
@@ -20,6 +19,9 @@ namespace BradaVex.Forms
     {
         
 
+        /// <summary>
+        /// Static, so all Summary_Info pages share one scrolling text colour.
+        /// </summary>
         static Color ScrollingText_Color = Color.FromArgb(80, 160, 255);
 
         // ------------------------- 定时器 -------------------------------------------------

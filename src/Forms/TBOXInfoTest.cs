@@ -1,4 +1,3 @@
-using HZH_Controls.Forms;
 using BradaVex.ConnectStyle_CAN;
 using Sunny.UI;
 using System;

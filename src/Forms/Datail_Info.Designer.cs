@@ -1,0 +1,9 @@
+namespace BradaVex.Forms
+{
+    partial class Datail_Info
+    {
+        private void InitializeComponent()
+        {
+        }
+    }
+}

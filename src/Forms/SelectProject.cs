@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace BradaVex.Forms
+{
+    public partial class SelectProject : Form
+    {
+    }
+}

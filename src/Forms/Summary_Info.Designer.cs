@@ -1,0 +1,9 @@
+namespace BradaVex.Forms
+{
+    partial class Summary_Info
+    {
+        private void InitializeComponent()
+        {
+        }
+    }
+}
