@@ -542,7 +542,7 @@ namespace BradaVex.ConnectStyle_4G
         public void NOVA_Mqtt_Set_SecondAlarm()
         {
             byte[] data = new byte[10];
-            data = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
+            data = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
             string ReqTopic = "v1/" + sn + "/me/rpc/request";
             string send = MqttMessage() + "CCDD0D54" + Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command.ToString("x2")  //数量  
                 + data[0].ToString("x2")
@@ -576,7 +576,7 @@ namespace BradaVex.ConnectStyle_4G
         public void NOVA_Mqtt_Set_OneAlarm()
         {
             byte[] data = new byte[10];
-            data = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
+            data = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
             string ReqTopic = "v1/" + sn + "/me/rpc/request";
             string send = MqttMessage() + "CCDD0D54" + Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command.ToString("x2")  //数量  
                 + data[0].ToString("x2")

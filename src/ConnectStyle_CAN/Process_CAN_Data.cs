@@ -441,7 +441,7 @@ namespace BradaVex.ConnectStyle_CAN
                             // The value is taken from BMS_Arg_Set_1 at the index held in
                             // Set_First_Or_Second_Alarm_Param_Command, and that index also goes
                             // out as byte 3. The four value bytes are sent low byte first.
-                            byte[] ddd = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
+                            byte[] ddd = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
 
                             CAN_Send_7Data(0x760,
                              0x00,
@@ -477,7 +477,7 @@ namespace BradaVex.ConnectStyle_CAN
                         case CAN_Set_Item.Set_FirstAlarm_Param:
                             // This uses the same frame layout and index source as the second-alarm
                             // and factory parameter writes.
-                            byte[] sdsd = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
+                            byte[] sdsd = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
 
                             CAN_Send_7Data(0x760,
                              0x00,
@@ -492,7 +492,7 @@ namespace BradaVex.ConnectStyle_CAN
                             break;
 
                         case CAN_Set_Item.Set_Factory_Param:
-                            byte[] FacDa = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
+                            byte[] FacDa = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
 
                             CAN_Send_7Data(0x760,
                              0x00,
@@ -950,7 +950,7 @@ namespace BradaVex.ConnectStyle_CAN
                         break;
 
                     case CAN_Set_Item.Set_SecondAlarm_Param:
-                        byte[] ddd = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
+                        byte[] ddd = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
 
                         CAN_Send_7Data(0x760,
                          0x00,
@@ -982,7 +982,7 @@ namespace BradaVex.ConnectStyle_CAN
                         break;
 
                     case CAN_Set_Item.Set_FirstAlarm_Param:
-                        byte[] sdsd = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
+                        byte[] sdsd = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
 
                         CAN_Send_7Data(0x760,
                          0x00,
@@ -997,7 +997,7 @@ namespace BradaVex.ConnectStyle_CAN
                         break;
 
                     case CAN_Set_Item.Set_Factory_Param:
-                        byte[] FacDa = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
+                        byte[] FacDa = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
                         CAN_Send_7Data(0x760,
                          0x00,
                          0x59,

@@ -3338,7 +3338,7 @@ namespace BradaVex.ConnectStyle_RS485
             byte[] temp_1 = new byte[10];
             // Sends the stored value for the selected address as 4 little-endian bytes. The
             // address is then reset to 0, so each request sends one parameter.
-            temp_1 = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
+            temp_1 = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
             byte[] cmd = new byte[200];
 
             cmd[0] = 0xCC;
@@ -3378,7 +3378,7 @@ namespace BradaVex.ConnectStyle_RS485
         private static void Process_Set_SecondAlarm_Param()
         {
             byte[] temp_1 = new byte[4];
-            temp_1 = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
+            temp_1 = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
 
             byte[] cmd = new byte[200];
             cmd[0] = 0xCC;
@@ -3452,7 +3452,7 @@ namespace BradaVex.ConnectStyle_RS485
             byte[] temp_1 = new byte[10];
             // Same exchange as the second-alarm write. The address and value come from the same
             // shared fields and are cleared afterward.
-            temp_1 = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
+            temp_1 = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
             byte[] cmd = new byte[200];
 
             cmd[0] = 0xCC;

@@ -958,7 +958,7 @@ namespace BradaVex.Forms
                         case 1:
                             // The int is split in the machine's byte order, which is little-endian
                             // on Windows, as in the CAN set frames above.
-                            var old1 = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
+                            var old1 = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
                             byte[] ArrayX = { 0x56, (byte)Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command, 0x04, old1[0], old1[1], old1[2], old1[3]
                                         };
                             Process_Data_Task.CanSendData(0x760, ArrayX);
