@@ -558,6 +558,7 @@ namespace BradaVex
                                                 {
                                                     if (CAN_StructTemp.CAN_Data[0] == 0x56)
                                                     {
+                                                        Program.bms_rev_basic_info.BMS_Arg_Set_1[CAN_StructTemp.CAN_Data[1]] = CAN_StructTemp.CAN_Data[3] | CAN_StructTemp.CAN_Data[4] << 8 | CAN_StructTemp.CAN_Data[5] << 16 | CAN_StructTemp.CAN_Data[6] << 24;
                                                         if (Protection_Parameter.protection_Parameter != null)
                                                         {
                                                             if (Protection_Parameter.protection_Parameter.保护Controls.ContainsKey(CAN_StructTemp.CAN_Data[1]))
@@ -745,8 +746,6 @@ namespace BradaVex
                                                                     string.Format("{0}", Program.bms_rev_basic_info.ChargeK));
                                                     Datail_Info.Datail_Info_Obj?.UpdatetDataGridView(Datail_Info.Datail_Info_Obj?.DataGridView_Basic_Data_Corrent, 0x03, 1,
                                                         string.Format("{0}", Program.bms_rev_basic_info.DischargeK));
-                                                    UpdateFactoryInfo(105, string.Format("{0}", Program.bms_rev_basic_info.DischargeK));
-                                                    UpdateFactoryInfo(104, string.Format("{0}", Program.bms_rev_basic_info.ChargeK));
                                                 }
                                                 break;
                                             case 0x666://工厂模式开关

@@ -1370,18 +1370,10 @@ namespace BMS_NOVA_LCD
                             case 0x00:
                                 Program.bms_rev_basic_info.DischargeK = System.BitConverter.ToInt16(cmd, 4);
                                 Forms.Datail_Info.Datail_Info_Obj?.UpdatetDataGridView(Forms.Datail_Info.Datail_Info_Obj?.DataGridView_Basic_Data_Corrent, 3, 1, $"{Program.bms_rev_basic_info.DischargeK}");
-                                if (Forms.Factory_Parameter.factory_Parameter != null)
-                                {
-                                    Forms.Factory_Parameter.factory_Parameter.Factory_ParameterBaseControls[cmd[3]].ValueTextBox = $"{Program.bms_rev_basic_info.DischargeK}";
-                                }
                                 break;
                             case 0x01:
                                 Program.bms_rev_basic_info.ChargeK = System.BitConverter.ToInt16(cmd, 4);
                                 Forms.Datail_Info.Datail_Info_Obj?.UpdatetDataGridView(Forms.Datail_Info.Datail_Info_Obj?.DataGridView_Basic_Data_Corrent, 2, 1, $"{Program.bms_rev_basic_info.ChargeK}");
-                                if (Forms.Factory_Parameter.factory_Parameter != null)
-                                {
-                                    Forms.Factory_Parameter.factory_Parameter.Factory_ParameterBaseControls[Convert.ToByte(cmd[3] - 1)].ValueTextBox = $"{Program.bms_rev_basic_info.ChargeK}";
-                                }
                                 break;
                             case 0x02:
                                 Program.bms_rev_basic_info.SmallCurK = System.BitConverter.ToInt16(cmd, 4);

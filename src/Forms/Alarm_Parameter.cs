@@ -235,7 +235,17 @@ namespace BradaVex.Forms
 			switch (Program.global_data.Upper_Connect_Style)
 			{
 			case 1:
-				Program.global_data.CAN_Data_Set_Item = CAN_Set_Item.Read_SecondAlarm_Param;
+				// Nothing sends the CAN request items, so the reads go out directly, 50 ms apart, as on
+				// Protection_Parameter; the live decoder stores each 0x661 reply in BMS_Arg_Set_1.
+				System.Threading.Tasks.Task.Run(() =>
+				{
+					for (int i = 60; i <= 102; i++)
+					{
+						Process_Data_Task.CanSendData(0x761, new byte[] { 0x4E, 0x56, (byte)i, 0, 0, 0, 0 });
+						System.Threading.Thread.Sleep(50);
+					}
+					Program.rs485_set_value.isStartShowData = true;
+				});
 				break;
 			case 2:
 				Program.global_data.RS485_Data_Set_Item = RS485_Set_Item.Read_SecondAlarm_Param;
@@ -327,7 +337,8 @@ namespace BradaVex.Forms
 			switch (Program.global_data.Upper_Connect_Style)
 			{
 			case 1:
-				Program.global_data.RS485_Data_Set_Item = RS485_Set_Item.Set_SecondAlarm_Param;
+				byte[] value = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[60 + e.RowIndex]);
+				Process_Data_Task.CanSendData(0x760, new byte[] { 0x56, (byte)(60 + e.RowIndex), 0x04, value[0], value[1], value[2], value[3] });
 				break;
 			case 2:
 				Program.global_data.RS485_Data_Set_Item = RS485_Set_Item.Set_SecondAlarm_Param;

@@ -593,7 +593,7 @@ namespace BradaVex.Forms
 
                                         case 104:
                                             {
-                                                // Ids 104, 105 and 114 are not keys in
+                                                // Ids 104 and 105 are not keys in
                                                 // Factory_ParameterBaseDic, so no row on this page
                                                 // reaches these cases. They send previously stored
                                                 // values, not the text box.
@@ -613,15 +613,16 @@ namespace BradaVex.Forms
                                             }
                                         case 110:
                                             {
-                                                // The factory mode combo maps index 0 to code 2 and
-                                                // any other index to code 137.
-                                                byte selectValue = Convert.ToByte((value.CmbIndex == 0)?2:137);
+                                                // The factory mode combo maps index 0 ("工厂模式") to
+                                                // code 0x89 (137) and any other index to code 2.
+                                                byte selectValue = Convert.ToByte((value.CmbIndex == 0)?137:2);
                                                 Process_Data_Task.CanSendData(1895u, new byte[] { 0x4e, 0x56, selectValue, 0, 0, 0, 0 });
                                                 break;
                                             }
 
-                                        case 114:
+                                        case 113:
                                                 {
+                                                    Program.rs485_set_value.Set_CycleTimes = int.Parse(value.Txt);
                                                     byte[] Cycle = BitConverter.GetBytes(Program.rs485_set_value.Set_CycleTimes);
 
                                                     Process_Data_Task.CanSendData(1897u, new byte[] { 0x4e, 0x56, Cycle[0], Cycle[1], 0, 0, 0 });
@@ -711,10 +712,7 @@ namespace BradaVex.Forms
                                             Process_RS485_Data.Process_Set_SOC();
                                             break;
 
-                                        // Id 82 has no row in the base dictionary; the RTC row
-                                        // uses id 79, so on RS485 and 4G an RTC set falls through
-                                        // with no action.
-                                        case 82:
+                                        case 79:
                                             Process_RS485_Data.Process_Set_RTC_Time();
                                             break;
 
@@ -769,12 +767,13 @@ namespace BradaVex.Forms
                                             }
                                         case 110:
                                             {
-                                                byte selectValue = Convert.ToByte((value.CmbIndex == 0) ? 2 : 137);
+                                                byte selectValue = Convert.ToByte((value.CmbIndex == 0) ? 137 : 2);
                                                 Process_RS485_Data.Process_Set_Factory_ModeEx(selectValue);
                                                 break;
                                             }
 
-                                        case 114:
+                                        case 113:
+                                            Program.rs485_set_value.Set_CycleTimes = int.Parse(value.Txt);
                                             Process_RS485_Data.Process_Set_CycleTimes();
                                             break;
 
@@ -805,7 +804,7 @@ namespace BradaVex.Forms
                                         NOVA_Mqtt.SendMqttData(Process_RS485_Data.Process_Set_SOC());
                                         break;
 
-                                    case 82:
+                                    case 79:
                                         NOVA_Mqtt.SendMqttData(Process_RS485_Data.Process_Set_RTC_Time());
                                         break;
 
@@ -860,12 +859,13 @@ namespace BradaVex.Forms
                                         }
                                     case 110:
                                         {
-                                            byte selectValue = Convert.ToByte((value.CmbIndex == 0) ? 2 : 137);
+                                            byte selectValue = Convert.ToByte((value.CmbIndex == 0) ? 137 : 2);
                                             NOVA_Mqtt.SendMqttData(Process_RS485_Data.Process_Set_Factory_ModeEx(selectValue));
                                             break;
                                         }
 
-                                    case 114:
+                                    case 113:
+                                            Program.rs485_set_value.Set_CycleTimes = int.Parse(value.Txt);
                                             NOVA_Mqtt.SendMqttData(Process_RS485_Data.Process_Set_CycleTimes());
                                             break;
 
