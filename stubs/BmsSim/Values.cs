@@ -53,6 +53,12 @@ namespace BmsSim
             lock (this) { Reload(); written[key] = value; }
         }
 
+        /// <summary>Forgets what the program wrote to the matching keys: they read from the file again.</summary>
+        public void Forget(Func<string, bool> match)
+        {
+            lock (this) { foreach (string key in written.Keys.Where(match).ToList()) written.Remove(key); }
+        }
+
         public double Double(string key) { return double.Parse(Get(key, "0"), CultureInfo.InvariantCulture); }
 
         public int Int(string key) { return (int)Math.Round(Double(key)); }
