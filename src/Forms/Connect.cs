@@ -840,6 +840,26 @@ namespace BradaVex.Forms
               // session never land in an older buffer.
               circularBuffer = new BMS_NOVA_LCD.CircularBuffer();
               Program.RS485_comm.DataReceived += Uart1_DataReceived;
+              // Mono raises no DataReceived on Linux: there a background reader hands what arrives
+              // to the same handler while the port is open. While _485isAnaly is false (a one-shot
+              // job of the RS485 worker reads the port itself) it leaves the bytes in the port.
+              if (Type.GetType("Mono.Runtime") != null)
+              {
+                new Thread(() =>
+                {
+                  while (Program.RS485_comm.IsOpen)
+                  {
+                    try
+                    {
+                      if (Program.global_data._485isAnaly && Program.RS485_comm.BytesToRead > 0)
+                        Uart1_DataReceived(Program.RS485_comm, null);
+                      else
+                        Thread.Sleep(10);
+                    }
+                    catch { }
+                  }
+                }) { IsBackground = true }.Start();
+              }
             }
             catch
             {

@@ -15,7 +15,7 @@ namespace BmsSim
             var pack = new Pack(new Values(args[0]));
             if (args[1] == "--serial")
             {
-                Serve(pack, new FileStream(args[2], FileMode.Open, FileAccess.ReadWrite));
+                Serve(pack, new FileStream(args[2], FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1));
             }
             else
             {
