@@ -134,8 +134,8 @@ namespace BradaVex.ConnectStyle_RS485
         private readonly static object _lock = new object();
         /// <summary>
         /// Worker loop for the serial port. It runs forever and holds _lock the whole time, so a
-        /// second caller that also locked _lock would block for good. A pending one-shot item
-        /// always runs before the next polling pass.
+        /// second caller that also locked _lock would block for good. It serves the one-shot items
+        /// one at a time, each as soon as it is set.
         /// </summary>
         private async static void Process_Data()
         {
@@ -150,6 +150,18 @@ namespace BradaVex.ConnectStyle_RS485
                         // it is running is overwritten.
                         if (Program.global_data.RS485_Data_Set_Item != RS485_Set_Item.Normal_Send_Mode)
                         {
+                            // The page poller (CircularBuffer.Get485BmsData) pauses while a job
+                            // runs; the reply to its last request still reaches the receive path
+                            // during the 200 ms. Then the receive path pauses too, so the job's
+                            // blocking reads get the replies to its own requests. The level-1
+                            // alarm read gets its replies through the receive path, so there it
+                            // pauses only before the level-2 read. Both resume after the job.
+                            bool isSend = Program.global_data._485isSend;
+                            Program.global_data._485isSend = false;
+                            Thread.Sleep(200);
+                            Program.global_data._485isAnaly = Program.global_data.RS485_Data_Set_Item == RS485_Set_Item.Read_FirstAlarm_Param;
+                            try
+                            {
                             switch (Program.global_data.RS485_Data_Set_Item)
                             {
                                 case RS485_Set_Item.Set_ChargeK:
@@ -183,6 +195,7 @@ namespace BradaVex.ConnectStyle_RS485
                                     // single request fetches both parameter blocks before the
                                     // display flag is raised.
                                     Process_Read_FirstAlarm_Param();
+                                    Program.global_data._485isAnaly = false;
                                     Process_Read_SecondAlarm_Param();
                                     Program.rs485_set_value.isStartShowData = true;
                                     break;
@@ -221,6 +234,12 @@ namespace BradaVex.ConnectStyle_RS485
                                     Process_Set_RTC_Time();
                                     break;
                             }
+                            }
+                            finally
+                            {
+                                Program.global_data._485isAnaly = true;
+                                Program.global_data._485isSend = isSend;
+                            }
                             // The reset happens after the handler returns, so long handlers such
                             // as firmware update or history reads hold off polling until they
                             // finish.
@@ -228,45 +247,10 @@ namespace BradaVex.ConnectStyle_RS485
                         }
                         else
                         {
-                            // _485isSend is checked again before every request, so clearing it
-                            // stops the poll partway through a pass and not only at the end.
-                            if (Program.global_data._485isSend) Process_CheckIsCRC();     //校验
-                            if (Program.global_data._485isSend) Process_Temp();
-                            if (Program.global_data._485isSend) Process_Basic();   //基础信息
-                            if (Program.global_data._485isSend) Process_B8();
-                            if (Program.global_data._485isSend) Process_Design_cap();
-                            if (Program.global_data._485isSend) Process_Read_IMEI();
-                            if (Program.global_data._485isSend) Process_Read_Pack_SN();
-                            if (Program.global_data._485isSend) Process_Read_BarCode();
-                            if (Program.global_data._485isSend) Process_Read_MAC();
-                            if (Program.global_data._485isSend) Process_Read_ICCID();
-                            if (Program.global_data._485isSend) Process_Vol();    //电压信息
-                            if (Program.global_data._485isSend) Process_Status(); //状态信息
-                            if (Program.global_data._485isSend) Process_Alarm();  //报警信息
-                            if (Program.global_data._485isSend) Process_Get_BMS_SN();
-                            if (Program.global_data._485isSend) Process_Read_Factory_Mode();
-                            if (Program.global_data._485isSend) Process_Read_ChargeK();
-                            if (Program.global_data._485isSend) Process_Read_DisChargeK();
-                            if (Program.global_data._485isSend) Process_Read_CycleTimes();
-                            if (Program.global_data._485isSend) Process_Hardware_Version();
-                            if (Program.global_data._485isSend) Process_Batch_Version();
-                            if (Program.global_data._485isSend) Process_ReadProjectName();
-                            if (Program.global_data._485isSend) Process_ReadHardVersion();
-                            if (Program.global_data._485isSend) Process_Hardware_Funcation_Version();
-                            if (Program.global_data._485isSend) Process_SwChildVersion_Version();
-                            if (Program.global_data._485isSend) Process_Read_RTC_Time();
-                            if (Program.global_data._485isSend) ReadInitCapacity();
-                            if (Program.global_data._485isSend) Process_AutoStatusBuzzer();
-                            if (Program.global_data._485isSend) Process_Read_B6();
-
-                            // The factory parameters are read once, until something sets
-                            // RS485_Update_All_Info back to 0. That read does not depend on
-                            // _485isSend.
-                            if (Program.global_data.RS485_Update_All_Info == 0)
-                            {
-                                Process_Read_Factory_Param();
-                                Program.global_data.RS485_Update_All_Info = 1;
-                            }
+                            // The page poller (CircularBuffer.Get485BmsData with the
+                            // Rs485Datalist lists) does the polling; this thread only serves the
+                            // one-shot items.
+                            Thread.Sleep(50);
                         }
 
                     }

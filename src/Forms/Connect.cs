@@ -860,6 +860,8 @@ namespace BradaVex.Forms
                   }
                 }) { IsBackground = true }.Start();
               }
+              // The worker serves the one-shot items (alarm parameters, history, firmware, clock).
+              Program.process_rs485_data.Process_RS485_Data_Start_Thread();
             }
             catch
             {
