@@ -62,6 +62,7 @@ namespace BradaVex
             // Language is set before the main window is constructed, so it is already known when
             // that window's constructor runs.
             Language_Check();
+            log4net.Config.XmlConfigurator.ConfigureAndWatch(new System.IO.FileInfo("log4net.config"));
             // Both calls must come before any window is created, or
             // SetCompatibleTextRenderingDefault throws.
             Application.EnableVisualStyles();

@@ -12,4 +12,3 @@ namespace MQTTnet
 
 // Namespaces the callers only name in `using` directives.
 namespace MQTTnet.Core.Adapter { internal static class NamespacePlaceholder { } }
-namespace MQTTnet.Formatter { internal static class NamespacePlaceholder { } }

@@ -126,3 +126,11 @@ namespace Sunny.UI
         }
     }
 }
+
+namespace Sunny.UI
+{
+    /// <summary>The navigation tree of a main window.</summary>
+    public class UINavMenu : System.Windows.Forms.TreeView
+    {
+    }
+}
