@@ -67,8 +67,12 @@ namespace BradaVex
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
 
-
-            Application.Run(new FCustomMain());
+            // Checks the update server in the background once the main window is up (Process_Update
+            // ends at once when isShowNova is false). Not earlier: under Mono, forms built on two
+            // threads at once can crash libgdiplus, and the check builds some on its thread.
+            FCustomMain main = new FCustomMain();
+            main.Shown += (s, e) => update_self.Process_Update_Winform_Thread();
+            Application.Run(main);
         }
 
         private static void Language_Check()

@@ -37,7 +37,7 @@ namespace BradaVex.Class
                 {
                     if (string.IsNullOrEmpty(ent.Name)) continue;
                     string fileName = Path.Combine(zipedFolder, ent.Name);
-                    fileName = fileName.Replace('/', '\\');
+                    fileName = fileName.Replace('/', Path.DirectorySeparatorChar);
                     string fullPath = Path.GetFullPath(fileName);
                     if (!fullPath.StartsWith(rootPath, StringComparison.OrdinalIgnoreCase))
                     {
@@ -45,7 +45,7 @@ namespace BradaVex.Class
                         break;
                     }
 
-                    if (fileName.EndsWith("\\"))
+                    if (fileName.EndsWith(Path.DirectorySeparatorChar.ToString()))
                     {
                         Directory.CreateDirectory(fileName);
                         continue;

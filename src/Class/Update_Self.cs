@@ -2,6 +2,7 @@ using BradaVex.ConnectStyle_CAN;
 using BradaVex.Forms;
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
@@ -14,8 +15,8 @@ namespace BradaVex.Class
         public static Thread t;
         public static Thread b;
         private List<string> FileList = new List<string>();
-        public FTPHelper ftpClient = new FTPHelper("update-server.example:60001", File_path[0], "<FTP_USER>", "<FTP_PASSWORD>");
-        public static string[] File_path = { "NOVA-Human-Computer-standard", "NOVA-Human-Client" };
+        public FTPHelper ftpClient = new FTPHelper(ConfigurationManager.AppSettings["FtpServer"] + ":" + ConfigurationManager.AppSettings["FtpPort"], File_path[0], ConfigurationManager.AppSettings["FtpUser"], ConfigurationManager.AppSettings["FtpPassword"]);
+        public static string[] File_path = { ConfigurationManager.AppSettings["FtpDirectory"], "NOVA-Human-Client" };
         public static int File_Num = 0;
         public void Process_Update_Winform_Thread()
         {
