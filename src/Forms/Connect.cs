@@ -704,6 +704,8 @@ namespace BradaVex.Forms
           // CAN is started before the receive and processing tasks, so the tasks never poll a
           // device that is not running.
           Program.UsbCanDev.StartCAN();
+          // The frame lists of the firmware update go over the same device and channel.
+          Program.syncUpdate = new ProcessCAN(DeviceType, 0, CanInd);
 
           Process_CAN_Task.Start();
           Process_Data_Task.Start();
@@ -750,6 +752,7 @@ namespace BradaVex.Forms
 
             Program.UsbCanDev.Close();
             Program.UsbCanDev = null;
+            Program.syncUpdate = null;
 
             this.isOpen = false;
             this.uibutton_Connect.Text = "连接";

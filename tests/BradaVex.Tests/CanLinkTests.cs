@@ -1,0 +1,93 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using BradaVex.Forms;
+using Xunit;
+
+namespace BradaVex.Tests
+{
+    /// <summary>
+    /// The CAN link through the Connect page against the ControlCAN stand-in (stubs/ControlCAN),
+    /// which answers from the values file these tests write.
+    /// </summary>
+    public class CanLinkTests : IDisposable
+    {
+        private static readonly int[] Cells = Enumerable.Range(0, 26).Select(i => 3250 + 11 * i).ToArray();
+        private static readonly int[] Temps = { 21, 22, 23, 24, 25, 26, 27, 28, 29 };
+        private readonly string values = Path.GetTempFileName();
+        private readonly string cwd = Directory.GetCurrentDirectory();
+        private readonly Connect page = new Connect();
+
+        public CanLinkTests()
+        {
+            File.WriteAllText(values, "voltage = 48.7\ncurrent = -2.5\nsoc = 64\ndesign_capacity = 120\n" +
+                "cells = " + string.Join(",", Cells) + "\ntemps = " + string.Join(",", Temps) + "\n");
+            Environment.SetEnvironmentVariable("BMS_VALUES", values);
+            // Choosing CAN copies DLL/<vendor>/ControlCAN.dll in the working directory, as the program does beside its exe.
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            page.Show();
+            page.combobox_Login_Style.SelectedIndex = 1; // CAN
+        }
+
+        public void Dispose()
+        {
+            if (Field<bool>("isOpen")) Click();
+            page.Close();
+            Directory.SetCurrentDirectory(cwd);
+            Environment.SetEnvironmentVariable("BMS_VALUES", null);
+            File.Delete(values);
+        }
+
+        private T Field<T>(string name) => (T)typeof(Connect).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
+
+        private void Click() => Field<Sunny.UI.UIButton>("uibutton_Connect").PerformClick();
+
+        private void ConnectDevice(int type)
+        {
+            Field<Sunny.UI.UIComboBox>("combobox_Login_Equipment").SelectedIndex = type;
+            Click();
+        }
+
+        private static bool Until(Func<bool> done)
+        {
+            for (int i = 0; i < 100 && !done(); i++) Thread.Sleep(50);
+            return done();
+        }
+
+        [Fact]
+        public void ConnectShowsThePackFromTheValuesFileAndDisconnectCloses()
+        {
+            ConnectDevice(0); // "Select following devices": refused inside CAN_Connect's own catch
+            Assert.False(Field<bool>("isOpen"));
+            Assert.Null(Program.UsbCanDev);
+
+            ConnectDevice(4); // USBCAN-II
+            Assert.True(Program.UsbCanDev.IsOpened);
+            Assert.NotNull(Program.syncUpdate);
+            var pack = Program.bms_rev_basic_info;
+            Assert.True(Until(() => pack.Cell_Vol[25] == Cells[25] && pack.Temp_Tot[8] == Temps[8]));
+            Assert.Equal(48.7, pack.TotalVol, 2);
+            Assert.Equal(-2.5, pack.TotalCur, 2);
+            Assert.Equal(64, pack.SOC);
+            Assert.Equal(Cells, pack.Cell_Vol.Take(Cells.Length));
+            Assert.Equal(Temps, pack.Temp_Tot.Take(Temps.Length));
+
+            Click(); // disconnect
+            Assert.False(Field<bool>("isOpen"));
+            Assert.Null(Program.UsbCanDev);
+            Assert.Null(Program.syncUpdate);
+        }
+
+        [Fact]
+        public void DesignCapacityWrittenOver0x760IsReadBackByThePoll()
+        {
+            ConnectDevice(4);
+            Assert.True(Until(() => Program.bms_rev_basic_info.Design_Capacity == 120));
+            // As the Detail page writes it: hundredths of Ah, low byte first (25000).
+            Process_Data_Task.CanSendData(0x760, new byte[] { 0x56, 0x7C, 0x04, 0xA8, 0x61, 0x00, 0x00 });
+            Assert.True(Until(() => Program.bms_rev_basic_info.Design_Capacity == 250));
+        }
+    }
+}
