@@ -193,37 +193,6 @@ namespace BradaVex.Forms
 			
 		}
 
-		private void DataGridView_Basic_Data_Corrent_CurrentCellChanged(object sender, EventArgs e)//DataGridView_Basic_Data当前单元格更改事件
-		{
-			try
-			{
-				// Only row 2, column 1 gets the overlaid combo box.
-				if (DataGridView_Basic_Data_Corrent.CurrentCell.ColumnIndex == 1 && DataGridView_Basic_Data_Corrent.CurrentCell.RowIndex == 2)
-				{
-					Rectangle r = DataGridView_Basic_Data_Corrent.GetCellDisplayRectangle(DataGridView_Basic_Data_Corrent.CurrentCell.ColumnIndex, DataGridView_Basic_Data_Corrent.CurrentCell.RowIndex, false);
-					comboBox1.Left = r.Left;  //The left position of the combo box
-					comboBox1.Top = r.Top;    //The top of the combo box  
-					comboBox1.Width = r.Width; //The width of the combobox 
-					comboBox1.Height = r.Height;  //The height of the combo box
-					comboBox1.SelectedItem = DataGridView_Basic_Data_Corrent.CurrentCell.Value;
-					comboBox1.Visible = true;
-					if (Program.global_data.Language == 1)
-					{
-						comboBox1.Watermark = "Select Factory Mode state from the drop-down list on the right";
-					}
-					else
-					{
-						comboBox1.Watermark = "请在右侧下拉选择工厂模式状态";
-					}
-				}
-			}
-			catch
-			{
-
-			}
-		}
-		
-
 		/// <summary>
 		/// Both flags are set before the action and restored after it, with 200 ms waits on each
 		/// side.

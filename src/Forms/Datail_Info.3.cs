@@ -93,6 +93,9 @@ namespace BradaVex.Forms
             }
             // Subscribed in Load, so the handler is attached once per load of the page.
             DataGridView_Basic_Data_Corrent.CellClick += DataGridView_Basic_CellClick;
+            // The page is showing: refresh it from the received values for three ticks.
+            Timer_1000_Datail_Update_Enter_Times = 0;
+            Timer_1000_Datail_Update.Start();
         }
         private void DataGridView_Basic_CellClick(object sender, DataGridViewCellEventArgs e)
         {
@@ -701,7 +704,7 @@ namespace BradaVex.Forms
         /// </summary>
         private void PicGetUserBarcode_Click(object sender, EventArgs e)
         {
-            ShowBarCode(PicGetPackSnBarcode.Text, "用户SN");
+            ShowBarCode(txt_BarCode.Text, "用户SN");
         }
         /// <summary>
         /// 获取APN的二维码

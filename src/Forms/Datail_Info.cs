@@ -128,6 +128,10 @@ namespace BradaVex.Forms
             foreach (var item in dicBatteryModel) cb.Items.Add(item.Value);
             DataGridView_Basic_Data_Corrent.Rows[RowIndex].Cells[1].ValueType = typeof(DataGridViewComboBoxCell);
             DataGridView_Basic_Data_Corrent.Rows[RowIndex].Cells[1] = cb;
+            // Under Mono the cell indexer inserts instead of replacing, pushing the old value cell
+            // into the Set column and the buttons one column right; drop that old cell.
+            if (DataGridView_Basic_Data_Corrent.Rows[RowIndex].Cells.Count > DataGridView_Basic_Data_Corrent.ColumnCount)
+                DataGridView_Basic_Data_Corrent.Rows[RowIndex].Cells.RemoveAt(2);
         }
 
         /// <summary>
@@ -197,7 +201,6 @@ namespace BradaVex.Forms
                 DataGridViewContentAlignment.MiddleCenter; //单元格内文字居中
         }
 
-        private UIComboBox comboBox1 = new UIComboBox();
         private Thread thread = null;
         public bool isAutoUpdate = false;
 
@@ -270,20 +273,18 @@ namespace BradaVex.Forms
 
             DataGridView_Basic_Data_Corrent.Rows[1].Cells[1].Value = Program.bms_rev_basic_info.Cycle_Times.ToString();
 
-            // Until the pack reports a mode, row 2 shows the "not set" placeholder.
+            // Until the pack reports a mode, the factory-mode box shows the "not set" placeholder.
             if (Program.bms_rev_basic_info.Manufacturer_Mode == null)
             {
-                DataGridView_Basic_Data_Corrent.Rows[2].Cells[1].Value = Class.Language.SelectLanguage("D_暂未设置");
+                txt_FactoryMode.Text = Class.Language.SelectLanguage("D_暂未设置");
             }
             else
             {
-                DataGridView_Basic_Data_Corrent.Rows[2].Cells[1].Value = Program.bms_rev_basic_info.Manufacturer_Mode;
                 txt_FactoryMode.Text = Program.bms_rev_basic_info.Manufacturer_Mode;
             }
 
             if (Program.bms_rev_basic_info.PACK_SN == null)
             {
-                DataGridView_Basic_Data_Corrent.Rows[4].Cells[1].Value = Class.Language.SelectLanguage("D_暂未设置");
                 // The text box shows the placeholder text, not an empty string, while no serial
                 // has been received.
                 txt_PackSN.Text = Class.Language.SelectLanguage("D_暂未设置");
