@@ -8,36 +8,49 @@ using Xunit;
 
 namespace BradaVex.Tests
 {
-    /// <summary>The Detail page (Datail_Info) over RS485 against the pack stand-in.</summary>
+    /// <summary>The Detail page (Datail_Info) over RS485 and CAN against the pack stand-ins.</summary>
     public class DetailPageTests
     {
         private const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
-        /// <summary>Connects with the Detail page's poll list (4: cells, factory mode) and shows the page.</summary>
-        private static void WithPage(Action<SerialLink, Datail_Info> test)
+        private static string CopyValues()
         {
             string values = Path.GetTempFileName();
             File.Copy("../../../../../stubs/pack.values", values, true);
+            return values;
+        }
+
+        /// <summary>Connects with the Detail page's poll list (4: cells, factory mode) and shows the page.</summary>
+        private static void WithPage(Action<SerialLink, Datail_Info> test)
+        {
+            string values = CopyValues();
             using (var link = SerialLink.Start(values))
             {
                 link.Connect(4);
-                Assert.True(SerialLink.Until(() => Program.bms_rev_basic_info.BatCount == 16 && Program.bms_rev_basic_info.Manufacturer_Mode != null));
-                var page = new Datail_Info();
-                try
-                {
-                    page.Show();
-                    test(link, page);
-                }
-                finally
-                {
-                    page.Dispose();
-                    Datail_Info.Datail_Info_Obj = null;
-                }
+                OnPage(page => test(link, page));
             }
             File.Delete(values);
         }
 
-        private static void Press(Datail_Info page, string button) { ((Button)typeof(Datail_Info).GetField(button, Any).GetValue(page)).PerformClick(); }
+        /// <summary>Once the pack's cells and factory mode are in, shows the page for the test.</summary>
+        private static void OnPage(Action<Datail_Info> test)
+        {
+            Assert.True(SerialLink.Until(() => Program.bms_rev_basic_info.BatCount == 16 && Program.bms_rev_basic_info.Manufacturer_Mode != null));
+            var page = new Datail_Info();
+            try
+            {
+                page.Show();
+                test(page);
+            }
+            finally
+            {
+                page.Dispose();
+                Datail_Info.Datail_Info_Obj = null;
+                Array.Clear(Program.bms_rev_basic_info.BMS_Cell_Vol_Offset, 0, Program.bms_rev_basic_info.BMS_Cell_Vol_Offset.Length);
+            }
+        }
+
+        private static void Press(object owner, string button) { ((Button)owner.GetType().GetField(button, Any).GetValue(owner)).PerformClick(); }
 
         private static void Click(DataGridView grid, int column, int row)
         {
@@ -127,7 +140,51 @@ namespace BradaVex.Tests
             finally
             {
                 Program.isMasterMode = false;
-                Array.Clear(Program.bms_rev_basic_info.BMS_Cell_Vol_Offset, 0, Program.bms_rev_basic_info.BMS_Cell_Vol_Offset.Length);
+            }
+        }
+
+        [Fact]
+        public void OnCanUpdateAllSetReadAndCalibrationGoThroughThePack()
+        {
+            string values = CopyValues(), cwd = Directory.GetCurrentDirectory();
+            Environment.SetEnvironmentVariable("BMS_VALUES", values);
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            Program.isMasterMode = true;
+            var connect = new Connect();
+            try
+            {
+                connect.Show();
+                connect.combobox_Login_Style.SelectedIndex = 1; // CAN
+                ((ComboBox)typeof(Connect).GetField("combobox_Login_Equipment", Any).GetValue(connect)).SelectedIndex = 4;
+                Press(connect, "uibutton_Connect");
+                OnPage(page =>
+                {
+                    Press(page, "Button_Get_All_Info");
+                    Assert.True(SerialLink.Until(() => "240101".Equals(Row(page, 12)) && "100".Equals(Row(page, 3))));
+                    Assert.Equal(new object[] { "12", "100", "100" }, Enumerable.Range(1, 3).Select(r => Row(page, r)));
+                    Assert.Equal("787986662345", Row(page, 11));
+
+                    var grid = page.DataGridView_Basic_Data_Corrent;
+                    grid.Rows[1].Cells[1].Value = "345";
+                    Click(grid, 2, 1);
+                    grid.Rows[1].Cells[1].Value = null;
+                    Click(grid, 3, 1);
+                    Assert.True(SerialLink.Until(() => "345".Equals(Row(page, 1))));
+
+                    page.DataGridView_Cell_Corrent.Rows[0].Cells[2].Value = 3320;
+                    Click(page.DataGridView_Cell_Corrent, 4, 0);
+                    Assert.Equal(19, Program.bms_rev_basic_info.BMS_Cell_Vol_Offset[0]);
+                    Assert.True(SerialLink.Until(() => Program.bms_rev_basic_info.Cell_Vol[0] == 3320));
+                });
+            }
+            finally
+            {
+                if (Program.UsbCanDev != null) Press(connect, "uibutton_Connect");
+                connect.Close();
+                Directory.SetCurrentDirectory(cwd);
+                Environment.SetEnvironmentVariable("BMS_VALUES", null);
+                Program.isMasterMode = false;
+                File.Delete(values);
             }
         }
 
