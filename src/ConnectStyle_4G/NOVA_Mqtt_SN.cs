@@ -8,6 +8,8 @@ using BradaVex.Class;
 using Sunny.UI;
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Configuration;
 using System.Security.Policy;
 using System.Text;
 using System.Threading;
@@ -38,9 +40,35 @@ namespace BradaVex.ConnectStyle_4G
         private string sn = null;
         public string Remote_Factory_Status = null;
 
-        public NOVA_Mqtt_SN(string sn)
+        /// <summary>
+        /// The program's settings (App.config appSettings), read through this field so that a
+        /// test can put its own in their place.
+        /// </summary>
+        internal static NameValueCollection Settings = ConfigurationManager.AppSettings;
+
+        /// <summary>
+        /// The broker this link connects to.
+        /// </summary>
+        private readonly string server, userName, password;
+        private readonly int port;
+
+        /// <summary>
+        /// Hands the DTU replies that this class does not decode itself (the pages' reads and
+        /// writes) to the same decoder as on RS485.
+        /// </summary>
+        private readonly BMS_NOVA_LCD.CircularBuffer circularBuffer = new BMS_NOVA_LCD.CircularBuffer();
+
+        public NOVA_Mqtt_SN(string sn) : this(sn, Settings["MqttServer"], Convert.ToInt32(Settings["MqttPort"]), Settings["MqttUserName"], Settings["MqttPassword"])
+        {
+        }
+
+        protected NOVA_Mqtt_SN(string sn, string server, int port, string userName, string password)
         {
             this.sn = sn;
+            this.server = server;
+            this.port = port;
+            this.userName = userName;
+            this.password = password;
             Task.Run(async
             () =>
             {
@@ -71,11 +99,11 @@ namespace BradaVex.ConnectStyle_4G
                 string clientId = "SW_4G" + Convert.ToInt64(ts.TotalSeconds).ToString();
                 var options = new MqttClientTcpOptions
                 {
-                    Server = "broker.example",
-                    Port = 1883,
+                    Server = server,
+                    Port = port,
                     ClientId = clientId,
-                    UserName = "<MQTT_USERNAME>",
-                    Password = "<MQTT_PASSWORD>",
+                    UserName = userName,
+                    Password = password,
                     CleanSession = true,
                 };
                 await mqttClient.ConnectAsync(options);
@@ -89,7 +117,7 @@ namespace BradaVex.ConnectStyle_4G
 
 
 
-        public void MqttClient_Connected(object sender, EventArgs e)
+        public virtual void MqttClient_Connected(object sender, EventArgs e)
         {
             Console.Write("连接成功");
             MqttConnectFlag = true;
@@ -179,6 +207,10 @@ namespace BradaVex.ConnectStyle_4G
                         case "GET_POSITION":
                             Program.bms_rev_basic_info.Longitude = ob["Longitude"].ToString();
                             Program.bms_rev_basic_info.Latitude = ob["Latitude"].ToString();
+                            break;
+                        case "READ_EIP_PORT":
+                            Program.bms_rev_basic_info.Extern_IP = ob["IP"].ToString();
+                            Program.bms_rev_basic_info.Extern_Port = ob["PORT"].ToString();
                             break;
 
                         //**************** 4G模块基本信息 End
@@ -466,7 +498,15 @@ namespace BradaVex.ConnectStyle_4G
                         }
                         break;
 
-
+                    // The pages' reads and writes (NOVA_Mqtt.SendMqttData) are answered here too.
+                    default:
+                        byte[] frame = new byte[length];
+                        for (int i = 0; i < length; i++)
+                        {
+                            frame[i] = (byte)rev_data_hex[i];
+                        }
+                        circularBuffer.Write(frame);
+                        break;
 
                         #endregion
 
@@ -476,6 +516,15 @@ namespace BradaVex.ConnectStyle_4G
         }
 
 
+
+        /**************** 透传一帧BMS指令 ****************/
+        public void NOVA_Mqtt_Req_DTU(string hex)
+        {
+            string topic = "v1/" + sn + "/me/rpc/request";
+            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"" + hex + "\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            mqttClient.PublishAsync(new[] { message });
+        }
 
         public void MqttClient_Sub()
         {

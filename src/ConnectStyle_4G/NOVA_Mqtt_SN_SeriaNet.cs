@@ -83,12 +83,12 @@ namespace BradaVex.ConnectStyle_4G
 
                 var options = new MqttClientTcpOptions
                 {
-                    Server = "mqtt-broker.example",         //Mqtt 服务器地址
+                    Server = NOVA_Mqtt_SN.Settings["TboxMqttServer"],         //Mqtt 服务器地址
                     ClientId = uniqueId,         //每个连接到 Mqtt 服务器的 ClientId 必须唯一
-                    UserName = "<MQTT_USERNAME>",        //Mqtt 服务器的用户名
-                    Password = "<MQTT_PASSWORD>", //Mqtt 服务器的密码
+                    UserName = NOVA_Mqtt_SN.Settings["TboxMqttUserName"],        //Mqtt 服务器的用户名
+                    Password = NOVA_Mqtt_SN.Settings["TboxMqttPassword"], //Mqtt 服务器的密码
                     CleanSession = true,   //true：清除 Session。false：不清除 Session
-                    Port = 1883, //port
+                    Port = Convert.ToInt32(NOVA_Mqtt_SN.Settings["TboxMqttPort"]), //port
                 };
                 await mqttClient.ConnectAsync(options); //连接 Mqtt 服务器
             }

@@ -59,6 +59,7 @@ namespace BradaVex.Forms
     public readonly Sunny.UI.UICheckBox admin_UICheckBox = new Sunny.UI.UICheckBox();//管理员
     private readonly Sunny.UI.UILabel admin_UILabel = new Sunny.UI.UILabel();
     private readonly Sunny.UI.UIComboBox MqttGetB1Time = new Sunny.UI.UIComboBox();
+    private readonly Sunny.UI.UIButton uibutton_TboxTest = new Sunny.UI.UIButton();//打开TBOX测试窗口
     #endregion
 
     /// <summary>
@@ -275,6 +276,11 @@ namespace BradaVex.Forms
       combobox_Login_Style.Watermark = Language.SelectLanguage("C_请在右侧下拉选择通讯方式");
       combobox_Login_Style.Items.Add(Connect_Style[0]);
       combobox_Login_Style.Items.Add(Connect_Style[1]);
+      combobox_Login_Style.Items.Add(Connect_Style[2]);
+      combobox_Login_Style.Items.Add("TBOX");
+      uibutton_TboxTest.Dock = DockStyle.Top;
+      uibutton_TboxTest.Text = "TBOXInfoTest";
+      uibutton_TboxTest.Click += (s, e) => new TBOXInfoTest().Show();
       uibutton_Connect.Dock = DockStyle.Top;
       uibutton_Connect.Text = Language.SelectLanguage("C_连接");
       // table3 rows are used as follows: 0 admin checkbox, 1 link type, 2 device or SN, 3 baud
@@ -476,6 +482,7 @@ namespace BradaVex.Forms
       ClearControl(0, 2);
       ClearControl(0, 3);
       ClearControl(0, 4);
+      ClearControl(0, 6);
       admin_UICheckBox.Dock = DockStyle.Top;
       admin_UICheckBox.Anchor = AnchorStyles.None;
       admin_UICheckBox.Text = Language.SelectLanguage("C_是否为管理员");
@@ -584,6 +591,24 @@ namespace BradaVex.Forms
         table3.Controls.Add(MqttGetB1Time, 0, 3);
 
     }
+      else if (combobox_Login_Style.SelectedItem.ToString() == "TBOX")
+      {
+        // Rows 2-4: TBOX type, baud rate, TBOX SN; row 6: the TBOX test window's opener.
+        combobox_TBOX.Dock = DockStyle.Top;
+        combobox_TBOX.Items.Clear();
+        combobox_TBOX.Items.AddRange(Connect_TBOX);
+        combobox_TBOX.SelectedIndex = 0;
+        table3.Controls.Add(combobox_TBOX, 0, 2);
+        combobox_BaudRate.Dock = DockStyle.Top;
+        combobox_BaudRate.Items.Clear();
+        combobox_BaudRate.Items.AddRange(Connect_TBOXBaudRate);
+        combobox_BaudRate.SelectedIndex = 2; // 9600
+        table3.Controls.Add(combobox_BaudRate, 0, 3);
+        uitextbox_Tbox.Dock = DockStyle.Top;
+        uitextbox_Tbox.MaxLength = 12;
+        table3.Controls.Add(uitextbox_Tbox, 0, 4);
+        table3.Controls.Add(uibutton_TboxTest, 0, 6);
+      }
 
     }
     #endregion
@@ -937,6 +962,13 @@ namespace BradaVex.Forms
           }
           if ((combobox_TBOX.SelectedItem).ToString() == "485")
           {
+            // The SeriaNet header carries the device type (1：TBOX) and the baud rate, high byte first.
+            uint baudRate = uint.Parse(combobox_BaudRate.SelectedItem.ToString());
+            Program.MQTT_TO_485.ConnectType = 1;
+            Program.MQTT_TO_485.BaudRate[0] = (byte)(baudRate >> 24);
+            Program.MQTT_TO_485.BaudRate[1] = (byte)(baudRate >> 16);
+            Program.MQTT_TO_485.BaudRate[2] = (byte)(baudRate >> 8);
+            Program.MQTT_TO_485.BaudRate[3] = (byte)baudRate;
             Program.process_4g_data_SeriaNet.nova_mqtt = new ConnectStyle_4G.NOVA_Mqtt_SN_SeriaNet(this.uitextbox_Tbox.Text);
             Program.process_4g_data_SeriaNet.Open_4G_Send_Timer();
           }
