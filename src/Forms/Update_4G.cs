@@ -46,8 +46,8 @@ namespace BradaVex.Forms
         private static UIGroupBox Group(string titleKey, UITextBox[] boxes, UIProcessBar bar, params UIButton[] buttons)
         {
             string[] keys = { "F_服务器地址", "F_固件路径", "F_用户名", "F_密码" };
-            UIGroupBox group = new UIGroupBox { Text = Language.SelectLanguage(titleKey), Dock = DockStyle.Top, Height = 230 };
-            UITableLayoutPanel table = new UITableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 3, RowCount = 6 };
+            UIGroupBox group = new UIGroupBox { Text = Language.SelectLanguage(titleKey), Dock = DockStyle.Top, Height = 180 };
+            UITableLayoutPanel table = new UITableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 3, RowCount = 5 };
             table.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 140));
             table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
             table.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 140));

@@ -61,6 +61,7 @@ namespace BradaVex.Tests
             Program.bms_rev_basic_info = new BMS_Rev_Basic_Info();
             Program.MQTT_TO_485 = new MQTT_TO_485();
             Program.global_data.Upper_Connect_Style = 0;
+            Program.global_data.MqttGetB1TimeFlage = 0;
             Program.global_data.Upper_MQTT_4G_Send_Times = 0;
             Program.global_data.MQTT_4G_Update_All_Info = 0;
             Program.global_data.MQTT_4G_Update_Step = 0;
@@ -72,7 +73,7 @@ namespace BradaVex.Tests
         {
             var link = Program.process_4g_data_Sn;
             ConnectPage("BMS内置4G", "uitextbox_4G_SN", Sn);
-            Assert.True(Until(() => link.nova_mqtt.NOVA_Mqtt_Connect_Status()));
+            Connected(link.nova_mqtt.NOVA_Mqtt_Connect_Status);
             Tick(link.MQTT_4G_Send_Timer_Tick, 18); // one cycle with the module's data
             Assert.True(Until(() => Program.bms_rev_basic_info.BMS_SN == 787986662345 && Program.bms_rev_basic_info.Longitude != null));
             var info = Program.bms_rev_basic_info;
@@ -112,7 +113,7 @@ namespace BradaVex.Tests
         {
             var link = Program.process_4g_data_SeriaNet;
             ConnectPage("TBOX", "uitextbox_Tbox", Sn); // 485, 9600
-            Assert.True(Until(() => link.nova_mqtt.NOVA_Mqtt_Connect_Status()));
+            Connected(link.nova_mqtt.NOVA_Mqtt_Connect_Status);
             Assert.Equal("{\"Method\":\"DTU\",\"DATA\":\"4454110100002580", link.nova_mqtt.MqttMessage());
             Tick(link.MQTT_4G_Send_Timer_Tick, 8);
             Assert.True(Until(() => Program.bms_rev_basic_info.BMS_SN == 787986662345));
@@ -127,7 +128,7 @@ namespace BradaVex.Tests
         {
             var link = Program.process_4g_data_Sn;
             ConnectPage("BMS内置4G", "uitextbox_4G_SN", Sn);
-            Assert.True(Until(() => link.nova_mqtt.NOVA_Mqtt_Connect_Status()));
+            Connected(link.nova_mqtt.NOVA_Mqtt_Connect_Status);
             using (var update = new Update_4G())
             {
                 string[] typed = { "127.0.0.1", "/fw/4g.bin", "fw", "fw-test" };
@@ -160,6 +161,13 @@ namespace BradaVex.Tests
         private static void Click(Control control)
         {
             typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
+        }
+
+        /// <summary>Waits for the link; its subscription goes out just after its flag is set.</summary>
+        private static void Connected(Func<bool> status)
+        {
+            Assert.True(Until(status));
+            Thread.Sleep(200);
         }
 
         private static void Tick(EventHandler tick, int times)
