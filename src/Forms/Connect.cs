@@ -283,8 +283,8 @@ namespace BradaVex.Forms
       uibutton_TboxTest.Click += (s, e) => new TBOXInfoTest().Show();
       uibutton_Connect.Dock = DockStyle.Top;
       uibutton_Connect.Text = Language.SelectLanguage("C_连接");
-      // table3 rows are used as follows: 0 admin checkbox, 1 link type, 2 device or SN, 3 baud
-      // rate or interval, 4 checkout, 5 connect button.
+      // table3 rows are used as follows: 0 admin checkbox, 1 link type, 2 device, SN or TBOX type,
+      // 3 baud rate or interval, 4 checkout or TBOX SN, 5 connect button, 6 TBOX test window.
       table3.Controls.Add(uibutton_Connect, 0, 5);//位置
       uibutton_Connect.Click += UIbutton_Connect_Click;//UI连接按钮
       combobox_Login_Style.SelectedIndexChanged += Combobox_Login_Style_SelectedIndexChanged;
@@ -593,7 +593,6 @@ namespace BradaVex.Forms
     }
       else if (combobox_Login_Style.SelectedItem.ToString() == "TBOX")
       {
-        // Rows 2-4: TBOX type, baud rate, TBOX SN; row 6: the TBOX test window's opener.
         combobox_TBOX.Dock = DockStyle.Top;
         combobox_TBOX.Items.Clear();
         combobox_TBOX.Items.AddRange(Connect_TBOX);
