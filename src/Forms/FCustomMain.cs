@@ -77,6 +77,7 @@ namespace BradaVex.Forms
             TreeNode update = uiNavMenu1.Nodes.Add(Language.SelectLanguage("F_固件更新"));
             AddPage(update, "F_CAN通信更新", 3, () => new Form[] { new Firmware_Update_CAN() });
             AddPage(update, "F_485通信更新", 3, () => new Form[] { new Firmware_Update_RS485() });
+            AddPage(update, "F_4G通信更新", 3, () => new Form[] { new Update_4G() });
             AddPage(null, "F_4G通信信息", 2, () => new Form[] { new Fourth_Generation() });
             uiNavMenu1.ExpandAll();
 

@@ -1,8 +1,8 @@
 // Stand-in for Sunny.UI's UIPage, written from the program's callers: a Form that the main window
 // hosts as a page, with the tip and dialog helpers the program calls. A tip is a short-lived
 // message; a dialog is a modal message box. Both may be called from worker threads and on a page
-// that was never shown, so they run on the first open window's thread and are also written to
-// the console.
+// that was never shown, so a tip runs on the first open window's thread and a dialog on the
+// calling thread; both are also written to the console.
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -66,15 +66,7 @@ namespace Sunny.UI
         private static void Dialog(string kind, string title, string text, MessageBoxIcon icon)
         {
             Console.WriteLine("[" + kind + " dialog] " + title + " " + text);
-            Form host = Host();
-            if (host != null && host.InvokeRequired)
-            {
-                host.Invoke(new Action(() => MessageBox.Show(host, text, title, MessageBoxButtons.OK, icon)));
-            }
-            else
-            {
-                MessageBox.Show(text, title, MessageBoxButtons.OK, icon);
-            }
+            MessageBox.Show(text, title, MessageBoxButtons.OK, icon);
         }
     }
 }
