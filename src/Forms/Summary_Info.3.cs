@@ -36,6 +36,8 @@ namespace BradaVex.Forms
             UpadteAlarm();
 
             UpdateScrolling();
+            ScrollingText_RealTime.Text = ScrollingText_RightNow;
+            ScrollingText_RealTime.ForeColor = ScrollingText_Color;
         }
 
         // ------------------------- 报警数据更新 ---------------------------------------------
@@ -172,7 +174,7 @@ namespace BradaVex.Forms
             }
             if ((((Program.bms_rev_basic_info.Alarm_First >> 13) & 1) == 1) || (((Program.bms_rev_basic_info.Alarm_Second >> 13) & 1) == 1))
             {
-                Program.bms_rev_basic_info.Alarm_Type += "放电高温报警,"; // 13
+                Program.bms_rev_basic_info.Alarm_Type += "放电高温报警-"; // 13
             }
             if ((((Program.bms_rev_basic_info.Alarm_First >> 14) & 1) == 1) || (((Program.bms_rev_basic_info.Alarm_Second >> 14) & 1) == 1))
             {
@@ -456,13 +458,12 @@ namespace BradaVex.Forms
 
                 if (saveFileDialog1.ShowDialog() == DialogResult.OK)
                 {
-                    // FileName from SaveFileDialog is a full path, so it contains a backslash to
-                    // split at.
+                    // FileName from SaveFileDialog is a full path.
                     Program.realtime_save.localFilePath = saveFileDialog1.FileName.ToString();
                     // For example, C:\data\log.csv gives fileNameExt "log.csv" and FilePath
-                    // "C:\data".
-                    Program.realtime_save.fileNameExt = Program.realtime_save.localFilePath.Substring(Program.realtime_save.localFilePath.LastIndexOf("\\") + 1);
-                    Program.realtime_save.FilePath = Program.realtime_save.localFilePath.Substring(0, Program.realtime_save.localFilePath.LastIndexOf("\\"));
+                    // "C:\data" (/tmp/log.csv: "log.csv" and "/tmp").
+                    Program.realtime_save.fileNameExt = Path.GetFileName(Program.realtime_save.localFilePath);
+                    Program.realtime_save.FilePath = Path.GetDirectoryName(Program.realtime_save.localFilePath);
 
                     // The status flag is set before the recording thread starts. The next timer
                     // tick then shows the recording text.
@@ -577,8 +578,8 @@ namespace BradaVex.Forms
                 if (saveFileDialog1.ShowDialog() == DialogResult.OK)
                 {
                     Program.realtime_save.localFilePath = saveFileDialog1.FileName.ToString();
-                    Program.realtime_save.fileNameExt = Program.realtime_save.localFilePath.Substring(Program.realtime_save.localFilePath.LastIndexOf("\\") + 1);
-                    Program.realtime_save.FilePath = Program.realtime_save.localFilePath.Substring(0, Program.realtime_save.localFilePath.LastIndexOf("\\"));
+                    Program.realtime_save.fileNameExt = Path.GetFileName(Program.realtime_save.localFilePath);
+                    Program.realtime_save.FilePath = Path.GetDirectoryName(Program.realtime_save.localFilePath);
 
                     Program.global_data.RealTime_Save_Status = true;
                     // 启动实时线程

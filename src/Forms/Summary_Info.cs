@@ -251,6 +251,13 @@ namespace BradaVex.Forms
             {
                 alarmList[i].Text = Basic_Item_Alarm_CH[i];
             }
+
+            // The main window's recording checkbox toggles recording through this page, like the
+            // banner. Click, not CheckedChanged: the timer mirrors the state into Checked.
+            if (FCustomMain.fCustomMain != null)
+            {
+                FCustomMain.fCustomMain.uiCheckBox1.Click += uiCheckBox1_Click;
+            }
         }
 
         public void InitGridView_Cell_Vol()
