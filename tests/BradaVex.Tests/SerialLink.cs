@@ -40,7 +40,9 @@ namespace BradaVex.Tests
             string id = Process.GetCurrentProcess().Id + "_" + Interlocked.Increment(ref count);
             PortName = "/dev/ttyUSB_SIM" + id;
             simEnd = Path.Combine(Path.GetTempPath(), "bms_sim_" + id);
-            socat = Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=" + PortName + " pty,raw,echo=0,link=" + simEnd) { UseShellExecute = false });
+            // socat gets its own output pipes, so one left behind by a test run that died holds
+            // none of the run's.
+            socat = Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=" + PortName + " pty,raw,echo=0,link=" + simEnd) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
             if (!Until(() => File.Exists(PortName) && File.Exists(simEnd)))
                 throw new InvalidOperationException("socat made no pty pair");
             Pack = new Pack(new Values(valuesPath));
