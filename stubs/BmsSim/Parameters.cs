@@ -1,7 +1,7 @@
 // Stand-in for the BMS pack: its parameter table and the commands of the parameter pages.
 //   53 id / 54 id value    one parameter, values key par.<id> (an integer). Id 120 is the cell count
 //                          and skipped-cell mask (count | mask << 8); by default the count of `cells`.
-//   6E / 6F mode           factory mode, key factory_mode (0x89 on, 0x02 off)
+//   6F mode                sets the factory mode (key factory_mode, 0x89 on, 0x02 off; 6E reads it)
 //   55 sn                  BMS SN as the offset the protocol carries, key sn
 //   09 52 / 09 57 len text parameter version, key par_version: name(8) type(2) version(5) time(14)
 //   84 scope               restore defaults: what was written to the scope's parameters is
@@ -25,7 +25,6 @@ namespace BmsSim
                 return Reply(0x53, id, b[0], b[1], b[2], b[3], 0);
             };
             Handlers[0x54] = request => { Values.Set("par." + request[4], BitConverter.ToInt32(request, 5).ToString()); return Ack(0x54); };
-            Handlers[0x6E] = request => Reply(0x6E, (byte)Values.Int("factory_mode"), 0, 0, 0, 0, 0);
             Handlers[0x6F] = request => { Values.Set("factory_mode", request[4].ToString()); return Ack(0x6F); };
             Handlers[0x55] = request => { Values.Set("sn", BitConverter.ToUInt32(request, 4).ToString()); return Ack(0x55); };
             Handlers[0x09] = request =>
