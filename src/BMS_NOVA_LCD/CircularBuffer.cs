@@ -1075,7 +1075,7 @@ namespace BMS_NOVA_LCD
                                 }
 
                                 Program.bms_rev_basic_info.BmsParVersion = Encoding.ASCII.GetString(AllBmsVersion);
-                                Class.TaskUpdateControlStatus.UpdateUITextBox(Forms.ReadAllPar.readAllPar?.TxtParVersion, Program.bms_rev_basic_info.BmsParVersion);
+                                UpdateTextBoxValue(Forms.ReadAllPar.readAllPar?.TxtParVersion, Program.bms_rev_basic_info.BmsParVersion);
                                 Program.bms_rev_basic_info.IsAllGetBmsParVersion = true;
 
                                 break;

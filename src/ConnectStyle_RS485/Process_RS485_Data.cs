@@ -3245,7 +3245,8 @@ namespace BradaVex.ConnectStyle_RS485
             // own address in BMS_Arg_Set_1.
             for (int i = 60; i <= 102; i++)
             {
-                Protection_Parameter.protection_Parameter.processNumber++;
+                // The Alarm page reads this block too, with or without the Protection page.
+                if (Protection_Parameter.protection_Parameter != null) Protection_Parameter.protection_Parameter.processNumber++;
                 Console.WriteLine($"二级保护 {index++}");
                 cmd[0] = 0xCC;
                 cmd[1] = 0xDD;

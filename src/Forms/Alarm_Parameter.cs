@@ -441,7 +441,6 @@ namespace BradaVex.Forms
 			this.DataGridView_Alarm.AllowDrop = true;
 			dataGridViewCellStyle.BackColor = System.Drawing.Color.FromArgb(243, 249, 255);
 			this.DataGridView_Alarm.AlternatingRowsDefaultCellStyle = dataGridViewCellStyle;
-			this.DataGridView_Alarm.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
 			this.DataGridView_Alarm.AutoSizeRowsMode = System.Windows.Forms.DataGridViewAutoSizeRowsMode.AllCells;
 			this.DataGridView_Alarm.BackgroundColor = System.Drawing.Color.FromArgb(243, 249, 255);
 			this.DataGridView_Alarm.ClipboardCopyMode = System.Windows.Forms.DataGridViewClipboardCopyMode.EnableWithoutHeaderText;
@@ -457,6 +456,9 @@ namespace BradaVex.Forms
 			this.DataGridView_Alarm.ColumnHeadersHeight = 32;
 			this.DataGridView_Alarm.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.DisableResizing;
 			this.DataGridView_Alarm.Columns.AddRange(this.Column1, this.Column2, this.Column3, this.Column4);
+			// Set once the columns are in: Mono's grid sizes every column as each one is added and
+			// throws on the new-row's missing cells when this is already AllCells.
+			this.DataGridView_Alarm.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
 			dataGridViewCellStyle3.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
 			dataGridViewCellStyle3.BackColor = System.Drawing.Color.White;
 			dataGridViewCellStyle3.Font = new System.Drawing.Font("微软雅黑", 12f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);

@@ -283,6 +283,11 @@ namespace BradaVex.Forms
         /// </summary>
         public void initDicControl()
         {
+            // The rows are placed from pool threads: with both panels' handles made here, on the
+            // page's thread, every placing goes through BeginInvoke to it. Otherwise a row placed
+            // while the page is being shown gets its handle on the pool thread, and the decoders'
+            // Invoke on that row never returns.
+            IntPtr[] panelHandles = { uiFlowLayoutPanel1.Handle, uiFlowLayoutPanel2.Handle };
             //保护参数
             int flowWidth1 = uiFlowLayoutPanel2.ClientSize.Width / 2;
             // Both panels stack their rows top-down without wrapping, so each parameter takes one
