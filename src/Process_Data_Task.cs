@@ -138,7 +138,8 @@ namespace BradaVex
                     Class.TaskUpdateControlStatus.UpdateUILab(Forms.Historical_Data.historical_Data.uiLabel10, str);
                     break;
             }
-            Class.Save.WriteLog(Program.global_data.History_Data_Run_FilePath, str);
+            string filePath = ID == 0x763 ? Program.global_data.History_Data_Alarm_FilePath : Program.global_data.History_Data_Run_FilePath;
+            Class.Save.WriteLog(filePath, str);
             for (int i = 0; i < HistoryNum; i++)
             {
                 str = string.Empty;
@@ -158,7 +159,7 @@ namespace BradaVex
                         break;
                 }
                 str = ConvertBytesToAscii(HisValue);
-                Class.Save.WriteLog(Program.global_data.History_Data_Run_FilePath, str);
+                Class.Save.WriteLog(filePath, str);
 
             }
         }

@@ -190,9 +190,9 @@ namespace BradaVex
                     //打开文件，开始更新程序
                     if (updata_struct.File != null)
                         updata_struct.File.Close();
-                    // Any stream left open from an earlier run is closed first, since the file is
-                    // opened without a share mode.
-                    updata_struct.File = new FileStream(updata_struct.file, FileMode.Open);
+                    // Any stream left open from an earlier run is closed first. The file is only
+                    // read, so a read-only file opens too.
+                    updata_struct.File = new FileStream(updata_struct.file, FileMode.Open, FileAccess.Read);
                     //发送更新命令
                     Read_Empty_Buff();
                     // Size is sent as 1 KiB blocks, rounded up, high byte first. Example: 5000
@@ -287,11 +287,11 @@ namespace BradaVex
                     break;
                 case 5:
                     {
-                        Program.global_data.Upper_Update_Rate_CAN = 0;
                         // The end-of-update command is sent before the success dialog is shown and
-                        // the state is reset.
+                        // the state is reset; the progress stays at 100 while the dialog shows.
                         Process_CAN_Data.CAN_Send_8Data(0x7FF, 0, (byte)'N', (byte)'O', (byte)'V', (byte)'A', (byte)'O', (byte)'V', (byte)'E', (byte)'R');//发送完毕命令
                         Process_CAN_Data.uIPage.ShowSuccessDialog("成功提示", "恭喜您,固件更新成功!", UIStyle.Green, false);
+                        Program.global_data.Upper_Update_Rate_CAN = 0;
                         System.Threading.Thread.Sleep(10);
                         updata_struct.UpDataStatus = 0;
                         System.Threading.Thread.Sleep(10);

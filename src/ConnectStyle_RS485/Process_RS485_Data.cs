@@ -3091,11 +3091,10 @@ namespace BradaVex.ConnectStyle_RS485
                                 sendData[3 + ReadLength] = temp[0];
                                 sendData[4 + ReadLength] = temp[1];
                                 Program.global_data.FrameNumber += 1;
-                                // Progress is FrameNumber*100 divided by the number of full 1 KB
-                                // blocks. A 102400-byte file is 100 blocks, so block 50 shows 50%.
-                                // A file shorter than 1024 bytes divides by zero.
-                                Program.global_data.Upper_Update_Rate_RS485 = (Program.global_data.FrameNumber * 100) / ((int)Program.global_data.RS485_Updata_Firmware_Length / 1024);
                                 Program.global_data.fileStart += ReadLength;
+                                // Progress is the share of the file's bytes sent so far, so the
+                                // last block shows 100%.
+                                Program.global_data.Upper_Update_Rate_RS485 = (int)(Program.global_data.fileStart * 100L / Program.global_data.RS485_Updata_Firmware_Length);
                                 leftLength -= ReadLength;
                                 Thread.Sleep(50);
 

@@ -283,53 +283,52 @@ namespace BradaVex.Forms
         /// command. Groups with no case here send nothing.
         /// </summary>
         public void SetParValue(byte index) {
+            byte[] cmdbuff = ParValueFrame(index);
+            if (cmdbuff != null)
+                Program.RS485_comm.Write(cmdbuff, 0, cmdbuff.Length);
+        }
+
+        /// <summary>
+        /// The write frame for one group, or null for a group with no case; the 4G link sends the
+        /// same frame as hex.
+        /// </summary>
+        public byte[] ParValueFrame(byte index) {
             switch (index)
             {
                 case 0:
 
                     byte[] testBuff = new byte[1];
                     testBuff[0] = 0x22;
-                    byte[] cmdbuff=InitSetParBlock(0, testBuff);
-
-                    Program.RS485_comm.Write(cmdbuff, 0, cmdbuff.Length);
-                    break;
+                    return InitSetParBlock(0, testBuff);
                 case 120:
                     // Row 0's text is sent as ASCII. Characters outside ASCII become '?', and an
                     // empty value gives a frame with zero data length.
                     byte[] projectNumber = System.Text.Encoding.ASCII.GetBytes(fourth_Generation.showParValueControls[index][0].Value);
 
-                    byte[] projectNumberBuff = InitSetParBlock(index, projectNumber);
-                    Program.RS485_comm.Write(projectNumberBuff, 0, projectNumberBuff.Length);
-                    break;
+                    return InitSetParBlock(index, projectNumber);
                 case 121:
                     byte[] apnbuff = System.Text.Encoding.ASCII.GetBytes(fourth_Generation.showParValueControls[index][0].Value);
 
-                    byte[] apnbuffShow = InitSetParBlock(index, apnbuff);
-                    Program.RS485_comm.Write(apnbuffShow, 0, apnbuffShow.Length);
-                    break;
+                    return InitSetParBlock(index, apnbuff);
                 case 122:
                     //0启用状态 1端口号 2协议类型 3域名
-                    IntSetMqttOrTcp(index, 125);
-                    break;
+                    return IntSetMqttOrTcp(index, 125);
                 case 123:
-                    IntSetMqttOrTcp(index, 125);
-                    break;
+                    return IntSetMqttOrTcp(index, 125);
                 case 124:
-                    IntSetMqttOrTcp(index, 125);
-                    break;
+                    return IntSetMqttOrTcp(index, 125);
                 case 125:
-                    IntSetMqttOrTcp(index, 4);
-                    break;
+                    return IntSetMqttOrTcp(index, 4);
                 case 126:
-                    IntSetMqttOrTcp(index,4);
-                    break;
+                    return IntSetMqttOrTcp(index,4);
 
             }
+            return null;
         }
 
         //0启用状态 1端口号 2协议类型 3域名
 
-        void IntSetMqttOrTcp(byte datagroup,int cmdlen) {
+        byte[] IntSetMqttOrTcp(byte datagroup,int cmdlen) {
             // Row 1 holds the port and is parsed as an int. A value that is not numeric throws
             // here, and no frame is sent.
             int Length4GParValue =System.Convert.ToInt32( fourth_Generation.showParValueControls[datagroup][1].Value);
@@ -356,9 +355,7 @@ namespace BradaVex.Forms
 
 
 
-            byte[] cmdbuff = InitSetParBlock(datagroup, cmd);
-
-            Program.RS485_comm.Write(cmdbuff, 0, cmdbuff.Length);
+            return InitSetParBlock(datagroup, cmd);
         
         }
         //封帧函数
@@ -421,7 +418,9 @@ namespace BradaVex.Forms
                     break;
                 case 3:
                     // Handle bypass mode connection
-                    NOVA_Mqtt.SendMqttData(Process_RS485_Data.Process_Read_4G_Info(groupId));
+                    byte[] frame = ParValueFrame(groupId);
+                    if (frame != null)
+                        NOVA_Mqtt.SendMqttData(BitConverter.ToString(frame).Replace("-", ""));
                     break;
             }
         }

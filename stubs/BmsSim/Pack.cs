@@ -16,6 +16,13 @@ namespace BmsSim
         /// <summary>The request's command byte → the reply (null: no reply).</summary>
         public readonly Dictionary<byte, Func<byte[], byte[]>> Handlers = new Dictionary<byte, Func<byte[], byte[]>>();
 
+        /// <summary>While set, takes the received bytes in place of the request framing (for an
+        /// exchange that is not CC DD framed), removing what it has used.</summary>
+        public Action<List<byte>> Raw;
+
+        /// <summary>Sends bytes to the program; set by the serving loop.</summary>
+        public Action<byte[]> Send;
+
         public Pack(Values values)
         {
             Values = values;

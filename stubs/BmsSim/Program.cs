@@ -29,15 +29,21 @@ namespace BmsSim
             var stream = new List<byte>();
             var buffer = new byte[4096];
             int n;
+            pack.Send = bytes => { lock (port) { port.Write(bytes, 0, bytes.Length); port.Flush(); } };
             while ((n = port.Read(buffer, 0, buffer.Length)) > 0)
             {
                 for (int i = 0; i < n; i++) stream.Add(buffer[i]);
+                Action<List<byte>> raw = pack.Raw;
+                if (raw != null)
+                {
+                    raw(stream);
+                    continue;
+                }
                 foreach (byte[] request in Pack.Frames(stream))
                 {
                     byte[] reply = pack.Answer(request);
                     if (reply == null) continue;
-                    port.Write(reply, 0, reply.Length);
-                    port.Flush();
+                    pack.Send(reply);
                 }
             }
         }
