@@ -31,13 +31,16 @@ namespace BmsSim
         {
             lock (image)
             {
+                // Only while the pack is served.
+                Action<byte[]> send = Send;
+                if (send == null) return;
                 if (Raw == null && Values.Get("boot") == "1")
                 {
                     image.Clear();
                     nextBlock = 0;
                     Raw = BootReceive;
                 }
-                if (Raw != null && nextBlock == 0 && Send != null) Send(new byte[] { (byte)'C' });
+                if (Raw != null && nextBlock == 0) send(new byte[] { (byte)'C' });
             }
         }
 

@@ -30,21 +30,28 @@ namespace BmsSim
             var buffer = new byte[4096];
             int n;
             pack.Send = bytes => { lock (port) { port.Write(bytes, 0, bytes.Length); port.Flush(); } };
-            while ((n = port.Read(buffer, 0, buffer.Length)) > 0)
+            try
             {
-                for (int i = 0; i < n; i++) stream.Add(buffer[i]);
-                Action<List<byte>> raw = pack.Raw;
-                if (raw != null)
+                while ((n = port.Read(buffer, 0, buffer.Length)) > 0)
                 {
-                    raw(stream);
-                    continue;
+                    for (int i = 0; i < n; i++) stream.Add(buffer[i]);
+                    Action<List<byte>> raw = pack.Raw;
+                    if (raw != null)
+                    {
+                        raw(stream);
+                        continue;
+                    }
+                    foreach (byte[] request in Pack.Frames(stream))
+                    {
+                        byte[] reply = pack.Answer(request);
+                        if (reply == null) continue;
+                        pack.Send(reply);
+                    }
                 }
-                foreach (byte[] request in Pack.Frames(stream))
-                {
-                    byte[] reply = pack.Answer(request);
-                    if (reply == null) continue;
-                    pack.Send(reply);
-                }
+            }
+            finally
+            {
+                pack.Send = null;
             }
         }
 

@@ -1,0 +1,48 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using BradaVex.Class;
+using BradaVex.Forms;
+using Xunit;
+
+namespace BradaVex.Tests
+{
+    public class HistoryTests
+    {
+        /// <summary>Whether a tip with this text is open (UIPage's tips are forms named UITip).</summary>
+        internal static bool TipShown(string text)
+        {
+            return Application.OpenForms.Cast<Form>().Any(f => f.Name == "UITip" && f.Controls[0].Text == text);
+        }
+
+        [Fact]
+        public void Rs485RunAndAlarmHistoryGoToTheirFiles()
+        {
+            string values = Path.GetTempFileName();
+            File.Copy("../../../../../stubs/pack.values", values, true);
+            using (var link = SerialLink.Start(values))
+            using (var page = new Historical_Data())
+            {
+                page.Show();
+                link.Connect(3);
+                page.BtnRunData.PerformClick();
+                Assert.True(SerialLink.Until(() => TipShown(Language.SelectLanguage("H_恭喜您,历史运行数据读取成功，数据已保存在程序运行路径下的 Record文件夹下，请您查看")), 20000));
+                page.BtnAlarmData.PerformClick();
+                Assert.True(SerialLink.Until(() => TipShown(Language.SelectLanguage("H_恭喜您,历史报警数据读取成功，数据已保存在程序运行路径下的 Record文件夹下，请您查看")), 20000));
+
+                string[] run = File.ReadAllLines(Program.global_data.History_Data_Run_FilePath);
+                Assert.Equal(new[] { "Time,Voltage(V),Current(A),SOC(%)", "2026-01-01 08:00:00,52.3,1.25,87", "2026-01-01 09:00:00,52.5,1.20,90", "2026-01-01 10:00:00,52.8,0.00,93" }, run);
+                string[] alarm = File.ReadAllLines(Program.global_data.History_Data_Alarm_FilePath);
+                Assert.Equal(4, alarm.Length);
+                Assert.Equal("2026-01-01 10:30:00,SOC Low", alarm[3]);
+                Assert.Equal(100, page.uiProcessBar1.Value);
+                Assert.Equal(100, page.uiProcessBar2.Value);
+                Assert.True(SerialLink.Until(() => Program.global_data._485isSend));
+                File.Delete(Program.global_data.History_Data_Run_FilePath);
+                File.Delete(Program.global_data.History_Data_Alarm_FilePath);
+            }
+            Historical_Data.historical_Data = null;
+            File.Delete(values);
+        }
+    }
+}
