@@ -44,8 +44,10 @@ namespace BradaVex.ConnectStyle_CAN
             CAN_Send_Array[7] = Data7;
 
             // The frame is queued with a fixed length of 8, so callers must supply all eight data
-            // bytes.
+            // bytes. The queue is written at once: its reading loops (CAN_Recv_Thread and the
+            // receive timer) are not started.
             Program.syncUpdate.frameWrite.Add(new CANFrame(CAN_id, CAN_ide, 8, CAN_Send_Array));
+            Program.syncUpdate.WriteCAN();
 
         }
 
