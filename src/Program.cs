@@ -62,13 +62,18 @@ namespace BradaVex
             // Language is set before the main window is constructed, so it is already known when
             // that window's constructor runs.
             Language_Check();
+            log4net.Config.XmlConfigurator.ConfigureAndWatch(new System.IO.FileInfo("log4net.config"));
             // Both calls must come before any window is created, or
             // SetCompatibleTextRenderingDefault throws.
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
 
-
-            Application.Run(new FCustomMain());
+            // Checks the update server in the background once the main window is up (Process_Update
+            // ends at once when isShowNova is false). Not earlier: under Mono, forms built on two
+            // threads at once can crash libgdiplus, and the check builds some on its thread.
+            FCustomMain main = new FCustomMain();
+            main.Shown += (s, e) => update_self.Process_Update_Winform_Thread();
+            Application.Run(main);
         }
 
         private static void Language_Check()
