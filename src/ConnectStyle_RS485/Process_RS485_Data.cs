@@ -3244,7 +3244,8 @@ namespace BradaVex.ConnectStyle_RS485
             // own address in BMS_Arg_Set_1.
             for (int i = 60; i <= 102; i++)
             {
-                Protection_Parameter.protection_Parameter.processNumber++;
+                // The Alarm page reads this block too, with or without the Protection page.
+                if (Protection_Parameter.protection_Parameter != null) Protection_Parameter.protection_Parameter.processNumber++;
                 Console.WriteLine($"二级保护 {index++}");
                 cmd[0] = 0xCC;
                 cmd[1] = 0xDD;
@@ -3321,7 +3322,7 @@ namespace BradaVex.ConnectStyle_RS485
             byte[] temp_1 = new byte[10];
             // Sends the stored value for the selected address as 4 little-endian bytes. The
             // address is then reset to 0, so each request sends one parameter.
-            temp_1 = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
+            temp_1 = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
             byte[] cmd = new byte[200];
 
             cmd[0] = 0xCC;
@@ -3361,7 +3362,7 @@ namespace BradaVex.ConnectStyle_RS485
         private static void Process_Set_SecondAlarm_Param()
         {
             byte[] temp_1 = new byte[4];
-            temp_1 = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
+            temp_1 = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
 
             byte[] cmd = new byte[200];
             cmd[0] = 0xCC;
@@ -3435,7 +3436,7 @@ namespace BradaVex.ConnectStyle_RS485
             byte[] temp_1 = new byte[10];
             // Same exchange as the second-alarm write. The address and value come from the same
             // shared fields and are cleared afterward.
-            temp_1 = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
+            temp_1 = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
             byte[] cmd = new byte[200];
 
             cmd[0] = 0xCC;

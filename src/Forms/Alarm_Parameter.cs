@@ -235,7 +235,17 @@ namespace BradaVex.Forms
 			switch (Program.global_data.Upper_Connect_Style)
 			{
 			case 1:
-				Program.global_data.CAN_Data_Set_Item = CAN_Set_Item.Read_SecondAlarm_Param;
+				// Nothing sends the CAN request items, so the reads go out directly, 50 ms apart, as on
+				// Protection_Parameter; the live decoder stores each 0x661 reply in BMS_Arg_Set_1.
+				System.Threading.Tasks.Task.Run(() =>
+				{
+					for (int i = 60; i <= 102; i++)
+					{
+						Process_Data_Task.CanSendData(0x761, new byte[] { 0x4E, 0x56, (byte)i, 0, 0, 0, 0 });
+						System.Threading.Thread.Sleep(50);
+					}
+					Program.rs485_set_value.isStartShowData = true;
+				});
 				break;
 			case 2:
 				Program.global_data.RS485_Data_Set_Item = RS485_Set_Item.Read_SecondAlarm_Param;
@@ -327,7 +337,8 @@ namespace BradaVex.Forms
 			switch (Program.global_data.Upper_Connect_Style)
 			{
 			case 1:
-				Program.global_data.RS485_Data_Set_Item = RS485_Set_Item.Set_SecondAlarm_Param;
+				byte[] value = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[60 + e.RowIndex]);
+				Process_Data_Task.CanSendData(0x760, new byte[] { 0x56, (byte)(60 + e.RowIndex), 0x04, value[0], value[1], value[2], value[3] });
 				break;
 			case 2:
 				Program.global_data.RS485_Data_Set_Item = RS485_Set_Item.Set_SecondAlarm_Param;
@@ -430,7 +441,6 @@ namespace BradaVex.Forms
 			this.DataGridView_Alarm.AllowDrop = true;
 			dataGridViewCellStyle.BackColor = System.Drawing.Color.FromArgb(243, 249, 255);
 			this.DataGridView_Alarm.AlternatingRowsDefaultCellStyle = dataGridViewCellStyle;
-			this.DataGridView_Alarm.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
 			this.DataGridView_Alarm.AutoSizeRowsMode = System.Windows.Forms.DataGridViewAutoSizeRowsMode.AllCells;
 			this.DataGridView_Alarm.BackgroundColor = System.Drawing.Color.FromArgb(243, 249, 255);
 			this.DataGridView_Alarm.ClipboardCopyMode = System.Windows.Forms.DataGridViewClipboardCopyMode.EnableWithoutHeaderText;
@@ -446,6 +456,9 @@ namespace BradaVex.Forms
 			this.DataGridView_Alarm.ColumnHeadersHeight = 32;
 			this.DataGridView_Alarm.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.DisableResizing;
 			this.DataGridView_Alarm.Columns.AddRange(this.Column1, this.Column2, this.Column3, this.Column4);
+			// Set once the columns are in: Mono's grid sizes every column as each one is added and
+			// throws on the new-row's missing cells when this is already AllCells.
+			this.DataGridView_Alarm.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
 			dataGridViewCellStyle3.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
 			dataGridViewCellStyle3.BackColor = System.Drawing.Color.White;
 			dataGridViewCellStyle3.Font = new System.Drawing.Font("微软雅黑", 12f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);

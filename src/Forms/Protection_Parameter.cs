@@ -283,6 +283,11 @@ namespace BradaVex.Forms
         /// </summary>
         public void initDicControl()
         {
+            // The rows are placed from pool threads: with both panels' handles made here, on the
+            // page's thread, every placing goes through BeginInvoke to it. Otherwise a row placed
+            // while the page is being shown gets its handle on the pool thread, and the decoders'
+            // Invoke on that row never returns.
+            IntPtr[] panelHandles = { uiFlowLayoutPanel1.Handle, uiFlowLayoutPanel2.Handle };
             //保护参数
             int flowWidth1 = uiFlowLayoutPanel2.ClientSize.Width / 2;
             // Both panels stack their rows top-down without wrapping, so each parameter takes one
@@ -958,7 +963,7 @@ namespace BradaVex.Forms
                         case 1:
                             // The int is split in the machine's byte order, which is little-endian
                             // on Windows, as in the CAN set frames above.
-                            var old1 = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
+                            var old1 = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
                             byte[] ArrayX = { 0x56, (byte)Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command, 0x04, old1[0], old1[1], old1[2], old1[3]
                                         };
                             Process_Data_Task.CanSendData(0x760, ArrayX);
