@@ -29,16 +29,29 @@ namespace BmsSim
             var stream = new List<byte>();
             var buffer = new byte[4096];
             int n;
-            while ((n = port.Read(buffer, 0, buffer.Length)) > 0)
+            pack.Send = bytes => { lock (port) { port.Write(bytes, 0, bytes.Length); port.Flush(); } };
+            try
             {
-                for (int i = 0; i < n; i++) stream.Add(buffer[i]);
-                foreach (byte[] request in Pack.Frames(stream))
+                while ((n = port.Read(buffer, 0, buffer.Length)) > 0)
                 {
-                    byte[] reply = pack.Answer(request);
-                    if (reply == null) continue;
-                    port.Write(reply, 0, reply.Length);
-                    port.Flush();
+                    for (int i = 0; i < n; i++) stream.Add(buffer[i]);
+                    Action<List<byte>> raw = pack.Raw;
+                    if (raw != null)
+                    {
+                        raw(stream);
+                        continue;
+                    }
+                    foreach (byte[] request in Pack.Frames(stream))
+                    {
+                        byte[] reply = pack.Answer(request);
+                        if (reply == null) continue;
+                        pack.Send(reply);
+                    }
                 }
+            }
+            finally
+            {
+                pack.Send = null;
             }
         }
 
