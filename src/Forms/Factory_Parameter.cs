@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
@@ -1319,12 +1320,11 @@ namespace BradaVex.Forms
         {
             int Width = uiFlowLayoutPanel1.ClientSize.Width - 40;
 
-            foreach (var item in Factory_ParameterControls)
+            // The rows already placed on the panel: the dictionary is still being filled from a
+            // pool thread while the page first lays out.
+            foreach (var item in uiFlowLayoutPanel1.Controls.OfType<UserControlFactory_Parameter>())
             {
-                Task.Run(() =>
-                {
-                    UpdateSize(item.Value, Width);
-                });
+                UpdateSize(item, Width);
             }
         }
 
@@ -1332,12 +1332,11 @@ namespace BradaVex.Forms
         {
             int Width = uiFlowLayoutPanel2.ClientSize.Width - 40;
 
-            foreach (var item in Factory_ParameterBaseControls)
+            // The rows already placed on the panel: the dictionary is still being filled from a
+            // pool thread while the page first lays out.
+            foreach (var item in uiFlowLayoutPanel2.Controls.OfType<UserControlFactory_Parameter>())
             {
-                Task.Run(() =>
-                {
-                    UpdateSize(item.Value, Width);
-                });
+                UpdateSize(item, Width);
             }
         }
 

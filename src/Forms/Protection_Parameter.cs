@@ -273,8 +273,8 @@ namespace BradaVex.Forms
             return new ShowParValueControl(parObject.Id, parObject.Offset, parName, parObject.Units, Language.SelectLanguage("D_读取"), Language.SelectLanguage("D_设置"), parObject.UseUnit);
         }
         /// <summary>
-        /// Keyed by parameter Id. Filled from worker threads in initDicControl and read by the
-        /// SizeChanged handlers, so a resize during start-up can see a partly filled dictionary.
+        /// Keyed by parameter Id. Filled from worker threads in initDicControl, so it can be partly
+        /// filled while the page starts.
         /// </summary>
         public Dictionary<byte, ShowParValueControl> 保护Controls = new Dictionary<byte, ShowParValueControl>();
         public Dictionary<byte, ShowParValueControl> 报警Controls = new Dictionary<byte, ShowParValueControl>();
@@ -1101,20 +1101,20 @@ namespace BradaVex.Forms
         {
             // The 40 px margin leaves room for the vertical scroll bar and padding.
             int flowWidth1 = uiFlowLayoutPanel1.ClientSize.Width - 40;
-            foreach (var item in 保护Controls)
+            // The rows already placed on the panel, resized here on the UI thread: the dictionary
+            // is still being filled from a pool thread while the page first lays out.
+            foreach (var item in uiFlowLayoutPanel1.Controls.OfType<ShowParValueControl>())
             {
-                // Each resize is queued from a pool thread and applied on the UI thread through
-                // Invoke.
-                Task.Run(() => UpdateSize(item.Value, flowWidth1));
+                UpdateSize(item, flowWidth1);
             }
 
         }
         private void uiFlowLayoutPanel2_SizeChanged(object sender, EventArgs e)
         {
             int flowWidth2 = uiFlowLayoutPanel2.ClientSize.Width - 40;
-            foreach (var item in 报警Controls)
+            foreach (var item in uiFlowLayoutPanel2.Controls.OfType<ShowParValueControl>())
             {
-                Task.Run(() => UpdateSize(item.Value, flowWidth2));
+                UpdateSize(item, flowWidth2);
             }
         }
 

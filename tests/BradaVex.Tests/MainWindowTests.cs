@@ -35,6 +35,8 @@ namespace BradaVex.Tests
                 foreach (var entry in expected)
                 {
                     main.ShowPage(nodes[entry.Key]);
+                    // As between a user's clicks, the window's messages run (rows placed from pool threads).
+                    SerialLink.Until(() => false, 300);
                     Control view = main.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).Single(c => c.Visible && c is TableLayoutPanel);
                     Assert.Equal(entry.Value.pages, view.Controls.Cast<Control>().Select(c => c.GetType()));
                     Assert.Same(entry.Value.poll, Rs485Datalist.Rs485Data);
