@@ -109,6 +109,13 @@ namespace Sunny.UI
     public class UIProcessBar : ProgressBar
     {
         public Rectangle ZoomScaleRect { get; set; }
+
+        /// <summary>The bar's value, held between Minimum and Maximum.</summary>
+        public new int Value
+        {
+            get { return base.Value; }
+            set { base.Value = System.Math.Max(Minimum, System.Math.Min(Maximum, value)); }
+        }
     }
 
     public class UIDataGridView : DataGridView
