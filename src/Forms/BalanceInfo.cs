@@ -18,7 +18,7 @@ namespace BradaVex.Forms
         {
             balanceInfo = this;
             Text = Language.SelectLanguage("SC_均衡");
-            TableLayoutPanel table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, AutoScroll = true };
+            TableLayoutPanel table = new TableLayoutPanel { Dock = DockStyle.Top, AutoSize = true, ColumnCount = 2 };
             Controls.Add(table);
             Txt均衡状态 = AddRow(table, "均衡状态");
             Txt设备ID = AddRow(table, "设备ID");

@@ -1312,19 +1312,19 @@ namespace BradaVex.Forms
         }
 
         /// <summary>
-        /// Rows are resized to the panel width minus 40 pixels. Each resize is queued on the thread
-        /// pool and marshals back through Invoke, so the order in which rows are applied is not
-        /// fixed.
+        /// Rows are resized to the panel width minus 40 pixels, here on the UI thread.
         /// </summary>
         private void uiFlowLayoutPanel1_SizeChanged(object sender, EventArgs e)
         {
             int Width = uiFlowLayoutPanel1.ClientSize.Width - 40;
 
             // The rows already placed on the panel: the dictionary is still being filled from a
-            // pool thread while the page first lays out.
+            // pool thread while the page first lays out. The rows are built on that thread, so
+            // under Mono their InvokeRequired stays true, and UpdateSize's Invoke from here would
+            // wait on this same thread.
             foreach (var item in uiFlowLayoutPanel1.Controls.OfType<UserControlFactory_Parameter>())
             {
-                UpdateSize(item, Width);
+                item.Width = Width;
             }
         }
 
@@ -1336,7 +1336,7 @@ namespace BradaVex.Forms
             // pool thread while the page first lays out.
             foreach (var item in uiFlowLayoutPanel2.Controls.OfType<UserControlFactory_Parameter>())
             {
-                UpdateSize(item, Width);
+                item.Width = Width;
             }
         }
 

@@ -1105,7 +1105,7 @@ namespace BradaVex.Forms
             // is still being filled from a pool thread while the page first lays out.
             foreach (var item in uiFlowLayoutPanel1.Controls.OfType<ShowParValueControl>())
             {
-                UpdateSize(item, flowWidth1);
+                item.Width = flowWidth1;
             }
 
         }
@@ -1114,7 +1114,7 @@ namespace BradaVex.Forms
             int flowWidth2 = uiFlowLayoutPanel2.ClientSize.Width - 40;
             foreach (var item in uiFlowLayoutPanel2.Controls.OfType<ShowParValueControl>())
             {
-                UpdateSize(item, flowWidth2);
+                item.Width = flowWidth2;
             }
         }
 

@@ -238,7 +238,7 @@ namespace BradaVex.Forms
             this.Column7.Name = "Column7";
             this.dataGridViewTextBoxColumn3.Name = "dataGridViewTextBoxColumn3";
             this.dataGridViewTextBoxColumn4.Name = "dataGridViewTextBoxColumn4";
-            this.DataGridView_Basic_Info.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+            this.DataGridView_Basic_Info.ColumnHeadersVisible = false;
             this.DataGridView_Basic_Info.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
             this.dataGridViewTextBoxColumn1, this.dataGridViewTextBoxColumn2, this.Column3, this.Column4, this.Column5, this.Column6});
             this.DataGridView_Basic_Info.Name = "DataGridView_Basic_Info";
