@@ -180,8 +180,8 @@ namespace BradaVex.ConnectStyle_4G
                             {
                                 Program.bms_rev_basic_info.FourGeneration_SN = ob["SN_4G"].ToString();
                                 Program.bms_rev_basic_info.BMS_SN = Convert.ToUInt64(ob["SN_BMS"].ToString());
-                                Program.bms_rev_basic_info.SIM_IMEI = ob["SIM_IMEI"].ToString();
-                                Program.bms_rev_basic_info.SIM_CCID = ob["SIM_CCID"].ToString();
+                                Program.bms_rev_basic_info.IMEI = ob["SIM_IMEI"].ToString();
+                                Program.bms_rev_basic_info.ICCID = ob["SIM_CCID"].ToString();
                                 Program.bms_rev_basic_info.PACK_SN = ob["PACK_SN"].ToString();
                             }
                             catch
@@ -197,7 +197,7 @@ namespace BradaVex.ConnectStyle_4G
                             Program.bms_rev_basic_info.FourGeneration_Tpye_Mode = ob["TYPE_4G_MODULE"].ToString();
                             break;
                         case "GET_RSSI":
-                            Program.bms_rev_basic_info.FourGeneration_RSSI = ob["Rssi"].ToString();
+                            Program.bms_rev_basic_info._4GCommunicationSignalStrength = ob["Rssi"].ToString();
                             if (ob["Satellites_num"].ToString() != null)
                             {
                                 Program.bms_rev_basic_info._4GNumber = ob["Satellites_num"].ToString();// 4G模块连接的卫星数量

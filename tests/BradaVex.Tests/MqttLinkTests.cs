@@ -78,7 +78,7 @@ namespace BradaVex.Tests
             Assert.True(Until(() => Program.bms_rev_basic_info.BMS_SN == 787986662345 && Program.bms_rev_basic_info.Longitude != null));
             var info = Program.bms_rev_basic_info;
             Assert.Equal(new object[] { 52.3, 1.25, 87, 3320, 28, Imei, "89860000000000000001", "23", "113.9470", "V1.0.3" },
-                new object[] { Math.Round(info.TotalVol, 2), Math.Round(info.TotalCur, 2), info.SOC, info.Cell_Vol[15], info.Temp_Tot[3], info.SIM_IMEI, info.SIM_CCID, info.FourGeneration_RSSI, info.Longitude, info.FourGeneration_SwVersion });
+                new object[] { Math.Round(info.TotalVol, 2), Math.Round(info.TotalCur, 2), info.SOC, info.Cell_Vol[15], info.Temp_Tot[3], info.IMEI, info.ICCID, info._4GCommunicationSignalStrength, info.Longitude, info.FourGeneration_SwVersion });
             // A page's read goes over the SN link too, its reply decoded as on RS485.
             NOVA_Mqtt.SendMqttData(Process_RS485_Data.Process_Read_CycleTimes());
             Assert.True(Until(() => Program.bms_rev_basic_info.Cycle_Times == 12));
