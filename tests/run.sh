@@ -12,15 +12,13 @@ gcc -shared -fPIC -o "$out/ptyshim.so" stubs/ptyshim/ptyshim.c -ldl
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 rm -f "$out"/results-*.xml
 if [ $# -gt 0 ]; then runs=("$*"); else runs=($(ls tests/BradaVex.Tests/*Tests.cs | xargs -n1 basename | sed 's/\.cs$//; s/^/-class=BradaVex.Tests./')); fi
-export out runner
 status=0
-xvfb-run -a -s "-screen 0 1280x1024x24" bash -c '
-  status=0; n=0
-  for run in "$@"; do
-    n=$((n + 1))
-    env LD_PRELOAD="$PWD/$out/ptyshim.so" timeout 600 mono "$runner" "$out/BradaVex.Tests.dll" ${run/=/ } -parallel none -noshadow -xml "$out/results-$n.xml" || status=1
-  done
-  exit $status' runs "${runs[@]}" || status=$?
+n=0
+for run in "${runs[@]}"; do
+  n=$((n + 1))
+  # A display of its own for each process.
+  xvfb-run -a -s "-screen 0 1280x1024x24" env LD_PRELOAD="$PWD/$out/ptyshim.so" timeout 600 mono "$runner" "$out/BradaVex.Tests.dll" ${run/=/ } -parallel none -noshadow -xml "$out/results-$n.xml" || status=1
+done
 python3 - "$out" "${#runs[@]}" <<'PY'
 import sys, os, xml.etree.ElementTree as ET
 passed = failed = skipped = 0
