@@ -55,7 +55,7 @@ namespace BradaVex.Forms
             uiNavMenu1.Dock = DockStyle.Left;
             uiNavMenu1.Width = 200;
             uiNavMenu1.HideSelection = false;
-            uiNavMenu1.Font = new Font(Font.FontFamily, 11f);
+            uiNavMenu1.Font = new Font(Font.Name, 11f);
             uiPanelPage.Dock = DockStyle.Fill;
 
             Controls.Add(uiPanelPage);

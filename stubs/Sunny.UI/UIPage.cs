@@ -54,7 +54,7 @@ namespace Sunny.UI
                     AutoSizeMode = AutoSizeMode.GrowAndShrink,
                     Name = "UITip",
                 };
-                tip.Controls.Add(new Label { Text = text, AutoSize = true, ForeColor = Color.White, Padding = new Padding(12), Font = new Font(FontFamily.GenericSansSerif, 11f) });
+                tip.Controls.Add(new Label { Text = text, AutoSize = true, ForeColor = Color.White, Padding = new Padding(12) });
                 var timer = new Timer { Interval = Math.Max(300, delay) };
                 timer.Tick += (s, e) => { timer.Dispose(); tip.Close(); };
                 tip.Shown += (s, e) => timer.Start();
