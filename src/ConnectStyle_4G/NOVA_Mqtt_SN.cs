@@ -378,9 +378,9 @@ namespace BradaVex.ConnectStyle_4G
                         //版本号
                         Program.bms_rev_basic_info.Software_version = rev_data_hex[26] * 256 + rev_data_hex[27];
 
-                        Program.bms_rev_basic_info.Accumulative_Discharging_Capacity = rev_data_hex[28] * 256 + rev_data_hex[29];
+                        Program.bms_rev_basic_info.CumulativeDischargeCapacity = (rev_data_hex[21] << 16 | rev_data_hex[28] << 8 | rev_data_hex[29]) / (float)Program.bms_rev_basic_info.precision;
 
-                        Program.bms_rev_basic_info.Accumulative_Charging_Capacity = rev_data_hex[30] * 256 + rev_data_hex[31];
+                        Program.bms_rev_basic_info.CumulativeChargingCapacity = (rev_data_hex[22] << 16 | rev_data_hex[30] << 8 | rev_data_hex[31]) / (float)Program.bms_rev_basic_info.precision;
 
                         Program.global_data.Rev_Basic_Info_Delay_Times = 0;
 
@@ -388,8 +388,8 @@ namespace BradaVex.ConnectStyle_4G
 
                     //告警信息 两级告警
                     case 0x03:
-                        Program.bms_rev_basic_info.Alarm_Second = rev_data_hex[6] * 256 + rev_data_hex[7];
-                        Program.bms_rev_basic_info.Alarm_First = rev_data_hex[8] * 256 + rev_data_hex[9];
+                        Program.bms_rev_basic_info.Alarm_Second = (rev_data_hex[10] << 24 | rev_data_hex[11] << 16) | (rev_data_hex[6] << 8 | rev_data_hex[7]);
+                        Program.bms_rev_basic_info.Alarm_First = (rev_data_hex[12] << 24 | rev_data_hex[13] << 16) | (rev_data_hex[8] << 8 | rev_data_hex[9]);
 
                         Program.global_data.Rev_Basic_Info_Delay_Times = 0;
                         break;
@@ -415,7 +415,7 @@ namespace BradaVex.ConnectStyle_4G
                     /* 回复温度信息 */
                     case 0x30:
                         Program.bms_rev_basic_info.TempCount = rev_data_hex[4];
-                        for (int i = 0; i < 10; i++)
+                        for (int i = 0; i < rev_data_hex[4]; i++)
                         {
                             if ((rev_data_hex[5 + i] - Program.global_data.TempOffset) == (-Program.global_data.TempOffset))
                             {
@@ -435,7 +435,7 @@ namespace BradaVex.ConnectStyle_4G
                     case 0x56:
                         long i4tmp = (rev_data_hex[7] << 24 | rev_data_hex[6] << 16 | rev_data_hex[5] << 8 | rev_data_hex[4]);
                         Program.bms_rev_basic_info.BMS_SN = (ulong)(i4tmp + 787986650000);
-                        break;
+                        goto default;
 
                     /* 回复PCB批次 */
 
@@ -450,7 +450,7 @@ namespace BradaVex.ConnectStyle_4G
                         Program.bms_rev_basic_info.PCB_Batch = Encoding.Default.GetString(PCB_Batch);
 
                         Program.global_data.Rev_Basic_Info_Delay_Times = 0;
-                        break;
+                        goto default;
 
                     /* 回复硬件功能版本号 */
 
@@ -467,7 +467,7 @@ namespace BradaVex.ConnectStyle_4G
 
                         }
                         Program.global_data.Rev_Basic_Info_Delay_Times = 0;
-                        break;
+                        goto default;
 
                     /* 回复软件版本号 */
                     case 0x65:
@@ -475,13 +475,13 @@ namespace BradaVex.ConnectStyle_4G
                         Program.bms_rev_basic_info.BootVersion = (((int)rev_data_hex[7]) << 8) | rev_data_hex[6];
 
                         Program.global_data.Rev_Basic_Info_Delay_Times = 0;
-                        break;
+                        goto default;
 
                     /* 回复电流校准Kx */
                     case 0x69:
                         Program.bms_rev_basic_info.ChargeK = rev_data_hex[4];
                         Program.global_data.Rev_Basic_Info_Delay_Times = 0;
-                        break;
+                        goto default;
 
                     //生产模式查询
 
@@ -496,7 +496,7 @@ namespace BradaVex.ConnectStyle_4G
                                 break;
 
                         }
-                        break;
+                        goto default;
 
                     // The pages' reads and writes (NOVA_Mqtt.SendMqttData) are answered here too.
                     default:

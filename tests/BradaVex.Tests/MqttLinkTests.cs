@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Specialized;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -44,7 +45,7 @@ namespace BradaVex.Tests
                 { "IMqttServer", "127.0.0.1" }, { "IMqttPort", "1" }, { "SMqttServer", "127.0.0.1" }, { "SMqttPort", port },
             };
             File.Copy("../../../../../stubs/pack.values", values, true);
-            File.AppendAllText(values, "ota_user = fw\nota_password = fw-test\n");
+            File.AppendAllText(values, "ota_user = fw\nota_password = fw-test\nalarm1 = 65536\n"); // level-1 bit 16
             module = BmsSim.Program.ServeMqtt(new Pack(new Values(values)), "127.0.0.1", int.Parse(port), Sn, null, null);
             Program.bms_rev_basic_info = new BMS_Rev_Basic_Info();
             typeof(Connect).GetMethod("Connect_Load", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { null, EventArgs.Empty });
@@ -72,6 +73,7 @@ namespace BradaVex.Tests
         public void SnLinkBringsThePackAndTheModulesData()
         {
             var link = Program.process_4g_data_Sn;
+            var summary = Rs485LinkTests.SummaryPage();
             ConnectPage("BMS内置4G", "uitextbox_4G_SN", Sn);
             Connected(link.nova_mqtt.NOVA_Mqtt_Connect_Status);
             Tick(link.MQTT_4G_Send_Timer_Tick, 18); // one cycle with the module's data
@@ -82,6 +84,11 @@ namespace BradaVex.Tests
             // A page's read goes over the SN link too, its reply decoded as on RS485.
             NOVA_Mqtt.SendMqttData(Process_RS485_Data.Process_Read_CycleTimes());
             Assert.True(Until(() => Program.bms_rev_basic_info.Cycle_Times == 12));
+            // The Summary page as over RS485: the pack's 4 temperatures only, bit 16's alarm, the totals.
+            var temps = (DataGridView)summary.Controls.Find("DataGridView_Temp", true)[0];
+            Assert.True(SerialLink.Until(() => "1600.25AH".Equals(summary.DataGridView_Basic_Info.Rows[5].Cells[5].Value)));
+            Assert.Equal(new object[] { 4, "1500.5AH", Color.Red }, new object[] { temps.RowCount, summary.DataGridView_Basic_Info.Rows[5].Cells[3].Value, summary.Controls.Find("alarmInfo17", true)[0].BackColor });
+            summary.Dispose();
             ClickConnect();
             Assert.True(Until(() => !link.nova_mqtt.NOVA_Mqtt_Connect_Status()));
         }
@@ -104,6 +111,14 @@ namespace BradaVex.Tests
             Assert.True(Until(() => Program.bms_rev_basic_info.SOC == 87)); // the B1 data, asked for on connecting
             NOVA_Mqtt.SendMqttData(Process_RS485_Data.Process_Read_CycleTimes());
             Assert.True(Until(() => Program.bms_rev_basic_info.Cycle_Times == 12));
+            // The Detail page's charge K read (69) fills its row.
+            using (var detail = new Datail_Info())
+            {
+                detail.Show();
+                typeof(DataGridView).GetMethod("OnCellContentClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(detail.DataGridView_Basic_Data_Corrent, new object[] { new DataGridViewCellEventArgs(3, 2) });
+                Assert.True(SerialLink.Until(() => "100".Equals(detail.DataGridView_Basic_Data_Corrent.Rows[2].Cells[1].Value)));
+            }
+            Datail_Info.Datail_Info_Obj = null;
             ClickConnect();
             Assert.False(NOVA_Mqtt.MqttUserConnectFlag);
         }
