@@ -10,7 +10,8 @@ namespace BradaVex.Forms
 {
     /// <summary>
     /// 主窗口: the navigation on the left, the real-time recording toggle on top and the page
-    /// chosen in the navigation. Each page is created the first time it is chosen and then kept.
+    /// chosen in the navigation. Each page is created the first time it is chosen and then kept;
+    /// the Summary page is created with the window, as it handles the recording toggle.
     /// </summary>
     public partial class FCustomMain : Form
     {
@@ -64,7 +65,8 @@ namespace BradaVex.Forms
 
             TreeNode connect = AddPage(null, "F_连接方式界面", 3, () => new Form[] { new Connect() });
             TreeNode status = uiNavMenu1.Nodes.Add(Language.SelectLanguage("F_状态信息"));
-            AddPage(status, "F_基础概要信息", 0, () => new Form[] { new Summary_Info() });
+            var summary = new Summary_Info();
+            AddPage(status, "F_基础概要信息", 0, () => new Form[] { summary });
             AddPage(status, "F_详细校准信息", 4, () => new Form[] { new Datail_Info() });
             TreeNode param = uiNavMenu1.Nodes.Add(Language.SelectLanguage("F_参数信息"));
             AddPage(param, "F_保护/报警参数", 3, () => new Form[] { new Protection_Parameter(), new Alarm_Parameter() });

@@ -256,7 +256,8 @@ namespace BradaVex.Forms
                         {
                             // For IsValue2Index combos the displayed text is itself the number
                             // sent. For example, the baud rate item "9600" sends 9600, not its
-                            // index 2. Other combos send the selected index.
+                            // index 2. Other combos send the selected index, the battery type
+                            // (129), whose codes count from 1, the index plus one.
                             if (value.IsValue2Index)
                             {
                                 // When no combo item is selected, CmbIndex may be -1 and this
@@ -266,7 +267,7 @@ namespace BradaVex.Forms
                             }
                             else
                             {
-                                write = value.CmbIndex;
+                                write = value.CmbIndex + (customControl.Id == 129 ? 1 : 0);
                             }
                         }
 

@@ -1,6 +1,7 @@
 // Stand-in for the BMS pack: its parameter table and the commands of the parameter pages.
 //   53 id / 54 id value    one parameter, values key par.<id> (an integer). Id 120 is the cell count
 //                          and skipped-cell mask (count | mask << 8); by default the count of `cells`.
+//                          Id 124 is the design capacity; by default `design_capacity` in the pack's scale.
 //   6F mode                sets the factory mode (key factory_mode, 0x89 on, 0x02 off; 6E reads it)
 //   55 sn                  BMS SN as the offset the protocol carries, key sn
 //   09 52 / 09 57 len text parameter version, key par_version: name(8) type(2) version(5) time(14)
@@ -20,7 +21,7 @@ namespace BmsSim
             Handlers[0x53] = request =>
             {
                 byte id = request[4];
-                int value = id == 120 && Values.Get("par.120") == "" ? Values.List("cells").Length : Values.Int("par." + id);
+                int value = Values.Get("par." + id) != "" ? Values.Int("par." + id) : id == 120 ? Values.List("cells").Length : id == 124 ? Scaled("design_capacity") : 0;
                 byte[] b = BitConverter.GetBytes(value);
                 return Reply(0x53, id, b[0], b[1], b[2], b[3], 0);
             };

@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using BradaVex.ConnectStyle_RS485;
 using BradaVex.Forms;
@@ -43,6 +46,34 @@ namespace BradaVex.Tests
                 }
             }
             Rs485Datalist.ChangeWindow(3);
+        }
+
+        [Fact]
+        public void RecordingBoxStartsARecordingBeforeTheSummaryPageIsChosen()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "record_" + Guid.NewGuid() + ".csv");
+            // The save dialog the box opens: this file name, Save.
+            var saver = new Timer { Interval = 200 };
+            saver.Tick += (s, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm");
+                if (dialog == null) return;
+                saver.Stop();
+                dialog.Controls.Cast<Control>().Last(c => c.GetType() == typeof(ComboBox)).Text = file;
+                dialog.Controls.OfType<Button>().Single(b => b.Text == "Save").PerformClick();
+            };
+            using (var main = new FCustomMain())
+            {
+                main.Show();
+                saver.Start();
+                typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main.uiCheckBox1, new object[] { EventArgs.Empty });
+                saver.Dispose();
+                Assert.True(Program.global_data.RealTime_Save_Status);
+                Assert.True(SerialLink.Until(() => File.Exists(file) && File.ReadAllLines(file).Length > 1));
+                Program.global_data.RealTime_Save_Status = false;
+                Program.realtime_save.Process_RealTime_Save_Abort_Thread();
+            }
+            File.Delete(file);
         }
 
         private static IEnumerable<TreeNode> Flatten(TreeNodeCollection nodes)

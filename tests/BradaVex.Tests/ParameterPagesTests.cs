@@ -125,14 +125,16 @@ namespace BradaVex.Tests
             {
                 page.Show();
                 Assert.True(SerialLink.Until(() => page.Factory_ParameterControls.Count == 33 && page.Factory_ParameterBaseControls.Count == 10));
-                UserControlFactory_Parameter number = page.Factory_ParameterControls[130], combo = page.Factory_ParameterControls[137];
+                UserControlFactory_Parameter number = page.Factory_ParameterControls[130], combo = page.Factory_ParameterControls[137], type = page.Factory_ParameterControls[129];
                 Press(combo, "D_读取");
                 Assert.True(SerialLink.Until(() => combo.ValueCmbIndex == 3));
                 combo.ValueCmbIndex = 2;
                 number.ValueTextBox = "2800";
+                type.ValueCmbIndex = 5; // NCM: battery type codes count from 1
                 Press(combo, "D_设置");
                 Press(number, "D_设置");
-                Assert.True(SerialLink.Until(() => link.Pack.Values.Get("par.137") == "9600" && link.Pack.Values.Get("par.130") == "2800"));
+                Press(type, "D_设置");
+                Assert.True(SerialLink.Until(() => link.Pack.Values.Get("par.137") == "9600" && link.Pack.Values.Get("par.130") == "2800" && link.Pack.Values.Get("par.129") == "6"));
 
                 // Base rows, a new BMS SN and factory mode on (0x89, read back as 工厂模式).
                 Call(page, "Button_Factory_Param_Get_Click");
