@@ -45,7 +45,7 @@ for n in range(1, int(sys.argv[2]) + 1):
         elif kind == "testSkipped": skipped += 1
         elif kind == "testFailed":
             failed += 1
-            print(f"[FAIL] {name}: {' | '.join(m.get('messages') or [])}\n{''.join(m.get('stackTraces') or [])}")
+            print(f"[FAIL] {name}: {m.get('errorMessages') or ''}\n{''.join(m.get('stackTraces') or [])}")
         elif kind == "testCollectionFinished": finished = True
     if not finished:
         failed += 1

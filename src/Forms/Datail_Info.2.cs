@@ -194,16 +194,19 @@ namespace BradaVex.Forms
 		}
 
 		/// <summary>
-		/// Both flags are set before the action and restored after it, with 200 ms waits on each
-		/// side.
+		/// Both flags are set before the action, with 200 ms waits on each side, and restored
+		/// once the last of the calls running at the same time has finished.
 		/// </summary>
+		private static int callsRunning;
 		private static void CallFunction(System.Action action)
 		{
+			Interlocked.Increment(ref callsRunning);
 			Process_RS485_Data.isDatail_Info_Update = true;
 			Program.global_data._485isSend = false;
 			Thread.Sleep(200);
 			action.Invoke();
 			Thread.Sleep(200);
+			if (Interlocked.Decrement(ref callsRunning) > 0) return;
 			Program.global_data._485isSend = true;
             Process_RS485_Data.isDatail_Info_Update = false;
         }

@@ -213,7 +213,9 @@ namespace BradaVex.Forms
         {
             Task.Run(() =>
             {
-                Invoke(new MethodInvoker(() =>
+                // Through the grid: under Mono a form that is still loading answers no
+                // InvokeRequired, and the fill would run on this pool thread.
+                DataGridView_Cell_Corrent.Invoke(new MethodInvoker(() =>
                     {
                         for (var j = 0; j < DataGridView_Cell_Corrent.Rows.Count; j++)
                         {

@@ -32,7 +32,9 @@ namespace BradaVex.Tests
             File.Delete(values);
         }
 
-        /// <summary>Once the pack's cells and factory mode are in, shows the page for the test.</summary>
+        /// <summary>Once the pack's cells and factory mode are in, shows the page and hands it to the
+        /// test when its start-up fill of the rows (a task, then a three-tick refresh) is over, as a
+        /// user's first entry comes after it.</summary>
         private static void OnPage(Action<Datail_Info> test)
         {
             Assert.True(SerialLink.Until(() => Program.bms_rev_basic_info.BatCount == 16 && Program.bms_rev_basic_info.Manufacturer_Mode != null));
@@ -40,6 +42,7 @@ namespace BradaVex.Tests
             try
             {
                 page.Show();
+                Assert.True(SerialLink.Until(() => !page.Timer_1000_Datail_Update.Enabled));
                 test(page);
             }
             finally
@@ -64,10 +67,7 @@ namespace BradaVex.Tests
         {
             WithPage((link, page) =>
             {
-                // The three-tick refresh: started where the page shows, it fills the factory-mode
-                // box and leaves row 2 (charge K) to the K read.
-                Assert.True(page.Timer_1000_Datail_Update.Enabled);
-                Assert.True(SerialLink.Until(() => !page.Timer_1000_Datail_Update.Enabled));
+                // The start-up refresh fills the factory-mode box and leaves row 2 (charge K) to the K read.
                 Assert.Equal("非工厂模式", page.txt_FactoryMode.Text);
                 Assert.Null(Row(page, 2));
                 Assert.Equal(3301, page.DataGridView_Cell_Corrent.Rows[0].Cells[1].Value);
@@ -75,6 +75,9 @@ namespace BradaVex.Tests
                 Press(page, "Button_Get_All_Info");
                 Assert.True(SerialLink.Until(() => "USER0000000001".Equals(page.txt_BarCode.Text), 10000));
                 Assert.Equal(new object[] { "87", "12", "100", "100" }, Enumerable.Range(0, 4).Select(r => Row(page, r)));
+                // Design capacity and the coded rows: battery type, cabinet protocol, DIP switch.
+                Assert.Equal(new object[] { "100", page.dicBatteryModel[3], page.controllerProtocolType[1], page.SwitchModelDic[1] },
+                    new[] { 5, 6, 8, 16 }.Select(r => Row(page, r)));
                 Assert.Equal("787986662345", Row(page, 11));
                 Assert.Equal("240101", Row(page, 12));
                 Assert.Equal("PACK0000000001", page.txt_PackSN.Text);
