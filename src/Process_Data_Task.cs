@@ -596,6 +596,10 @@ namespace BradaVex
                                                                                     Factory_Parameter.factory_Parameter.Factory_ParameterControls[CAN_StructTemp.CAN_Data[1]].ValueCmbIndex = CAN_StructTemp.CAN_Data[3] - 1;
                                                                                 }
                                                                             }
+                                                                            else if (CAN_StructTemp.CAN_Data[1] == 150 || CAN_StructTemp.CAN_Data[1] == 183)
+                                                                            {
+                                                                                Factory_Parameter.factory_Parameter.Factory_ParameterControls[CAN_StructTemp.CAN_Data[1]].ValueCmbIndex = CAN_StructTemp.CAN_Data[3] == 0x33 ? 8 : CAN_StructTemp.CAN_Data[4] << 8 | CAN_StructTemp.CAN_Data[3];
+                                                                            }
                                                                             else
                                                                             {
 

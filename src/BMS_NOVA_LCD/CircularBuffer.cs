@@ -1202,7 +1202,7 @@ namespace BMS_NOVA_LCD
                                             if (cmd[5] == 0) return;
                                             Forms.Factory_Parameter.factory_Parameter.Factory_ParameterControls[cmd[4]].ValueCmbIndex = cmd[5] - 1;
                                         }
-                                        else if (cmd[4] == 150)
+                                        else if (cmd[4] == 150 || cmd[4] == 183)
                                         {
                                             if (cmd[5] == 0x33)
                                             {

@@ -50,9 +50,9 @@ namespace BradaVex.Tests
             Click();
         }
 
-        private static bool Until(Func<bool> done)
+        private static bool Until(Func<bool> done, int tries = 100)
         {
-            for (int i = 0; i < 100 && !done(); i++) Thread.Sleep(50);
+            for (int i = 0; i < tries && !done(); i++) Thread.Sleep(50);
             return done();
         }
 
@@ -88,6 +88,21 @@ namespace BradaVex.Tests
             // As the Detail page writes it: hundredths of Ah, low byte first (25000).
             Process_Data_Task.CanSendData(0x760, new byte[] { 0x56, 0x7C, 0x04, 0xA8, 0x61, 0x00, 0x00 });
             Assert.True(Until(() => Program.bms_rev_basic_info.Design_Capacity == 250));
+        }
+
+        [Fact]
+        public void FactoryPageReadsTheCabinetProtocolAndUsageTypeAsIndexes()
+        {
+            File.AppendAllText(values, "par.150 = 1\npar.183 = 2\n");
+            ConnectDevice(4);
+            using (var factory = new Factory_Parameter())
+            {
+                factory.Show();
+                Assert.True(Until(() => factory.Factory_ParameterControls.Count == 33));
+                typeof(Factory_Parameter).GetMethod("Button_Factory_Param_Get_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(factory, new object[] { null, EventArgs.Empty });
+                Assert.True(Until(() => factory.Factory_ParameterControls[150].ValueCmbIndex == 1 && factory.Factory_ParameterControls[183].ValueCmbIndex == 2, 200));
+                Factory_Parameter.factory_Parameter = null;
+            }
         }
     }
 }

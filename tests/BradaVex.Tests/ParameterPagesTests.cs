@@ -125,22 +125,26 @@ namespace BradaVex.Tests
             {
                 page.Show();
                 Assert.True(SerialLink.Until(() => page.Factory_ParameterControls.Count == 33 && page.Factory_ParameterBaseControls.Count == 10));
-                UserControlFactory_Parameter number = page.Factory_ParameterControls[130], combo = page.Factory_ParameterControls[137], type = page.Factory_ParameterControls[129];
+                UserControlFactory_Parameter number = page.Factory_ParameterControls[130], combo = page.Factory_ParameterControls[137], type = page.Factory_ParameterControls[129], can = page.Factory_ParameterControls[140];
                 Press(combo, "D_读取");
                 Assert.True(SerialLink.Until(() => combo.ValueCmbIndex == 3));
                 combo.ValueCmbIndex = 2;
                 number.ValueTextBox = "2800";
                 type.ValueCmbIndex = 5; // NCM: battery type codes count from 1
+                can.ValueCmbIndex = 2; // the rate itself, 1000
                 Press(combo, "D_设置");
                 Press(number, "D_设置");
                 Press(type, "D_设置");
-                Assert.True(SerialLink.Until(() => link.Pack.Values.Get("par.137") == "9600" && link.Pack.Values.Get("par.130") == "2800" && link.Pack.Values.Get("par.129") == "6"));
+                Press(can, "D_设置");
+                Assert.True(SerialLink.Until(() => link.Pack.Values.Get("par.137") == "9600" && link.Pack.Values.Get("par.130") == "2800" && link.Pack.Values.Get("par.129") == "6"
+                    && link.Pack.Values.Get("par.140") == "1000"));
+                can.ValueCmbIndex = 0;
 
                 // Base rows, a new BMS SN and factory mode on (0x89, read back as 工厂模式).
                 Call(page, "Button_Factory_Param_Get_Click");
                 var baseRows = page.Factory_ParameterBaseControls;
                 Assert.True(SerialLink.Until(() => baseRows[86].ValueTextBox == "787986662345" && baseRows[135].ValueTextBox == "PACK0000000001"
-                    && baseRows[113].ValueTextBox == "12" && baseRows[110].ValueCmbIndex == 1 && number.ValueTextBox == "2800", 10000));
+                    && baseRows[113].ValueTextBox == "12" && baseRows[110].ValueCmbIndex == 1 && number.ValueTextBox == "2800" && can.ValueCmbIndex == 2, 10000));
                 baseRows[86].ValueTextBox = "787986650777";
                 baseRows[110].ValueCmbIndex = 0;
                 Press(baseRows[86], "D_设置");
