@@ -173,23 +173,6 @@ namespace BradaVex.Forms
         }
 
 
-
-
-        public void UpdateSize(UserControlFactory_Parameter showParValueControl,int Width)
-        {
-            if (showParValueControl.InvokeRequired)
-            {
-                showParValueControl.Invoke(new Action<UserControlFactory_Parameter, int>(UpdateSize), new object[] { showParValueControl, Width});
-            }
-            else
-            {
-                showParValueControl.Width = Width;
-            }
-        }
-
-
-
-
         /// <summary>
         /// Builds one row control per extended parameter on a worker thread, then hands the whole
         /// list to the panel in batches. The initial width is a third of the panel's client width
@@ -1321,7 +1304,7 @@ namespace BradaVex.Forms
 
             // The rows already placed on the panel: the dictionary is still being filled from a
             // pool thread while the page first lays out. The rows are built on that thread, so
-            // under Mono their InvokeRequired stays true, and UpdateSize's Invoke from here would
+            // under Mono their InvokeRequired stays true, and an Invoke through them from here would
             // wait on this same thread.
             foreach (var item in uiFlowLayoutPanel1.Controls.OfType<UserControlFactory_Parameter>())
             {

@@ -1085,18 +1085,6 @@ namespace BradaVex.Forms
             }
         }
 
-        public void UpdateSize(ShowParValueControl showParValueControl, int Width)
-        {
-            if (showParValueControl.InvokeRequired)
-            {
-                showParValueControl.Invoke(new Action<ShowParValueControl, int>(UpdateSize), showParValueControl, Width);
-            }
-            else
-            {
-                showParValueControl.Width = Width;
-            }
-        }
-
         private void uiFlowLayoutPanel1_SizeChanged(object sender, EventArgs e)
         {
             // The 40 px margin leaves room for the vertical scroll bar and padding.
