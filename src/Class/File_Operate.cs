@@ -50,6 +50,7 @@ namespace BradaVex.Class
                         Directory.CreateDirectory(fileName);
                         continue;
                     }
+                    Directory.CreateDirectory(Path.GetDirectoryName(fileName));
                     using (fs = File.Create(fileName))
                     {
                         int size = 5120;

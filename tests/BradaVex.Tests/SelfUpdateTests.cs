@@ -82,6 +82,19 @@ namespace BradaVex.Tests
             }
         }
 
+        [Fact]
+        public void ZipWithFilesInSubfoldersAndNoFolderEntriesUnpacks()
+        {
+            string root = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "unzip-" + Guid.NewGuid().ToString("N"))).FullName;
+            Directory.CreateDirectory(Path.Combine(root, "content", "DLL", "ZLG"));
+            File.WriteAllText(Path.Combine(root, "content", "DLL", "ZLG", "ControlCAN.dll"), "driver");
+            // As most archivers write a folder tree: entries for the files only.
+            new FastZip().CreateZip(Path.Combine(root, "u.zip"), Path.Combine(root, "content"), true, null);
+            Assert.True(File_Operate.UnZip(Path.Combine(root, "u.zip"), Path.Combine(root, "newFile")));
+            Assert.Equal("driver", File.ReadAllText(Path.Combine(root, "newFile", "DLL", "ZLG", "ControlCAN.dll")));
+            Directory.Delete(root, true);
+        }
+
         /// <summary>Waits for the message box titled title (shown on the update thread) and clicks its button.</summary>
         private static bool Answer(string title, string button)
         {
