@@ -63,6 +63,7 @@ namespace BradaVex
 
         private static void Process_SaveText_Detail_Master(String FilePath)
         {
+            FileStream FS = null;
             try
             {
                 DateTime starttime = new DateTime();
@@ -70,7 +71,7 @@ namespace BradaVex
 
                 // Opened with FileShare.None, so the file cannot be opened elsewhere during the
                 // write; the resulting IOException is caught below and that second's row is lost.
-                FileStream FS = new FileStream(FilePath, FileMode.Append, FileAccess.Write, FileShare.None);
+                FS = new FileStream(FilePath, FileMode.Append, FileAccess.Write, FileShare.None);
                 // 开始写入
                 String Temp_Data = DateTime.Now.ToString("yyyy-MM-dd") + ","
                     + DateTime.Now.ToString("HH:mm:ss") + ","
@@ -138,10 +139,14 @@ namespace BradaVex
                 FS.Flush();
                 FS.Close();
             }
-            catch (System.IO.IOException e)
+            catch (Exception e) when (!(e is ThreadAbortException))
             {
                 LogHelper.Error("数据存储", e);
                 Console.WriteLine(e.Message);
+            }
+            finally
+            {
+                FS?.Close();
             }
 
         }
@@ -150,10 +155,11 @@ namespace BradaVex
         /// </summary>
         private static void Process_SaveText_Tite_Master(String FilePath)
         {
+            FileStream FS = null;
             try
             {
                 // 创建或打开文件
-                FileStream FS = new FileStream(FilePath, FileMode.OpenOrCreate);
+                FS = new FileStream(FilePath, FileMode.OpenOrCreate);
 
                 // 开始写入
                 String Temp_Data = "Date,Time," +
@@ -187,10 +193,14 @@ namespace BradaVex
                 FS.Flush();
                 FS.Close();
             }
-            catch (System.IO.IOException e)
+            catch (Exception e) when (!(e is ThreadAbortException))
             {
                 LogHelper.Error("数据存储头部", e);
                 Console.WriteLine(e.Message);
+            }
+            finally
+            {
+                FS?.Close();
             }
         }
     }

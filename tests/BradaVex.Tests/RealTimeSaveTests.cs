@@ -42,5 +42,21 @@ namespace BradaVex.Tests
             Assert.Equal(new[] { "52.3", "1.25", "87" }, rows[1].Skip(4).Take(3));
             Assert.Equal("3301", rows[1][System.Array.IndexOf(rows[0], "V1")]);
         }
+
+        [Fact]
+        public void AnEmptyPathLosesItsRowsButNotTheRecorder()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "realtime_" + System.Guid.NewGuid() + ".csv");
+            Program.realtime_save.localFilePath = "";
+            Program.global_data.RealTime_Save_Status = true;
+            Program.realtime_save.Process_RealTime_Save_Thread();
+            Thread.Sleep(1500);
+            Program.realtime_save.localFilePath = file;
+            Thread.Sleep(1500);
+            Program.global_data.RealTime_Save_Status = false;
+            Program.realtime_save.Process_RealTime_Save_Abort_Thread();
+            Assert.Equal(2, File.ReadAllLines(file).Length);
+            File.Delete(file);
+        }
     }
 }
