@@ -14,6 +14,7 @@ namespace BradaVex
         public Process_UpDataDisplay_Task()
         {
             t = new System.Threading.Thread(Process_UpDataDisplay);
+            t.IsBackground = true;
             t.Start();
         }
 

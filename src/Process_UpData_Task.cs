@@ -104,17 +104,19 @@ namespace BradaVex
                         updata_struct.DeviceSelect = 0;//更新对象选择
                         updata_struct.FrameNum = 0;
                         updata_struct.startones = 0;
+                        updata_struct.File?.Close();
                         continue;
                     }
 
                     if (updata_struct.UpDataStatus != 0)
                     {
-                        // More than 30 unanswered requests end the update. In state 1 each retry
-                        // waits 100 ms, which is roughly 3 s before failing.
+                        // More than 30 unanswered requests end the update. In states 1 and 3 each
+                        // retry waits 100 ms, which is roughly 3 s before failing.
                         if (updata_struct.startones > 30)//参考VCI模块修改
                         {
                             updata_struct.startones = 0;
                             updata_struct.UpDataStatus = 0;
+                            updata_struct.File?.Close();
                             Process_CAN_Data.uIPage.ShowErrorDialog("失败提示", "多次请求无应答，请检测连接及设置！", UIStyle.Red, false);
                             Process_UpDataDisplay_Task.t.Abort();
                             t.Abort();
@@ -123,9 +125,14 @@ namespace BradaVex
                     }
                 }
             }
-            catch (System.IO.IOException ex)
+            catch (Exception ex) when (!(ex is System.Threading.ThreadAbortException))
             {
+                // Any failure, such as a firmware file that can't be opened, ends the update with its error shown.
                 Console.WriteLine(ex.Message);
+                updata_struct.UpDataStatus = 0;
+                updata_struct.File?.Close();
+                Process_CAN_Data.uIPage.ShowErrorDialog("失败提示", ex.Message, UIStyle.Red, false);
+                Process_UpDataDisplay_Task.t.Abort();
             }
         }
 
@@ -208,6 +215,11 @@ namespace BradaVex
                             Program.global_data.Upper_Update_Status_CAN = 0;
                             Read_Empty_Buff();
                             updata_struct.UpDataStatus = 4;
+                        }
+                        else
+                        {
+                            updata_struct.startones++;
+                            System.Threading.Thread.Sleep(100);
                         }
                     }
                     break;

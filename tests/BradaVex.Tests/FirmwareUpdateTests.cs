@@ -42,10 +42,19 @@ namespace BradaVex.Tests
                 page.Show();
                 page.TxtFilePath.Text = firmware;
                 page.BtnUpdate.PerformClick();
+                Assert.True(Process_UpDataDisplay_Task.t.IsBackground); // the display loop can't hold the process open
                 Assert.True(SerialLink.Until(() => page.ScrollingText_CAN_Update.Text == "固件更新中,请稍等...", 5000));
                 Assert.True(SerialLink.Until(() => dialogs.Contains("成功提示 100"), 30000));
                 Assert.True(SerialLink.Until(() => !Program.global_data.CanIsDownload));
                 Assert.Equal(image, File.ReadAllBytes(received));
+
+                // A file gone by the time its size is to be sent ends the update with the error shown.
+                page.TxtFilePath.Text = firmware + ".gone";
+                page.BtnUpdate.PerformClick();
+                Assert.True(SerialLink.Until(() => dialogs.Any(d => d.StartsWith("失败提示")), 10000));
+                Assert.True(SerialLink.Until(() => !Program.global_data.CanIsDownload));
+                dialogs.Clear();
+                page.TxtFilePath.Text = firmware;
 
                 File.AppendAllText(values, "can_silent = 1\n");
                 page.BtnUpdate.PerformClick();
