@@ -46,7 +46,19 @@ namespace BradaVex.Class
         public static void SetParVersion(ParVersion parVersion)
         {
             byte[] bSend = InitSetParBlock(parVersion.BmsName, parVersion.ParType, parVersion.Version);  //初始化块数据
-            Program.RS485_comm.Write(bSend, 0, bSend.Length);                      //发送
+            if (Program.global_data.Upper_Connect_Style == (int)Communication_Protocol.CAN)
+            {
+                // Over CAN the 29 characters go in six frames 57, piece 1..6, five characters each,
+                // as the 0x680 reply to the read returns them; the last piece is padded with a space.
+                for (byte k = 1; k <= 6; k++)
+                {
+                    byte[] piece = { 0x57, k, 0x20, 0x20, 0x20, 0x20, 0x20 };
+                    Array.Copy(bSend, 1 + 5 * k, piece, 2, Math.Min(5, 34 - 5 * k));
+                    Process_Data_Task.CanSendData(1920, piece);                    //CAN发送
+                }
+            }
+            else
+                Program.RS485_comm.Write(bSend, 0, bSend.Length);                      //发送
         }
 
         /// <summary>

@@ -104,5 +104,14 @@ namespace BradaVex.Tests
                 Factory_Parameter.factory_Parameter = null;
             }
         }
+
+        [Fact]
+        public void ParameterVersionWrittenOverCanIsReadBack()
+        {
+            ConnectDevice(4);
+            Class.ParVersionFunc.SetParVersion(new ParVersion { BmsName = "BATTERY1", ParType = 2, Version = 7 });
+            Class.ParVersionFunc.GetParVersion();
+            Assert.True(Until(() => Program.bms_rev_basic_info.BmsParVersion?.StartsWith("BATTERY10200007" + DateTime.Now.Year) == true));
+        }
     }
 }
