@@ -177,7 +177,7 @@ namespace BradaVex
 
         public static string GetValueByKey<TKey, TValue>(Dictionary<TKey, TValue> dictionary, TKey key)
         {
-            TValue value = dictionary[key];
+            dictionary.TryGetValue(key, out TValue value);
             return value != null ? value.ToString() : null;
         }
         public static void UpdateFactoryInfo(Byte Id, string Value)

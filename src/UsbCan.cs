@@ -570,22 +570,22 @@ namespace BradaVex
         {
             int len = obj.DataLen;
 
-            // The buffer is at least 8 bytes. A frame shorter than 8 leaves zeros after DataLen,
-            // so the array length does not give the real count.
-            if (len < 8) len = 8;
+            // The buffer is always 8 bytes, as obj.Data is. A frame shorter than 8 leaves zeros after
+            // DataLen, so the array length does not give the real count; a DataLen above 8 reads 8.
+            if (len > 8) len = 8;
 
-            byte[] buf = new byte[len];
+            byte[] buf = new byte[8];
             fixed (byte* src = obj.Data)
             {
                 if (decrypt)
                 {
                     // 解密: ^ 0x4E
-                    for (int i = 0; i < obj.DataLen; i++)
+                    for (int i = 0; i < len; i++)
                         buf[i] = (byte)(*(src + i) ^ 0x4E);
                 }
                 else
                 {
-                    for (int i = 0; i < obj.DataLen; i++)
+                    for (int i = 0; i < len; i++)
                         buf[i] = *(src + i);
                 }
             }

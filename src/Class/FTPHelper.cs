@@ -77,6 +77,7 @@ namespace BradaVex.Class
             if (filesize > 0)
             {
                 FileStream outputStream = null;
+                FtpWebResponse response = null;
                 try
                 {
                     outputStream = new FileStream(localfilename, FileMode.Create);
@@ -85,7 +86,7 @@ namespace BradaVex.Class
                     reqFTP.Credentials = new NetworkCredential(ftpUserID, ftpPassword);
                     reqFTP.Method = WebRequestMethods.Ftp.DownloadFile;
                     reqFTP.UseBinary = true;
-                    FtpWebResponse response = (FtpWebResponse)reqFTP.GetResponse();
+                    response = (FtpWebResponse)reqFTP.GetResponse();
 
                     Stream ftpStream = response.GetResponseStream();
                     int bufferSize = 2048;
@@ -112,6 +113,8 @@ namespace BradaVex.Class
                 {
                     if (outputStream != null)
                         outputStream.Close();
+                    if (response != null)
+                        response.Close();
                     File.Delete(localfilename);
                     throw new Exception(ex.Message);
                 }
@@ -129,6 +132,7 @@ namespace BradaVex.Class
         public List<string> GetFileDirctoryList(int ListType, bool Detail, string Keyword)
         {
             List<string> filesDirectorys = new List<string>();
+            WebResponse response = null;
 
             try
             {
@@ -139,7 +143,7 @@ namespace BradaVex.Class
                 else
                     reqFTP.Method = WebRequestMethods.Ftp.ListDirectory;
 
-                WebResponse response = reqFTP.GetResponse();
+                response = reqFTP.GetResponse();
 
                 StreamReader reader = new StreamReader(response.GetResponseStream());
                 string line = reader.ReadLine();
@@ -186,6 +190,8 @@ namespace BradaVex.Class
             }
             catch (Exception ex)
             {
+                if (response != null)
+                    response.Close();
                 throw new Exception(ex.Message);
             }
         }
