@@ -98,7 +98,15 @@ namespace BradaVex.Class
                             b = new Thread(Process_Update_Winform);
                             b.IsBackground = true;
                             b.Start();
-                            Program.update_self.ftpClient.Download(FileList[File_Num], FileList[File_Num]);
+                            try
+                            {
+                                Program.update_self.ftpClient.Download(FileList[File_Num], FileList[File_Num]);
+                            }
+                            catch
+                            {
+                                Process_CAN_Data.uIPage.ShowErrorDialog("失败提示", Language.SelectLanguage("UCAN_下载文件失败"), Sunny.UI.UIStyle.Red);
+                                t.Abort();
+                            }
                             if (File_Operate.UnZip(FileList[File_Num],
                                               "newFile"))
                             {

@@ -83,6 +83,41 @@ namespace BradaVex.Tests
         }
 
         [Fact]
+        public void AFailedDownloadIsReportedAndTheProgramGoesOn()
+        {
+            string root = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "selfupdate-" + Guid.NewGuid().ToString("N"))).FullName;
+            File.WriteAllText(Directory.CreateDirectory(Path.Combine(root, Dir)).FullName + "/NOVA-Human-Computer_V1.0.0.1_test.zip", "zip");
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            // Plain pyftpdlib: it refuses the SIZE that Mono sends in ASCII mode, so the download fails.
+            var server = Process.Start(new ProcessStartInfo("/usr/bin/python3", $"-m pyftpdlib -i 127.0.0.1 -p {port} -d \"{root}\" -u tester -P pw") { UseShellExecute = false, RedirectStandardError = true });
+            server.BeginErrorReadLine();
+            FTPHelper saved = Program.update_self.ftpClient;
+            try
+            {
+                Program.update_self.ftpClient = new FTPHelper("127.0.0.1:" + port, Dir, "tester", "pw");
+                Program.global_data.isShowNova = true;
+                for (int i = 0; i < 50 && !Program.update_self.ftpClient.CheckFtp(); i++) Thread.Sleep(100);
+                Program.update_self.Process_Update_Winform_Thread();
+                Assert.True(Answer("提示更新", "Yes"));
+                Form box = null;
+                for (int i = 0; i < 50 && box == null; i++, Thread.Sleep(100)) box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "失败提示");
+                Assert.NotNull(box);
+                box.Invoke(new Action(box.Close));
+                Assert.True(Update_Self.t.Join(5000));
+            }
+            finally
+            {
+                Program.update_self.ftpClient = saved;
+                Program.global_data.isShowNova = false;
+                server.Kill();
+                Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
         public void ZipWithFilesInSubfoldersAndNoFolderEntriesUnpacks()
         {
             string root = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "unzip-" + Guid.NewGuid().ToString("N"))).FullName;
