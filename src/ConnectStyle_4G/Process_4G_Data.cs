@@ -33,9 +33,8 @@ namespace BradaVex.ConnectStyle_4G
         /// </summary>
         public void Open_4G_Send_Timer()
         {
-            // Each call to this method adds another handler to the static timer, which is shared
-            // by every instance of this class. Calling it twice makes the poll body run twice per
-            // tick.
+            // The handler added here is removed again by Close_4G_Send_Timer, so the static timer
+            // carries one per open link.
             Timer_4G_Send.Tick += new EventHandler(MQTT_4G_Send_Timer_Tick);
             Timer_4G_Send.Enabled = true;                                       //允许计时
             Timer_4G_Send.Interval = 1000;                                      //设置定时事件时间为1000毫秒,即为1秒
@@ -54,9 +53,9 @@ namespace BradaVex.ConnectStyle_4G
         /// </summary>
         public void Close_4G_Send_Timer()
         {
-            // Stopping the timer leaves the Tick handler attached. A later Open adds a second one.
             Timer_4G_Send.Enabled = false;
             Timer_4G_Send.Stop();
+            Timer_4G_Send.Tick -= new EventHandler(MQTT_4G_Send_Timer_Tick);
         }
 
 
@@ -289,6 +288,7 @@ namespace BradaVex.ConnectStyle_4G
         {
             Timer_4G_Send.Enabled = false;
             Timer_4G_Send.Stop();
+            Timer_4G_Send.Tick -= new EventHandler(MQTT_4G_Send_Timer_Tick);
         }
 
 
@@ -420,8 +420,7 @@ namespace BradaVex.ConnectStyle_4G
         /// </summary>
         public void Open_4G_Send_Timer()
         {
-            // Every call adds another handler to the shared static timer, the same as in the other
-            // two classes.
+            // As in the other two classes, Close_4G_Send_Timer removes the handler added here.
             Timer_4G_Send.Tick += new EventHandler(MQTT_4G_Send_Timer_Tick);
             Timer_4G_Send.Enabled = true;              // 允许计时
             Timer_4G_Send.Interval = 1000;             // 设置定时事件时间为1000毫秒,即为1秒
@@ -441,6 +440,7 @@ namespace BradaVex.ConnectStyle_4G
         {
             Timer_4G_Send.Enabled = false;
             Timer_4G_Send.Stop();
+            Timer_4G_Send.Tick -= new EventHandler(MQTT_4G_Send_Timer_Tick);
         }
 
 
