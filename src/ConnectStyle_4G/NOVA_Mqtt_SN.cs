@@ -110,7 +110,7 @@ namespace BradaVex.ConnectStyle_4G
             }
             catch (Exception ex)
             {
-
+                Process_CAN_Data.uIPage.ShowErrorTip("很抱歉，MQTT连接失败，请检查网络！");
 
             }
         }
@@ -789,7 +789,7 @@ namespace BradaVex.ConnectStyle_4G
             cmd[12] = 0x0A;
 
             string topic = "v1/" + sn + "/me/rpc/request";
-            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D51210000000000280D0A\"}";
+            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"" + BitConverter.ToString(cmd).Replace("-", "") + "\"}";
             var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
             mqttClient.PublishAsync(new[] { message });
         }
