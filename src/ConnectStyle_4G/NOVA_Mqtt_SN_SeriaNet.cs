@@ -94,7 +94,7 @@ namespace BradaVex.ConnectStyle_4G
             }
             catch (Exception)
             {
-
+                Process_CAN_Data.uIPage.ShowErrorTip("很抱歉，MQTT连接失败，请检查网络！", 1000, true);
             }
         }
         public void MqttClient_Connected(object sender, EventArgs e)
@@ -191,7 +191,7 @@ namespace BradaVex.ConnectStyle_4G
 
                                     Program.bms_rev_basic_info.SOC = (rev[16]); //SOC
                                     Program.bms_rev_basic_info.MaxVol = ((rev[18] << 8) | rev[17]);
-                                    Program.bms_rev_basic_info.MaxVol = ((rev[21] << 8) | rev[20]);
+                                    Program.bms_rev_basic_info.MinVol = ((rev[21] << 8) | rev[20]);
                                     Program.bms_rev_basic_info.MaxTemp = (rev[23]);
                                     Program.bms_rev_basic_info.MaxTempNum = (rev[24]);
                                     Program.bms_rev_basic_info.MinTemp = (rev[25]);
@@ -323,7 +323,8 @@ namespace BradaVex.ConnectStyle_4G
                                 Program.MQTT_TO_485.isCompleate_Tbox = true;
                                 Program.global_data.MQTT_4G_BMS_Update_Step = 0;
                             }
-                            Program.global_data.MQTT_4G_BMS_Update_Step = int.Parse((j1["STATUS"].ToString()).Replace("%", ""));
+                            else
+                                Program.global_data.MQTT_4G_BMS_Update_Step = int.Parse((j1["STATUS"].ToString()).Replace("%", ""));
                             break;
                     }
                 }
@@ -635,10 +636,14 @@ public void NOVA_Mqtt_Read_SN()
         /// </summary>
         public void NOVA_Mqtt_Read_Factory_Param()
         {
-            string ReqTopic = "v1/" + sn + "/me/rpc/request";
-            string send = MqttMessage() + "CCDD0D56000000000000000D0A7855\"}";
-            var message = new MqttApplicationMessage(ReqTopic, Encoding.UTF8.GetBytes(send), MqttQualityOfServiceLevel.AtMostOnce, false);
-            mqttClient.PublishAsync(message);
+            for (int i = 120; i <= 147; i++)
+            {
+                string ReqTopic = "v1/" + sn + "/me/rpc/request";
+                string send = MqttMessage() + "CCDD0D53" + i.ToString("x2") + "0000000000000D0A7855\"}";
+                var message = new MqttApplicationMessage(ReqTopic, Encoding.UTF8.GetBytes(send), MqttQualityOfServiceLevel.AtMostOnce, false);
+                mqttClient.PublishAsync(message);
+                System.Threading.Thread.Sleep(50);
+            }
         }
 
         /// <summary>
