@@ -5,12 +5,13 @@ namespace BradaVex.ConnectStyle_4G
 {
     public class MyTableLayoutPanel : TableLayoutPanel
     {
-        private readonly IntPtr _hwnd;
+        private IntPtr _hwnd;
         private bool _isMouseInControl = false;
 
         public MyTableLayoutPanel()
         {
-            // Reading Handle creates the window now, fixing the handle compared in WndProc.
+            // Reading Handle creates the window now; OnHandleCreated keeps the handle compared in
+            // WndProc current when the window is recreated.
             _hwnd = this.Handle;
             this.DoubleBuffered = true;
 
@@ -18,6 +19,12 @@ namespace BradaVex.ConnectStyle_4G
         }
 
         public event EventHandler RealMouseLeave;
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            _hwnd = this.Handle;
+        }
 
         protected override void WndProc(ref Message m)
         {
