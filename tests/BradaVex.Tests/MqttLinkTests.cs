@@ -161,6 +161,47 @@ namespace BradaVex.Tests
             ClickConnect();
         }
 
+        [Fact]
+        public void SnLinkReopenedPollsOncePerTickAndSetsTheBmsSn()
+        {
+            var link = Program.process_4g_data_Sn;
+            ConnectPage("BMS内置4G", "uitextbox_4G_SN", Sn);
+            Connected(link.nova_mqtt.NOVA_Mqtt_Connect_Status);
+            ClickConnect();
+            Assert.True(Until(() => !link.nova_mqtt.NOVA_Mqtt_Connect_Status()));
+            ConnectPage("BMS内置4G", "uitextbox_4G_SN", Sn);
+            Connected(link.nova_mqtt.NOVA_Mqtt_Connect_Status);
+            TimerTick(Process_4G_Data_SN.Timer_4G_Send);
+            Assert.Equal(1, Program.global_data.Upper_MQTT_4G_Send_Times);
+            Program.rs485_set_value.Set_BMS_SN = 54321;
+            link.nova_mqtt.NOVA_Mqtt_Set_SOC(); // sets the BMS SN
+            link.nova_mqtt.NOVA_Mqtt_Req_BMS_SN();
+            Assert.True(Until(() => Program.bms_rev_basic_info.BMS_SN == 787986650000 + 54321));
+            ClickConnect();
+        }
+
+        [Fact]
+        public void TboxLinkReopenedPollsOncePerTickWithTheCellExtremesAndReadsTheFactoryParameters()
+        {
+            var link = Program.process_4g_data_SeriaNet;
+            var sent = new System.Collections.Concurrent.ConcurrentQueue<string>();
+            module.ApplicationMessageReceived += (s, e) => sent.Enqueue(System.Text.Encoding.UTF8.GetString(e.ApplicationMessage.Payload));
+            ConnectPage("TBOX", "uitextbox_Tbox", Sn);
+            Connected(link.nova_mqtt.NOVA_Mqtt_Connect_Status);
+            ClickConnect();
+            Assert.True(Until(() => !link.nova_mqtt.NOVA_Mqtt_Connect_Status()));
+            ConnectPage("TBOX", "uitextbox_Tbox", Sn);
+            Connected(link.nova_mqtt.NOVA_Mqtt_Connect_Status);
+            TimerTick(Process_4G_Data_SN_SeriaNet.Timer_4G_Send); // the basic info
+            Assert.Equal(1, Program.global_data.Upper_MQTT_4G_Send_Times);
+            Assert.True(Until(() => Program.bms_rev_basic_info.MinVol == 3290));
+            Assert.Equal(3320, Program.bms_rev_basic_info.MaxVol);
+            Program.global_data.MQTT_4G_Data_Set_Item = MQTT_4G_Set_Item.Read_Factory_Param;
+            link.MQTT_4G_Send_Timer_Tick(null, EventArgs.Empty);
+            Assert.True(Until(() => Enumerable.Range(120, 28).All(i => sent.Any(m => m.Contains("CCDD0D53" + i.ToString("x2"))))));
+            ClickConnect();
+        }
+
         private void ConnectPage(string style, string box, string id)
         {
             page.combobox_Login_Style.SelectedItem = style;
@@ -183,6 +224,12 @@ namespace BradaVex.Tests
         {
             Assert.True(Until(status));
             Thread.Sleep(200);
+        }
+
+        /// <summary>One tick of a link's poll timer, as the message loop would raise it.</summary>
+        private static void TimerTick(System.Windows.Forms.Timer timer)
+        {
+            typeof(System.Windows.Forms.Timer).GetMethod("OnTick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(timer, new object[] { EventArgs.Empty });
         }
 
         private static void Tick(EventHandler tick, int times)
