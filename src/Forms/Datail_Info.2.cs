@@ -32,8 +32,8 @@ namespace BradaVex.Forms
 						try
 						{
 							// The accepted range is 2000 to 5000 inclusive; an empty cell converts
-							// to 0 and is rejected, while non-numeric text throws and skips that
-							// row.
+							// to 0 and is rejected, while non-numeric text throws and is reported
+							// below. Either way the batch ends there and nothing is sent.
 							if (Convert.ToInt32(DataGridView_Cell_Corrent.Rows[i].Cells[2].Value) < 2000 || Convert.ToInt32(DataGridView_Cell_Corrent.Rows[i].Cells[2].Value) > 5000)
 							{
 								if (Program.global_data.Language == 1)
@@ -45,9 +45,7 @@ namespace BradaVex.Forms
 									Process_CAN_Data.uIPage.ShowErrorDialog("失败提示", "很抱歉，参数值超范围，请重新输入!");
 								}
 
-								// This ends the loop at the first rejected row, but the sending
-								// below still runs.
-								break;
+								return;
 							}
 							else
 							{
@@ -70,7 +68,8 @@ namespace BradaVex.Forms
 						}
 						catch
 						{
-
+							Process_CAN_Data.uIPage.ShowErrorTip((i + 1) + Class.Language.SelectLanguage("CAN_节单体校准失败"));
+							return;
 						}
 					}
 
@@ -165,7 +164,8 @@ namespace BradaVex.Forms
 				}
 				catch
 				{
-
+					Process_CAN_Data.uIPage.ShowErrorTip((Botton_Num + 1) + Class.Language.SelectLanguage("CAN_节单体校准失败"));
+					return;
 				}
 
 				Program.bms_rev_basic_info.BMS_Cell_Vol_Offset[Botton_Num] = Offset_Value;

@@ -311,14 +311,14 @@ namespace BradaVex.Forms
                                 // The empty-entry check guards only the CAN branch. The RS485 and
                                 // 4G branches below call their builders without reading this cell
                                 // here.
-                                if (Datail_Info_Obj.DataGridView_Basic_Data_Corrent.Rows[5].Cells[1].Value.ToString().Length == 0)
+                                if (Convert.ToString(Datail_Info_Obj.DataGridView_Basic_Data_Corrent.Rows[5].Cells[1].Value).Length == 0)
                                 {
                                     return;
                                 }
 
                                 string Capacity = Datail_Info_Obj.DataGridView_Basic_Data_Corrent.Rows[5].Cells[1].Value.ToString();
-                                // The "AH" unit is stripped first because Convert.ToInt32 only
-                                // accepts a bare integer.
+                                // The "AH" unit is stripped first because only a bare integer is
+                                // accepted; any other text is refused in the cell.
                                 if (Capacity.Contains("AH"))
                                 {
                                     Capacity = Capacity.Replace("AH", "");//EN
@@ -326,7 +326,12 @@ namespace BradaVex.Forms
                                 // The entered amp-hours are scaled by the device's reported
                                 // precision before sending. Example: "100AH" with a precision of
                                 // 10 gives 1000.
-                                int buff = (int)(Convert.ToInt32(Capacity) * Program.bms_rev_basic_info.precision);
+                                if (!int.TryParse(Capacity, out int ah))
+                                {
+                                    Datail_Info_Obj.DataGridView_Basic_Data_Corrent.Rows[5].Cells[1].Value = "输入错误";
+                                    return;
+                                }
+                                int buff = (int)(ah * Program.bms_rev_basic_info.precision);
                                 // The scaled capacity goes low byte first in bytes 3..6: 1000 is
                                 // sent as E8 03 00 00. The selector 0x7C in byte 1 must match the
                                 // one used by the capacity read on 1889.
@@ -349,7 +354,7 @@ namespace BradaVex.Forms
                         switch (Program.global_data.Upper_Connect_Style)
                         {
                             case 1://CAN
-                                if (Datail_Info_Obj.DataGridView_Basic_Data_Corrent.Rows[6].Cells[1].Value.ToString().Length == 0)
+                                if (Convert.ToString(Datail_Info_Obj.DataGridView_Basic_Data_Corrent.Rows[6].Cells[1].Value).Length == 0)
                                 {
                                     return;
                                 }
@@ -408,7 +413,7 @@ namespace BradaVex.Forms
                         switch (Program.global_data.Upper_Connect_Style)
                         {
                             case 1://CAN2.0
-                                if (Datail_Info_Obj.DataGridView_Basic_Data_Corrent.Rows[8].Cells[1].Value.ToString().Length == 0)
+                                if (Convert.ToString(Datail_Info_Obj.DataGridView_Basic_Data_Corrent.Rows[8].Cells[1].Value).Length == 0)
                                 {
                                     return;
                                 }
@@ -649,10 +654,18 @@ namespace BradaVex.Forms
                         }
                         // The new K is derived from the live total current and the value typed in
                         // row 17. Example: TotalCur 50 and an entry of 25 give (5000 + 5) / 25 =
-                        // 200. Math.Abs makes a negative entry act like its positive value. The
-                        // (byte) cast keeps only a 0..255 result, and there is no CAN path for
-                        // this row.
-                        Program.rs485_set_value.Set_ChargeK = (byte)((Program.bms_rev_basic_info.TotalCur * 100 + 5) / Math.Abs(Convert.ToInt32(DataGridView_Basic_Data_Corrent.Rows[17].Cells[1].Value)));
+                        // 200. Math.Abs makes a negative entry act like its positive value. An
+                        // entry of 0 or one that is no number is refused in the cell, and there
+                        // is no CAN path for this row.
+                        try
+                        {
+                            Program.rs485_set_value.Set_ChargeK = (int)(Program.bms_rev_basic_info.TotalCur * 100 + 5) / Math.Abs(Convert.ToInt32(DataGridView_Basic_Data_Corrent.Rows[17].Cells[1].Value));
+                        }
+                        catch
+                        {
+                            DataGridView_Basic_Data_Corrent.Rows[17].Cells[1].Value = "输入错误";
+                            return;
+                        }
                         switch (Program.global_data.Upper_Connect_Style)
                         {
                             case 1://CAN2.0
@@ -679,7 +692,15 @@ namespace BradaVex.Forms
 
                         // Same derivation as row 17, using the entry in row 18. The result is
                         // written to Set_DischargeK before the send.
-                        Program.rs485_set_value.Set_DischargeK = (byte)((Program.bms_rev_basic_info.TotalCur * 100 + 5) / Math.Abs(Convert.ToInt32(DataGridView_Basic_Data_Corrent.Rows[18].Cells[1].Value)));
+                        try
+                        {
+                            Program.rs485_set_value.Set_DischargeK = (int)(Program.bms_rev_basic_info.TotalCur * 100 + 5) / Math.Abs(Convert.ToInt32(DataGridView_Basic_Data_Corrent.Rows[18].Cells[1].Value));
+                        }
+                        catch
+                        {
+                            DataGridView_Basic_Data_Corrent.Rows[18].Cells[1].Value = "输入错误";
+                            return;
+                        }
                         switch (Program.global_data.Upper_Connect_Style)
                         {
                             case 1://CAN2.0

@@ -546,7 +546,7 @@ namespace BradaVex.Forms
             { 2, "客户C中控485协议-V2.4" },
             { 3, "预留3" },
             { 4, "预留4" },
-            { 5, "预留4" }
+            { 5, "预留5" }
         };
 
         public Dictionary<int, string> controlProtocolType = new Dictionary<int, string>

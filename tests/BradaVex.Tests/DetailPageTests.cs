@@ -132,6 +132,10 @@ namespace BradaVex.Tests
                     Click(cells, 4, 0);
                     Assert.Equal(19, Program.bms_rev_basic_info.BMS_Cell_Vol_Offset[0]);
                     Assert.True(SerialLink.Until(() => Program.bms_rev_basic_info.Cell_Vol[0] == 3320));
+                    // Text that is no number is refused: the last offset is not stored for that cell.
+                    cells.Rows[1].Cells[2].Value = "abc";
+                    Click(cells, 4, 1);
+                    Assert.Equal(0, Program.bms_rev_basic_info.BMS_Cell_Vol_Offset[1]);
 
                     for (int i = 0; i < 16; i++) cells.Rows[i].Cells[2].Value = 3300;
                     Press(page, "uiButton2");
@@ -178,6 +182,11 @@ namespace BradaVex.Tests
                     Click(page.DataGridView_Cell_Corrent, 4, 0);
                     Assert.Equal(19, Program.bms_rev_basic_info.BMS_Cell_Vol_Offset[0]);
                     Assert.True(SerialLink.Until(() => Program.bms_rev_basic_info.Cell_Vol[0] == 3320));
+
+                    // A capacity with another unit is refused in the cell.
+                    grid.Rows[5].Cells[1].Value = "100Ah";
+                    Click(grid, 2, 5);
+                    Assert.Equal("输入错误", Row(page, 5));
                 });
             }
             finally
@@ -188,6 +197,53 @@ namespace BradaVex.Tests
                 Environment.SetEnvironmentVariable("BMS_VALUES", null);
                 Program.isMasterMode = false;
                 File.Delete(values);
+            }
+        }
+
+        [Fact]
+        public void CurrentCalibrationRowsRefuseZeroOrTextAndSendKAbove255()
+        {
+            WithPage((link, page) =>
+            {
+                var grid = page.DataGridView_Basic_Data_Corrent;
+                grid.Rows[17].Cells[1].Value = "0";
+                Click(grid, 2, 17);
+                grid.Rows[18].Cells[1].Value = "x";
+                Click(grid, 2, 18);
+                Assert.Equal(new object[] { "输入错误", "输入错误" }, new[] { 17, 18 }.Select(r => Row(page, r)));
+                Program.bms_rev_basic_info.TotalCur = 3;
+                grid.Rows[17].Cells[1].Value = "1";
+                Click(grid, 2, 17);
+                Assert.True(SerialLink.Until(() => link.Pack.Values.Get("charge_k") == "305"));
+            });
+        }
+
+        [Fact]
+        public void BatchCalibrationWithARowOutOfRangeOrNotANumberSendsNothing()
+        {
+            Program.isMasterMode = true;
+            var closer = new Timer { Interval = 200 };
+            closer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList()) f.Close(); };
+            try
+            {
+                WithPage((link, page) =>
+                {
+                    closer.Start();
+                    var button = (Control)typeof(Datail_Info).GetField("uiButton2", Any).GetValue(page);
+                    string cells = link.Pack.Values.Get("cells");
+                    foreach (object bad in new object[] { "abc", 1000 })
+                    {
+                        for (int i = 0; i < 16; i++) page.DataGridView_Cell_Corrent.Rows[i].Cells[2].Value = i == 3 ? bad : 3300;
+                        Press(page, "uiButton2");
+                        Assert.True(SerialLink.Until(() => button.Enabled, 8000));
+                        Assert.False(SerialLink.Until(() => link.Pack.Values.Get("cells") != cells, 1500));
+                    }
+                });
+            }
+            finally
+            {
+                closer.Dispose();
+                Program.isMasterMode = false;
             }
         }
 
