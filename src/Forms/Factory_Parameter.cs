@@ -214,13 +214,18 @@ namespace BradaVex.Forms
                         int write = 0;
                         if (!value.isShowCombox)
                         {
+                            // An empty or non-numeric entry sends nothing.
+                            if (!float.TryParse(value.Txt, out float number))
+                            {
+                                return;
+                            }
                             if (customControl.UseUnit == true)
                             {
                                 // For UseUnit parameters the typed text is scaled by the pack's
                                 // reported precision before sending. Example: typing 12.5 with
                                 // precision 100 sends 1250. The cast truncates toward zero, so
                                 // 12.509 also sends 1250.
-                                write = (int)(float.Parse(value.Txt) * Program.bms_rev_basic_info.precision);
+                                write = (int)(number * Program.bms_rev_basic_info.precision);
                                 // Offset is added after scaling, so it is expressed in raw device
                                 // units rather than display units.
                                 write += customControl.Offset;
@@ -228,9 +233,8 @@ namespace BradaVex.Forms
                             else
                             {
                                 // Text is parsed as float and then truncated, so "3.9" is sent as
-                                // 3. A non-numeric or empty entry makes float.Parse throw inside
-                                // the click handler.
-                                write = (((int)(float.Parse(value.Txt))));
+                                // 3.
+                                write = (((int)(number)));
                                 write += customControl.Offset;
                             }
 
@@ -464,17 +468,20 @@ namespace BradaVex.Forms
             {
                 var customControl = InitPar(item.Value);
 
-                customControl.SetPar(new EventHandler((sender, e) =>
+                customControl.SetPar(new EventHandler(async (sender, e) =>
                 {
                     returnPar value = customControl.GetValue();
 
-                    // An empty text box is ignored for every base parameter, including RTC and
-                    // factory mode, which do not read the text at all.
-                    if (string.IsNullOrEmpty(value.Txt))
+                    // An empty text box is ignored for every base parameter but RTC, which sends
+                    // the PC's clock and does not read the text at all.
+                    if (string.IsNullOrEmpty(value.Txt) && value.Id != 79)
                     {
                         return;
                     }
 
+                    // A number that does not parse sends nothing.
+                    try
+                    {
                         switch (Program.global_data.Upper_Connect_Style)
                         {
                             case 1:
@@ -548,11 +555,10 @@ namespace BradaVex.Forms
 
                                                 Program.rs485_set_value.Set_PCB_Batch = value.Txt;
 
-                                                // The PCB batch must be at least 6 ASCII characters,
-                                                // because bytes 0..5 are indexed directly. Shorter
-                                                // text throws, and characters after the sixth are
-                                                // not sent.
-                                                byte[] sn = ASCIIEncoding.ASCII.GetBytes(Program.rs485_set_value.Set_PCB_Batch);
+                                                // Bytes 0..5 are sent: shorter text is padded with
+                                                // zeros, and characters after the sixth are not
+                                                // sent.
+                                                byte[] sn = ASCIIEncoding.ASCII.GetBytes(Program.rs485_set_value.Set_PCB_Batch.PadRight(6, '\0'));
 
                                                 Process_Data_Task.CanSendData(1886u,
                                                    new byte[] { sn[0], sn[1], sn[2], sn[3], sn[4], sn[5], 0 });
@@ -661,17 +667,17 @@ namespace BradaVex.Forms
                                                         SN_Buf[5*SN_Buf_index+3],
                                                         SN_Buf[5*SN_Buf_index+4] });
                                                     // 50 ms spacing between chunks, then a 2 s wait
-                                                    // before checking the reply. These sleeps run on
-                                                    // whichever thread raised the button event.
-                                                    Thread.Sleep(50);
+                                                    // before checking the reply. The waits leave the
+                                                    // UI thread free, so the replies are shown meanwhile.
+                                                    await Task.Delay(50);
                                                 }
 
-                                                Thread.Sleep(2000);
+                                                await Task.Delay(2000);
 
-                                                // Success means the pack's reported PACK_SN now
-                                                // equals the text sent. A slower reply is reported
-                                                // as a failure.
-                                                if (Program.bms_rev_basic_info.PACK_SN.Equals(Program.rs485_set_value.Set_PACK_SN))
+                                                // Success means the pack's reported PACK_SN (null
+                                                // until the pack reports one) now equals the text
+                                                // sent. A slower reply is reported as a failure.
+                                                if (Program.rs485_set_value.Set_PACK_SN.Equals(Program.bms_rev_basic_info.PACK_SN))
                                                 {
                                                     BradaVex.ConnectStyle_CAN.Process_CAN_Data.uIPage.ShowSuccessDialog("成功提示", "恭喜您PackSn设置成功!", Sunny.UI.UIStyle.Green);
                                                 }
@@ -858,8 +864,8 @@ namespace BradaVex.Forms
                                         {
                                             Program.rs485_set_value.Set_PACK_SN = value.Txt;
 
-                                            // Over 4G the PACK SN frame is built but not passed to
-                                            // SendMqttData, unlike the other 4G cases.
+                                            // Over 4G Process_Set_Pack_SN sends its frames to
+                                            // SendMqttData itself, so nothing is returned here.
                                             Process_RS485_Data.Process_Set_Pack_SN();
                                             break;
                                         }
@@ -872,6 +878,10 @@ namespace BradaVex.Forms
                                 }
                                 break;
                         }
+                    }
+                    catch (Exception ex) when (ex is FormatException || ex is OverflowException)
+                    {
+                    }
                 }));
 
 

@@ -104,5 +104,23 @@ namespace BradaVex.Tests
                 Factory_Parameter.factory_Parameter = null;
             }
         }
+
+        [Fact]
+        public void FactoryPageSendsAPcbBatchShorterThanSixCharacters()
+        {
+            ConnectDevice(4);
+            using (var factory = new Factory_Parameter())
+            {
+                factory.Show();
+                Assert.True(SerialLink.Until(() => factory.Factory_ParameterBaseControls.Count == 10));
+                var row = factory.Factory_ParameterBaseControls[98];
+                row.ValueTextBox = "2401";
+                var set = row.Controls[0].Controls.OfType<System.Windows.Forms.Button>().First(b => b.Text == BradaVex.Class.Language.SelectLanguage("D_设置"));
+                typeof(System.Windows.Forms.Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(set, new object[] { EventArgs.Empty });
+                Process_Data_Task.CanSendData(0x75D, new byte[] { 0x4E, 0x56, 0, 0, 0, 0, 0 }); // read it back
+                Assert.True(SerialLink.Until(() => Program.bms_rev_basic_info.PCB_Batch == "2401\0\0"));
+                Factory_Parameter.factory_Parameter = null;
+            }
+        }
     }
 }

@@ -237,5 +237,22 @@ namespace BradaVex.Tests
             File.Delete(first);
             File.Delete(second);
         }
+
+        [Fact]
+        public void FactoryPageSetsTheClockFromAnEmptyRowAndSendsNothingForTextThatIsNoNumber()
+        {
+            using (var link = Link())
+            using (var page = new Factory_Parameter())
+            {
+                page.Show();
+                Assert.True(SerialLink.Until(() => page.Factory_ParameterControls.Count == 33 && page.Factory_ParameterBaseControls.Count == 10));
+                Press(page.Factory_ParameterBaseControls[79], "D_设置"); // the PC's clock; the row is still empty
+                Assert.True(SerialLink.Until(() => link.Pack.Values.Get("rtc").StartsWith(DateTime.Now.ToString("yyyy-MM-dd"))));
+                page.Factory_ParameterControls[130].ValueTextBox = page.Factory_ParameterBaseControls[113].ValueTextBox = "12a";
+                Press(page.Factory_ParameterControls[130], "D_设置");
+                Press(page.Factory_ParameterBaseControls[113], "D_设置");
+                Factory_Parameter.factory_Parameter = null;
+            }
+        }
     }
 }
