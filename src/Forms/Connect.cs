@@ -383,14 +383,14 @@ namespace BradaVex.Forms
         try
         {
           // The old DLL is deleted before copying. If the delete throws, the copy is skipped and
-          // only a console message is written.
+          // the error is shown.
           System.IO.File.Delete(filePath);
           Console.WriteLine("ControlCAN.dll 已删除。");
           this.CopyDll(currentDirectory + "\\DLL\\" + str + "\\ControlCAN.dll", filePath);
         }
         catch (System.Exception ex)
         {
-          Console.WriteLine("删除文件时出错: " + ex.Message);
+          MessageBox.Show("删除文件时出错: " + ex.Message);
         }
       }
       else
@@ -754,6 +754,13 @@ namespace BradaVex.Forms
       {
         LogHelper.Error("打开CAN",ex);
         Console.WriteLine(ex);
+        // A step after the open failed: the device is released, so the next connect opens it
+        // again.
+        Process_CAN_Task.Stop();
+        Process_Data_Task.Stop();
+        Program.UsbCanDev?.Close();
+        Program.UsbCanDev = null;
+        Program.syncUpdate = null;
       }
     }
 

@@ -106,6 +106,18 @@ namespace BradaVex.Tests
         }
 
         [Fact]
+        public void AConnectFailingAfterTheOpenLeavesNoOpenDeviceBehind()
+        {
+            var rate = Field<Sunny.UI.UIComboBox>("combobox_Login_BaudRate");
+            rate.SelectedIndex = -1; // no rate: fails once the device is open
+            ConnectDevice(4);
+            Assert.False(Field<bool>("isOpen"));
+            rate.SelectedIndex = 1;
+            Click();
+            Assert.True(Field<bool>("isOpen"));
+        }
+
+        [Fact]
         public void FactoryPageSendsAPcbBatchShorterThanSixCharacters()
         {
             ConnectDevice(4);
