@@ -161,10 +161,8 @@ namespace BradaVex.Forms
         }
         private async void BtnSetCell_Click(object sender, EventArgs e)
         {
-            if (!Status)
-            {
-                Code = new byte[3];
-            }
+            // The first option sends an empty mask; the boxes' mask in Code is kept for the second.
+            byte[] Code = Status ? this.Code : new byte[3];
 
             switch (Program.global_data.Upper_Connect_Style)
             {

@@ -198,6 +198,13 @@ namespace BradaVex.Tests
                         dialog.CheckBoxs[4].Checked = true;
                         Call(dialog, "BtnGetCell_Click");
                         Assert.True(SerialLink.Until(() => !dialog.CheckBoxs[4].Checked && dialog.TxtCellNum.Text == "23"));
+                        // A set on the first option (no mask), then on the second with the boxes untouched: their mask again.
+                        dialog.uiComboBox_ChapterJump.SelectedIndex = 0;
+                        Call(dialog, "BtnSetCell_Click");
+                        Assert.True(SerialLink.Until(() => link.Pack.Values.Get("par.120") == "23"));
+                        dialog.uiComboBox_ChapterJump.SelectedIndex = 1;
+                        Call(dialog, "BtnSetCell_Click");
+                        Assert.True(SerialLink.Until(() => link.Pack.Values.Get("par.120") == BitConverter.ToInt32(new byte[] { 23, 0xFF, 0xFF, 0xEF }, 0).ToString()));
                     }
                     catch (Exception ex) { failure = ex; }
                     dialog.Close();
