@@ -96,17 +96,18 @@ namespace BradaVex.Forms
             DataGridView_Basic_Info.Rows[2].Cells[5].Value = Program.bms_rev_basic_info.Hardware_version;
 
             LabBmsSn.Text = Program.bms_rev_basic_info.BMS_SN.ToString();
-            // With no pack serial and language 1, the label keeps whatever it showed before. The
-            // bar code label is only updated when a pack serial is present.
+            // With no pack serial both labels show the not-set text.
             if (Program.bms_rev_basic_info.PACK_SN == null)
             {
                 if (Program.global_data.Language == 1)
                 {
+                    LabPackSn.Text = "Not Set";
                 }
                 else
                 {
                     LabPackSn.Text = "暂未设置";
                 }
+                LabBarCode.Text = LabPackSn.Text;
             }
             else
             {

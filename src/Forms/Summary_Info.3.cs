@@ -186,11 +186,11 @@ namespace BradaVex.Forms
             }
             if ((((Program.bms_rev_basic_info.Alarm_First >> 16) & 1) == 1) || (((Program.bms_rev_basic_info.Alarm_Second >> 16) & 1) == 1))
             {
-                Program.bms_rev_basic_info.Alarm_Type += "MOS 温度报警"; // 16
+                Program.bms_rev_basic_info.Alarm_Type += "MOS 温度报警-"; // 16
             }
             if ((((Program.bms_rev_basic_info.Alarm_First >> 17) & 1) == 1) || (((Program.bms_rev_basic_info.Alarm_Second >> 17) & 1) == 1))
             {
-                Program.bms_rev_basic_info.Alarm_Type += "温差过大报警"; // 17
+                Program.bms_rev_basic_info.Alarm_Type += "温差过大报警-"; // 17
             }
 
         }
