@@ -244,12 +244,14 @@ namespace BradaVex.Forms
                             // For IsValue2Index combos the displayed text is itself the number
                             // sent. For example, the baud rate item "9600" sends 9600, not its
                             // index 2. Other combos send the selected index, the battery type
-                            // (129), whose codes count from 1, the index plus one.
+                            // (129), whose codes count from 1, the index plus one. With no item
+                            // selected nothing is sent.
+                            if (value.CmbIndex < 0)
+                            {
+                                return;
+                            }
                             if (value.IsValue2Index)
                             {
-                                // When no combo item is selected, CmbIndex may be -1 and this
-                                // indexing would throw. The non-index branch would instead send
-                                // -1, which goes out as 0xFFFFFFFF.
                                 write = int.Parse(value.comboxList[value.CmbIndex]);
                             }
                             else

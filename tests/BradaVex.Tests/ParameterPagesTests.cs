@@ -246,15 +246,18 @@ namespace BradaVex.Tests
         }
 
         [Fact]
-        public void FactoryPageSetsTheClockFromAnEmptyRowAndSendsNothingForTextThatIsNoNumber()
+        public void FactoryPageSetsTheClockFromAnEmptyRowAndSendsNothingForNoChoiceOrTextThatIsNoNumber()
         {
             using (var link = Link())
             using (var page = new Factory_Parameter())
             {
                 page.Show();
                 Assert.True(SerialLink.Until(() => page.Factory_ParameterControls.Count == 33 && page.Factory_ParameterBaseControls.Count == 10));
+                Press(page.Factory_ParameterControls[137], "D_设置"); // no item chosen: nothing sent
+                Press(page.Factory_ParameterControls[129], "D_设置");
                 Press(page.Factory_ParameterBaseControls[79], "D_设置"); // the PC's clock; the row is still empty
                 Assert.True(SerialLink.Until(() => link.Pack.Values.Get("rtc").StartsWith(DateTime.Now.ToString("yyyy-MM-dd"))));
+                Assert.Equal("3", link.Pack.Values.Get("par.129"));
                 page.Factory_ParameterControls[130].ValueTextBox = page.Factory_ParameterBaseControls[113].ValueTextBox = "12a";
                 Press(page.Factory_ParameterControls[130], "D_设置");
                 Press(page.Factory_ParameterBaseControls[113], "D_设置");
