@@ -198,6 +198,13 @@ namespace BradaVex.Tests
                         dialog.CheckBoxs[4].Checked = true;
                         Call(dialog, "BtnGetCell_Click");
                         Assert.True(SerialLink.Until(() => !dialog.CheckBoxs[4].Checked && dialog.TxtCellNum.Text == "23"));
+                        // A set on the first option (no mask), then on the second with the boxes untouched: their mask again.
+                        dialog.uiComboBox_ChapterJump.SelectedIndex = 0;
+                        Call(dialog, "BtnSetCell_Click");
+                        Assert.True(SerialLink.Until(() => link.Pack.Values.Get("par.120") == "23"));
+                        dialog.uiComboBox_ChapterJump.SelectedIndex = 1;
+                        Call(dialog, "BtnSetCell_Click");
+                        Assert.True(SerialLink.Until(() => link.Pack.Values.Get("par.120") == BitConverter.ToInt32(new byte[] { 23, 0xFF, 0xFF, 0xEF }, 0).ToString()));
                     }
                     catch (Exception ex) { failure = ex; }
                     dialog.Close();
@@ -236,6 +243,26 @@ namespace BradaVex.Tests
             }
             File.Delete(first);
             File.Delete(second);
+        }
+
+        [Fact]
+        public void FactoryPageSetsTheClockFromAnEmptyRowAndSendsNothingForNoChoiceOrTextThatIsNoNumber()
+        {
+            using (var link = Link())
+            using (var page = new Factory_Parameter())
+            {
+                page.Show();
+                Assert.True(SerialLink.Until(() => page.Factory_ParameterControls.Count == 33 && page.Factory_ParameterBaseControls.Count == 10));
+                Press(page.Factory_ParameterControls[137], "D_设置"); // no item chosen: nothing sent
+                Press(page.Factory_ParameterControls[129], "D_设置");
+                Press(page.Factory_ParameterBaseControls[79], "D_设置"); // the PC's clock; the row is still empty
+                Assert.True(SerialLink.Until(() => link.Pack.Values.Get("rtc").StartsWith(DateTime.Now.ToString("yyyy-MM-dd"))));
+                Assert.Equal("3", link.Pack.Values.Get("par.129"));
+                page.Factory_ParameterControls[130].ValueTextBox = page.Factory_ParameterBaseControls[113].ValueTextBox = "12a";
+                Press(page.Factory_ParameterControls[130], "D_设置");
+                Press(page.Factory_ParameterBaseControls[113], "D_设置");
+                Factory_Parameter.factory_Parameter = null;
+            }
         }
     }
 }
