@@ -230,19 +230,30 @@ namespace BradaVex.Forms
 
         /// <summary>
         /// Pauses the periodic RS485 polling around a single request so the request's frame and its
-        /// reply do not interleave with it. The flags are set back only after a further one-second
-        /// wait. If action throws, polling stays off.
+        /// reply do not interleave with it. The flags are set back after a further one-second wait,
+        /// also when action throws, once the last of the calls running at the same time has ended.
         /// </summary>
+        private static int callsRunning;
         static void CallFunction (Action action)
         {
+            Interlocked.Increment(ref callsRunning);
             Process_RS485_Data.isDatail_Info_Update = true;
             Program.global_data._485isSend = false; // 禁止基础循环发送
             // Gives any in-flight polling exchange a second to finish before the request goes out.
             Thread.Sleep(1000);
-            action(); // 执行请求操作
-            Thread.Sleep(1000);
-            Program.global_data._485isSend = true; // 恢复发送
-            Process_RS485_Data.isDatail_Info_Update = false;
+            try
+            {
+                action(); // 执行请求操作
+                Thread.Sleep(1000);
+            }
+            finally
+            {
+                if (Interlocked.Decrement(ref callsRunning) == 0)
+                {
+                    Program.global_data._485isSend = true; // 恢复发送
+                    Process_RS485_Data.isDatail_Info_Update = false;
+                }
+            }
         }
         private void BtnRead_Click(object sender, EventArgs e)
         {
@@ -418,7 +429,9 @@ namespace BradaVex.Forms
                     break;
                 case 3:
                     // Handle bypass mode connection
-                    byte[] frame = ParValueFrame(groupId);
+                    byte[] frame;
+                    try { frame = ParValueFrame(groupId); }
+                    catch (Exception) { ConnectStyle_CAN.Process_CAN_Data.uIPage.ShowErrorTip(Language.SelectLanguage("C_失败提示")); break; }
                     if (frame != null)
                         NOVA_Mqtt.SendMqttData(BitConverter.ToString(frame).Replace("-", ""));
                     break;

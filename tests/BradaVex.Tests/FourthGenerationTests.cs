@@ -8,7 +8,7 @@ namespace BradaVex.Tests
 {
     public class FourthGenerationTests
     {
-        private static Button GroupButton(Control parent, byte group, string text)
+        internal static Button GroupButton(Control parent, byte group, string text)
         {
             foreach (Control c in parent.Controls)
             {
@@ -49,6 +49,11 @@ namespace BradaVex.Tests
                 GroupButton(page, 121, "读取").PerformClick();
                 GroupButton(page, 122, "读取").PerformClick();
                 Assert.True(SerialLink.Until(() => rows[121][0].Value == "test.apn" && rows[122][3].Value == "mqtt.test" && rows[122][1].Value == "1884"));
+                // A port still showing the dash sends nothing, and the polling comes back.
+                rows[122][1].Value = "-";
+                GroupButton(page, 122, "设置").PerformClick();
+                Assert.True(SerialLink.Until(() => !Program.global_data._485isSend));
+                Assert.True(SerialLink.Until(() => Program.global_data._485isSend));
 
                 ((Button)page.Controls.Find("BtnReseet", true).Single()).PerformClick();
                 Assert.True(SerialLink.Until(() => HistoryTests.TipShown("复位成功")));
