@@ -257,6 +257,9 @@ namespace BradaVex.Forms
             }
             else
             {
+                // Sized here on the UI thread as the SizeChanged handlers size the rows already
+                // placed, so a row placed after a resize gets the panel's width too.
+                control.Width = Fp.ClientSize.Width - 40;
                 Fp.Controls.Add(control);
             }
         }
@@ -306,19 +309,21 @@ namespace BradaVex.Forms
                     // 设置保护参数读写委托
                     customControl.SetPar(delegate (object sender, EventArgs e)
                     {
-                        // An empty box sends nothing.
+                        // An empty box sends nothing; text that is no whole number shows the
+                        // failure tip and sends nothing.
                         string value = customControl.GetTextBoxValue();
-                        // Non-numeric text makes int.Parse throw inside the handler.
+                        int entered;
                         if (value.Length == 0)
                         {
                             return;
                         }
+                        if (!int.TryParse(value, out entered)) { uIPage.ShowErrorTip(Language.SelectLanguage("C_失败提示")); return; }
                         int numericValue = 0;
                         // Scaled units are entered in whole units and multiplied by the device
                         // precision. For example, 5 with precision 100 sends 500. Temperature rows
                         // have Offset 40, so an entry of -10 is sent as 30.
-                        if (customControl.UseUnit) { numericValue = int.Parse(value) * (int)Program.bms_rev_basic_info.precision + customControl.Offset; }
-                        else { numericValue = int.Parse(value) + customControl.Offset; }
+                        if (customControl.UseUnit) { numericValue = entered * (int)Program.bms_rev_basic_info.precision + customControl.Offset; }
+                        else { numericValue = entered + customControl.Offset; }
 
                         // 1 = CAN, 2 = RS485, 3 = 4G MQTT. Any other value sends nothing.
                         switch (Program.global_data.Upper_Connect_Style)
@@ -411,8 +416,8 @@ namespace BradaVex.Forms
                             break;
                         }
                     });
-                    // Width comes from uiFlowLayoutPanel2 for both panels. The SizeChanged
-                    // handlers later reset it to the client width minus 40.
+                    // Width comes from uiFlowLayoutPanel2 for both panels. Placing the row sets
+                    // it to the client width minus 40, as the SizeChanged handlers do.
                     customControl.Width = flowWidth1;
                     customControl.Height = 30;
                     uiFlowLayoutPanel1Add(uiFlowLayoutPanel1, customControl);
@@ -436,13 +441,15 @@ namespace BradaVex.Forms
                     customControl.SetPar(delegate (object sender, EventArgs e)
                     {
                         string value = customControl.GetTextBoxValue();
+                        int entered;
                         if (value.Length == 0)
                         {
                             return;
                         }
+                        if (!int.TryParse(value, out entered)) { uIPage.ShowErrorTip(Language.SelectLanguage("C_失败提示")); return; }
                         int numericValue = 0;
-                        if (customControl.UseUnit) { numericValue = int.Parse(value) * (int)Program.bms_rev_basic_info.precision + customControl.Offset; }
-                        else { numericValue = int.Parse(value) + customControl.Offset; }
+                        if (customControl.UseUnit) { numericValue = entered * (int)Program.bms_rev_basic_info.precision + customControl.Offset; }
+                        else { numericValue = entered + customControl.Offset; }
                         switch (Program.global_data.Upper_Connect_Style)
                         {
                             case 1:
@@ -793,8 +800,7 @@ namespace BradaVex.Forms
             ButtonEnable(btnStatus_Protection_Param_Get, false);
             Task.Run(() =>
             {
-                // The polling loop ends only when processNumber reaches 89. With style 3 nothing
-                // increments the counter, so the loop keeps running.
+                // The polling loop ends only when processNumber reaches 89.
                 while (processNumber < processNumberAll)
                 {
                     Thread.Sleep(10);
@@ -822,6 +828,8 @@ namespace BradaVex.Forms
                     Task.Run(() =>
                     {
                         Program.global_data._485isSend = false; // 关闭485后台自动发送数据  
+                        try
+                        {
                         Thread.Sleep(200);
                         // Sends the 0x4D request first (the same frame as Read4DData), then one
                         // 0x53 read per Id, 100 ms apart.
@@ -844,15 +852,23 @@ namespace BradaVex.Forms
                         }
 
 
-                        // Polling and the button are restored only after the last frame. An
-                        // exception from Write would leave both off.
-                        Program.global_data._485isSend = true; // 打开485后台自动发送数据
-                        ButtonEnable(btnStatus_Protection_Param_Get, true);
+                        }
+                        finally
+                        {
+                            // Polling and the button are restored after the last frame, or when
+                            // Write throws, which also ends the progress task.
+                            if (processNumber < processNumberAll) processNumber = processNumberAll;
+                            Program.global_data._485isSend = true; // 打开485后台自动发送数据
+                            ButtonEnable(btnStatus_Protection_Param_Get, true);
+                        }
                     });
                     break;
                 case 3:
-                    break;
                 default:
+                    // Nothing is read in bulk over 4G or without a link: the progress task ends
+                    // and the button is enabled again.
+                    processNumber = processNumberAll;
+                    ButtonEnable(btnStatus_Protection_Param_Get, true);
                     break;
             }
             Timer_1000.Enabled = true;

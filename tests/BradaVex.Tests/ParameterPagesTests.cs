@@ -237,5 +237,43 @@ namespace BradaVex.Tests
             File.Delete(first);
             File.Delete(second);
         }
+
+        [Fact]
+        public void ProtectionRowsFitTheirPanelRefuseTextThatIsNoNumberAndReadAllEndsOver4G()
+        {
+            using (var page = new Protection_Parameter())
+            {
+                page.Show();
+                var rows = page.保护Controls.Values.Concat(page.报警Controls.Values);
+                Assert.True(SerialLink.Until(() => rows.Count() == 93 && rows.All(r => r.Parent != null && r.Width == r.Parent.ClientSize.Width - 40)));
+                page.保护Controls[2].ValueTextBox = "3.5";
+                page.报警Controls[61].ValueTextBox = "abc";
+                Press(page.保护Controls[2], "D_设置");
+                Press(page.报警Controls[61], "D_设置");
+                Assert.True(SerialLink.Until(() => HistoryTests.TipShown(Language.SelectLanguage("C_失败提示"))));
+                var button = page.Controls.Find("btnStatus_Protection_Param_Get", true)[0];
+                Program.global_data.Upper_Connect_Style = 3;
+                Call(page, "btnStatus_Protection_Param_Get_Click");
+                Program.global_data.Upper_Connect_Style = 0;
+                Assert.True(button.Enabled);
+                Protection_Parameter.protection_Parameter = null;
+            }
+        }
+
+        [Fact]
+        public void ProtectionReadAllEndsWhenTheLinkIsClosedMidway()
+        {
+            using (var link = Link())
+            using (var page = new Protection_Parameter())
+            {
+                page.Show();
+                var button = page.Controls.Find("btnStatus_Protection_Param_Get", true)[0];
+                Call(page, "btnStatus_Protection_Param_Get_Click");
+                Assert.True(SerialLink.Until(() => page.processNumber > 5));
+                link.Disconnect();
+                Assert.True(SerialLink.Until(() => button.Enabled && Program.global_data._485isSend));
+                Protection_Parameter.protection_Parameter = null;
+            }
+        }
     }
 }
