@@ -40,13 +40,17 @@ namespace BradaVex.Forms
         private void TBOXInfoTest_Load(object sender, EventArgs e)
         {
             // The test flag is shared and outlives this form, so the controls follow it when the
-            // form is opened again.
+            // form is opened again, and the update thread that closing ended starts again.
             if(Program.MQTT_TO_485.isStartTestTbox)
             {
                 uiButton1.Enabled = true; //发送按钮
                 uiTextBox1.Enabled = true;  //发送文本框
                 uiLabel1.Enabled = true;  //文本标签
+                thread = new Thread(new ThreadStart(Update));
+                thread.IsBackground = true;
+                thread.Start();
                 uiButton2.Text = "断开测试"; //开始测试按钮
+                uiTextBox2.Enabled = true;  //数据显示框
             }
             else
             {
@@ -66,8 +70,8 @@ namespace BradaVex.Forms
             while (true)
             {
                 // Replies are handled only once the log holds text, so a reply that arrives before
-                // the first send stays in TboxTextStr until then.
-                if (uiTextBox2.Text.Length > 0)
+                // the first send stays in TboxTextStr until then. The log is read on the UI thread.
+                if ((int)uiTextBox2.Invoke(new Func<int>(() => uiTextBox2.Text.Length)) > 0)
                 {
                     if (uiTextBox2.InvokeRequired)
                     {
@@ -86,7 +90,9 @@ namespace BradaVex.Forms
                         // thread through Invoke.
                         if (uiTextBox2.InvokeRequired)
                         {
-                            TBoxDatatemp = Program.MQTT_TO_485.TboxTextStr;
+                            // The reply is taken and cleared at once, so one the receiver stores
+                            // meanwhile is kept for the next pass.
+                            TBoxDatatemp = Interlocked.Exchange(ref Program.MQTT_TO_485.TboxTextStr, null);
                             Action<string> actionDelegate = (x) =>
                             {
                                 //显示接收数据
@@ -96,14 +102,11 @@ namespace BradaVex.Forms
                             // Each reply drops its first 8 bytes and last 2, so a 14-byte reply
                             // logs bytes 8 to 11 (4 bytes). A reply shorter than 11 bytes logs an
                             // empty "收：" line.
-                            for (int i = 0; i < strToHexByte(Program.MQTT_TO_485.TboxTextStr).Length - 10; i++)
+                            for (int i = 0; i < strToHexByte(TBoxDatatemp).Length - 10; i++)
                             {
-                                TboxTextStrtemp += strToHexByte(Program.MQTT_TO_485.TboxTextStr)[i + 8].ToString("x2");
+                                TboxTextStrtemp += strToHexByte(TBoxDatatemp)[i + 8].ToString("x2");
                             }
                             this.uiTextBox2.Invoke(actionDelegate, TboxTextStrtemp);
-                            // The shared reply is cleared once it is shown, so it is logged once
-                            // and the next reply can be picked up.
-                            Program.MQTT_TO_485.TboxTextStr = null;
                         }
 
                     }
@@ -171,6 +174,12 @@ namespace BradaVex.Forms
         /// </summary>
         private void TBOXInfoTest_FormClosing(object sender, FormClosingEventArgs e)
         {
+            // The update thread touches this form's controls, so it ends with the form; Load starts
+            // it again while the test is still on.
+            if (thread != null && thread.IsAlive == true)
+            {
+                thread.Abort();
+            }
             MessageBox.Show("");
         }
 

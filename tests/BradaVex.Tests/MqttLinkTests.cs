@@ -13,6 +13,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using BmsSim;
+using BradaVex.Class;
 using BradaVex.ConnectStyle_4G;
 using BradaVex.ConnectStyle_RS485;
 using BradaVex.Forms;
@@ -203,6 +204,54 @@ namespace BradaVex.Tests
                 Thread.Sleep(20);
             }
             return true;
+        }
+
+        [Fact]
+        public void FourGPageSetsAGroupOverTheSnLink()
+        {
+            var link = Program.process_4g_data_Sn;
+            ConnectPage("BMS内置4G", "uitextbox_4G_SN", Sn);
+            Connected(link.nova_mqtt.NOVA_Mqtt_Connect_Status);
+            using (var page = new Fourth_Generation())
+            {
+                page.Show();
+                var rows = page.showParValueControls;
+                rows[121][0].Value = "test.apn";
+                FourthGenerationTests.GroupButton(page, 121, "设置").PerformClick();
+                Assert.True(SerialLink.Until(() => HistoryTests.TipShown("设置成功")));
+                FourthGenerationTests.GroupButton(page, 122, "设置").PerformClick(); // its port still the dash
+                Assert.True(SerialLink.Until(() => HistoryTests.TipShown(Language.SelectLanguage("C_失败提示"))));
+                rows[121][0].Value = "";
+                FourthGenerationTests.GroupButton(page, 121, "读取").PerformClick();
+                Assert.True(SerialLink.Until(() => rows[121][0].Value == "test.apn"));
+            }
+            Fourth_Generation.fourth_Generation = null;
+            ClickConnect();
+        }
+
+        [Fact]
+        public void TboxTestWindowEndsItsThreadOnClosingAndStartsItAgainOnReopening()
+        {
+            var closer = new System.Windows.Forms.Timer { Interval = 200 };
+            closer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList()) f.Close(); };
+            closer.Start();
+            var form = new TBOXInfoTest();
+            form.Show();
+            Click(form.Controls.Find("uiButton2", true)[0]); // 开始测试
+            var worker = (Thread)typeof(TBOXInfoTest).GetField("thread", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+            form.Close();
+            Assert.True(worker.Join(2000));
+            using (var again = new TBOXInfoTest())
+            {
+                again.Show(); // the test is still on
+                Control log = again.Controls.Find("uiTextBox2", true)[0];
+                again.Controls.Find("uiTextBox1", true)[0].Text = "CCDD";
+                Click(again.Controls.Find("uiButton1", true)[0]);
+                Program.MQTT_TO_485.TboxTextStr = "4454110100002580AABB01020D0A7855";
+                Assert.True(SerialLink.Until(() => log.Enabled && log.Text.Contains("收：aabb0102")));
+                Click(again.Controls.Find("uiButton2", true)[0]);
+            }
+            closer.Dispose();
         }
     }
 }
