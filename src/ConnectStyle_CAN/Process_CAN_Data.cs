@@ -77,6 +77,9 @@ namespace BradaVex.ConnectStyle_CAN
                 ChkSum += CAN_Send_Array[i];
             }
             CAN_Send_Array[7] = (byte)ChkSum;//校验
+            // Queued only: the receive loop (CAN_Recv_Thread or the receive timer) writes the
+            // queue through ProcessData before it reads.
+            Program.syncUpdate.frameWrite.Add(new CANFrame(CAN_id, CAN_ide, 8, CAN_Send_Array));
         }
         public static System.Windows.Forms.Timer Timer_CAN_Send = new System.Windows.Forms.Timer();
         public static System.Windows.Forms.Timer Timer_CAN_Recv = new System.Windows.Forms.Timer();
@@ -280,6 +283,8 @@ namespace BradaVex.ConnectStyle_CAN
                             Program.global_data.Upper_CAN_Send_Times = 0;//重置计数器
                             break;
                     }
+                    // One query a second, as the send timer, so the queue is not flooded.
+                    Thread.Sleep(1000);
                 }
                 else
                 {
@@ -305,9 +310,10 @@ namespace BradaVex.ConnectStyle_CAN
                             else
                             {
                                 // The all-cells walk sends one cell per pass for indices 0 to
-                                // BatCount inclusive, then resets the index and returns to
-                                // polling. With BatCount 16, that is 17 passes.
-                                if (CAN_Corrent_Time > Program.bms_rev_basic_info.BatCount)
+                                // BatCount - 1, then resets the index and returns to polling.
+                                // With BatCount 16, that is 16 sends and a 17th pass that ends
+                                // the walk.
+                                if (CAN_Corrent_Time >= Program.bms_rev_basic_info.BatCount)
                                 {
                                     CAN_Corrent_Time = 0;
                                     Program.global_data.CAN_Data_Set_Item = CAN_Set_Item.Normal_Send_Mode;
@@ -833,7 +839,7 @@ namespace BradaVex.ConnectStyle_CAN
                         }
                         else
                         {
-                            if (CAN_Corrent_Time > Program.bms_rev_basic_info.BatCount)
+                            if (CAN_Corrent_Time >= Program.bms_rev_basic_info.BatCount)
                             {
                                 CAN_Corrent_Time = 0;
                                 Program.global_data.CAN_Data_Set_Item = CAN_Set_Item.Normal_Send_Mode;
@@ -1224,6 +1230,8 @@ namespace BradaVex.ConnectStyle_CAN
         private byte[] Temp_Temperature = new byte[20 + 20 + 2];
         public static byte[] ID = new byte[100];//20201023
         byte[] Pack_SN = new byte[30 * 2];
+        /// <summary>Set when a history record could not be written, so the end of the transfer reports failure.</summary>
+        private bool History_Run_Save_Failed, History_Alarm_Save_Failed;
 
         private void DisplayUpdate(CANFrame frame)
         {
@@ -1318,11 +1326,11 @@ namespace BradaVex.ConnectStyle_CAN
                                 break;
                             case 0x06:
                                 // This only ORs bits 16 to 31 into the words set by subtype 0x05,
-                                // and it uses the same bytes for both alarm words. Subtype 0x05
-                                // overwrites both words in full, so the result is correct only
-                                // when 0x06 arrives after 0x05.
+                                // bytes 1-2 for the first alarm word and bytes 3-4 for the second.
+                                // Subtype 0x05 overwrites both words in full, so the result is
+                                // correct only when 0x06 arrives after 0x05.
                                 Program.bms_rev_basic_info.Alarm_First |= (frame.CAN_Data[1] << 24) | (frame.CAN_Data[2] << 16);
-                                Program.bms_rev_basic_info.Alarm_Second |= (frame.CAN_Data[1] << 24) | (frame.CAN_Data[2] << 16);
+                                Program.bms_rev_basic_info.Alarm_Second |= (frame.CAN_Data[3] << 24) | (frame.CAN_Data[4] << 16);
                                 break;
                             case 0x07:
                                 // Integer division by 100 drops the remainder. For example, raw
@@ -1527,10 +1535,14 @@ namespace BradaVex.ConnectStyle_CAN
                             // buffer.
                             Program.global_data.History_Run_Data_Total_Num = (int)(frame.CAN_Data[4] << 24 | frame.CAN_Data[3] << 16 | frame.CAN_Data[2] << 8 | frame.CAN_Data[1]) + 1;
                             Program.global_data.History_Run_Data_Temp = null;
+                            History_Run_Save_Failed = false;
                         }
                         else if (frame.CAN_Data[0] == 0x48 && frame.CAN_Data[1] == 0x52 && frame.CAN_Data[2] == 0x4F && frame.CAN_Data[3] == 0x52)
                         {
-                            uIPage.ShowSuccessTip("恭喜您,历史运行数据读取成功，数据已保存在程序运行路径下的 Record文件夹下，请您查看!", 1000, true);
+                            if (History_Run_Save_Failed)
+                                uIPage.ShowErrorTip(Class.Language.SelectLanguage("CAN_失败提示"), 1000, true);
+                            else
+                                uIPage.ShowSuccessTip("恭喜您,历史运行数据读取成功，数据已保存在程序运行路径下的 Record文件夹下，请您查看!", 1000, true);
                             Program.global_data.History_Data_Step = 0;
                         }
                         else
@@ -1550,25 +1562,26 @@ namespace BradaVex.ConnectStyle_CAN
                                 try
                                 {
                                     FileStream fs = new FileStream(Program.global_data.History_Data_Run_FilePath, FileMode.Append, FileAccess.Write, FileShare.None);//创建写入文件
-                                    // Only the text before the first "\r\n" is written. Everything
-                                    // after it is discarded when the buffer is cleared.
-                                    String[] data = Program.global_data.History_Run_Data_Temp.Split(new String[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
-                                    String TempData = data[0];
+                                    // Only the text before the first "\r\n" is written. The text
+                                    // after it, the start of the next record, stays in the buffer.
+                                    int End = Program.global_data.History_Run_Data_Temp.IndexOf("\r\n");
+                                    String TempData = Program.global_data.History_Run_Data_Temp.Substring(0, End);
                                     TempData += "\r\n";
                                     // The line is written with the system default encoding and
                                     // appended to the end of the file. FileShare.None makes the
-                                    // open fail, and the line be lost, if the file is already open
-                                    // elsewhere.
+                                    // open fail if the file is already open elsewhere; the line then
+                                    // stays in the buffer and the end of the transfer reports failure.
                                     Byte[] data2 = System.Text.Encoding.Default.GetBytes(TempData);
                                     fs.Seek(fs.Length, SeekOrigin.Begin);//设置文件流的位置
                                     fs.Write(data2, 0, data2.Length);
                                     fs.Flush();
                                     fs.Close();
-                                    Program.global_data.History_Run_Data_Temp = null;
+                                    Program.global_data.History_Run_Data_Temp = Program.global_data.History_Run_Data_Temp.Substring(End + 2);
                                     Program.global_data.History_Run_Data_Total_Now++;
                                 }
                                 catch
                                 {
+                                    History_Run_Save_Failed = true;
 
                                 }
                             }
@@ -1581,10 +1594,14 @@ namespace BradaVex.ConnectStyle_CAN
                         {
                             Program.global_data.History_Alarm_Data_Total_Num = (int)(frame.CAN_Data[4] << 24 | frame.CAN_Data[3] << 16 | frame.CAN_Data[2] << 8 | frame.CAN_Data[1]) + 1;
                             Program.global_data.History_Alarm_Data_Temp = null;
+                            History_Alarm_Save_Failed = false;
                         }
                         else if (frame.CAN_Data[0] == 0x48 && frame.CAN_Data[1] == 0x52 && frame.CAN_Data[2] == 0x4F && frame.CAN_Data[3] == 0x52)
                         {
-                            uIPage.ShowSuccessTip("恭喜您,历史故障数据读取成功，数据已保存在程序运行路径下的 Record文件夹下，请您查看!", 1000, true);
+                            if (History_Alarm_Save_Failed)
+                                uIPage.ShowErrorTip(Class.Language.SelectLanguage("CAN_失败提示"), 1000, true);
+                            else
+                                uIPage.ShowSuccessTip("恭喜您,历史故障数据读取成功，数据已保存在程序运行路径下的 Record文件夹下，请您查看!", 1000, true);
                             Program.global_data.History_Data_Step = 0;
                         }
                         else
@@ -1602,19 +1619,20 @@ namespace BradaVex.ConnectStyle_CAN
                                 try
                                 {
                                     FileStream fs = new FileStream(Program.global_data.History_Data_Alarm_FilePath, FileMode.Append, FileAccess.Write, FileShare.None);//创建写入文件
-                                    String[] data = Program.global_data.History_Alarm_Data_Temp.Split(new String[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
-                                    String TempData = data[0];
+                                    int End = Program.global_data.History_Alarm_Data_Temp.IndexOf("\r\n");
+                                    String TempData = Program.global_data.History_Alarm_Data_Temp.Substring(0, End);
                                     TempData += "\r\n";
                                     Byte[] data2 = System.Text.Encoding.Default.GetBytes(TempData);
                                     fs.Seek(fs.Length, SeekOrigin.Begin);//设置文件流的位置
                                     fs.Write(data2, 0, data2.Length);
                                     fs.Flush();
                                     fs.Close();
-                                    Program.global_data.History_Alarm_Data_Temp = null;
+                                    Program.global_data.History_Alarm_Data_Temp = Program.global_data.History_Alarm_Data_Temp.Substring(End + 2);
                                     Program.global_data.History_Alarm_Data_Total_Now++;
                                 }
                                 catch
                                 {
+                                    History_Alarm_Save_Failed = true;
                                 }
                             }
                         }

@@ -104,5 +104,26 @@ namespace BradaVex.Tests
                 Factory_Parameter.factory_Parameter = null;
             }
         }
+    
+
+        [Fact]
+        public void PollerQueuesItsSevenByteFramesAndTheDecoderKeepsBothAlarmWords()
+        {
+            Program.syncUpdate = new ProcessCAN(4, 0, 0);
+            var can = new BradaVex.ConnectStyle_CAN.Process_CAN_Data();
+            Program.global_data.CAN_Data_Set_Item = CAN_Set_Item.Normal_Send_Mode;
+            Program.global_data.Upper_CAN_Send_Times = 0;
+            can.CAN_Send_Timer_Tick(null, EventArgs.Empty); // the first query, 0x600 01, checksum 01
+            CANFrame sent = Assert.Single(Program.syncUpdate.frameWrite);
+            Assert.Equal(0x600u, sent.CAN_ID);
+            Assert.Equal(new byte[] { 1, 0, 0, 0, 0, 0, 0, 1 }, sent.CAN_Data);
+            // Basic info subtype 0x05 carries bits 0-15 of both alarm words, 0x06 bits 16-31.
+            MethodInfo decode = can.GetType().GetMethod("DisplayUpdate", BindingFlags.NonPublic | BindingFlags.Instance);
+            decode.Invoke(can, new object[] { new CANFrame(0x600, 0, 8, new byte[] { 5, 0, 1, 0, 2, 0, 0, 0 }) });
+            decode.Invoke(can, new object[] { new CANFrame(0x600, 0, 8, new byte[] { 6, 0, 4, 0, 8, 0, 0, 0 }) });
+            Assert.Equal(0x40001, Program.bms_rev_basic_info.Alarm_First);
+            Assert.Equal(0x80002, Program.bms_rev_basic_info.Alarm_Second);
+            Program.syncUpdate = null;
+        }
     }
 }

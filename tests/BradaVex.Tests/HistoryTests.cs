@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using BradaVex.Class;
 using BradaVex.Forms;
 using Sunny.UI;
+using System.Text;
 using Xunit;
 
 namespace BradaVex.Tests
@@ -102,6 +103,30 @@ namespace BradaVex.Tests
             }
             Historical_Data.historical_Data = null;
             File.Delete(values);
+        }
+    
+
+        [Fact]
+        public void CanHistoryStreamKeepsEachRecordWholeAndReportsAFileItCannotWrite()
+        {
+            var can = new BradaVex.ConnectStyle_CAN.Process_CAN_Data();
+            MethodInfo decode = can.GetType().GetMethod("DisplayUpdate", BindingFlags.NonPublic | BindingFlags.Instance);
+            string[] records = { "2026-01-01 08:00:00,52.3,1.25,87,3301,3299,3300,25,24,0", "2026-01-01 09:00:00,52.5,1.20,90,3310,3305,3308,26,24,0" };
+            string text = string.Concat(records.Select(r => r + "\r\n")), good = Path.GetTempFileName();
+            Action<string> download = file =>
+            {
+                // Start frame (count 1, as 0 + 1), six characters a frame, then "HROR".
+                Program.global_data.History_Data_Run_FilePath = file;
+                decode.Invoke(can, new object[] { new CANFrame(0x662, 0, 8, new byte[8]) });
+                for (int i = 0; i < text.Length; i += 6)
+                    decode.Invoke(can, new object[] { new CANFrame(0x662, 0, 8, new byte[] { 1 }.Concat(Encoding.ASCII.GetBytes(text.Substring(i, Math.Min(6, text.Length - i)).PadRight(6))).ToArray()) });
+                decode.Invoke(can, new object[] { new CANFrame(0x662, 0, 8, Encoding.ASCII.GetBytes("HROR")) });
+            };
+            download(good);
+            Assert.Equal(records, File.ReadAllLines(good));
+            download(Path.Combine(Path.GetTempPath(), "no such folder", "run.csv"));
+            Assert.True(SerialLink.Until(() => TipShown(Language.SelectLanguage("CAN_失败提示"))));
+            File.Delete(good);
         }
     }
 }
