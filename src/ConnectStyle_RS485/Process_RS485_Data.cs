@@ -30,8 +30,8 @@ namespace BradaVex.ConnectStyle_RS485
         /// </summary>
         public void Process_RS485_Data_Start_Thread()
         {
-            // Only one worker is ever created. Once t is set, later calls do nothing, even after
-            // an abort.
+            // Only one worker runs at a time. Process_RS485_Data_Abort_Thread clears t, so a later
+            // call starts a new one.
             if (t == null)
             {
                 t = new Thread(Process_Data);
@@ -84,6 +84,7 @@ namespace BradaVex.ConnectStyle_RS485
                     // inside the worker, which the catch there logs.
                     t.Abort();
                 }
+                t = null;
             }
         }
         /// <summary>
@@ -234,6 +235,11 @@ namespace BradaVex.ConnectStyle_RS485
                                     Process_Set_RTC_Time();
                                     break;
                             }
+                            }
+                            catch (Exception ex)
+                            {
+                                // A failing job is logged and the worker goes on serving the next.
+                                LogHelper.Error("485主线程", ex);
                             }
                             finally
                             {
@@ -976,7 +982,7 @@ namespace BradaVex.ConnectStyle_RS485
                     cmd[12] = 0x0A;
                     if (Program.global_data.Upper_Connect_Style == 3)
                     {
-                        NOVA_Mqtt.SendMqttData(BitConverter.ToString(cmd).Replace("-", ""));
+                        NOVA_Mqtt.SendMqttData(BitConverter.ToString(cmd, 0, 13).Replace("-", ""));
                     }
                     else
                     {
@@ -1035,7 +1041,7 @@ namespace BradaVex.ConnectStyle_RS485
                     cmd[12] = 0x0A;
                     if (Program.global_data.Upper_Connect_Style == 3)
                     {
-                        NOVA_Mqtt.SendMqttData(BitConverter.ToString(cmd).Replace("-", ""));
+                        NOVA_Mqtt.SendMqttData(BitConverter.ToString(cmd, 0, 13).Replace("-", ""));
                     }
                     else
                     {
@@ -1094,7 +1100,7 @@ namespace BradaVex.ConnectStyle_RS485
                     cmd[12] = 0x0A;
                     if (Program.global_data.Upper_Connect_Style == 3)
                     {
-                        NOVA_Mqtt.SendMqttData(BitConverter.ToString(cmd).Replace("-", ""));
+                        NOVA_Mqtt.SendMqttData(BitConverter.ToString(cmd, 0, 13).Replace("-", ""));
                     }
                     else
                     {
@@ -3026,10 +3032,10 @@ namespace BradaVex.ConnectStyle_RS485
                             Firmware_Update_RS485.fsRead.Position = Program.global_data.fileStart;
                             sendData[0] = 0x02;
                             // The block number and its complement always add up to 255. For
-                            // example, block 1 is sent as 01 FE. Convert.ToByte throws once
-                            // FrameNumber goes past 255.
-                            sendData[1] = Convert.ToByte(Program.global_data.FrameNumber);
-                            sendData[2] = Convert.ToByte(255 - Program.global_data.FrameNumber);
+                            // example, block 1 is sent as 01 FE. Past 255 the number wraps, so
+                            // block 256 goes out as 00 FF.
+                            sendData[1] = (byte)Program.global_data.FrameNumber;
+                            sendData[2] = (byte)(255 - Program.global_data.FrameNumber);
                             ReadLength = Firmware_Update_RS485.fsRead.Read(fileByte, 0, 1024);
                             for (int j = 0; j < ReadLength; j++)
                             {
@@ -3064,8 +3070,8 @@ namespace BradaVex.ConnectStyle_RS485
                                 Program.global_data.Upper_Update_Step_RS485 = 4;
                                 Firmware_Update_RS485.fsRead.Position = Program.global_data.fileStart;
                                 sendData[0] = 0x02;
-                                sendData[1] = Convert.ToByte(Program.global_data.FrameNumber);
-                                sendData[2] = Convert.ToByte(255 - Program.global_data.FrameNumber);
+                                sendData[1] = (byte)Program.global_data.FrameNumber;
+                                sendData[2] = (byte)(255 - Program.global_data.FrameNumber);
                                 ReadLength = Firmware_Update_RS485.fsRead.Read(fileByte, 0, 1024);
                                 for (int j = 0; j < ReadLength; j++)
                                 {
@@ -3774,6 +3780,7 @@ namespace BradaVex.ConnectStyle_RS485
             // 270 bytes leaves room for the 263-byte header reply and the later 200-byte record
             // reads.
             byte[] cmd = new byte[270];
+            bool Saved = true; // false once a record could not be saved
             cmd[0] = 0xCC;
             cmd[1] = 0xDD;
             cmd[2] = 0x0D;
@@ -3829,6 +3836,7 @@ namespace BradaVex.ConnectStyle_RS485
                         }
                         catch
                         {
+                            Saved = false;
 
                         }
                     }
@@ -3842,9 +3850,7 @@ namespace BradaVex.ConnectStyle_RS485
             for (int glotaj = 0; glotaj < Program.global_data.History_Run_Data_Total_Num; glotaj++)
             {
                 Class.TaskUpdateControlStatus.UpdateUILab(Historical_Data.historical_Data.Lab_HIs_Run_Per, $" {Math.Round(Convert.ToDouble((glotaj + 1) * 100 / Program.global_data.History_Run_Data_Total_Num), 2)}%");
-                // The bar is set directly, not through Invoke, even though this runs on the worker
-                // thread.
-                Historical_Data.historical_Data.uiProcessBar1.Value = (int)((glotaj + 1) * 100 / Program.global_data.History_Run_Data_Total_Num);
+                Class.TaskUpdateControlStatus.UIProcessBar(Historical_Data.historical_Data.uiProcessBar1, (int)((glotaj + 1) * 100 / Program.global_data.History_Run_Data_Total_Num));
                 
                 Thread.Sleep(10);
                 for (int j = 0; j < 270; j++)
@@ -3906,6 +3912,7 @@ namespace BradaVex.ConnectStyle_RS485
                             }
                             catch
                             {
+                                Saved = false;
 
                             }
                         }
@@ -3925,7 +3932,10 @@ namespace BradaVex.ConnectStyle_RS485
 
             // Step 0 marks the history read as finished, whether or not every record was saved.
             Program.global_data.History_Data_Step = 0;
-            Process_CAN_Data.uIPage.ShowSuccessTip(Class.Language.SelectLanguage("H_恭喜您,历史运行数据读取成功，数据已保存在程序运行路径下的 Record文件夹下，请您查看"), 1000);
+            if (Saved)
+                Process_CAN_Data.uIPage.ShowSuccessTip(Class.Language.SelectLanguage("H_恭喜您,历史运行数据读取成功，数据已保存在程序运行路径下的 Record文件夹下，请您查看"), 1000);
+            else
+                Process_CAN_Data.uIPage.ShowErrorTip(Class.Language.SelectLanguage("CAN_失败提示"), 1000);
 
         }
 
@@ -3935,6 +3945,7 @@ namespace BradaVex.ConnectStyle_RS485
         public static void Process_Read_History_Alarm_Data()
         {
             byte[] cmd = new byte[270];
+            bool Saved = true; // false once a record could not be saved
             cmd[0] = 0xCC;
             cmd[1] = 0xDD;
             cmd[2] = 0x0D;
@@ -3995,6 +4006,7 @@ namespace BradaVex.ConnectStyle_RS485
                         }
                         catch
                         {
+                            Saved = false;
 
                         }
                     }
@@ -4008,7 +4020,7 @@ namespace BradaVex.ConnectStyle_RS485
 
                 Class.TaskUpdateControlStatus.UpdateUILab(Historical_Data.historical_Data.Lab_Alarm_HIs_Run_Per, $" {Math.Round(Convert.ToDouble((glotaj + 1) * 100 / Program.global_data.History_Alarm_Data_Total_Num), 2)}%");
 
-                 Historical_Data.historical_Data.uiProcessBar2.Value = (int)((glotaj + 1) * 100 / Program.global_data.History_Alarm_Data_Total_Num);
+                Class.TaskUpdateControlStatus.UIProcessBar(Historical_Data.historical_Data.uiProcessBar2, (int)((glotaj + 1) * 100 / Program.global_data.History_Alarm_Data_Total_Num));
 
                 for (int j = 0; j < 270; j++)
                 {
@@ -4077,6 +4089,7 @@ namespace BradaVex.ConnectStyle_RS485
                             }
                             catch
                             {
+                                Saved = false;
 
                             }
                         }
@@ -4089,7 +4102,10 @@ namespace BradaVex.ConnectStyle_RS485
                 }
             }
             Program.global_data.History_Data_Step = 0;
-            Process_CAN_Data.uIPage.ShowSuccessTip(Class.Language.SelectLanguage("H_恭喜您,历史报警数据读取成功，数据已保存在程序运行路径下的 Record文件夹下，请您查看"), 1000);
+            if (Saved)
+                Process_CAN_Data.uIPage.ShowSuccessTip(Class.Language.SelectLanguage("H_恭喜您,历史报警数据读取成功，数据已保存在程序运行路径下的 Record文件夹下，请您查看"), 1000);
+            else
+                Process_CAN_Data.uIPage.ShowErrorTip(Class.Language.SelectLanguage("CAN_失败提示"), 1000);
 
         }
 

@@ -68,7 +68,7 @@ namespace BradaVex.Tests
         {
             string values = Path.GetTempFileName(), firmware = Path.GetTempFileName(), received = Path.GetTempFileName();
             File.Copy("../../../../../stubs/pack.values", values, true);
-            byte[] image = new byte[5000];
+            byte[] image = new byte[256 * 1024 + 5000]; // past block 255, where the block number wraps
             new Random(17).NextBytes(image);
             File.WriteAllBytes(firmware, image);
             using (var link = SerialLink.Start(values))
@@ -80,7 +80,7 @@ namespace BradaVex.Tests
                 link.Pack.Values.Set("boot", "1");
                 page.TxtFilePath.Text = firmware;
                 page.BtnUpdate.PerformClick();
-                Assert.True(SerialLink.Until(() => page.LabStep.Text == Language.SelectLanguage("U485_固件更新成功"), 20000));
+                Assert.True(SerialLink.Until(() => page.LabStep.Text == Language.SelectLanguage("U485_固件更新成功"), 90000));
                 Assert.Equal(100, page.uiProcessBar1.Value);
                 Assert.Equal(image, File.ReadAllBytes(received));
                 Firmware_Update_RS485.fsRead.Close();

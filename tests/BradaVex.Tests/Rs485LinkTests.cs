@@ -96,5 +96,26 @@ namespace BradaVex.Tests
             Assert.Contains(Language.SelectLanguage("C_串口打开失败，请重新操作"), console.ToString());
             File.Delete(values);
         }
+    
+
+        [Fact]
+        public void WorkerOutlivesAFailingJobAndRestartsAfterAnAbort()
+        {
+            string values = Values("rtc = " + DateTime.Now.AddMinutes(-3).ToString("yyyy-MM-dd HH:mm:ss") + "\n");
+            using (var link = SerialLink.Start(values))
+            {
+                link.Connect(3);
+                // With no history page open the run-history job throws.
+                Historical_Data.historical_Data = null;
+                Program.global_data.RS485_Data_Set_Item = RS485_Set_Item.Read_History_Run_Data;
+                Assert.True(SerialLink.Until(() => Program.global_data.RS485_Data_Set_Item == RS485_Set_Item.Normal_Send_Mode, 10000));
+                link.Disconnect();
+                Program.process_rs485_data.Process_RS485_Data_Abort_Thread();
+                link.Connect(3);
+                Program.global_data.RS485_Data_Set_Item = RS485_Set_Item.Set_RTC_Time;
+                Assert.True(SerialLink.Until(() => Math.Abs((DateTime.Parse(link.Pack.Values.Get("rtc")) - DateTime.Now).TotalMinutes) < 1));
+            }
+            File.Delete(values);
+        }
     }
 }
