@@ -85,10 +85,17 @@ namespace BradaVex.Tests
             {
                 page.Show();
                 link.Connect(3);
-                page.BtnRunData.PerformClick();
-                Assert.True(SerialLink.Until(() => TipShown(Language.SelectLanguage("H_恭喜您,历史运行数据读取成功，数据已保存在程序运行路径下的 Record文件夹下，请您查看")), 20000));
-                page.BtnAlarmData.PerformClick();
-                Assert.True(SerialLink.Until(() => TipShown(Language.SelectLanguage("H_恭喜您,历史报警数据读取成功，数据已保存在程序运行路径下的 Record文件夹下，请您查看")), 20000));
+                // The worker may touch the page only through Invoke.
+                bool check = Control.CheckForIllegalCrossThreadCalls;
+                Control.CheckForIllegalCrossThreadCalls = true;
+                try
+                {
+                    page.BtnRunData.PerformClick();
+                    Assert.True(SerialLink.Until(() => TipShown(Language.SelectLanguage("H_恭喜您,历史运行数据读取成功，数据已保存在程序运行路径下的 Record文件夹下，请您查看")), 20000));
+                    page.BtnAlarmData.PerformClick();
+                    Assert.True(SerialLink.Until(() => TipShown(Language.SelectLanguage("H_恭喜您,历史报警数据读取成功，数据已保存在程序运行路径下的 Record文件夹下，请您查看")), 20000));
+                }
+                finally { Control.CheckForIllegalCrossThreadCalls = check; }
 
                 string[] run = File.ReadAllLines(Program.global_data.History_Data_Run_FilePath);
                 Assert.Equal(new[] { "Time,Voltage(V),Current(A),SOC(%)", "2026-01-01 08:00:00,52.3,1.25,87", "2026-01-01 09:00:00,52.5,1.20,90", "2026-01-01 10:00:00,52.8,0.00,93" }, run);
