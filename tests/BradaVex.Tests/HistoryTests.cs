@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using BradaVex.Class;
 using BradaVex.Forms;
 using Sunny.UI;
+using System.Text;
 using Xunit;
 
 namespace BradaVex.Tests
@@ -84,10 +85,17 @@ namespace BradaVex.Tests
             {
                 page.Show();
                 link.Connect(3);
-                page.BtnRunData.PerformClick();
-                Assert.True(SerialLink.Until(() => TipShown(Language.SelectLanguage("H_恭喜您,历史运行数据读取成功，数据已保存在程序运行路径下的 Record文件夹下，请您查看")), 20000));
-                page.BtnAlarmData.PerformClick();
-                Assert.True(SerialLink.Until(() => TipShown(Language.SelectLanguage("H_恭喜您,历史报警数据读取成功，数据已保存在程序运行路径下的 Record文件夹下，请您查看")), 20000));
+                // The worker may touch the page only through Invoke.
+                bool check = Control.CheckForIllegalCrossThreadCalls;
+                Control.CheckForIllegalCrossThreadCalls = true;
+                try
+                {
+                    page.BtnRunData.PerformClick();
+                    Assert.True(SerialLink.Until(() => TipShown(Language.SelectLanguage("H_恭喜您,历史运行数据读取成功，数据已保存在程序运行路径下的 Record文件夹下，请您查看")), 20000));
+                    page.BtnAlarmData.PerformClick();
+                    Assert.True(SerialLink.Until(() => TipShown(Language.SelectLanguage("H_恭喜您,历史报警数据读取成功，数据已保存在程序运行路径下的 Record文件夹下，请您查看")), 20000));
+                }
+                finally { Control.CheckForIllegalCrossThreadCalls = check; }
 
                 string[] run = File.ReadAllLines(Program.global_data.History_Data_Run_FilePath);
                 Assert.Equal(new[] { "Time,Voltage(V),Current(A),SOC(%)", "2026-01-01 08:00:00,52.3,1.25,87", "2026-01-01 09:00:00,52.5,1.20,90", "2026-01-01 10:00:00,52.8,0.00,93" }, run);
@@ -102,6 +110,30 @@ namespace BradaVex.Tests
             }
             Historical_Data.historical_Data = null;
             File.Delete(values);
+        }
+    
+
+        [Fact]
+        public void CanHistoryStreamKeepsEachRecordWholeAndReportsAFileItCannotWrite()
+        {
+            var can = new BradaVex.ConnectStyle_CAN.Process_CAN_Data();
+            MethodInfo decode = can.GetType().GetMethod("DisplayUpdate", BindingFlags.NonPublic | BindingFlags.Instance);
+            string[] records = { "2026-01-01 08:00:00,52.3,1.25,87,3301,3299,3300,25,24,0", "2026-01-01 09:00:00,52.5,1.20,90,3310,3305,3308,26,24,0" };
+            string text = string.Concat(records.Select(r => r + "\r\n")), good = Path.GetTempFileName();
+            Action<string> download = file =>
+            {
+                // Start frame (count 1, as 0 + 1), six characters a frame, then "HROR".
+                Program.global_data.History_Data_Run_FilePath = file;
+                decode.Invoke(can, new object[] { new CANFrame(0x662, 0, 8, new byte[8]) });
+                for (int i = 0; i < text.Length; i += 6)
+                    decode.Invoke(can, new object[] { new CANFrame(0x662, 0, 8, new byte[] { 1 }.Concat(Encoding.ASCII.GetBytes(text.Substring(i, Math.Min(6, text.Length - i)).PadRight(6))).ToArray()) });
+                decode.Invoke(can, new object[] { new CANFrame(0x662, 0, 8, Encoding.ASCII.GetBytes("HROR")) });
+            };
+            download(good);
+            Assert.Equal(records, File.ReadAllLines(good));
+            download(Path.Combine(Path.GetTempPath(), "no such folder", "run.csv"));
+            Assert.True(SerialLink.Until(() => TipShown(Language.SelectLanguage("CAN_失败提示"))));
+            File.Delete(good);
         }
     }
 }
