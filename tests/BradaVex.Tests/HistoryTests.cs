@@ -111,7 +111,6 @@ namespace BradaVex.Tests
             Historical_Data.historical_Data = null;
             File.Delete(values);
         }
-    
 
         [Fact]
         public void CanHistoryStreamKeepsEachRecordWholeAndReportsAFileItCannotWrite()

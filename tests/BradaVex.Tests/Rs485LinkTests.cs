@@ -96,7 +96,6 @@ namespace BradaVex.Tests
             Assert.Contains(Language.SelectLanguage("C_串口打开失败，请重新操作"), console.ToString());
             File.Delete(values);
         }
-    
 
         [Fact]
         public void WorkerOutlivesAFailingJobAndRestartsAfterAnAbort()
