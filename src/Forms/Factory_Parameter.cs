@@ -193,6 +193,11 @@ namespace BradaVex.Forms
 
 
 
+            // The panel's handle is made here, on the page's thread, so BatchAddUserControls always
+            // places the rows through Invoke to it. Otherwise a row placed while the page is being
+            // shown gets its handle on the pool thread, and Invoke on that row never returns.
+            IntPtr panelHandle = uiFlowLayoutPanel1.Handle;
+
             // Controls are created off the UI thread and added to Factory_ParameterControls from
             // that thread. Anything reading that dictionary before this task finishes can see it
             // partly filled.
@@ -460,6 +465,9 @@ namespace BradaVex.Forms
             uiFlowLayoutPanel2.FlowDirection = FlowDirection.TopDown;//垂直排列
 
             uiFlowLayoutPanel2.WrapContents = false;//禁止自动换行
+
+            // As in initDicControl: the rows go to this panel through Invoke.
+            IntPtr panelHandle = uiFlowLayoutPanel2.Handle;
 
             Task.Run(() =>
             {

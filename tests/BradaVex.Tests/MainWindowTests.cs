@@ -69,7 +69,8 @@ namespace BradaVex.Tests
                 typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main.uiCheckBox1, new object[] { EventArgs.Empty });
                 saver.Dispose();
                 Assert.True(Program.global_data.RealTime_Save_Status);
-                Assert.True(SerialLink.Until(() => File.Exists(file) && File.ReadAllLines(file).Length > 1));
+                // The recorder holds the file to itself while it writes a row.
+                Assert.True(SerialLink.Until(() => { try { return File.ReadAllLines(file).Length > 1; } catch (IOException) { return false; } }));
                 Program.global_data.RealTime_Save_Status = false;
                 Program.realtime_save.Process_RealTime_Save_Abort_Thread();
             }
