@@ -350,7 +350,7 @@ namespace BradaVex.Forms
       // 120000.
       Program.global_data.MqttGetB1TimeFlage = (int)MqttGetB1Time.SelectedItem * 1000;
     }
-    private void combobox_FrashPort_SelectedindexChanged(object sender, EventArgs e)
+    private void combobox_RefreshPort_MouseEnter(object sender, EventArgs e)
     {
       if (((combobox_Login_Style.SelectedItem).ToString() != "CAN"))
       {
@@ -499,7 +499,7 @@ namespace BradaVex.Forms
       {
         combobox_Login_Equipment.Dock = DockStyle.Top;
         combobox_Login_Equipment.Watermark = Language.SelectLanguage("C_请在右侧下拉选择串口");
-        this.combobox_Login_Equipment.MouseEnter += new System.EventHandler(this.combobox_FrashPort_SelectedindexChanged);
+        this.combobox_Login_Equipment.MouseEnter += new System.EventHandler(this.combobox_RefreshPort_MouseEnter);
         if ((combobox_Login_Style.SelectedItem).ToString() == "CAN")
         {
           // Only the first 36 entries of Connect_Equipment_CAN are added, so the list index and
@@ -709,13 +709,13 @@ namespace BradaVex.Forms
 
             // GCanBrTab is indexed by the baud rate list position. Its order must match
             // Connect_CAN_BaudRate: index 1 here is the entry for "500K".
-            uint m_arrdwRetVal = USB_CAN.GCanBrTab[combobox_Login_BaudRate.SelectedIndex];
+            uint baudRateTiming = USB_CAN.GCanBrTab[combobox_Login_BaudRate.SelectedIndex];
             try
             {
               // The value is passed by pointer to a local variable, which is why this method is
               // declared unsafe. If this step fails, the already opened device is closed and
               // released before returning.
-              Program.UsbCanDev.SetReference(0, (byte*)(&m_arrdwRetVal));
+              Program.UsbCanDev.SetReference(0, (byte*)(&baudRateTiming));
             }
             catch
             {
