@@ -143,13 +143,11 @@ namespace BradaVex.Forms
         /// </summary>
         /// <param name="obj">被转换对象</param>
         /// <returns>转换后byte数组</returns>
-        private byte[] ConvetToObj(object obj)
+        private byte[] ConvertToBytes(object obj)
         {
             string json = Newtonsoft.Json.JsonConvert.SerializeObject(obj);
 
-            byte[] bytes = Encoding.UTF8.GetBytes(json);
-
-            return bytes;
+            return Encoding.UTF8.GetBytes(json);
         }
 
 
@@ -334,7 +332,7 @@ namespace BradaVex.Forms
 
                                 // Over 4G the same 13-byte RS485 frame is sent as an uppercase hex
                                 // string with no separators, for example "CCDD0D54...0D0A".
-                                ConnectStyle_4G.NOVA_Mqtt.SendMqttData(Convert.ToString(BitConverter.ToString(WritePar)).Replace("-", ""));
+                                ConnectStyle_4G.NOVA_Mqtt.SendMqttData(BitConverter.ToString(WritePar).Replace("-", ""));
                                 break;                                    
                             }
                         }
@@ -355,8 +353,7 @@ namespace BradaVex.Forms
                                     // CAN and RS485. Over 4G the normal read frame is sent.
                                     case 120:
                                         {
-                                            var device = new CellOverCellSet();
-                                            device.ShowDialog();
+                                            new CellOverCellSet().ShowDialog();
                                             break;
                                         }
 
@@ -373,8 +370,7 @@ namespace BradaVex.Forms
                                 {
                                     case 120:
                                         {
-                                            var device = new CellOverCellSet();
-                                            device.ShowDialog();
+                                            new CellOverCellSet().ShowDialog();
                                             break;
                                         }
 
@@ -430,7 +426,7 @@ namespace BradaVex.Forms
 
                                     GetPar[11] = 0x0d;
                                     GetPar[12] = 0x0a;
-                                    ConnectStyle_4G.NOVA_Mqtt.SendMqttData(Convert.ToString(BitConverter.ToString(GetPar)).Replace("-",""));
+                                    ConnectStyle_4G.NOVA_Mqtt.SendMqttData(BitConverter.ToString(GetPar).Replace("-",""));
                                     break;
                                 }
                         }
@@ -535,14 +531,14 @@ namespace BradaVex.Forms
 
                                         case 86:
                                             {
-                                                ulong MAC = ulong.Parse(value.Txt);
+                                                ulong bmsSn = ulong.Parse(value.Txt);
                                                 // The typed BMS SN has a fixed base of 787986650000
                                                 // subtracted, so only the difference is stored and
                                                 // sent. Values below the base become 0. Example:
                                                 // 787986650123 is stored as 123.
-                                                if (MAC >= 787986650000)
+                                                if (bmsSn >= 787986650000)
                                                 {
-                                                    Program.rs485_set_value.Set_BMS_SN = MAC - 787986650000;
+                                                    Program.rs485_set_value.Set_BMS_SN = bmsSn - 787986650000;
                                                 }
                                                 else
                                                 {
@@ -568,26 +564,26 @@ namespace BradaVex.Forms
                                                 // Bytes 0..5 are sent: shorter text is padded with
                                                 // zeros, and characters after the sixth are not
                                                 // sent.
-                                                byte[] sn = ASCIIEncoding.ASCII.GetBytes(Program.rs485_set_value.Set_PCB_Batch.PadRight(6, '\0'));
+                                                byte[] pcbBatch = ASCIIEncoding.ASCII.GetBytes(Program.rs485_set_value.Set_PCB_Batch.PadRight(6, '\0'));
 
                                                 Process_Data_Task.CanSendData(1886u,
-                                                   new byte[] { sn[0], sn[1], sn[2], sn[3], sn[4], sn[5], 0 });
+                                                   new byte[] { pcbBatch[0], pcbBatch[1], pcbBatch[2], pcbBatch[3], pcbBatch[4], pcbBatch[5], 0 });
 
                                                 break;
                                             }
 
                                         case 100:
                                             {
-                                                int hwv = int.Parse(value.Txt);
+                                                int hardwareVersion = int.Parse(value.Txt);
                                                 // Hardware version must fit in one byte; values
                                                 // above 255 are dropped silently. On CAN the value
                                                 // is only stored and no frame is sent.
-                                                if (hwv > 255)
+                                                if (hardwareVersion > 255)
                                                 {
                                                     return;
                                                 }
 
-                                                Program.rs485_set_value.Set_Hardware_Funcation_version = (byte)hwv;
+                                                Program.rs485_set_value.Set_Hardware_Funcation_version = (byte)hardwareVersion;
 
                                                 break;
                                             }
@@ -600,7 +596,7 @@ namespace BradaVex.Forms
                                                 // values, not the text box.
                                                 byte[] charge_current = BitConverter.GetBytes(Program.rs485_set_value.Set_ChargeK);
                                                 Process_Data_Task.CanSendData(1892u,
-                                                   new byte[] { 0x01, 0x00, 0x00, (byte)charge_current[0], (byte)charge_current[1],0x00,0x00 });
+                                                   new byte[] { 0x01, 0x00, 0x00, charge_current[0], charge_current[1],0x00,0x00 });
 
                                                 break;
                                             }
@@ -608,7 +604,7 @@ namespace BradaVex.Forms
                                             {
                                                 byte[] discharge_current = BitConverter.GetBytes(Program.rs485_set_value.Set_DischargeK);
                                                 Process_Data_Task.CanSendData(1892u,
-                                                   new byte[] { 0x00, (byte)discharge_current[0], (byte)discharge_current[1], 0x00, 0x00,0x00,0x00 });
+                                                   new byte[] { 0x00, discharge_current[0], discharge_current[1], 0x00, 0x00,0x00,0x00 });
 
                                                 break;
                                             }
@@ -719,10 +715,10 @@ namespace BradaVex.Forms
 
                                         case 86:
                                             {
-                                                ulong MAC = ulong.Parse(value.Txt);
-                                                if (MAC >= 787986650000)
+                                                ulong bmsSn = ulong.Parse(value.Txt);
+                                                if (bmsSn >= 787986650000)
                                                 {
-                                                    Program.rs485_set_value.Set_BMS_SN = MAC - 787986650000;
+                                                    Program.rs485_set_value.Set_BMS_SN = bmsSn - 787986650000;
                                                 }
                                                 else
                                                 {
@@ -743,13 +739,13 @@ namespace BradaVex.Forms
 
                                         case 100:
                                             {
-                                                int hwv = int.Parse(value.Txt);
-                                                if (hwv > 255)
+                                                int hardwareVersion = int.Parse(value.Txt);
+                                                if (hardwareVersion > 255)
                                                 {
                                                     return;
                                                 }
 
-                                                Program.rs485_set_value.Set_Hardware_Funcation_version = (byte)hwv;
+                                                Program.rs485_set_value.Set_Hardware_Funcation_version = (byte)hardwareVersion;
                                                 Process_RS485_Data.Process_Set_Hardware_Funcation_version();
                                                 break;
                                             }
@@ -811,10 +807,10 @@ namespace BradaVex.Forms
 
                                     case 86:
                                         {
-                                            ulong MAC = ulong.Parse(value.Txt);
-                                            if (MAC >= 787986650000)
+                                            ulong bmsSn = ulong.Parse(value.Txt);
+                                            if (bmsSn >= 787986650000)
                                             {
-                                                Program.rs485_set_value.Set_BMS_SN = MAC - 787986650000;
+                                                Program.rs485_set_value.Set_BMS_SN = bmsSn - 787986650000;
                                             }
                                             else
                                             {
@@ -835,13 +831,13 @@ namespace BradaVex.Forms
 
                                     case 100:
                                         {
-                                            int hwv = int.Parse(value.Txt);
-                                            if (hwv > 255)
+                                            int hardwareVersion = int.Parse(value.Txt);
+                                            if (hardwareVersion > 255)
                                             {
                                                 return;
                                             }
 
-                                            Program.rs485_set_value.Set_Hardware_Funcation_version = (byte)hwv;
+                                            Program.rs485_set_value.Set_Hardware_Funcation_version = (byte)hardwareVersion;
                                             NOVA_Mqtt.SendMqttData(Process_RS485_Data.Process_Set_Hardware_Funcation_version());
                                             break;
                                         }
@@ -1240,7 +1236,7 @@ namespace BradaVex.Forms
                             GetPar[0] = 0xcc;
                             GetPar[1] = 0xdd;
                             GetPar[2] = 0x0d;
-                            GetPar[3] = (byte)(0x53);
+                            GetPar[3] = 0x53;
                             GetPar[4] = item.Value.Id;
                             GetPar[5] = 0;
                             GetPar[6] = 0;
