@@ -350,7 +350,7 @@ namespace BradaVex.Forms
                                 // The checksum is the byte-wrapped sum of bytes 0–9. The tail
                                 // bytes are not included.
                                 for (int index = 0; index < 10; index++)
-                                    cmdSet[10] = (byte)((int)cmdSet[10] + (int)cmdSet[index]);
+                                    cmdSet[10] = (byte)(cmdSet[10] + cmdSet[index]);
                                 Program.RS485_comm.Write(cmdSet, 0, 13);
                             }
                             break;
@@ -363,7 +363,7 @@ namespace BradaVex.Forms
                                     0x00, 0x00,0x0d,0x0a
                                 };
                                 for (int index = 0; index < 10; index++)
-                                    cmdSet_4g[10] = (byte)((int)cmdSet_4g[10] + (int)cmdSet_4g[index]);
+                                    cmdSet_4g[10] = (byte)(cmdSet_4g[10] + cmdSet_4g[index]);
                                 // MQTT carries the same frame as one uppercase hex string with no
                                 // separators, for example "CCDD0D54…0D0A".
                                 NOVA_Mqtt.SendMqttData(BitConverter.ToString(cmdSet_4g).Replace("-", ""));
@@ -395,7 +395,7 @@ namespace BradaVex.Forms
                                     0x00, 0x00,0x0d,0x0a
                                 };
                                 for (int index = 0; index < 10; index++)
-                                    cmdGet[10] = (byte)((int)cmdGet[10] + (int)cmdGet[index]);
+                                    cmdGet[10] = (byte)(cmdGet[10] + cmdGet[index]);
                                 Program.RS485_comm.Write(cmdGet, 0, 13);
                             }
                             break;
@@ -408,7 +408,7 @@ namespace BradaVex.Forms
                                     0x00, 0x00, 0x0d,0x0a
                                 };
                                 for (int index = 0; index < 10; index++)
-                                    cmdGet_4g[10] = (byte)((int)cmdGet_4g[10] + (int)cmdGet_4g[index]);
+                                    cmdGet_4g[10] = (byte)(cmdGet_4g[10] + cmdGet_4g[index]);
 
 
                                 NOVA_Mqtt.SendMqttData(BitConverter.ToString(cmdGet_4g).Replace("-", ""));
@@ -466,7 +466,7 @@ namespace BradaVex.Forms
                                     0x00, 0x00,0x0d,0x0a
                                 };
                                 for (int index = 0; index < 10; index++)
-                                    cmdSet[10] = (byte)((int)cmdSet[10] + (int)cmdSet[index]);
+                                    cmdSet[10] = (byte)(cmdSet[10] + cmdSet[index]);
                                 Program.RS485_comm.Write(cmdSet, 0, 13);
                             }
                             break;
@@ -479,7 +479,7 @@ namespace BradaVex.Forms
                                     0x00, 0x00,0x0d,0x0a
                                 };
                                 for (int index = 0; index < 10; index++)
-                                    cmdSet_4g[10] = (byte)((int)cmdSet_4g[10] + (int)cmdSet_4g[index]);
+                                    cmdSet_4g[10] = (byte)(cmdSet_4g[10] + cmdSet_4g[index]);
                                 NOVA_Mqtt.SendMqttData(BitConverter.ToString(cmdSet_4g).Replace("-", ""));
                                 break;
                             }
@@ -503,7 +503,7 @@ namespace BradaVex.Forms
                                     0x00, 0x00,0x0d,0x0a
                                 };
                                 for (int index = 0; index < 10; index++)
-                                    cmdGet[10] = (byte)((int)cmdGet[10] + (int)cmdGet[index]);
+                                    cmdGet[10] = (byte)(cmdGet[10] + cmdGet[index]);
                                 Program.RS485_comm.Write(cmdGet, 0, 13);
                             }
                             break;
@@ -516,7 +516,7 @@ namespace BradaVex.Forms
                                     0x00, 0x00, 0x0d,0x0a
                                 };
                                 for (int index = 0; index < 10; index++)
-                                    cmdGet_4g[10] = (byte)((int)cmdGet_4g[10] + (int)cmdGet_4g[index]);
+                                    cmdGet_4g[10] = (byte)(cmdGet_4g[10] + cmdGet_4g[index]);
 
 
                                 NOVA_Mqtt.SendMqttData(BitConverter.ToString(cmdGet_4g).Replace("-", ""));
@@ -712,11 +712,11 @@ namespace BradaVex.Forms
         /// The bar takes an int, so the percentage is truncated. For example, (44+1)/89*100 = 50.56
         /// is shown as 50.
         /// </summary>
-        private void UIProcessBar(UIProcessBar bar, double value)
+        private void SetProcessBarValue(UIProcessBar bar, double value)
         {
             if (bar.InvokeRequired)
             {
-                bar.Invoke(new Action<UIProcessBar, double>(UIProcessBar), bar, value);
+                bar.Invoke(new Action<UIProcessBar, double>(SetProcessBarValue), bar, value);
             }
             else
             {
@@ -724,11 +724,11 @@ namespace BradaVex.Forms
             }
         }
 
-        private void test(TextBox TxtBox, string value)
+        private void SetTextBoxText(TextBox TxtBox, string value)
         {
             if (TxtBox.InvokeRequired)
             {
-                TxtBox.Invoke(new Action<TextBox, string>(test), TxtBox, value);
+                TxtBox.Invoke(new Action<TextBox, string>(SetTextBoxText), TxtBox, value);
             }
             else
             {
@@ -804,7 +804,7 @@ namespace BradaVex.Forms
                 while (processNumber < processNumberAll)
                 {
                     Thread.Sleep(10);
-                    UIProcessBar(uiProcessBar1, (processNumber + 1) / processNumberAll * 100);
+                    SetProcessBarValue(uiProcessBar1, (processNumber + 1) / processNumberAll * 100);
                 }
             });
 
@@ -905,9 +905,9 @@ namespace BradaVex.Forms
 
             if (Program.global_data.Upper_Connect_Style == 3)
             {
-                byte[] newArray1 = new byte[13];
-                Array.Copy(cmd, 0, newArray1, 0, 13);
-                return BitConverter.ToString(newArray1).Replace("-", "");
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -979,10 +979,10 @@ namespace BradaVex.Forms
                         case 1:
                             // The int is split in the machine's byte order, which is little-endian
                             // on Windows, as in the CAN set frames above.
-                            var old1 = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
-                            byte[] ArrayX = { 0x56, (byte)Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command, 0x04, old1[0], old1[1], old1[2], old1[3]
+                            var valueBytes = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
+                            byte[] canFrame = { 0x56, (byte)Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command, 0x04, valueBytes[0], valueBytes[1], valueBytes[2], valueBytes[3]
                                         };
-                            Process_Data_Task.CanSendData(0x760, ArrayX);
+                            Process_Data_Task.CanSendData(0x760, canFrame);
                             break;
                         case 2:
                             // For RS485 and 4G, only the pending set item is recorded here. The
