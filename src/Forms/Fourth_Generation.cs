@@ -46,14 +46,14 @@ namespace BradaVex.Forms
             List<BmsGetParClass> GPSLocationState_List = new List<BmsGetParClass>() { new BmsGetParClass("GPS定位是否可用", "-", true), new BmsGetParClass("GPS定位卫星数", "-", true), new BmsGetParClass("GPS 信号强度", "-", true), new BmsGetParClass("GPS PDOP", "-", true), new BmsGetParClass("GPS HDOP", "-", true), new BmsGetParClass("GPS VDOP", "-", true), new BmsGetParClass("GPS 速度", "-", true), new BmsGetParClass("GPS 经度", "-", true), new BmsGetParClass("GPS 纬度", "-", true), new BmsGetParClass("海拔高度", "-", true), new BmsGetParClass("GPS 行驶里程", "-", true), new BmsGetParClass("GPS 定位时间戳", "-", true), new BmsGetParClass("", "", false) };
             List<BmsGetParClass> CurrentGpsLocationState_List = new List<BmsGetParClass>() { new BmsGetParClass("系统当前经度", "-", true), new BmsGetParClass("系统当前纬度", "-", true), new BmsGetParClass("", "", false) };
             List<BmsGetParClass> IsAbleUploadMessageToPlatform_List = new List<BmsGetParClass>() {new BmsGetParClass("MQTT1连接客户平台状态", "-", true), new BmsGetParClass("MQTT2连接客户平台状态", "-", true), new BmsGetParClass("MQTT3连接客户平台状态", "-", true), new BmsGetParClass("TCP1连接客户平台状态", "-", true), new BmsGetParClass("TCP2连接客户平台状态", "-", true), new BmsGetParClass("", "", false) };
-            List<BmsGetParClass> GPS_LBS_Location_Sum_Sattenite = new List<BmsGetParClass>() { new BmsGetParClass("GPS定位总卫星数据", "-", true), new BmsGetParClass("GPS搜索总卫星数据", "-", true) };
+            List<BmsGetParClass> GPS_LBS_Location_Sum_Satellite = new List<BmsGetParClass>() { new BmsGetParClass("GPS定位总卫星数据", "-", true), new BmsGetParClass("GPS搜索总卫星数据", "-", true) };
 
             // Adds a PRN row and an SNR row for each of 64 satellites, so group 6 has 2 + 128 =
             // 130 rows.
             for (int i = 0; i < 64; i++)
             {
-                GPS_LBS_Location_Sum_Sattenite.Add(new BmsGetParClass(string.Format("可见卫星{0}PRN号", i + 1), "-", true));
-                GPS_LBS_Location_Sum_Sattenite.Add(new BmsGetParClass(string.Format("可见卫星{0}SNR值", i + 1), "-", true));
+                GPS_LBS_Location_Sum_Satellite.Add(new BmsGetParClass(string.Format("可见卫星{0}PRN号", i + 1), "-", true));
+                GPS_LBS_Location_Sum_Satellite.Add(new BmsGetParClass(string.Format("可见卫星{0}SNR值", i + 1), "-", true));
             }
             List<BmsGetParClass> ProjectNumber_List = new List<BmsGetParClass>() { new BmsGetParClass("项目号", "-", true), new BmsGetParClass("", "", false) };
             List<BmsGetParClass> APN_Item_List = new List<BmsGetParClass>() { new BmsGetParClass("APN接入点", "-", true), new BmsGetParClass("", "", false) };
@@ -66,19 +66,19 @@ namespace BradaVex.Forms
             // Group keys are the ids sent in the frame's index byte. Keys 1–6 are read-only status
             // groups, and 120–126 are settable. Each group's row order is the order that
             // SetParValue and IntSetMqttOrTcp index into.
-            BmsGetParClassList.Add(((byte)1), new List<BmsGetParClass> { new BmsGetParClass("IMEI", "-", true), new BmsGetParClass("ICCID", "-", true), new BmsGetParClass("IMSI", "-", true), new BmsGetParClass("4G软件大版本", "-", true), new BmsGetParClass("4G软件小版本", "-", true), new BmsGetParClass("4G硬件版本", "-", true), new BmsGetParClass("模组版本号", "-", true), new BmsGetParClass("PDP激活状态", "-", true), new BmsGetParClass("SIM卡识别状态", "-", true), new BmsGetParClass("CSQ","-",true), new BmsGetParClass("4G系统时间戳","-",true),new BmsGetParClass("", "", false) });
-            BmsGetParClassList.Add(((byte)2), LBsLocationState_List);
-            BmsGetParClassList.Add(((byte)3), GPSLocationState_List);
-            BmsGetParClassList.Add(((byte)4), CurrentGpsLocationState_List);
-            BmsGetParClassList.Add(((byte)5), IsAbleUploadMessageToPlatform_List);
-            BmsGetParClassList.Add(((byte)6), GPS_LBS_Location_Sum_Sattenite);
-            BmsGetParClassList.Add((byte)120, ProjectNumber_List);
-            BmsGetParClassList.Add((byte)121, APN_Item_List);
-            BmsGetParClassList.Add(((byte)122), MQTT1_List);
-            BmsGetParClassList.Add(((byte)123), MQTT2_List);
-            BmsGetParClassList.Add(((byte)124), MQTT3_List);
-            BmsGetParClassList.Add(((byte)125), TCP1_List);
-            BmsGetParClassList.Add(((byte)126), TCP2_List);
+            BmsGetParClassList.Add(1, new List<BmsGetParClass> { new BmsGetParClass("IMEI", "-", true), new BmsGetParClass("ICCID", "-", true), new BmsGetParClass("IMSI", "-", true), new BmsGetParClass("4G软件大版本", "-", true), new BmsGetParClass("4G软件小版本", "-", true), new BmsGetParClass("4G硬件版本", "-", true), new BmsGetParClass("模组版本号", "-", true), new BmsGetParClass("PDP激活状态", "-", true), new BmsGetParClass("SIM卡识别状态", "-", true), new BmsGetParClass("CSQ","-",true), new BmsGetParClass("4G系统时间戳","-",true),new BmsGetParClass("", "", false) });
+            BmsGetParClassList.Add(2, LBsLocationState_List);
+            BmsGetParClassList.Add(3, GPSLocationState_List);
+            BmsGetParClassList.Add(4, CurrentGpsLocationState_List);
+            BmsGetParClassList.Add(5, IsAbleUploadMessageToPlatform_List);
+            BmsGetParClassList.Add(6, GPS_LBS_Location_Sum_Satellite);
+            BmsGetParClassList.Add(120, ProjectNumber_List);
+            BmsGetParClassList.Add(121, APN_Item_List);
+            BmsGetParClassList.Add(122, MQTT1_List);
+            BmsGetParClassList.Add(123, MQTT2_List);
+            BmsGetParClassList.Add(124, MQTT3_List);
+            BmsGetParClassList.Add(125, TCP1_List);
+            BmsGetParClassList.Add(126, TCP2_List);
 
             //填充系统信息页
             FlowLayoutPanel flowpanel = new FlowLayoutPanel();
@@ -308,9 +308,9 @@ namespace BradaVex.Forms
             {
                 case 0:
 
-                    byte[] testBuff = new byte[1];
-                    testBuff[0] = 0x22;
-                    return InitSetParBlock(0, testBuff);
+                    byte[] restartCommand = new byte[1];
+                    restartCommand[0] = 0x22;
+                    return InitSetParBlock(0, restartCommand);
                 case 120:
                     // Row 0's text is sent as ASCII. Characters outside ASCII become '?', and an
                     // empty value gives a frame with zero data length.
@@ -342,7 +342,7 @@ namespace BradaVex.Forms
         byte[] IntSetMqttOrTcp(byte datagroup,int cmdlen) {
             // Row 1 holds the port and is parsed as an int. A value that is not numeric throws
             // here, and no frame is sent.
-            int Length4GParValue =System.Convert.ToInt32( fourth_Generation.showParValueControls[datagroup][1].Value);
+            int portValue =System.Convert.ToInt32( fourth_Generation.showParValueControls[datagroup][1].Value);
             byte[] domainValue = System.Text.Encoding.ASCII.GetBytes(fourth_Generation.showParValueControls[datagroup][3].Value);
 
             // Payload layout is: state (1 byte), port (2 bytes), protocol (1 byte), then the
@@ -354,14 +354,14 @@ namespace BradaVex.Forms
             cmd[0] = System.Convert.ToByte(fourth_Generation.showParValueControls[datagroup][0].Value);
             // Port goes high byte first. Example: port 1883 (0x075B) gives 0x07 then 0x5B. Bits
             // above 16 are dropped without any error.
-            cmd[1] = (byte)((Length4GParValue >> 8) & 0xFF);
-            cmd[2] = (byte)(Length4GParValue & 0xFF);
+            cmd[1] = (byte)((portValue >> 8) & 0xFF);
+            cmd[2] = (byte)(portValue & 0xFF);
             cmd[3] = System.Convert.ToByte(fourth_Generation.showParValueControls[datagroup][2].Value);
 
             //动态字符
             for (int i = 0; i < domainValue.Length; i++)
             {
-                cmd[i + 4] = (byte)domainValue[i];
+                cmd[i + 4] = domainValue[i];
             }
 
 
@@ -391,7 +391,7 @@ namespace BradaVex.Forms
             for (int i = 0; i < cmd.Length; i++)
             {
                 // Payload is copied in order from offset 7 and ends just before the checksum byte.
-                cmdbuff[7 + i] = (byte)cmd[i];
+                cmdbuff[7 + i] = cmd[i];
             }
 
             cmdbuff[cmdbuff.Length - 2] = 0x0D; // 帧尾 \r
