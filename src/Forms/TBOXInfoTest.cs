@@ -25,7 +25,7 @@ namespace BradaVex.Forms
         private UITextBox uiTextBox2;
         private UIButton uiButton2;
 
-        string TBoxDatatemp = "";
+        string TboxReply = "";
 
         private System.ComponentModel.IContainer components = null;
 
@@ -46,7 +46,7 @@ namespace BradaVex.Forms
                 uiButton1.Enabled = true; //发送按钮
                 uiTextBox1.Enabled = true;  //发送文本框
                 uiLabel1.Enabled = true;  //文本标签
-                thread = new Thread(new ThreadStart(Update));
+                thread = new Thread(new ThreadStart(UpdateDisplay));
                 thread.IsBackground = true;
                 thread.Start();
                 uiButton2.Text = "断开测试"; //开始测试按钮
@@ -65,7 +65,7 @@ namespace BradaVex.Forms
         /// <summary>
         /// 更新页面显示数据
         /// </summary>
-        public void Update()
+        public void UpdateDisplay()
         {
             while (true)
             {
@@ -92,21 +92,21 @@ namespace BradaVex.Forms
                         {
                             // The reply is taken and cleared at once, so one the receiver stores
                             // meanwhile is kept for the next pass.
-                            TBoxDatatemp = Interlocked.Exchange(ref Program.MQTT_TO_485.TboxTextStr, null);
+                            TboxReply = Interlocked.Exchange(ref Program.MQTT_TO_485.TboxTextStr, null);
                             Action<string> actionDelegate = (x) =>
                             {
                                 //显示接收数据
                                 this.uiTextBox2.Text += "收：" + x + Environment.NewLine;
                             };
-                            string TboxTextStrtemp = "";
+                            string replyHex = "";
                             // Each reply drops its first 8 bytes and last 2, so a 14-byte reply
                             // logs bytes 8 to 11 (4 bytes). A reply shorter than 11 bytes logs an
                             // empty "收：" line.
-                            for (int i = 0; i < strToHexByte(TBoxDatatemp).Length - 10; i++)
+                            for (int i = 0; i < strToHexByte(TboxReply).Length - 10; i++)
                             {
-                                TboxTextStrtemp += strToHexByte(TBoxDatatemp)[i + 8].ToString("x2");
+                                replyHex += strToHexByte(TboxReply)[i + 8].ToString("x2");
                             }
-                            this.uiTextBox2.Invoke(actionDelegate, TboxTextStrtemp);
+                            this.uiTextBox2.Invoke(actionDelegate, replyHex);
                         }
 
                     }
@@ -148,7 +148,7 @@ namespace BradaVex.Forms
                 {
                     uiTextBox2.SelectionStart = uiTextBox2.Text.Length;//滚动到光标处
                     uiTextBox2.ScrollToCaret();//向光标处弹动
-                    string SendGetData = "";
+                    string sentHex = "";
                     Program.global_data.MQTT_4G_Data_Set_Item = MQTT_4G_Set_Item.CurrentCalibration;
                     Program.MQTT_TO_485.TboxSendData = strToHexByte(uiTextBox1.Text.Trim());
                     // The text is parsed a second time, so this count always equals the length of
@@ -158,9 +158,9 @@ namespace BradaVex.Forms
                     {
                         // The log shows the parsed bytes in lower case, not the typed text: "AA
                         // bb" is logged as "aabb".
-                        SendGetData += Program.MQTT_TO_485.TboxSendData[x].ToString("x2");
+                        sentHex += Program.MQTT_TO_485.TboxSendData[x].ToString("x2");
                     }
-                    this.uiTextBox2.Text += "发：" + SendGetData + Environment.NewLine;//发送数据
+                    this.uiTextBox2.Text += "发：" + sentHex + Environment.NewLine;//发送数据
                 }
             }
             catch (Exception)
@@ -203,7 +203,7 @@ namespace BradaVex.Forms
                 uiTextBox1.Enabled = true;  //发送文本框
                 uiLabel1.Enabled = true;  //文本标签
                 // Background, so this thread does not keep the process running after the UI exits.
-                thread = new Thread(new ThreadStart(Update));
+                thread = new Thread(new ThreadStart(UpdateDisplay));
                 thread.IsBackground = true;
                 thread.Start();
                 //按钮状态
@@ -216,7 +216,7 @@ namespace BradaVex.Forms
                 uiButton1.Enabled = false; //发送按钮
                 uiTextBox1.Enabled = false;  //发送文本框
                 uiLabel1.Enabled = false;  //文本标签
-                // Update never returns on its own, so the worker ends only here or when the
+                // UpdateDisplay never returns on its own, so the worker ends only here or when the
                 // process exits.
                 if (thread != null && thread.IsAlive == true)
                 {
