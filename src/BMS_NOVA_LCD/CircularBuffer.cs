@@ -300,22 +300,22 @@ namespace BMS_NOVA_LCD
                 case 0x52:
                     //判断界面是否先获取该数据
                     if (!Forms.Fourth_Generation.fourth_Generation.IsUpdateValue2Group[cmd[4]]) break;
-                    int index1 = 7;
+                    int index = 7;
 
-                    Forms.Fourth_Generation.fourth_Generation.showParValueControls[CodeIndex][0].Value = $"{cmd[index1]}";
-                    index1 = index1 + 2;
-                    Forms.Fourth_Generation.fourth_Generation.showParValueControls[CodeIndex][1].Value = $"{cmd[index1 - 1] << 8 | cmd[index1]}";
-                    index1++;
+                    Forms.Fourth_Generation.fourth_Generation.showParValueControls[CodeIndex][0].Value = $"{cmd[index]}";
+                    index = index + 2;
+                    Forms.Fourth_Generation.fourth_Generation.showParValueControls[CodeIndex][1].Value = $"{cmd[index - 1] << 8 | cmd[index]}";
+                    index++;
 
-                    Forms.Fourth_Generation.fourth_Generation.showParValueControls[CodeIndex][2].Value = $"{cmd[index1]}";
-                    index1++;
+                    Forms.Fourth_Generation.fourth_Generation.showParValueControls[CodeIndex][2].Value = $"{cmd[index]}";
+                    index++;
 
                     byte[] value = new byte[cmd[6] - 4];
                     for (int i = 0; i < value.Length; i++)
                     {
-                        value[i] = cmd[i + index1];
+                        value[i] = cmd[i + index];
                     }
-                    index1 += value.Length;
+                    index += value.Length;
 
                     Forms.Fourth_Generation.fourth_Generation.showParValueControls[CodeIndex][3].Value = Encoding.ASCII.GetString(value);
 
@@ -334,7 +334,7 @@ namespace BMS_NOVA_LCD
         /// 公共06 电压相关解析
         /// </summary>
         /// <param name="cmd"></param>
-        public static void analy06(byte[] cmd)
+        public static void ParseBatteryStatus(byte[] cmd)
         {
             //精度
             switch (Program.bms_rev_basic_info.precision)
@@ -352,15 +352,15 @@ namespace BMS_NOVA_LCD
             Program.bms_rev_basic_info.precision = cmd[4] == 0 ? 10 : 100;
             Program.bms_rev_basic_info.TotalVol = (float)((cmd[5] << 8 | cmd[6]) / Program.bms_rev_basic_info.precision);
             //电流处理
-            double result1 = cmd[7] << 8 | cmd[8];
-            if (result1 > 30000)
+            double rawCurrent = cmd[7] << 8 | cmd[8];
+            if (rawCurrent > 30000)
             {
-                Program.bms_rev_basic_info.TotalCur = (result1 - 30000) / Program.bms_rev_basic_info.precision;
+                Program.bms_rev_basic_info.TotalCur = (rawCurrent - 30000) / Program.bms_rev_basic_info.precision;
                 Program.bms_rev_basic_info.BatStatus = Class.Language.SelectLanguage("S_充电");
             }
-            else if (result1 < 30000)
+            else if (rawCurrent < 30000)
             {
-                Program.bms_rev_basic_info.TotalCur = (result1 - 30000) / Program.bms_rev_basic_info.precision;
+                Program.bms_rev_basic_info.TotalCur = (rawCurrent - 30000) / Program.bms_rev_basic_info.precision;
                 Program.bms_rev_basic_info.BatStatus = Class.Language.SelectLanguage("S_放电");
             }
             else
@@ -382,34 +382,34 @@ namespace BMS_NOVA_LCD
                 Program.bms_rev_basic_info.Cell_Vol[i] = cmd[i * 2 + 24] * 256 + cmd[i * 2 + 25];
             }
 
-            int a = 23 + Program.bms_rev_basic_info.BatCount * 2;
-            a++;
-            Program.bms_rev_basic_info.TempCount = cmd[a];
+            int offset = 23 + Program.bms_rev_basic_info.BatCount * 2;
+            offset++;
+            Program.bms_rev_basic_info.TempCount = cmd[offset];
             for (int i = 0; i < 10; i++)
             {
 
-                Program.bms_rev_basic_info.Temp_Tot[i] = cmd[a + i + 1] - Program.global_data.TempOffset;
+                Program.bms_rev_basic_info.Temp_Tot[i] = cmd[offset + i + 1] - Program.global_data.TempOffset;
             }
-            a = a + Program.bms_rev_basic_info.TempCount;
-            Program.bms_rev_basic_info.MaxVol = cmd[a + 1] << 8 | cmd[a + 2];
-            a = a + 2;
-            Program.bms_rev_basic_info.MaxVolNum = cmd[a + 1];
-            a++;
-            Program.bms_rev_basic_info.MinVol = cmd[a + 1] << 8 | cmd[a + 2];
-            a = a + 2;
-            Program.bms_rev_basic_info.MinVolNum = cmd[a + 1];
-            a++;
-            Program.bms_rev_basic_info.MaxTemp = (cmd[a + 1] - Program.global_data.TempOffset);
-            a++;
-            Program.bms_rev_basic_info.MaxTempNum = cmd[a + 1];
-            a++;
-            Program.bms_rev_basic_info.MinTemp = (cmd[a + 1] - Program.global_data.TempOffset);
-            a++;
-            Program.bms_rev_basic_info.MinTempNum = cmd[a + 1];
-            a++;
-            Program.bms_rev_basic_info.Cycle_Times = (int)(cmd[a + 1] << 8 | cmd[a + 2]);
-            a = a + 2;
-            if (cmd[a + 1] == 2)
+            offset = offset + Program.bms_rev_basic_info.TempCount;
+            Program.bms_rev_basic_info.MaxVol = cmd[offset + 1] << 8 | cmd[offset + 2];
+            offset = offset + 2;
+            Program.bms_rev_basic_info.MaxVolNum = cmd[offset + 1];
+            offset++;
+            Program.bms_rev_basic_info.MinVol = cmd[offset + 1] << 8 | cmd[offset + 2];
+            offset = offset + 2;
+            Program.bms_rev_basic_info.MinVolNum = cmd[offset + 1];
+            offset++;
+            Program.bms_rev_basic_info.MaxTemp = (cmd[offset + 1] - Program.global_data.TempOffset);
+            offset++;
+            Program.bms_rev_basic_info.MaxTempNum = cmd[offset + 1];
+            offset++;
+            Program.bms_rev_basic_info.MinTemp = (cmd[offset + 1] - Program.global_data.TempOffset);
+            offset++;
+            Program.bms_rev_basic_info.MinTempNum = cmd[offset + 1];
+            offset++;
+            Program.bms_rev_basic_info.Cycle_Times = (cmd[offset + 1] << 8 | cmd[offset + 2]);
+            offset = offset + 2;
+            if (cmd[offset + 1] == 2)
             {
                 UpdateTextBoxValue(Forms.Datail_Info.Datail_Info_Obj?.txt_FactoryMode, Class.Language.SelectLanguage("D_非工厂模式"));
                 Program.bms_rev_basic_info.Manufacturer_Mode = Class.Language.SelectLanguage("D_非工厂模式");
@@ -419,49 +419,49 @@ namespace BMS_NOVA_LCD
                 UpdateTextBoxValue(Forms.Datail_Info.Datail_Info_Obj?.txt_FactoryMode, Class.Language.SelectLanguage("D_工厂模式"));
                 Program.bms_rev_basic_info.Manufacturer_Mode = Class.Language.SelectLanguage("D_工厂模式");
             }
-            a++;
-            Program.bms_rev_basic_info.Surplus_Capacity = ((float)(cmd[a + 1] << 8 | cmd[a + 2]) / Program.bms_rev_basic_info.precision);
-            a = a + 2;
-            Program.bms_rev_basic_info.CumulativeChargingCapacity = (cmd[a + 1] << 24 | cmd[a + 2] << 16 | cmd[a + 3] << 8 | cmd[a + 4]) / Program.bms_rev_basic_info.precision;
-            a = a + 4;
-            Program.bms_rev_basic_info.CumulativeDischargeCapacity = (cmd[a + 1] << 24 | cmd[a + 2] << 16 | cmd[a + 3] << 8 | cmd[a + 4]) / Program.bms_rev_basic_info.precision;
-            a = a + 4;
-            int result;
+            offset++;
+            Program.bms_rev_basic_info.Surplus_Capacity = ((float)(cmd[offset + 1] << 8 | cmd[offset + 2]) / Program.bms_rev_basic_info.precision);
+            offset = offset + 2;
+            Program.bms_rev_basic_info.CumulativeChargingCapacity = (cmd[offset + 1] << 24 | cmd[offset + 2] << 16 | cmd[offset + 3] << 8 | cmd[offset + 4]) / Program.bms_rev_basic_info.precision;
+            offset = offset + 4;
+            Program.bms_rev_basic_info.CumulativeDischargeCapacity = (cmd[offset + 1] << 24 | cmd[offset + 2] << 16 | cmd[offset + 3] << 8 | cmd[offset + 4]) / Program.bms_rev_basic_info.precision;
+            offset = offset + 4;
+            int protectStatus2;
             //保护状态2
-            result = (cmd[a + 1] << 24 | cmd[a + 2] << 16 | cmd[a + 3] << 8 | cmd[a + 4]);
-            a = a + 4;
+            protectStatus2 = (cmd[offset + 1] << 24 | cmd[offset + 2] << 16 | cmd[offset + 3] << 8 | cmd[offset + 4]);
+            offset = offset + 4;
             //预警状态
-            int result3 = (cmd[a + 1] << 24 | cmd[a + 2] << 16 | cmd[a + 3] << 8 | cmd[a + 4]);
-            a = a + 4;
+            int warningStatus = (cmd[offset + 1] << 24 | cmd[offset + 2] << 16 | cmd[offset + 3] << 8 | cmd[offset + 4]);
+            offset = offset + 4;
             //故障状态
-            int result4 = (cmd[a + 1] << 24 | cmd[a + 2] << 16 | cmd[a + 3] << 8 | cmd[a + 4]);
-            a = a + 4;
+            int faultStatus = (cmd[offset + 1] << 24 | cmd[offset + 2] << 16 | cmd[offset + 3] << 8 | cmd[offset + 4]);
+            offset = offset + 4;
             //均衡状态
-            Program.bms_rev_basic_info.BalanceStatus = (uint)(cmd[a + 1] << 24 | cmd[a + 2] << 16 | cmd[a + 3] << 8 | cmd[a + 4]);
-            a = a + 4;
+            Program.bms_rev_basic_info.BalanceStatus = (uint)(cmd[offset + 1] << 24 | cmd[offset + 2] << 16 | cmd[offset + 3] << 8 | cmd[offset + 4]);
+            offset = offset + 4;
             //保留
-            Program.bms_rev_basic_info.Revers06 = (cmd[a + 1] << 24 | cmd[a + 2] << 16 | cmd[a + 3] << 8 | cmd[a + 4]);
+            Program.bms_rev_basic_info.Revers06 = (cmd[offset + 1] << 24 | cmd[offset + 2] << 16 | cmd[offset + 3] << 8 | cmd[offset + 4]);
 
         }
         /// <summary>
         /// 公共07 软件硬件等 解析
         /// </summary>
         /// <param name="cmd"></param>
-        public static void analy07(byte[] cmd)
+        public static void ParseVersionInfo(byte[] cmd)
         {
             Program.bms_rev_basic_info.Software_version = cmd[5];
             Program.bms_rev_basic_info.SwChildVersion = cmd[6];
             ////电池设计总容量（AH)
-            Program.bms_rev_basic_info.Design_Capacity = (float)((cmd[9] << 8 | cmd[10]) / Program.bms_rev_basic_info.precision);
-            uint ui = (uint)cmd[13] << 24 | (uint)cmd[14] << 16 | (uint)cmd[15] << 8 | (uint)cmd[16];
-            var BMS_SN = ui + 787986650000ul;
+            Program.bms_rev_basic_info.Design_Capacity = (cmd[9] << 8 | cmd[10]) / Program.bms_rev_basic_info.precision;
+            uint snValue = (uint)cmd[13] << 24 | (uint)cmd[14] << 16 | (uint)cmd[15] << 8 | (uint)cmd[16];
+            var BMS_SN = snValue + 787986650000ul;
             //将值赋予全局变量
             Program.bms_rev_basic_info.BMS_SN = BMS_SN;
-            var asciiArray1_PCB = new byte[6] { cmd[17], cmd[18], cmd[19], cmd[20], cmd[21], cmd[22] };
+            var pcbBatchBytes = new byte[6] { cmd[17], cmd[18], cmd[19], cmd[20], cmd[21], cmd[22] };
 
 
 
-            string PCB_Batch = Encoding.ASCII.GetString(asciiArray1_PCB);
+            string PCB_Batch = Encoding.ASCII.GetString(pcbBatchBytes);
 
             Program.bms_rev_basic_info.PCB_Batch = PCB_Batch.Substring(0, 6);
 
@@ -501,43 +501,43 @@ namespace BMS_NOVA_LCD
         /// 公共08 4G信息 解析
         /// </summary>
         /// <param name="cmd"></param>
-        public static void analy08(byte[] cmd)
+        public static void Parse4GInfo(byte[] cmd)
         {
             if (cmd[4] == 0x52)
             {
                 //IMEI
-                int index08 = 0;
-                index08 = 6;
+                int index = 0;
+                index = 6;
                 byte[] IMEIByte = new byte[15];
                 for (int i = 0; i < IMEIByte.Length; i++)
                 {
-                    IMEIByte[i] = cmd[i + index08];
+                    IMEIByte[i] = cmd[i + index];
                 }
                 Program.bms_rev_basic_info.IMEI = Encoding.ASCII.GetString(IMEIByte);
-                index08 += IMEIByte.Length;
+                index += IMEIByte.Length;
                 //ICCID
                 byte[] ICCIDByte = new byte[20];
                 for (int i = 0; i < ICCIDByte.Length; i++)
                 {
-                    ICCIDByte[i] = cmd[i + index08];
+                    ICCIDByte[i] = cmd[i + index];
                 }
                 Program.bms_rev_basic_info.ICCID = Encoding.ASCII.GetString(ICCIDByte);
-                index08 += ICCIDByte.Length;
+                index += ICCIDByte.Length;
                 //SIM卡IMSI号
                 byte[] SIMIMSIByte = new byte[15];
                 for (int i = 0; i < SIMIMSIByte.Length; i++)
                 {
-                    SIMIMSIByte[i] = cmd[i + index08];
+                    SIMIMSIByte[i] = cmd[i + index];
                 }
                 Program.bms_rev_basic_info.SIM_IMSI = Encoding.ASCII.GetString(SIMIMSIByte);
-                index08 += SIMIMSIByte.Length;
+                index += SIMIMSIByte.Length;
 
-                Program.bms_rev_basic_info.SimCardStatus = $"{cmd[index08]}";
-                Program.bms_rev_basic_info.Connect4GStatus = $"{cmd[index08 = index08 + 1]}";
-                Program.bms_rev_basic_info._4GCommunicationSignalStrength = $"{cmd[index08 = index08 + 1]}";
-                Program.bms_rev_basic_info._4GNumber = $"{cmd[index08 = index08 + 1]}";
+                Program.bms_rev_basic_info.SimCardStatus = $"{cmd[index]}";
+                Program.bms_rev_basic_info.Connect4GStatus = $"{cmd[index = index + 1]}";
+                Program.bms_rev_basic_info._4GCommunicationSignalStrength = $"{cmd[index = index + 1]}";
+                Program.bms_rev_basic_info._4GNumber = $"{cmd[index = index + 1]}";
 
-                Program.bms_rev_basic_info.TimeFlage = $"{cmd[index08 = index08 + 1]}";
+                Program.bms_rev_basic_info.TimeFlage = $"{cmd[index = index + 1]}";
 
             }
         }
@@ -653,10 +653,10 @@ namespace BMS_NOVA_LCD
                         Program.bms_rev_basic_info.MinTempNum = cmd[18];
                         Program.bms_rev_basic_info.SOH = cmd[19];
                         Program.bms_rev_basic_info.AlarmLevel = cmd[23];
-                        Program.bms_rev_basic_info.Surplus_Capacity = (float)((cmd[24] * 256 + cmd[25]) / Program.bms_rev_basic_info.precision);
+                        Program.bms_rev_basic_info.Surplus_Capacity = (cmd[24] * 256 + cmd[25]) / Program.bms_rev_basic_info.precision;
                         Program.bms_rev_basic_info.Software_version = cmd[26] * 256 + cmd[27];
-                        Program.bms_rev_basic_info.CumulativeDischargeCapacity = (cmd[21] << 16 | cmd[28] << 8 | cmd[29]) / (float)Program.bms_rev_basic_info.precision;
-                        Program.bms_rev_basic_info.CumulativeChargingCapacity = (cmd[22] << 16 | cmd[30] << 8 | cmd[31]) / (float)Program.bms_rev_basic_info.precision;
+                        Program.bms_rev_basic_info.CumulativeDischargeCapacity = (cmd[21] << 16 | cmd[28] << 8 | cmd[29]) / Program.bms_rev_basic_info.precision;
+                        Program.bms_rev_basic_info.CumulativeChargingCapacity = (cmd[22] << 16 | cmd[30] << 8 | cmd[31]) / Program.bms_rev_basic_info.precision;
                         Program.global_data.Rev_Basic_Info_Delay_Times = 0;
                         break;
                     //处理告警
@@ -999,7 +999,7 @@ namespace BMS_NOVA_LCD
                             case 124:
                             case 125:
                             case 126://上下电信息
-                                UpdateIpPortInfo((byte)CodeIndex, cmd);
+                                UpdateIpPortInfo(CodeIndex, cmd);
                                 break;
                             default:
                                 break;
@@ -1014,14 +1014,14 @@ namespace BMS_NOVA_LCD
 
                         break;
                     case 0x06:
-                        analy06(cmd);
+                        ParseBatteryStatus(cmd);
                         break;
                     case 0x07:
-                        analy07(cmd);
+                        ParseVersionInfo(cmd);
                         break;
                     //公共08 4G信息
                     case 0x08:
-                        analy08(cmd);
+                        Parse4GInfo(cmd);
                         break;
                     case 0x09://获取组协议版本
                         switch (cmd[4])//判断是设置还是读取0x52 0x57
@@ -1137,7 +1137,7 @@ namespace BMS_NOVA_LCD
                     case 0x4f://RTC和功率输出相关数据
                         try
                         {
-                            Program.bms_rev_basic_info.RTC_Time = ((int)cmd[4] + 2000) + "-" + cmd[5] + "-" + cmd[6] + " " + cmd[7] + ":" + cmd[8] + ":" + cmd[9];
+                            Program.bms_rev_basic_info.RTC_Time = (cmd[4] + 2000) + "-" + cmd[5] + "-" + cmd[6] + " " + cmd[7] + ":" + cmd[8] + ":" + cmd[9];
                             DateTime bmsTime = new DateTime(cmd[4] + 2000, cmd[5], cmd[6], cmd[7], cmd[8], cmd[9]);
                             DateTime pcTime = DateTime.Now;
                             TimeSpan timeDifference = pcTime - bmsTime;
@@ -1206,7 +1206,7 @@ namespace BMS_NOVA_LCD
                                         {
                                             if (cmd[5] == 0x33)
                                             {
-                                                Forms.Factory_Parameter.factory_Parameter.Factory_ParameterControls[cmd[4]].ValueCmbIndex = (int)8;
+                                                Forms.Factory_Parameter.factory_Parameter.Factory_ParameterControls[cmd[4]].ValueCmbIndex = 8;
                                             }
                                             else
                                             {
@@ -1238,7 +1238,7 @@ namespace BMS_NOVA_LCD
                         switch (cmd[4])
                         {
                             case 124:
-                                Program.bms_rev_basic_info.Design_Capacity = (float)((cmd[8] << 24 | cmd[7] << 16 | cmd[6] << 8 | cmd[5]) / Program.bms_rev_basic_info.precision);
+                                Program.bms_rev_basic_info.Design_Capacity = (cmd[8] << 24 | cmd[7] << 16 | cmd[6] << 8 | cmd[5]) / Program.bms_rev_basic_info.precision;
                                 Forms.Datail_Info.Datail_Info_Obj?.UpdatetDataGridView(Forms.Datail_Info.Datail_Info_Obj?.DataGridView_Basic_Data_Corrent, 5, 1, $"{Program.bms_rev_basic_info.Design_Capacity}");
                                 break;
                             case 120://电芯数量
@@ -1301,9 +1301,8 @@ namespace BMS_NOVA_LCD
 
                         break;
                     case 0x56://SN
-                        uint u = BitConverter.ToUInt32(cmd, 4);
-                        ulong BmsSN = u + 787986650000ul;
-                        Program.bms_rev_basic_info.BMS_SN = BmsSN;
+                        uint snValue = BitConverter.ToUInt32(cmd, 4);
+                        Program.bms_rev_basic_info.BMS_SN = snValue + 787986650000ul;
                         Forms.Datail_Info.Datail_Info_Obj?.UpdatetDataGridView(Forms.Datail_Info.Datail_Info_Obj?.DataGridView_Basic_Data_Corrent, 11, 1, $"{Program.bms_rev_basic_info.BMS_SN}");
                         if (Forms.Factory_Parameter.factory_Parameter != null)
                         {
@@ -1316,11 +1315,11 @@ namespace BMS_NOVA_LCD
                     case 0x62://PCB批次
                         byte[] arr_PCB = new byte[10];
                         arr_PCB[0] = cmd[4];
-                        arr_PCB[1] = (byte)cmd[5];
-                        arr_PCB[2] = (byte)cmd[6];
-                        arr_PCB[3] = (byte)cmd[7];
-                        arr_PCB[4] = (byte)cmd[8];
-                        arr_PCB[5] = (byte)cmd[9];
+                        arr_PCB[1] = cmd[5];
+                        arr_PCB[2] = cmd[6];
+                        arr_PCB[3] = cmd[7];
+                        arr_PCB[4] = cmd[8];
+                        arr_PCB[5] = cmd[9];
                         if (cmd[4] != 0xff)
                         {
                             System.Text.ASCIIEncoding asciiEncoding = new System.Text.ASCIIEncoding();
@@ -1358,7 +1357,7 @@ namespace BMS_NOVA_LCD
                         byte[] Bms_Name = new byte[5];
                         for (int i = 0; i < Bms_Name.Length; i++)
                         {
-                            Bms_Name[i] = (byte)cmd[4 + i];
+                            Bms_Name[i] = cmd[4 + i];
                         }
                         Program.bms_rev_basic_info.BMS_Name =
                             Encoding.ASCII.GetString(Bms_Name).ToUpper();
@@ -1409,7 +1408,7 @@ namespace BMS_NOVA_LCD
                         }
                         break;
                     case 0x71://周期次数
-                        Program.bms_rev_basic_info.Cycle_Times = (int)cmd[5] << 8 | (int)cmd[4];
+                        Program.bms_rev_basic_info.Cycle_Times = cmd[5] << 8 | cmd[4];
                         Forms.Datail_Info.Datail_Info_Obj?.UpdatetDataGridView(Forms.Datail_Info.Datail_Info_Obj?.DataGridView_Basic_Data_Corrent, 1, 1, $"{Program.bms_rev_basic_info.Cycle_Times}");
                         if (Forms.Factory_Parameter.factory_Parameter != null)
                         {
@@ -1451,18 +1450,18 @@ namespace BMS_NOVA_LCD
                         }
                         break;
                     case 0x7c:
-                        var value7c_1 = (cmd[8] << 24 | cmd[7] << 16 | cmd[6] << 8 | cmd[5]) / 100;
-                        Forms.Datail_Info.Datail_Info_Obj?.UpdatetDataGridView(Forms.Datail_Info.Datail_Info_Obj?.DataGridView_Basic_Data_Corrent, 5, 1, $"{value7c_1}AH");
+                        var designCapacity = (cmd[8] << 24 | cmd[7] << 16 | cmd[6] << 8 | cmd[5]) / 100;
+                        Forms.Datail_Info.Datail_Info_Obj?.UpdatetDataGridView(Forms.Datail_Info.Datail_Info_Obj?.DataGridView_Basic_Data_Corrent, 5, 1, $"{designCapacity}AH");
                         break;
                     case 0x33://CAN 获取 APN
                         byte[] CAN_Apn_byte = new byte[45];
                         for (byte i = 0; i < CAN_Apn_byte.Length; i++)
                         {
-                            CAN_Apn_byte[i] = (byte)cmd[4 + i];
+                            CAN_Apn_byte[i] = cmd[4 + i];
                         }
-                        string Apn_str1 = Encoding.ASCII.GetString(CAN_Apn_byte);
-                        string[] Apn_str2 = Apn_str1.Split(new string[] { "\0\0" }, StringSplitOptions.RemoveEmptyEntries);
-                        Program.bms_rev_basic_info.APN = Apn_str2[0];
+                        string apnText = Encoding.ASCII.GetString(CAN_Apn_byte);
+                        string[] apnParts = apnText.Split(new string[] { "\0\0" }, StringSplitOptions.RemoveEmptyEntries);
+                        Program.bms_rev_basic_info.APN = apnParts[0];
                         UpdateTextBoxValue(Forms.Datail_Info.Datail_Info_Obj?.txt_APN, Program.bms_rev_basic_info.APN);
                         break;
 
@@ -1470,11 +1469,11 @@ namespace BMS_NOVA_LCD
                         byte[] CAN_BarCode_byte = new byte[45];
                         for (byte i = 0; i < CAN_BarCode_byte.Length; i++)
                         {
-                            CAN_BarCode_byte[i] = (byte)cmd[4 + i];
+                            CAN_BarCode_byte[i] = cmd[4 + i];
                         }
-                        string BarCode_str1 = Encoding.ASCII.GetString(CAN_BarCode_byte);
-                        string[] BarCode_str2 = BarCode_str1.Split(new string[] { "\0\0" }, StringSplitOptions.RemoveEmptyEntries);
-                        Program.bms_rev_basic_info.BarCode = BarCode_str2[0];
+                        string barCodeText = Encoding.ASCII.GetString(CAN_BarCode_byte);
+                        string[] barCodeParts = barCodeText.Split(new string[] { "\0\0" }, StringSplitOptions.RemoveEmptyEntries);
+                        Program.bms_rev_basic_info.BarCode = barCodeParts[0];
                         //更新4G 条码号根据键盘更新
                         if (Forms.Datail_Info.Datail_Info_Obj != null && Forms.Datail_Info.Datail_Info_Obj.isInputBarCode == false)
                         {
@@ -1525,14 +1524,14 @@ namespace BMS_NOVA_LCD
                         break;
                     //设备ID
                     case 0x87:
-                        byte[] BarCode_byte = new byte[45];
-                        for (byte i = 0; i < BarCode_byte.Length; i++)
+                        byte[] packSnBytes = new byte[45];
+                        for (byte i = 0; i < packSnBytes.Length; i++)
                         {
-                            BarCode_byte[i] = (byte)cmd[4 + i];
+                            packSnBytes[i] = cmd[4 + i];
                         }
-                        string BarCode_str = Encoding.ASCII.GetString(BarCode_byte);
-                        string[] BarCode_str_ = BarCode_str.Split(new string[] { "\0\0" }, StringSplitOptions.RemoveEmptyEntries);
-                        Program.bms_rev_basic_info.PACK_SN = BarCode_str_[0];
+                        string packSnText = Encoding.ASCII.GetString(packSnBytes);
+                        string[] packSnParts = packSnText.Split(new string[] { "\0\0" }, StringSplitOptions.RemoveEmptyEntries);
+                        Program.bms_rev_basic_info.PACK_SN = packSnParts[0];
 
                         //更新4G根据键盘更新
                         if (Forms.Datail_Info.Datail_Info_Obj != null && Forms.Datail_Info.Datail_Info_Obj.isInputPackSN == false)
@@ -1545,12 +1544,12 @@ namespace BMS_NOVA_LCD
                         }
                         break;
                     case 0xB6:
-                        uint value = ((uint)cmd[16]) << 24 | ((uint)cmd[17] << 16) | ((uint)cmd[18]) << 8 | (uint)cmd[19];
+                        uint balanceBits = ((uint)cmd[16]) << 24 | ((uint)cmd[17] << 16) | ((uint)cmd[18]) << 8 | (uint)cmd[19];
                         if (Forms.System_Control.system_Control != null)
                         {
                             for (int i = 0; i < 32; i++)
                             {
-                                if (((value >> i) & 0x01) == 1)
+                                if (((balanceBits >> i) & 0x01) == 1)
                                 {
                                     Forms.System_Control.system_Control.BalanceList[i].BackColor = Color.Green;
 
