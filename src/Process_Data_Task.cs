@@ -89,17 +89,17 @@ namespace BradaVex
             CAN_StructList.Add(Process_Data_Task.CanSendData(0x779, new byte[] { 78, 86, 0x7C, 0x00, 0x00, 0x00, 0x00 }));
             CAN_StructList.Add(Process_Data_Task.CanSendData(0x77F, new byte[] { 78, 86, 00, 0x00, 0x00, 0x00, 0x00 }));
         }
-        private static void UpdatetTextBoxText(Sunny.UI.UITextBox btn, string str)
+        private static void UpdatetTextBoxText(Sunny.UI.UITextBox txt, string str)
         {
-            if (btn == null)
+            if (txt == null)
                 return;
-            if (btn.InvokeRequired)
+            if (txt.InvokeRequired)
             {
-                btn.Invoke(new Action<Sunny.UI.UITextBox, string>(UpdatetTextBoxText), new object[] { btn, str });
+                txt.Invoke(new Action<Sunny.UI.UITextBox, string>(UpdatetTextBoxText), new object[] { txt, str });
             }
             else
             {
-                btn.Text = str;
+                txt.Text = str;
             }
         }
 
@@ -199,7 +199,7 @@ namespace BradaVex
             try
             {
                 AddCanData();
-                double ch, vol;
+                double cur, vol;
                 CAN_Struct CAN_StructTemp = new CAN_Struct();
                 while (true)
                 {
@@ -233,13 +233,13 @@ namespace BradaVex
                                                         case 0x02:
                                                             {//状态2：电压、电流、SOC
 
-                                                                int tempInt = 0;
-                                                                tempInt = CAN_StructTemp.CAN_Data[3] << 8 | CAN_StructTemp.CAN_Data[4];
-                                                                if (tempInt > 30000)
+                                                                int rawCurrent = 0;
+                                                                rawCurrent = CAN_StructTemp.CAN_Data[3] << 8 | CAN_StructTemp.CAN_Data[4];
+                                                                if (rawCurrent > 30000)
                                                                 {
                                                                     Program.bms_rev_basic_info.BatStatus = Language.SelectLanguage("S_充电"); ;
                                                                 }
-                                                                else if (tempInt < 30000)
+                                                                else if (rawCurrent < 30000)
                                                                 {
                                                                     Program.bms_rev_basic_info.BatStatus = Language.SelectLanguage("S_放电");
 
@@ -251,10 +251,10 @@ namespace BradaVex
                                                                 }
                                                                 try
                                                                 {
-                                                                    ch = (double)tempInt - 30000;  //01 Pack电流；
+                                                                    cur = (double)rawCurrent - 30000;  //01 Pack电流；
 
                                                                     vol = (double)(CAN_StructTemp.CAN_Data[1] << 8 | CAN_StructTemp.CAN_Data[2]);//00 Pack电压；
-                                                                    Program.bms_rev_basic_info.TotalCur = Convert.ToDouble(ch / Program.bms_rev_basic_info.precision);
+                                                                    Program.bms_rev_basic_info.TotalCur = Convert.ToDouble(cur / Program.bms_rev_basic_info.precision);
                                                                     Program.bms_rev_basic_info.TotalVol =
                                                                         Convert.ToDouble(vol / Program.bms_rev_basic_info.precision);
                                                                     Program.bms_rev_basic_info.SOC = CAN_StructTemp.CAN_Data[5];
@@ -460,16 +460,16 @@ namespace BradaVex
                                                 {
                                                     try
                                                     {
-                                                        byte[] BleNameTemp = new byte[5];
+                                                        byte[] bmsNameBytes = new byte[5];
                                                         Program.bms_rev_basic_info.Software_version = CAN_StructTemp.CAN_Data[0];
 
                                                         Program.bms_rev_basic_info.SwChildVersion = CAN_StructTemp.CAN_Data[1];
-                                                        BleNameTemp[0] = CAN_StructTemp.CAN_Data[2];
-                                                        BleNameTemp[1] = CAN_StructTemp.CAN_Data[3];
-                                                        BleNameTemp[2] = CAN_StructTemp.CAN_Data[4];
-                                                        BleNameTemp[3] = CAN_StructTemp.CAN_Data[5];
-                                                        BleNameTemp[4] = CAN_StructTemp.CAN_Data[6];
-                                                        Program.bms_rev_basic_info.BMS_Name = System.Text.Encoding.ASCII.GetString(BleNameTemp);
+                                                        bmsNameBytes[0] = CAN_StructTemp.CAN_Data[2];
+                                                        bmsNameBytes[1] = CAN_StructTemp.CAN_Data[3];
+                                                        bmsNameBytes[2] = CAN_StructTemp.CAN_Data[4];
+                                                        bmsNameBytes[3] = CAN_StructTemp.CAN_Data[5];
+                                                        bmsNameBytes[4] = CAN_StructTemp.CAN_Data[6];
+                                                        Program.bms_rev_basic_info.BMS_Name = System.Text.Encoding.ASCII.GetString(bmsNameBytes);
                                                         Program.bms_rev_basic_info.BMS_Name = Program.bms_rev_basic_info.BMS_Name.ToUpper();
                                                     }
                                                     catch
@@ -524,17 +524,17 @@ namespace BradaVex
                                                 break;
                                             case 0x65D:
                                                 {//PCB批次号
-                                                    byte[] PCBBatineTemp = new byte[10];
-                                                    PCBBatineTemp[0] = CAN_StructTemp.CAN_Data[0];
-                                                    PCBBatineTemp[1] = CAN_StructTemp.CAN_Data[1];
-                                                    PCBBatineTemp[2] = CAN_StructTemp.CAN_Data[2];
-                                                    PCBBatineTemp[3] = CAN_StructTemp.CAN_Data[3];
-                                                    PCBBatineTemp[4] = CAN_StructTemp.CAN_Data[4];
-                                                    PCBBatineTemp[5] = CAN_StructTemp.CAN_Data[5];
+                                                    byte[] pcbBatchBytes = new byte[10];
+                                                    pcbBatchBytes[0] = CAN_StructTemp.CAN_Data[0];
+                                                    pcbBatchBytes[1] = CAN_StructTemp.CAN_Data[1];
+                                                    pcbBatchBytes[2] = CAN_StructTemp.CAN_Data[2];
+                                                    pcbBatchBytes[3] = CAN_StructTemp.CAN_Data[3];
+                                                    pcbBatchBytes[4] = CAN_StructTemp.CAN_Data[4];
+                                                    pcbBatchBytes[5] = CAN_StructTemp.CAN_Data[5];
                                                     System.Text.ASCIIEncoding asc = new System.Text.ASCIIEncoding();//新建ASCIIEncoding 对象 
-                                                    string BatineTemp = asc.GetString(PCBBatineTemp);//把字节型数组转换为字符
+                                                    string pcbBatch = asc.GetString(pcbBatchBytes);//把字节型数组转换为字符
 
-                                                    Program.bms_rev_basic_info.PCB_Batch = BatineTemp.Substring(0, 6);
+                                                    Program.bms_rev_basic_info.PCB_Batch = pcbBatch.Substring(0, 6);
                                                     Datail_Info.Datail_Info_Obj?.UpdatetDataGridView(Datail_Info.Datail_Info_Obj?.DataGridView_Basic_Data_Corrent, 0x0C, 1,
                                                         string.Format("{0}", Program.bms_rev_basic_info.PCB_Batch));
                                                     UpdateFactoryInfo(98, Program.bms_rev_basic_info.PCB_Batch);
@@ -603,9 +603,9 @@ namespace BradaVex
                                                                             else
                                                                             {
 
-                                                                                int tempInt = Factory_Parameter.factory_Parameter.Factory_ParameterDic[CAN_StructTemp.CAN_Data[1]].ComboxItemList
+                                                                                int itemIndex = Factory_Parameter.factory_Parameter.Factory_ParameterDic[CAN_StructTemp.CAN_Data[1]].ComboxItemList
                                                                                     .LastIndexOf(string.Format("{0}", (CAN_StructTemp.CAN_Data[4] << 8 | CAN_StructTemp.CAN_Data[3])));
-                                                                                Factory_Parameter.factory_Parameter.Factory_ParameterControls[CAN_StructTemp.CAN_Data[1]].ValueCmbIndex = tempInt;
+                                                                                Factory_Parameter.factory_Parameter.Factory_ParameterControls[CAN_StructTemp.CAN_Data[1]].ValueCmbIndex = itemIndex;
                                                                             }
                                                                         }
                                                                         else
@@ -649,7 +649,7 @@ namespace BradaVex
                                                                     }
                                                                     if (CellOverCellSet.cellOverCellSet.Status)
                                                                     {
-                                                                        int Temp = CAN_StructTemp.CAN_Data[4] << 16 | CAN_StructTemp.CAN_Data[5] << 8 | CAN_StructTemp.CAN_Data[6];
+                                                                        int cellMask = CAN_StructTemp.CAN_Data[4] << 16 | CAN_StructTemp.CAN_Data[5] << 8 | CAN_StructTemp.CAN_Data[6];
                                                                         for (int i = 0; i < 24; i++)
                                                                         {
                                                                             if (i < 4)
@@ -657,7 +657,7 @@ namespace BradaVex
                                                                                 continue;
                                                                             }
                                                                             
-                                                                            if (((Temp >> i) & 0x01) == 0x01)
+                                                                            if (((cellMask >> i) & 0x01) == 0x01)
                                                                             {
                                                                                 Class.TaskUpdateControlStatus.UpdateCheckBox(CellOverCellSet.cellOverCellSet.CheckBoxs[i],true);
                                                                             }
@@ -834,8 +834,8 @@ namespace BradaVex
                                                         if (Pack_SN[index - 1] != 0)
                                                         {
                                                             string str = System.Text.Encoding.ASCII.GetString(Pack_SN);
-                                                            string[] ccpTempArr = str.Split(new string[] { "\0\0" }, StringSplitOptions.RemoveEmptyEntries);
-                                                            Program.bms_rev_basic_info.PACK_SN = ccpTempArr[0];
+                                                            string[] packSnParts = str.Split(new string[] { "\0\0" }, StringSplitOptions.RemoveEmptyEntries);
+                                                            Program.bms_rev_basic_info.PACK_SN = packSnParts[0];
                                                             if (Datail_Info.Datail_Info_Obj != null && Datail_Info.Datail_Info_Obj.isInputPackSN == false)
                                                             {
                                                                 UpdatetTextBoxText(Datail_Info.Datail_Info_Obj?.txt_PackSN, Program.bms_rev_basic_info.PACK_SN);                                                                   
@@ -881,13 +881,13 @@ namespace BradaVex
                                                 break;
                                             case 0x67F:
                                                 {
-                                                    byte[] NameTemp = new byte[5];
-                                                    NameTemp[0] = CAN_StructTemp.CAN_Data[2];
-                                                    NameTemp[1] = CAN_StructTemp.CAN_Data[3];
-                                                    NameTemp[2] = CAN_StructTemp.CAN_Data[4];
-                                                    NameTemp[3] = CAN_StructTemp.CAN_Data[5];
-                                                    NameTemp[4] = CAN_StructTemp.CAN_Data[6];
-                                                    Program.bms_rev_basic_info.BMS_Project = System.Text.Encoding.ASCII.GetString(NameTemp);
+                                                    byte[] projectBytes = new byte[5];
+                                                    projectBytes[0] = CAN_StructTemp.CAN_Data[2];
+                                                    projectBytes[1] = CAN_StructTemp.CAN_Data[3];
+                                                    projectBytes[2] = CAN_StructTemp.CAN_Data[4];
+                                                    projectBytes[3] = CAN_StructTemp.CAN_Data[5];
+                                                    projectBytes[4] = CAN_StructTemp.CAN_Data[6];
+                                                    Program.bms_rev_basic_info.BMS_Project = System.Text.Encoding.ASCII.GetString(projectBytes);
                                                     Program.bms_rev_basic_info.BMS_Project = Program.bms_rev_basic_info.BMS_Project.ToUpper();
                                                 }
                                                 break;
