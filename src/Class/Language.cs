@@ -6,11 +6,11 @@ namespace BradaVex.Class
     public class Language
     {
 
-        public static Dictionary<string, LanguageDataBase> lanageDictionary;
+        public static Dictionary<string, LanguageDataBase> languageDictionary;
 
         /// <summary>
         /// Returns the text for inputStr in the language held in Program.global_data.Language, or
-        /// "" when nothing matches. A key missing from lanageDictionary throws
+        /// "" when nothing matches. A key missing from languageDictionary throws
         /// KeyNotFoundException, and a null key throws ArgumentNullException. The catch turns both
         /// into "", so a typo in a key shows as a blank label, not an error. Keys are compared with
         /// the default ordinal, case-sensitive string comparer, so the full text after the prefix,
@@ -33,10 +33,10 @@ namespace BradaVex.Class
                     // Each case reads only the matching property. An entry whose text for this
                     // language is null returns null, not "", because no exception is thrown.
                     case (int)Program.languageData.Chinese:
-                        retStr = lanageDictionary[inputStr].Chinese;
+                        retStr = languageDictionary[inputStr].Chinese;
                         break;
                     case (int)Program.languageData.English:
-                        retStr = lanageDictionary[inputStr].English;
+                        retStr = languageDictionary[inputStr].English;
                         break;
                     // No fallback to the other language is attempted. A new language needs both a
                     // case here and a matching property filled in for every entry.
@@ -49,7 +49,7 @@ namespace BradaVex.Class
         }
         /// <summary>
         /// Builds the whole table once, on the first access to any static member of Language. The
-        /// entries go into a local dictionary and are published to lanageDictionary only at the
+        /// entries go into a local dictionary and are published to languageDictionary only at the
         /// end. Dictionary.Add throws ArgumentException on a duplicate key. Here that would abort
         /// the static constructor, and every later use of Language would then throw
         /// TypeInitializationException for the rest of the process. Check that a new key is unique
@@ -453,11 +453,11 @@ namespace BradaVex.Class
 
 
 
-            // Assigned last, so lanageDictionary is either null, if construction failed, or fully
+            // Assigned last, so languageDictionary is either null, if construction failed, or fully
             // filled, never partly filled. The field is public and static, so any code can replace
             // it or add entries after this point. SelectLanguage reads whatever it holds at call
             // time.
-            lanageDictionary = data;
+            languageDictionary = data;
         }
     }
 }
