@@ -47,11 +47,11 @@ namespace BradaVex.Class
         }
 
         ///英文名称
-        private string _EngclishName;
+        private string _EnglishName;
         public string EnglishName
         {
-            get { return _EngclishName; }
-            set { _EngclishName = value; }
+            get { return _EnglishName; }
+            set { _EnglishName = value; }
         }
         ///值
         private Int32 _Value;
