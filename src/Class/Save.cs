@@ -77,14 +77,14 @@ namespace BradaVex.Class
         /// 将List<byte>保存为Bin文件
         /// </summary>
         /// <param name="filePath">文件完整路径（如 "C:\MyData\test.bin"）</param>
-        /// <param name="isGetAllDataList">要保存的字节列表（不能为null）</param>
+        /// <param name="byteList">要保存的字节列表（不能为null）</param>
         /// <returns>成功返回true，失败返回false</returns>
-        public static bool SaveListToBinFile(string filePath, List<byte> isGetAllDataList)
+        public static bool SaveListToBinFile(string filePath, List<byte> byteList)
         {
             try
             {
                 // 1. 验证入参合法性
-                if (isGetAllDataList == null)
+                if (byteList == null)
                 {
                     Console.WriteLine("错误：字节列表为null！");
                     return false;
@@ -96,7 +96,7 @@ namespace BradaVex.Class
                 }
 
                 // 2. 将List<byte>转为字节数组（要保存的Bin数据）
-                byte[] binData = isGetAllDataList.ToArray();
+                byte[] binData = byteList.ToArray();
                 if (binData.Length == 0)
                 {
                     Console.WriteLine("警告：字节列表为空，保存的文件将是空白文件！");
