@@ -148,17 +148,17 @@ namespace BradaVex.Class
         /// <summary>
         /// 显示当前界面无数据提示
         /// </summary>
-        /// <param name="Lab"></param>
+        /// <param name="panel"></param>
         /// <param name="status"></param>
-        public static void UpdateEnable(Panel Lab, bool status)
+        public static void UpdateEnable(Panel panel, bool status)
         {
-            if (Lab.InvokeRequired)
+            if (panel.InvokeRequired)
             {
-                Lab.Invoke(new Action<Panel, bool>(UpdateEnable), Lab, status);
+                panel.Invoke(new Action<Panel, bool>(UpdateEnable), panel, status);
             }
             else
             {
-                Lab.Visible = status;
+                panel.Visible = status;
             }
         }
 
@@ -205,7 +205,7 @@ namespace BradaVex.Class
                 Fp.SuspendLayout();
 
                 // 禁用自动滚动
-                bool needsAnimation = Fp.AutoScroll;
+                bool autoScroll = Fp.AutoScroll;
                 Fp.AutoScroll = false;
 
                 try
@@ -233,7 +233,7 @@ namespace BradaVex.Class
                 finally
                 {
                     // 恢复设置
-                    Fp.AutoScroll = needsAnimation;
+                    Fp.AutoScroll = autoScroll;
                     Fp.ResumeLayout(true);
                     Fp.Refresh();
                 }
@@ -257,7 +257,7 @@ namespace BradaVex.Class
                 Fp.SuspendLayout();
 
                 // 禁用自动滚动
-                bool needsAnimation = Fp.AutoScroll;
+                bool autoScroll = Fp.AutoScroll;
                 Fp.AutoScroll = false;
 
                 try
@@ -284,7 +284,7 @@ namespace BradaVex.Class
                 finally
                 {
                     // 恢复设置
-                    Fp.AutoScroll = needsAnimation;
+                    Fp.AutoScroll = autoScroll;
                     Fp.ResumeLayout(true);
                     Fp.Refresh();
                 }
