@@ -36,8 +36,8 @@ namespace BradaVex.Class
             Assembly assembly = Assembly.GetExecutingAssembly();
 
             // 获取AssemblyName对象，该对象包含了程序集版本信息
-            string verison = assembly.GetName().Version.ToString();
-            return verison;
+            string version = assembly.GetName().Version.ToString();
+            return version;
         }
         //测试能否连接FTP服务器
         public bool CheckFtp()
