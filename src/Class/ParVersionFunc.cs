@@ -64,14 +64,14 @@ namespace BradaVex.Class
         /// <summary>
         /// 初始化修改参数包
         /// </summary>
-        /// <param name="str">电池名称</param>
-        /// <param name="selectIndex">电池类型值：软包：2, 方壳：3, 圆柱：4, 钛酸锂：5</param>
+        /// <param name="bmsName">电池名称</param>
+        /// <param name="parType">电池类型值：软包：2, 方壳：3, 圆柱：4, 钛酸锂：5</param>
         /// <param name="Version">电池类型版本</param>
         /// <returns></returns>
-        public static byte[] InitSetParBlock(string str, byte selectIndex, int Version)
+        public static byte[] InitSetParBlock(string bmsName, byte parType, int Version)
         {
-            string result = str + selectIndex.ToString("D2") + Version.ToString("D5") + DateTime.Now.Year.ToString("D4") + DateTime.Now.Month.ToString("D2") + DateTime.Now.Day.ToString("D2") + DateTime.Now.Hour.ToString("D2") + DateTime.Now.Minute.ToString("D2") + DateTime.Now.Second.ToString("D2");
-            byte[] temp = Encoding.ASCII.GetBytes(result);
+            string result = bmsName + parType.ToString("D2") + Version.ToString("D5") + DateTime.Now.Year.ToString("D4") + DateTime.Now.Month.ToString("D2") + DateTime.Now.Day.ToString("D2") + DateTime.Now.Hour.ToString("D2") + DateTime.Now.Minute.ToString("D2") + DateTime.Now.Second.ToString("D2");
+            byte[] asciiBytes = Encoding.ASCII.GetBytes(result);
             byte[] block = new byte[38];
             block[0] = 0xCC;
             block[1] = 0xDD;
@@ -82,7 +82,7 @@ namespace BradaVex.Class
 
             for (int i = 0; i < result.Length; i++)
             {
-                block[6 + i] = temp[i];
+                block[6 + i] = asciiBytes[i];
             }
             block[block.Length - 2] = 0x0D;
             block[block.Length - 1] = 0X0A;
