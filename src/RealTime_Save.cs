@@ -47,7 +47,7 @@ namespace BradaVex
                     // log keeps its original column layout even if the field list changes.
                     if (!File.Exists(Program.realtime_save.localFilePath))
                     {
-                        Process_SaveText_Tite_Master(Program.realtime_save.localFilePath);
+                        Process_SaveText_Title_Master(Program.realtime_save.localFilePath);
                     }
 
                     // Runs every pass while saving is enabled, right after any header write, so a
@@ -73,7 +73,7 @@ namespace BradaVex
                 // write; the resulting IOException is caught below and that second's row is lost.
                 FS = new FileStream(FilePath, FileMode.Append, FileAccess.Write, FileShare.None);
                 // 开始写入
-                String Temp_Data = DateTime.Now.ToString("yyyy-MM-dd") + ","
+                String Row_Data = DateTime.Now.ToString("yyyy-MM-dd") + ","
                     + DateTime.Now.ToString("HH:mm:ss") + ","
                     + Program.bms_rev_basic_info.BMS_SN.ToString() + ","
                     + Program.bms_rev_basic_info.PACK_SN + "," 
@@ -118,19 +118,19 @@ namespace BradaVex
                 // header loop, or data columns shift under the wrong titles.
                 for (int i = 0; i < 32; i++)
                 {
-                    Temp_Data += Program.bms_rev_basic_info.Cell_Vol[i].ToString() + ",";
+                    Row_Data += Program.bms_rev_basic_info.Cell_Vol[i].ToString() + ",";
                 }
                 // Emits 20 temperature values, matching T1..T20 in the header; change both loops
                 // together.
                 for (int j = 0; j < 20; j++)
                 {
-                    Temp_Data += Program.bms_rev_basic_info.Temp_Tot[j].ToString() + ",";
+                    Row_Data += Program.bms_rev_basic_info.Temp_Tot[j].ToString() + ",";
                 }
-                Temp_Data += "\r\n";
+                Row_Data += "\r\n";
 
                 // Encoding.Default is the machine's ANSI code page, so non-ASCII text such as the
                 // Chinese header title depends on the system locale.
-                byte[] Buffer = System.Text.Encoding.Default.GetBytes(Temp_Data);
+                byte[] Buffer = System.Text.Encoding.Default.GetBytes(Row_Data);
                 // Append mode already places the position at the end; seeking to FS.Length is
                 // consistent with it.
                 FS.Seek(FS.Length, SeekOrigin.Begin);
@@ -153,7 +153,7 @@ namespace BradaVex
         /// <summary>
         /// Builds the header row; column order here must mirror the field order in the detail row.
         /// </summary>
-        private static void Process_SaveText_Tite_Master(String FilePath)
+        private static void Process_SaveText_Title_Master(String FilePath)
         {
             FileStream FS = null;
             try
@@ -162,7 +162,7 @@ namespace BradaVex
                 FS = new FileStream(FilePath, FileMode.OpenOrCreate);
 
                 // 开始写入
-                String Temp_Data = "Date,Time," +
+                String Header_Data = "Date,Time," +
                     "BMS_SN,PACK_SN," +
                     "Total Voltage,Total Current," +
                     "SOC,SOH," +
@@ -177,14 +177,14 @@ namespace BradaVex
                     "Charge MOS Status,Discharge MOS Status,Pre-charge MOS Status,Heating MOS Status,";
                 for (int i = 0; i < 32; i++)
                 {
-                    Temp_Data += "V" + (i + 1).ToString() + ",";
+                    Header_Data += "V" + (i + 1).ToString() + ",";
                 }
                 for (int j = 0; j < 20; j++)
                 {
-                    Temp_Data += "T" + (j + 1).ToString() + ",";
+                    Header_Data += "T" + (j + 1).ToString() + ",";
                 }
-                Temp_Data += "\r\n";
-                byte[] Buffer = System.Text.Encoding.Default.GetBytes(Temp_Data);
+                Header_Data += "\r\n";
+                byte[] Buffer = System.Text.Encoding.Default.GetBytes(Header_Data);
                 // Writes at offset 0 of a file opened with OpenOrCreate; it is only called when
                 // the file did not exist, so nothing is overwritten.
                 FS.Seek(0, SeekOrigin.Begin);
