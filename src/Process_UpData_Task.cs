@@ -34,7 +34,7 @@ namespace BradaVex
         /// <summary>
         /// 多次无应答时退出更新
         /// </summary>
-        public int startones;
+        public int NoAckTimes;
         /// <summary>
         /// 当前更新进度
         /// </summary>
@@ -84,7 +84,7 @@ namespace BradaVex
         /// Payload bytes per data frame. With 8 no frame counter fits into a classic CAN frame; the
         /// 6-byte branch below prefixes a 2-byte counter.
         /// </summary>
-        public static int every_frame_num = 8;//每帧传输的数据字节数为8字节
+        public static int every_frame_bytes = 8;//每帧传输的数据字节数为8字节
         /// <summary>
         /// 文件更新处理线程
         /// </summary>
@@ -103,7 +103,7 @@ namespace BradaVex
                         updata_struct.UpDataStatus = 0;//更新状态
                         updata_struct.DeviceSelect = 0;//更新对象选择
                         updata_struct.FrameNum = 0;
-                        updata_struct.startones = 0;
+                        updata_struct.NoAckTimes = 0;
                         updata_struct.File?.Close();
                         continue;
                     }
@@ -112,9 +112,9 @@ namespace BradaVex
                     {
                         // More than 30 unanswered requests end the update. In states 1 and 3 each
                         // retry waits 100 ms, which is roughly 3 s before failing.
-                        if (updata_struct.startones > 30)//参考VCI模块修改
+                        if (updata_struct.NoAckTimes > 30)//参考VCI模块修改
                         {
-                            updata_struct.startones = 0;
+                            updata_struct.NoAckTimes = 0;
                             updata_struct.UpDataStatus = 0;
                             updata_struct.File?.Close();
                             Process_CAN_Data.uIPage.ShowErrorDialog("失败提示", "多次请求无应答，请检测连接及设置！", UIStyle.Red, false);
@@ -187,12 +187,12 @@ namespace BradaVex
                         // The update request carries DeviceSelect twice (1 Master, 0 battery)
                         // after the four ASCII letters; the letters are sent in upper case.
                         Process_CAN_Data.CAN_Send_8Data(0x7FF, 0, (byte)'N', (byte)'O', (byte)'V', (byte)'A', (byte)updata_struct.DeviceSelect, (byte)updata_struct.DeviceSelect, (byte)'D', (byte)'L');//发送大写而非小写
-                        updata_struct.startones++;
+                        updata_struct.NoAckTimes++;
                         System.Threading.Thread.Sleep(100);
                     }
                     break;
                 case 2://发送文件名称和大小
-                    updata_struct.startones = 0;
+                    updata_struct.NoAckTimes = 0;
 
                     //打开文件，开始更新程序
                     if (updata_struct.File != null)
@@ -218,7 +218,7 @@ namespace BradaVex
                         }
                         else
                         {
-                            updata_struct.startones++;
+                            updata_struct.NoAckTimes++;
                             System.Threading.Thread.Sleep(100);
                         }
                     }
@@ -228,7 +228,7 @@ namespace BradaVex
                     Recv_Data_Times_Delay = 0;
                     // Frames rounded up: a 20-byte file with 8 bytes per frame gives 3 frames, the
                     // last one only partly filled from the file.
-                    long FrameAllNum = (updata_struct.File.Length + every_frame_num - 1) / every_frame_num;
+                    long FrameAllNum = (updata_struct.File.Length + every_frame_bytes - 1) / every_frame_bytes;
 
                     // Times_delay counts passes: up to 10 frames are sent without waiting; after
                     // that an acknowledgement is needed before the counter restarts.
@@ -240,7 +240,7 @@ namespace BradaVex
                             Times_delay = 0;
                         }
                         Times_delay++;
-                        updata_struct.startones = 0;
+                        updata_struct.NoAckTimes = 0;
 
                         if (updata_struct.FrameNum != 0)
                             updata_struct.Precent = (int)(((updata_struct.FrameNum) * 100) / FrameAllNum);
@@ -252,32 +252,32 @@ namespace BradaVex
                         //发送数据
 
                         //发送完毕
-                        if (updata_struct.FrameNum >= (updata_struct.File.Length + every_frame_num - 1) / every_frame_num)
+                        if (updata_struct.FrameNum >= (updata_struct.File.Length + every_frame_bytes - 1) / every_frame_bytes)
                         {
                             updata_struct.UpDataStatus = 5;
                             updata_struct.Precent = 100;
                             updata_struct.File.Close();
                         }
-                        else if ((Program.global_data.Upper_CAN_Recv_Frame_Nums == updata_struct.FrameNum)|| (updata_struct.FrameNum == 0)|| every_frame_num==8)
+                        else if ((Program.global_data.Upper_CAN_Recv_Frame_Nums == updata_struct.FrameNum)|| (updata_struct.FrameNum == 0)|| every_frame_bytes==8)
                         {
                             // The position is derived from FrameNum on every frame, so a resend of
                             // the same frame reads the same bytes.
-                            updata_struct.File.Seek(updata_struct.FrameNum * every_frame_num, SeekOrigin.Begin);
+                            updata_struct.File.Seek(updata_struct.FrameNum * every_frame_bytes, SeekOrigin.Begin);
                             // The buffer is reused; on a short last read the trailing bytes still
                             // hold data from the previous frame.
-                            updata_struct.File.Read(data, 0, every_frame_num);
+                            updata_struct.File.Read(data, 0, every_frame_bytes);
                             updata_struct.FrameNum++;
 
                             Read_Empty_Buff();
 
 
-                            if (every_frame_num == 6)
+                            if (every_frame_bytes == 6)
                             {
                                 // The counter is taken after the increment, so it is 1-based, and
                                 // only its low 16 bits are sent.
                                 Process_CAN_Data.CAN_Send_8Data(0x7FF, 0, (byte)((updata_struct.FrameNum & 0xff00) >> 8), (byte)(updata_struct.FrameNum & 0xff), data[0], data[1], data[2], data[3], data[4], data[5]);
                             }
-                            else if (every_frame_num == 8)//没有帧序号
+                            else if (every_frame_bytes == 8)//没有帧序号
                             {
                                 Process_CAN_Data.CAN_Send_8Data(0x7FF, 0, data[0], data[1], data[2], data[3], data[4], data[5], data[6], data[7]);
                                 Program.global_data.Upper_CAN_Send_NoRespond_Times = 0;
