@@ -96,7 +96,7 @@ namespace BMS_NOVA_LCD
                             }
 
 
-                            if (!((startIndex + dataLength <= ByteList.Count && ByteList[startIndex + dataLength - 2] == 0x0D && ByteList[startIndex + dataLength - 1] == 0x0A)))
+                            if (!((startIndex + dataLength <= ByteList.Count && ByteList[startIndex + dataLength - 2] == END_BYTE_1 && ByteList[startIndex + dataLength - 1] == END_BYTE_2)))
                             {
                                 dataLength = ByteList[startIndex + 2] + 3;
                             }
@@ -106,7 +106,7 @@ namespace BMS_NOVA_LCD
 
                             }
                             if (ByteList.Count < startIndex + dataLength - 1) break;
-                            if (startIndex + dataLength <= ByteList.Count && ByteList[startIndex + dataLength - 2] == 0x0D && ByteList[startIndex + dataLength - 1] == 0x0A)
+                            if (startIndex + dataLength <= ByteList.Count && ByteList[startIndex + dataLength - 2] == END_BYTE_1 && ByteList[startIndex + dataLength - 1] == END_BYTE_2)
                             {
                                 byte[] data = new byte[dataLength];
                                 Array.Copy(ByteList.ToArray(), startIndex, data, 0, dataLength);
@@ -544,7 +544,7 @@ namespace BMS_NOVA_LCD
         #endregion
         private static void HandlePacketData(byte[] cmd)
         {
-            if (cmd[0] == 0xAA && cmd[1] == 0xBB)
+            if (cmd[0] == START_BYTE_1 && cmd[1] == START_BYTE_2)
             {
                 Program.global_data.Rev_Basic_Info_Delay_Times = 0;
                 Program.global_data.Upper_Connect_Rev_Data = 0;
