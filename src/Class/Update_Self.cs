@@ -13,7 +13,7 @@ namespace BradaVex.Class
     public class Update_Self
     {
         public static Thread t;
-        public static Thread b;
+        public static Thread winformThread;
         private List<string> FileList = new List<string>();
         public FTPHelper ftpClient = new FTPHelper(ConfigurationManager.AppSettings["FtpServer"] + ":" + ConfigurationManager.AppSettings["FtpPort"], File_path[0], ConfigurationManager.AppSettings["FtpUser"], ConfigurationManager.AppSettings["FtpPassword"]);
         public static string[] File_path = { ConfigurationManager.AppSettings["FtpDirectory"], "NOVA-Human-Client" };
@@ -95,9 +95,9 @@ namespace BradaVex.Class
                         }
                         if (DialogResult.Yes == result)
                         {
-                            b = new Thread(Process_Update_Winform);
-                            b.IsBackground = true;
-                            b.Start();
+                            winformThread = new Thread(Process_Update_Winform);
+                            winformThread.IsBackground = true;
+                            winformThread.Start();
                             try
                             {
                                 Program.update_self.ftpClient.Download(FileList[File_Num], FileList[File_Num]);
