@@ -19,7 +19,7 @@ namespace BradaVex.Class
             bool result = true;
             FileStream fs = null;
             ZipInputStream zipStream = null;
-            ZipEntry ent = null;
+            ZipEntry entry = null;
             if (!File.Exists(fileToUnZip))
                 return false;
             if (!System.IO.Directory.Exists(zipedFolder))
@@ -33,10 +33,10 @@ namespace BradaVex.Class
                 zipStream = new ZipInputStream(System.IO.File.OpenRead(fileToUnZip.Trim()));
                 if (!string.IsNullOrEmpty(password))
                     zipStream.Password = password;
-                while ((ent = zipStream.GetNextEntry()) != null)
+                while ((entry = zipStream.GetNextEntry()) != null)
                 {
-                    if (string.IsNullOrEmpty(ent.Name)) continue;
-                    string fileName = Path.Combine(zipedFolder, ent.Name);
+                    if (string.IsNullOrEmpty(entry.Name)) continue;
+                    string fileName = Path.Combine(zipedFolder, entry.Name);
                     fileName = fileName.Replace('/', Path.DirectorySeparatorChar);
                     string fullPath = Path.GetFullPath(fileName);
                     if (!fullPath.StartsWith(rootPath, StringComparison.OrdinalIgnoreCase))
@@ -84,9 +84,9 @@ namespace BradaVex.Class
                     zipStream.Close();
                     zipStream.Dispose();
                 }
-                if (ent != null)
+                if (entry != null)
                 {
-                    ent = null;
+                    entry = null;
                 }
                 GC.Collect();
                 GC.Collect(1);
