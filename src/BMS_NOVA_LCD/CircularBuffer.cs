@@ -1216,8 +1216,8 @@ namespace BMS_NOVA_LCD
                                         }
                                         else
                                         {
-                                            int SwitchModeIndex = Forms.Factory_Parameter.factory_Parameter.Factory_ParameterDic[cmd[4]].ComboxItemList.LastIndexOf($"{cmd[6] << 8 | cmd[5]}");
-                                            Forms.Factory_Parameter.factory_Parameter.Factory_ParameterControls[cmd[4]].ValueCmbIndex = SwitchModeIndex;
+                                            int itemIndex = Forms.Factory_Parameter.factory_Parameter.Factory_ParameterDic[cmd[4]].ComboxItemList.LastIndexOf($"{cmd[6] << 8 | cmd[5]}");
+                                            Forms.Factory_Parameter.factory_Parameter.Factory_ParameterControls[cmd[4]].ValueCmbIndex = itemIndex;
                                         }
 
 
