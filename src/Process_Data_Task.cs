@@ -253,7 +253,7 @@ namespace BradaVex
                                                                 {
                                                                     cur = (double)rawCurrent - 30000;  //01 Pack电流；
 
-                                                                    vol = (double)(CAN_StructTemp.CAN_Data[1] << 8 | CAN_StructTemp.CAN_Data[2]);//00 Pack电压；
+                                                                    vol = CAN_StructTemp.CAN_Data[1] << 8 | CAN_StructTemp.CAN_Data[2];//00 Pack电压；
                                                                     Program.bms_rev_basic_info.TotalCur = Convert.ToDouble(cur / Program.bms_rev_basic_info.precision);
                                                                     Program.bms_rev_basic_info.TotalVol =
                                                                         Convert.ToDouble(vol / Program.bms_rev_basic_info.precision);
