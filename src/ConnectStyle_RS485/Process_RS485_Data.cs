@@ -338,10 +338,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -382,10 +381,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -464,10 +462,9 @@ namespace BradaVex.ConnectStyle_RS485
                 if (Program.global_data.Upper_Connect_Style == 3)
                 {
 
-                    byte[] cmd_1 = new byte[13];
-                    Array.Copy(cmd, 0, cmd_1, 0, 13);
-                    string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                    return str;
+                    byte[] frame = new byte[13];
+                    Array.Copy(cmd, 0, frame, 0, 13);
+                    return BitConverter.ToString(frame).Replace("-", "");
                 }
                 else
                 {
@@ -648,10 +645,9 @@ namespace BradaVex.ConnectStyle_RS485
             {
                 if (Program.global_data.Upper_Connect_Style == 3)
                 {
-                    byte[] cmd_1 = new byte[13];
-                    Array.Copy(cmd, 0, cmd_1, 0, 13);
-                    string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                    return str;
+                    byte[] frame = new byte[13];
+                    Array.Copy(cmd, 0, frame, 0, 13);
+                    return BitConverter.ToString(frame).Replace("-", "");
                 }
                 if (Program.global_data.Upper_Connect_Status)
                     Program.RS485_comm.Write(cmd, 0, 13);
@@ -756,10 +752,9 @@ namespace BradaVex.ConnectStyle_RS485
 
             if (Program.global_data.Upper_Connect_Style == 3)
             {
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -800,10 +795,9 @@ namespace BradaVex.ConnectStyle_RS485
 
             if (Program.global_data.Upper_Connect_Style == 3)
             {
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -878,10 +872,9 @@ namespace BradaVex.ConnectStyle_RS485
 
             if (Program.global_data.Upper_Connect_Style == 3)
             {
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -923,10 +916,9 @@ namespace BradaVex.ConnectStyle_RS485
 
             if (Program.global_data.Upper_Connect_Style == 3)
             {
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -1178,10 +1170,9 @@ namespace BradaVex.ConnectStyle_RS485
 
             if (Program.global_data.Upper_Connect_Style == 3)
             {
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -1223,10 +1214,9 @@ namespace BradaVex.ConnectStyle_RS485
 
             if (Program.global_data.Upper_Connect_Style == 3)
             {
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -1269,10 +1259,9 @@ namespace BradaVex.ConnectStyle_RS485
 
             if (Program.global_data.Upper_Connect_Style == 3)
             {
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -1314,10 +1303,9 @@ namespace BradaVex.ConnectStyle_RS485
 
             if (Program.global_data.Upper_Connect_Style == 3)
             {
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -1359,10 +1347,9 @@ namespace BradaVex.ConnectStyle_RS485
 
             if (Program.global_data.Upper_Connect_Style == 3)
             {
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -1404,10 +1391,9 @@ namespace BradaVex.ConnectStyle_RS485
 
             if (Program.global_data.Upper_Connect_Style == 3)
             {
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -1448,10 +1434,9 @@ namespace BradaVex.ConnectStyle_RS485
 
             if (Program.global_data.Upper_Connect_Style == 3)
             {
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -1492,10 +1477,9 @@ namespace BradaVex.ConnectStyle_RS485
 
             if (Program.global_data.Upper_Connect_Style == 3)
             {
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -1536,10 +1520,9 @@ namespace BradaVex.ConnectStyle_RS485
 
             if (Program.global_data.Upper_Connect_Style == 3)
             {
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -1580,10 +1563,9 @@ namespace BradaVex.ConnectStyle_RS485
 
             if (Program.global_data.Upper_Connect_Style == 3)
             {
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -1624,10 +1606,9 @@ namespace BradaVex.ConnectStyle_RS485
 
             if (Program.global_data.Upper_Connect_Style == 3)
             {
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -1703,10 +1684,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -1756,10 +1736,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -1824,10 +1803,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str_1 = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str_1;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -1869,10 +1847,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -1921,10 +1898,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str_1 = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str_1;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -1973,10 +1949,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str_1 = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str_1;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -2019,10 +1994,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -2064,10 +2038,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -2112,10 +2085,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -2159,10 +2131,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -2228,10 +2199,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -2287,10 +2257,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -2395,10 +2364,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -2443,10 +2411,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -2488,10 +2455,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -2535,10 +2501,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -2588,10 +2553,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -2633,10 +2597,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -2680,10 +2643,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -2730,10 +2692,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -2764,10 +2725,9 @@ namespace BradaVex.ConnectStyle_RS485
             {
                       if (Program.global_data.Upper_Connect_Style == 3)
                 {
-                    byte[] cmd_1 = new byte[cmd.Length];
-                    Array.Copy(cmd, 0, cmd_1, 0, cmd.Length);
-                    string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                    return str;
+                    byte[] frame = new byte[cmd.Length];
+                    Array.Copy(cmd, 0, frame, 0, cmd.Length);
+                    return BitConverter.ToString(frame).Replace("-", "");
                 }
                     if (Program.global_data.Upper_Connect_Status)
                 {
@@ -2807,10 +2767,9 @@ namespace BradaVex.ConnectStyle_RS485
                 // Outside broker mode nothing is sent and an empty string comes back.
                 if (Program.global_data.Upper_Connect_Style == 3)
                 {
-                    byte[] cmd_1 = new byte[13];
-                    Array.Copy(cmd, 0, cmd_1, 0, 13);
-                    string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                    return str;
+                    byte[] frame = new byte[13];
+                    Array.Copy(cmd, 0, frame, 0, 13);
+                    return BitConverter.ToString(frame).Replace("-", "");
                 }
             }
             catch
@@ -2846,10 +2805,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -2896,10 +2854,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -3532,10 +3489,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -3590,10 +3546,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -3630,10 +3585,9 @@ namespace BradaVex.ConnectStyle_RS485
                 if (Program.global_data.Upper_Connect_Style == 3)
                 {
 
-                    byte[] cmd_1 = new byte[13];
-                    Array.Copy(cmd, 0, cmd_1, 0, 13);
-                    string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                    return str;
+                    byte[] frame = new byte[13];
+                    Array.Copy(cmd, 0, frame, 0, 13);
+                    return BitConverter.ToString(frame).Replace("-", "");
 
                 }
                 if (Program.global_data.Upper_Connect_Status)
@@ -3680,10 +3634,9 @@ namespace BradaVex.ConnectStyle_RS485
                     if (Program.global_data.Upper_Connect_Style == 3)
                     {
 
-                        byte[] cmd_1 = new byte[13];
-                        Array.Copy(cmd, 0, cmd_1, 0, 13);
-                        string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                        return str;
+                        byte[] frame = new byte[13];
+                        Array.Copy(cmd, 0, frame, 0, 13);
+                        return BitConverter.ToString(frame).Replace("-", "");
                     }
                     if (Program.global_data.Upper_Connect_Status)
                         Program.RS485_comm.Write(cmd, 0, 13);
@@ -3722,10 +3675,9 @@ namespace BradaVex.ConnectStyle_RS485
                         if (Program.global_data.Upper_Connect_Style == 3)
                         {
 
-                            byte[] cmd_1 = new byte[13];
-                            Array.Copy(cmd, 0, cmd_1, 0, 13);
-                            string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                            NOVA_Mqtt.SendMqttData(str);
+                            byte[] frame = new byte[13];
+                            Array.Copy(cmd, 0, frame, 0, 13);
+                            NOVA_Mqtt.SendMqttData(BitConverter.ToString(frame).Replace("-", ""));
                             // In broker mode each cell frame is published separately with 1 s
                             // between them. Only the single-cell path returns the hex string.
                             Thread.Sleep(1000);
@@ -4137,10 +4089,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -4187,10 +4138,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[cmd.Length];
-                Array.Copy(cmd, 0, cmd_1, 0, cmd.Length);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[cmd.Length];
+                Array.Copy(cmd, 0, frame, 0, cmd.Length);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
 
             try
@@ -4233,10 +4183,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -4289,10 +4238,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string strcmd = BitConverter.ToString(cmd_1).Replace("-", "");
-                return strcmd;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -4339,10 +4287,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -4383,10 +4330,9 @@ namespace BradaVex.ConnectStyle_RS485
             cmd[12] = 0x0A;
             if (Program.global_data.Upper_Connect_Style == 3)
             {
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -4439,10 +4385,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -4484,10 +4429,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -4575,10 +4519,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -4619,10 +4562,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -4666,10 +4608,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -4707,10 +4648,9 @@ namespace BradaVex.ConnectStyle_RS485
             if (Program.global_data.Upper_Connect_Style == 3)
             {
 
-                byte[] cmd_1 = new byte[13];
-                Array.Copy(cmd, 0, cmd_1, 0, 13);
-                string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                return str;
+                byte[] frame = new byte[13];
+                Array.Copy(cmd, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
@@ -4783,10 +4723,9 @@ namespace BradaVex.ConnectStyle_RS485
                 if (Program.global_data.Upper_Connect_Style == 3)
                 {
 
-                    byte[] cmd_1 = new byte[13];
-                    Array.Copy(cmd, 0, cmd_1, 0, 13);
-                    string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                    return str;
+                    byte[] frame = new byte[13];
+                    Array.Copy(cmd, 0, frame, 0, 13);
+                    return BitConverter.ToString(frame).Replace("-", "");
                 }
                 if (Program.global_data.Upper_Connect_Status)
                     Program.RS485_comm.Write(cmd, 0, 13);
@@ -4827,10 +4766,9 @@ namespace BradaVex.ConnectStyle_RS485
                 if (Program.global_data.Upper_Connect_Style == 3)
                 {
 
-                    byte[] cmd_1 = new byte[13];
-                    Array.Copy(cmd, 0, cmd_1, 0, 13);
-                    string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                    return str;
+                    byte[] frame = new byte[13];
+                    Array.Copy(cmd, 0, frame, 0, 13);
+                    return BitConverter.ToString(frame).Replace("-", "");
                 }
                 if (Program.global_data.Upper_Connect_Status)
                     Program.RS485_comm.Write(cmd, 0, 13);
@@ -4866,10 +4804,9 @@ namespace BradaVex.ConnectStyle_RS485
                 if (Program.global_data.Upper_Connect_Style == 3)
                 {
 
-                    byte[] cmd_1 = new byte[13];
-                    Array.Copy(cmd, 0, cmd_1, 0, 13);
-                    string str = BitConverter.ToString(cmd_1).Replace("-", "");
-                    return str;
+                    byte[] frame = new byte[13];
+                    Array.Copy(cmd, 0, frame, 0, 13);
+                    return BitConverter.ToString(frame).Replace("-", "");
                 }
                 if (Program.global_data.Upper_Connect_Status)
                     Program.RS485_comm.Write(cmd, 0, 13);
