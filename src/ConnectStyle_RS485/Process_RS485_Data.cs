@@ -94,12 +94,12 @@ namespace BradaVex.ConnectStyle_RS485
         /// </summary>
         public static bool CheckAddNum(byte[] bytes)
         {
-             byte[] b = new byte[bytes[2]];
+             byte[] frame = new byte[bytes[2]];
             for (int i = 0; i < bytes[2]; i++)
             {
-                b[i] = bytes[i];
+                frame[i] = bytes[i];
             }
-            WriteLog(b);
+            WriteLog(frame);
             bool status = false;
             byte checkNum = 0x00;
             // Only mode 1 checks the checksum. Modes 0 and 2 accept every frame, and any other
@@ -894,16 +894,16 @@ namespace BradaVex.ConnectStyle_RS485
         public static string Process_Set_BMS_SN()
         {
             byte[] cmd = new byte[200];
-            byte[] temp_1 = BitConverter.GetBytes(Program.rs485_set_value.Set_BMS_SN);
+            byte[] sn_bytes = BitConverter.GetBytes(Program.rs485_set_value.Set_BMS_SN);
 
             cmd[0] = 0xCC;
             cmd[1] = 0xDD;
             cmd[2] = 0x0D;
             cmd[3] = 0x55;
-            cmd[4] = temp_1[0];
-            cmd[5] = temp_1[1];
-            cmd[6] = temp_1[2];
-            cmd[7] = temp_1[3];
+            cmd[4] = sn_bytes[0];
+            cmd[5] = sn_bytes[1];
+            cmd[6] = sn_bytes[2];
+            cmd[7] = sn_bytes[3];
             cmd[8] = 0x00;
             cmd[9] = 0x00;
             cmd[10] = 0x00;
@@ -935,17 +935,17 @@ namespace BradaVex.ConnectStyle_RS485
             {
                 int Frame_Num = 0;
                 byte[] cmd = new byte[200];
-                byte[] temp_1 = new byte[100];
-                byte[] temp = new byte[100];
-                temp_1 = System.Text.Encoding.Default.GetBytes(Program.rs485_set_value.Set_PACK_SN);
+                byte[] text_bytes = new byte[100];
+                byte[] padded = new byte[100];
+                text_bytes = System.Text.Encoding.Default.GetBytes(Program.rs485_set_value.Set_PACK_SN);
                 for (int i = 0; i < 100; i++)
                 {
-                    // The copy is bounded by character count, not encoded byte count. temp holds
+                    // The copy is bounded by character count, not encoded byte count. padded holds
                     // 100 bytes, so at most 20 frames.
                     if (i < Program.rs485_set_value.Set_PACK_SN.Length)
-                        temp[i] = temp_1[i];
+                        padded[i] = text_bytes[i];
                     else
-                        temp[i] = 0;
+                        padded[i] = 0;
                 }
                 int length = 0;
                 if (Program.rs485_set_value.Set_PACK_SN.Length % 5 == 0)
@@ -960,11 +960,11 @@ namespace BradaVex.ConnectStyle_RS485
                     cmd[2] = 0x0D;
                     cmd[3] = 0x88;
                     cmd[4] = (byte)Frame_Num;
-                    cmd[5] = temp[5 * Frame_Num];
-                    cmd[6] = temp[5 * Frame_Num + 1];
-                    cmd[7] = temp[5 * Frame_Num + 2];
-                    cmd[8] = temp[5 * Frame_Num + 3];
-                    cmd[9] = temp[5 * Frame_Num + 4];
+                    cmd[5] = padded[5 * Frame_Num];
+                    cmd[6] = padded[5 * Frame_Num + 1];
+                    cmd[7] = padded[5 * Frame_Num + 2];
+                    cmd[8] = padded[5 * Frame_Num + 3];
+                    cmd[9] = padded[5 * Frame_Num + 4];
                     cmd[10] = 0x00;
                     for (int i = 0; i < 10; i++)
                     {
@@ -996,15 +996,15 @@ namespace BradaVex.ConnectStyle_RS485
             {
                 int Frame_Num = 0;
                 byte[] cmd = new byte[200];
-                byte[] temp_1 = new byte[100];
-                byte[] temp = new byte[100];
-                temp_1 = System.Text.Encoding.Default.GetBytes(Program.rs485_set_value.Set_BarCode);
+                byte[] text_bytes = new byte[100];
+                byte[] padded = new byte[100];
+                text_bytes = System.Text.Encoding.Default.GetBytes(Program.rs485_set_value.Set_BarCode);
                 for (int i = 0; i < 100; i++)
                 {
                     if (i < Program.rs485_set_value.Set_BarCode.Length)
-                        temp[i] = temp_1[i];
+                        padded[i] = text_bytes[i];
                     else
-                        temp[i] = 0;
+                        padded[i] = 0;
                 }
                 int length = 0;
                 if (Program.rs485_set_value.Set_BarCode.Length % 5 == 0)
@@ -1019,11 +1019,11 @@ namespace BradaVex.ConnectStyle_RS485
                     cmd[2] = 0x0D;
                     cmd[3] = 0x7F;
                     cmd[4] = (byte)Frame_Num;
-                    cmd[5] = temp[5 * Frame_Num];
-                    cmd[6] = temp[5 * Frame_Num + 1];
-                    cmd[7] = temp[5 * Frame_Num + 2];
-                    cmd[8] = temp[5 * Frame_Num + 3];
-                    cmd[9] = temp[5 * Frame_Num + 4];
+                    cmd[5] = padded[5 * Frame_Num];
+                    cmd[6] = padded[5 * Frame_Num + 1];
+                    cmd[7] = padded[5 * Frame_Num + 2];
+                    cmd[8] = padded[5 * Frame_Num + 3];
+                    cmd[9] = padded[5 * Frame_Num + 4];
                     cmd[10] = 0x00;
                     for (int i = 0; i < 10; i++)
                     {
@@ -1055,15 +1055,15 @@ namespace BradaVex.ConnectStyle_RS485
             {
                 int Frame_Num = 0;
                 byte[] cmd = new byte[200];
-                byte[] temp_1 = new byte[100];
-                byte[] temp = new byte[100];
-                temp_1 = System.Text.Encoding.Default.GetBytes(Program.rs485_set_value.Set_APN);
+                byte[] text_bytes = new byte[100];
+                byte[] padded = new byte[100];
+                text_bytes = System.Text.Encoding.Default.GetBytes(Program.rs485_set_value.Set_APN);
                 for (int i = 0; i < 100; i++)
                 {
                     if (i < Program.rs485_set_value.Set_APN.Length)
-                        temp[i] = temp_1[i];
+                        padded[i] = text_bytes[i];
                     else
-                        temp[i] = 0;
+                        padded[i] = 0;
                 }
                 int length = 0;
                 if (Program.rs485_set_value.Set_APN.Length % 5 == 0)
@@ -1078,11 +1078,11 @@ namespace BradaVex.ConnectStyle_RS485
                     cmd[2] = 0x0D;
                     cmd[3] = 0x34;
                     cmd[4] = (byte)Frame_Num;
-                    cmd[5] = temp[5 * Frame_Num];
-                    cmd[6] = temp[5 * Frame_Num + 1];
-                    cmd[7] = temp[5 * Frame_Num + 2];
-                    cmd[8] = temp[5 * Frame_Num + 3];
-                    cmd[9] = temp[5 * Frame_Num + 4];
+                    cmd[5] = padded[5 * Frame_Num];
+                    cmd[6] = padded[5 * Frame_Num + 1];
+                    cmd[7] = padded[5 * Frame_Num + 2];
+                    cmd[8] = padded[5 * Frame_Num + 3];
+                    cmd[9] = padded[5 * Frame_Num + 4];
                     cmd[10] = 0x00;
                     for (int i = 0; i < 10; i++)
                     {
@@ -1107,24 +1107,24 @@ namespace BradaVex.ConnectStyle_RS485
             }
         }
 
-        private static void Updatet_txt_txt_PackSN(object sender, EventArgs e)
+        private static void Update_txt_PackSN(object sender, EventArgs e)
         {
             // Skipped while the user is typing a pack SN, so polling does not overwrite input.
             if (Datail_Info.Datail_Info_Obj != null && !Datail_Info.Datail_Info_Obj.isInputPackSN)
             {
                 if (Datail_Info.Datail_Info_Obj.txt_PackSN.InvokeRequired)
-                    Datail_Info.Datail_Info_Obj?.txt_PackSN.Invoke(new EventHandler(Updatet_txt_txt_PackSN), new object[] { sender, e });
+                    Datail_Info.Datail_Info_Obj?.txt_PackSN.Invoke(new EventHandler(Update_txt_PackSN), new object[] { sender, e });
                 else
                     Datail_Info.Datail_Info_Obj.txt_PackSN.Text = sender as string;
             }
         }
 
-        private static void Updatet_txt_txt_BarCode(object sender, EventArgs e)
+        private static void Update_txt_BarCode(object sender, EventArgs e)
         {
             if (Datail_Info.Datail_Info_Obj != null && !Datail_Info.Datail_Info_Obj.isInputBarCode)
             {
                 if (Datail_Info.Datail_Info_Obj.txt_BarCode.InvokeRequired)
-                    Datail_Info.Datail_Info_Obj?.txt_BarCode.Invoke(new EventHandler(Updatet_txt_txt_BarCode), new object[] { sender, e });
+                    Datail_Info.Datail_Info_Obj?.txt_BarCode.Invoke(new EventHandler(Update_txt_BarCode), new object[] { sender, e });
                 else
                     Datail_Info.Datail_Info_Obj.txt_BarCode.Text = sender as string;
             }
@@ -1712,18 +1712,18 @@ namespace BradaVex.ConnectStyle_RS485
                 return "";
             }
 
-            byte[] b = new byte[10];
+            byte[] count_bytes = new byte[10];
             byte[] cmd = new byte[200];
-            b = BitConverter.GetBytes((HZH_Controls.Ext.ToInt(Datail_Info.Datail_Info_Obj.DataGridView_Basic_Data_Corrent.Rows[7].Cells[1].Value)));
+            count_bytes = BitConverter.GetBytes((HZH_Controls.Ext.ToInt(Datail_Info.Datail_Info_Obj.DataGridView_Basic_Data_Corrent.Rows[7].Cells[1].Value)));
             cmd[0] = 0xCC;
             cmd[1] = 0xDD;
             cmd[2] = 0x0D;
             cmd[3] = 0x54;
             cmd[4] = 0x78;
-            cmd[5] = b[0];
-            cmd[6] = b[1];
-            cmd[7] = b[2];
-            cmd[8] = b[3];
+            cmd[5] = count_bytes[0];
+            cmd[6] = count_bytes[1];
+            cmd[7] = count_bytes[2];
+            cmd[8] = count_bytes[3];
             cmd[9] = 0x00;
             cmd[10] = 0x00;
             for (int i = 0; i < 10; i++)
@@ -1776,10 +1776,10 @@ namespace BradaVex.ConnectStyle_RS485
             {
                 return "";
             }
-            var str =Datail_Info.Datail_Info_Obj.DataGridView_Basic_Data_Corrent.Rows[6].Cells[1].Value.ToString();
+            var cell_text =Datail_Info.Datail_Info_Obj.DataGridView_Basic_Data_Corrent.Rows[6].Cells[1].Value.ToString();
             // key[0] throws when no dictionary entry matches the cell text. Only the lowest byte
             // of the key is sent.
-            var key = GetKeysByValue(Datail_Info.Datail_Info_Obj.dicBatteryModel, str);
+            var key = GetKeysByValue(Datail_Info.Datail_Info_Obj.dicBatteryModel, cell_text);
            
             byte[] cmd = new byte[200];
             cmd[0] = 0xCC;
@@ -1873,8 +1873,8 @@ namespace BradaVex.ConnectStyle_RS485
             {
                 return "";
             }
-            var str = Datail_Info.Datail_Info_Obj?.DataGridView_Basic_Data_Corrent.Rows[8].Cells[1].Value.ToString();
-            var key = GetKeysByValue(Datail_Info.Datail_Info_Obj?.controllerProtocolType, str);
+            var cell_text = Datail_Info.Datail_Info_Obj?.DataGridView_Basic_Data_Corrent.Rows[8].Cells[1].Value.ToString();
+            var key = GetKeysByValue(Datail_Info.Datail_Info_Obj?.controllerProtocolType, cell_text);
 
             byte[] cmd = new byte[200];
             cmd[0] = 0xCC;
@@ -1924,8 +1924,8 @@ namespace BradaVex.ConnectStyle_RS485
             {
                 return "";
             }
-            var str = Datail_Info.Datail_Info_Obj?.DataGridView_Basic_Data_Corrent.Rows[9].Cells[1].Value.ToString();
-            var key = GetKeysByValue(Datail_Info.Datail_Info_Obj?.controllerProtocol, str);
+            var cell_text = Datail_Info.Datail_Info_Obj?.DataGridView_Basic_Data_Corrent.Rows[9].Cells[1].Value.ToString();
+            var key = GetKeysByValue(Datail_Info.Datail_Info_Obj?.controllerProtocol, cell_text);
 
             byte[] cmd = new byte[200];
             cmd[0] = 0xCC;
@@ -2163,16 +2163,16 @@ namespace BradaVex.ConnectStyle_RS485
             }
 
             byte[] cmd = new byte[200];
-            string temp = Datail_Info.Datail_Info_Obj?.DataGridView_Basic_Data_Corrent.Rows[5].Cells[1].Value.ToString();
+            string capacity_text = Datail_Info.Datail_Info_Obj?.DataGridView_Basic_Data_Corrent.Rows[5].Cells[1].Value.ToString();
             //4.5AH
-            if (temp.Contains("AH"))   //字符串包含Ah
+            if (capacity_text.Contains("AH"))   //字符串包含Ah
             {
-                temp = temp.Replace("AH", "");
+                capacity_text = capacity_text.Replace("AH", "");
             }
             // The typed capacity is scaled by precision and sent as 4 little-endian bytes. With
             // precision 100, "4.5AH" gives 450 and is sent as C2 01 00 00. Negative results send
             // nothing.
-            int BMS_Design_Capacity = (int)(Convert.ToDouble(temp) * Program.bms_rev_basic_info.precision);
+            int BMS_Design_Capacity = (int)(Convert.ToDouble(capacity_text) * Program.bms_rev_basic_info.precision);
 
             if (BMS_Design_Capacity < 0)
             {
@@ -2230,9 +2230,9 @@ namespace BradaVex.ConnectStyle_RS485
                 return "";
             }
             byte[] cmd = new byte[200];
-            string temp = Datail_Info.Datail_Info_Obj?.DataGridView_Basic_Data_Corrent.Rows[indexRow].Cells[1].Value.ToString();
-            int BMS_Design_Capacity = Convert.ToInt32(temp);
-            if (BMS_Design_Capacity < 0)
+            string cell_text = Datail_Info.Datail_Info_Obj?.DataGridView_Basic_Data_Corrent.Rows[indexRow].Cells[1].Value.ToString();
+            int Par_Value = Convert.ToInt32(cell_text);
+            if (Par_Value < 0)
             {
                 return "";
             }
@@ -2241,10 +2241,10 @@ namespace BradaVex.ConnectStyle_RS485
             cmd[2] = 0x0D;
             cmd[3] = 0x54;
             cmd[4] = Id;
-            cmd[5] = (byte)(BMS_Design_Capacity & 0x000000ff);
-            cmd[6] = (byte)((BMS_Design_Capacity & 0x0000ff00) >> 8);
-            cmd[7] = (byte)((BMS_Design_Capacity & 0x00ff0000) >> 16);
-            cmd[8] = (byte)((BMS_Design_Capacity & 0xff000000) >> 24);
+            cmd[5] = (byte)(Par_Value & 0x000000ff);
+            cmd[6] = (byte)((Par_Value & 0x0000ff00) >> 8);
+            cmd[7] = (byte)((Par_Value & 0x00ff0000) >> 16);
+            cmd[8] = (byte)((Par_Value & 0xff000000) >> 24);
             cmd[9] = 0x00;
             cmd[10] = 0x00;
             for (int i = 0; i < 10; i++)
@@ -2285,8 +2285,8 @@ namespace BradaVex.ConnectStyle_RS485
         {
             byte[] cmd = new byte[200];
 
-            string temp = Datail_Info.Datail_Info_Obj?.DataGridView_Basic_Data_Corrent.Rows[6].Cells[1].Value.ToString();
-            byte[] temp1 = System.Text.Encoding.ASCII.GetBytes(temp);
+            string pack_sn = Datail_Info.Datail_Info_Obj?.DataGridView_Basic_Data_Corrent.Rows[6].Cells[1].Value.ToString();
+            byte[] pack_sn_bytes = System.Text.Encoding.ASCII.GetBytes(pack_sn);
             for (int j = 0; j < 4; j++)
             {
                 cmd[0] = 0xCC;
@@ -2294,10 +2294,10 @@ namespace BradaVex.ConnectStyle_RS485
                 cmd[2] = 0x0D;
                 cmd[3] = 0x88;
                 cmd[4] = (byte)j;
-                cmd[5] = temp1[j * 4 + 0];
-                cmd[6] = temp1[j * 4 + 1];
-                cmd[7] = temp1[j * 4 + 2];
-                cmd[8] = temp1[j * 4 + 3];
+                cmd[5] = pack_sn_bytes[j * 4 + 0];
+                cmd[6] = pack_sn_bytes[j * 4 + 1];
+                cmd[7] = pack_sn_bytes[j * 4 + 2];
+                cmd[8] = pack_sn_bytes[j * 4 + 3];
                 cmd[9] = 0x00;
                 cmd[10] = 0x00;
                 for (int i = 0; i < 10; i++)
@@ -2325,28 +2325,28 @@ namespace BradaVex.ConnectStyle_RS485
             byte[] cmd = new byte[200];
             // The date is split on ':' into six fields. Only the year is offset, for example 2021
             // becomes 21.
-            string[] strtemp = time.Split(new string[] { ":", ":", ":", ":", ":" }, StringSplitOptions.RemoveEmptyEntries);
+            string[] fields = time.Split(new string[] { ":", ":", ":", ":", ":" }, StringSplitOptions.RemoveEmptyEntries);
             try
             {
-                int d = Int32.Parse(strtemp[0]) - 2000;
+                int years = Int32.Parse(fields[0]) - 2000;
                 // Years past 2255 would wrap in the byte cast.
-                byte year = (byte)(d); /* RTC芯片传入的值：自2000年起几年。如2021年，就传21，也就是0x15 */
-                byte month = Convert.ToByte(strtemp[1]);      /* 1 ~ 12月 */
-                byte day = Convert.ToByte(strtemp[2]);       /* 1~ 31日 */
-                byte hour = Convert.ToByte(strtemp[3]);      /*0~ 24时 */
-                byte Minute = Convert.ToByte(strtemp[4]);     /*0~60分 */
-                byte second = Convert.ToByte(strtemp[5]);    /* 0～60秒*/
+                byte year = (byte)(years); /* RTC芯片传入的值：自2000年起几年。如2021年，就传21，也就是0x15 */
+                byte month = Convert.ToByte(fields[1]);      /* 1 ~ 12月 */
+                byte day = Convert.ToByte(fields[2]);       /* 1~ 31日 */
+                byte hour = Convert.ToByte(fields[3]);      /*0~ 24时 */
+                byte Minute = Convert.ToByte(fields[4]);     /*0~60分 */
+                byte second = Convert.ToByte(fields[5]);    /* 0～60秒*/
 
                 cmd[0] = 0xCC;
                 cmd[1] = 0xDD;
                 cmd[2] = 0x0D;
                 cmd[3] = 0x52;
-                cmd[4] = (byte)year;
-                cmd[5] = (byte)month;
-                cmd[6] = (byte)day;
-                cmd[7] = (byte)hour;
-                cmd[8] = (byte)Minute;
-                cmd[9] = (byte)second;
+                cmd[4] = year;
+                cmd[5] = month;
+                cmd[6] = day;
+                cmd[7] = hour;
+                cmd[8] = Minute;
+                cmd[9] = second;
                 cmd[10] = 0x00;
                 for (int i = 0; i < 10; i++)
                 {
@@ -2526,18 +2526,18 @@ namespace BradaVex.ConnectStyle_RS485
         {
             // Only the low two bytes of the value are sent, little-endian. Byte 6 selects the
             // target: 0x01 charge, 0x00 discharge, 0x02 small current.
-            byte[] temp_1 = new byte[4];
+            byte[] value_bytes = new byte[4];
 
           
-            temp_1 = BitConverter.GetBytes(Program.rs485_set_value.Set_ChargeK);
+            value_bytes = BitConverter.GetBytes(Program.rs485_set_value.Set_ChargeK);
 
             byte[] cmd = new byte[200];
             cmd[0] = 0xCC;
             cmd[1] = 0xDD;
             cmd[2] = 0x0D;
             cmd[3] = 0x68;
-            cmd[4] = temp_1[0];
-            cmd[5] = temp_1[1];
+            cmd[4] = value_bytes[0];
+            cmd[5] = value_bytes[1];
             cmd[6] = 0x01;            //0x01 大电流标定
             cmd[7] = 0x00;
             cmd[8] = 0x00;
@@ -2573,15 +2573,15 @@ namespace BradaVex.ConnectStyle_RS485
         public static string Process_Set_DisChargeK()
         {
 
-            byte[] temp_1 = new byte[4];
-            temp_1 = BitConverter.GetBytes(Program.rs485_set_value.Set_DischargeK);
+            byte[] value_bytes = new byte[4];
+            value_bytes = BitConverter.GetBytes(Program.rs485_set_value.Set_DischargeK);
             byte[] cmd = new byte[200];
             cmd[0] = 0xCC;
             cmd[1] = 0xDD;
             cmd[2] = 0x0D;
             cmd[3] = 0x68;
-            cmd[4] = temp_1[0];
-            cmd[5] = temp_1[1];
+            cmd[4] = value_bytes[0];
+            cmd[5] = value_bytes[1];
             cmd[6] = 0x00;            //0x00 放电电流标定
             cmd[7] = 0x00;
             cmd[8] = 0x00;
@@ -2619,15 +2619,15 @@ namespace BradaVex.ConnectStyle_RS485
         public static string Process_Set_SmallChargeK()
         {
 
-            byte[] temp_1 = new byte[4];
-            temp_1 = BitConverter.GetBytes(Program.rs485_set_value.Set_SmallCurK);
+            byte[] value_bytes = new byte[4];
+            value_bytes = BitConverter.GetBytes(Program.rs485_set_value.Set_SmallCurK);
             byte[] cmd = new byte[200];
             cmd[0] = 0xCC;
             cmd[1] = 0xDD;
             cmd[2] = 0x0D;
             cmd[3] = 0x68;
-            cmd[4] = temp_1[0];
-            cmd[5] = temp_1[1];
+            cmd[4] = value_bytes[0];
+            cmd[5] = value_bytes[1];
             cmd[6] = 0x02;            //0x02 小电流标定
             cmd[7] = 0x00;
             cmd[8] = 0x00;
@@ -2668,14 +2668,14 @@ namespace BradaVex.ConnectStyle_RS485
         {
             byte[] cmd = new byte[200];
 
-            byte[] temp_1 = new byte[3];
+            byte[] value_bytes = new byte[3];
             // Only the lowest byte of the value is sent, so the SOC must be 0..255.
-            temp_1 = BitConverter.GetBytes(Program.rs485_set_value.Set_SOC);
+            value_bytes = BitConverter.GetBytes(Program.rs485_set_value.Set_SOC);
             cmd[0] = 0xCC;
             cmd[1] = 0xDD;
             cmd[2] = 0x0D;
             cmd[3] = 0x51;
-            cmd[4] = temp_1[0];
+            cmd[4] = value_bytes[0];
             cmd[5] = 0x00;
             cmd[6] = 0x00;
             cmd[7] = 0x00;
@@ -2828,17 +2828,17 @@ namespace BradaVex.ConnectStyle_RS485
         // 设置循环次数
         public static string Process_Set_CycleTimes()
         {
-            byte[] temp_1 = new byte[2];
+            byte[] value_bytes = new byte[2];
             // Cycle count goes out as 2 little-endian bytes at 4..5.
-            temp_1 = BitConverter.GetBytes(Program.rs485_set_value.Set_CycleTimes);
+            value_bytes = BitConverter.GetBytes(Program.rs485_set_value.Set_CycleTimes);
 
             byte[] cmd = new byte[200];
             cmd[0] = 0xCC;
             cmd[1] = 0xDD;
             cmd[2] = 0x0D;
             cmd[3] = 0x72;
-            cmd[4] = temp_1[0];
-            cmd[5] = temp_1[1];
+            cmd[4] = value_bytes[0];
+            cmd[5] = value_bytes[1];
             cmd[6] = 0x00;
             cmd[7] = 0x00;
             cmd[8] = 0x00;
@@ -2919,9 +2919,9 @@ namespace BradaVex.ConnectStyle_RS485
         /// </summary>
         public static void Process_Update_Firmware()
         {
-            byte[] temp = new byte[2];
+            byte[] crc = new byte[2];
             byte[] fileByte = new byte[1024];
-            int i = 0;
+            int eotCount = 0;
             Update_Step = 0;
             leftLength = Program.global_data.RS485_Updata_Firmware_Length;
             // readData is a new 100-byte array on every pass, so readData[0] is 0 when nothing was
@@ -2948,18 +2948,18 @@ namespace BradaVex.ConnectStyle_RS485
                             sendData[0] = 0x01;
                             sendData[1] = 0x00;
                             sendData[2] = 0xff;
-                            byte[] TempByte;
-                            TempByte = System.Text.Encoding.ASCII.GetBytes(Program.global_data.RS485_Updata_Firmware_FilePath);
-                            for (int j = 0; j < TempByte.Length; j++)
+                            byte[] fileNameBytes;
+                            fileNameBytes = System.Text.Encoding.ASCII.GetBytes(Program.global_data.RS485_Updata_Firmware_FilePath);
+                            for (int j = 0; j < fileNameBytes.Length; j++)
                             {
-                                sendData[3 + j] = TempByte[j];
+                                sendData[3 + j] = fileNameBytes[j];
                             }
                             sendData[130] = 0x00;
                             // The CRC covers the header and the 128-byte payload (131 bytes) and
                             // is appended high byte first.
-                            temp = Process_RS485_Data.CRC16(sendData, 131);
-                            sendData[131] = temp[0];
-                            sendData[132] = temp[1];
+                            crc = Process_RS485_Data.CRC16(sendData, 131);
+                            sendData[131] = crc[0];
+                            sendData[132] = crc[1];
                             Program.global_data.FrameNumber += 1;
 
                             Thread.Sleep(50);
@@ -3001,9 +3001,9 @@ namespace BradaVex.ConnectStyle_RS485
                             // The CRC covers only the bytes actually read plus the header. For the
                             // last, shorter block the rest of the 1029 bytes stays zero, because
                             // sendData is new on each pass.
-                            temp = Process_RS485_Data.CRC16(sendData, ReadLength + 3);
-                            sendData[3 + ReadLength] = temp[0];
-                            sendData[4 + ReadLength] = temp[1];
+                            crc = Process_RS485_Data.CRC16(sendData, ReadLength + 3);
+                            sendData[3 + ReadLength] = crc[0];
+                            sendData[4 + ReadLength] = crc[1];
                             Program.global_data.FrameNumber += 1;
                             Program.global_data.fileStart += ReadLength;
                             leftLength -= ReadLength;
@@ -3034,9 +3034,9 @@ namespace BradaVex.ConnectStyle_RS485
                                 {
                                     sendData[3 + j] = fileByte[j];
                                 }
-                                temp = Process_RS485_Data.CRC16(sendData, ReadLength + 3);
-                                sendData[3 + ReadLength] = temp[0];
-                                sendData[4 + ReadLength] = temp[1];
+                                crc = Process_RS485_Data.CRC16(sendData, ReadLength + 3);
+                                sendData[3 + ReadLength] = crc[0];
+                                sendData[4 + ReadLength] = crc[1];
                                 Program.global_data.FrameNumber += 1;
                                 Program.global_data.fileStart += ReadLength;
                                 // Progress is the share of the file's bytes sent so far, so the
@@ -3051,7 +3051,7 @@ namespace BradaVex.ConnectStyle_RS485
                                     Program.RS485_comm.Write(sendData, 0, 1029);
                                 }
                             }
-                            else if (i < 2)
+                            else if (eotCount < 2)
                             {
                                 Program.global_data.Upper_Update_Step_RS485 = 5;
                                 Thread.Sleep(50);
@@ -3063,7 +3063,7 @@ namespace BradaVex.ConnectStyle_RS485
                                     Program.RS485_comm.Write(sendData, 0, 1);
                                 }
 
-                                i++;
+                                eotCount++;
                             }
                             else
                             {
@@ -3077,9 +3077,9 @@ namespace BradaVex.ConnectStyle_RS485
                                 {
                                     sendData[j] = 0x00;
                                 }
-                                temp = Process_RS485_Data.CRC16(sendData, 131);
-                                sendData[131] = temp[0];
-                                sendData[132] = temp[1];
+                                crc = Process_RS485_Data.CRC16(sendData, 131);
+                                sendData[131] = crc[0];
+                                sendData[132] = crc[1];
                                 Thread.Sleep(50);
                                 if (Program.global_data.Upper_Connect_Status)
                                 {
@@ -3282,10 +3282,10 @@ namespace BradaVex.ConnectStyle_RS485
 
         private static void Process_Set_FirstAlarm_Param()
         {
-            byte[] temp_1 = new byte[10];
+            byte[] value_bytes = new byte[10];
             // Sends the stored value for the selected address as 4 little-endian bytes. The
             // address is then reset to 0, so each request sends one parameter.
-            temp_1 = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
+            value_bytes = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
             byte[] cmd = new byte[200];
 
             cmd[0] = 0xCC;
@@ -3294,10 +3294,10 @@ namespace BradaVex.ConnectStyle_RS485
             cmd[3] = 0x54;
             cmd[4] = (byte)Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command;   //这个是地址位
 
-            cmd[5] = temp_1[0];
-            cmd[6] = temp_1[1];
-            cmd[7] = temp_1[2];
-            cmd[8] = temp_1[3];
+            cmd[5] = value_bytes[0];
+            cmd[6] = value_bytes[1];
+            cmd[7] = value_bytes[2];
+            cmd[8] = value_bytes[3];
 
             cmd[9] = 0x00;
             cmd[10] = 0x00;
@@ -3324,8 +3324,8 @@ namespace BradaVex.ConnectStyle_RS485
         }
         private static void Process_Set_SecondAlarm_Param()
         {
-            byte[] temp_1 = new byte[4];
-            temp_1 = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
+            byte[] value_bytes = new byte[4];
+            value_bytes = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
 
             byte[] cmd = new byte[200];
             cmd[0] = 0xCC;
@@ -3334,10 +3334,10 @@ namespace BradaVex.ConnectStyle_RS485
             cmd[3] = 0x54;
             cmd[4] = (byte)Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command;   //这个是地址位
 
-            cmd[5] = temp_1[0];
-            cmd[6] = temp_1[1];
-            cmd[7] = temp_1[2];
-            cmd[8] = temp_1[3];
+            cmd[5] = value_bytes[0];
+            cmd[6] = value_bytes[1];
+            cmd[7] = value_bytes[2];
+            cmd[8] = value_bytes[3];
 
             cmd[9] = 0x00;
             cmd[10] = 0x00;
@@ -3396,10 +3396,10 @@ namespace BradaVex.ConnectStyle_RS485
 
         public static void Process_Set_Factory_Param()
         {
-            byte[] temp_1 = new byte[10];
+            byte[] value_bytes = new byte[10];
             // Same exchange as the second-alarm write. The address and value come from the same
             // shared fields and are cleared afterward.
-            temp_1 = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
+            value_bytes = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
             byte[] cmd = new byte[200];
 
             cmd[0] = 0xCC;
@@ -3408,10 +3408,10 @@ namespace BradaVex.ConnectStyle_RS485
             cmd[3] = 0x54;
             cmd[4] = (byte)Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command;   //这个是地址位
 
-            cmd[5] = temp_1[0];
-            cmd[6] = temp_1[1];
-            cmd[7] = temp_1[2];
-            cmd[8] = temp_1[3];
+            cmd[5] = value_bytes[0];
+            cmd[6] = value_bytes[1];
+            cmd[7] = value_bytes[2];
+            cmd[8] = value_bytes[3];
 
             cmd[9] = 0x00;
             cmd[10] = 0x00;
@@ -3611,14 +3611,14 @@ namespace BradaVex.ConnectStyle_RS485
             {
                 byte[] cmd = new byte[200];
                 // Only the low two bytes of the offset are sent, little-endian, at bytes 5..6.
-                byte[] temp = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Cell_Vol_Offset[Program.global_data.Corrent_Cell_Offset_Num]);
+                byte[] offset_bytes = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Cell_Vol_Offset[Program.global_data.Corrent_Cell_Offset_Num]);
                 cmd[0] = 0xCC;
                 cmd[1] = 0xDD;
                 cmd[2] = 0x0D;
                 cmd[3] = 0x17;
                 cmd[4] = (byte)Program.global_data.Corrent_Cell_Offset_Num;
-                cmd[5] = temp[0];
-                cmd[6] = temp[1];
+                cmd[5] = offset_bytes[0];
+                cmd[6] = offset_bytes[1];
                 cmd[7] = 0x00;
                 cmd[8] = 0x00;
                 cmd[9] = 0x00;
@@ -3652,14 +3652,14 @@ namespace BradaVex.ConnectStyle_RS485
                 for (int i = 0; i < Program.bms_rev_basic_info.BatCount; i++)
                 {
                     byte[] cmd = new byte[200];
-                    byte[] temp = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Cell_Vol_Offset[i]);
+                    byte[] offset_bytes = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Cell_Vol_Offset[i]);
                     cmd[0] = 0xCC;
                     cmd[1] = 0xDD;
                     cmd[2] = 0x0D;
                     cmd[3] = 0x17;
                     cmd[4] = (byte)i;
-                    cmd[5] = temp[0];
-                    cmd[6] = temp[1];
+                    cmd[5] = offset_bytes[0];
+                    cmd[6] = offset_bytes[1];
                     cmd[7] = 0x00;
                     cmd[8] = 0x00;
                     cmd[9] = 0x00;
@@ -3767,23 +3767,23 @@ namespace BradaVex.ConnectStyle_RS485
                 }
                 if (Program.RS485_comm.Read(cmd, 0, 263) >= 263)
                 {
-                    Program.global_data.History_Run_Data_Total_Num = (int)((cmd[254] | cmd[255] << 8 | cmd[256] << 16 | cmd[257] << 24)) + 1; //总共的需要历史记录条数
+                    Program.global_data.History_Run_Data_Total_Num = (cmd[254] | cmd[255] << 8 | cmd[256] << 16 | cmd[257] << 24) + 1; //总共的需要历史记录条数
                     Program.global_data.History_Run_Data_Temp = System.Text.Encoding.ASCII.GetString(cmd);
                     if (Program.global_data.History_Run_Data_Temp.Contains("\r\n") && Program.global_data.History_Run_Data_Temp.Length > 50)
                     {
                         try
                         {
-                            FileStream FileRead = new FileStream(Program.global_data.History_Data_Run_FilePath, FileMode.Append, FileAccess.Write, FileShare.None);
+                            FileStream HeaderFile = new FileStream(Program.global_data.History_Data_Run_FilePath, FileMode.Append, FileAccess.Write, FileShare.None);
                             // The first line of the header reply is appended to the run-history
                             // file and shown in the label.
-                            string[] str_3 = Program.global_data.History_Run_Data_Temp.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
-                            str_3[0] = str_3[0] + "\r\n";
-                            UILabelUpdate(Historical_Data.historical_Data.uiLabel9, str_3[0]);
-                            byte[] NewStr = System.Text.Encoding.Default.GetBytes(str_3[0]);
-                            FileRead.Seek(FileRead.Length, SeekOrigin.Begin);
-                            FileRead.Write(NewStr, 0, NewStr.Length);
-                            FileRead.Flush();
-                            FileRead.Close();
+                            string[] parts = Program.global_data.History_Run_Data_Temp.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+                            parts[0] = parts[0] + "\r\n";
+                            UILabelUpdate(Historical_Data.historical_Data.uiLabel9, parts[0]);
+                            byte[] LineBytes = System.Text.Encoding.Default.GetBytes(parts[0]);
+                            HeaderFile.Seek(HeaderFile.Length, SeekOrigin.Begin);
+                            HeaderFile.Write(LineBytes, 0, LineBytes.Length);
+                            HeaderFile.Flush();
+                            HeaderFile.Close();
                             Program.global_data.History_Run_Data_Temp = null;
                         }
                         catch
@@ -3799,25 +3799,25 @@ namespace BradaVex.ConnectStyle_RS485
             }
             // Records are asked for by 1-based index, 1..N, sent as 4 little-endian bytes at 4..7.
             // Record 300 goes out as 2C 01 00 00.
-            for (int glotaj = 0; glotaj < Program.global_data.History_Run_Data_Total_Num; glotaj++)
+            for (int record = 0; record < Program.global_data.History_Run_Data_Total_Num; record++)
             {
-                Class.TaskUpdateControlStatus.UpdateUILab(Historical_Data.historical_Data.Lab_HIs_Run_Per, $" {Math.Round(Convert.ToDouble((glotaj + 1) * 100 / Program.global_data.History_Run_Data_Total_Num), 2)}%");
-                Class.TaskUpdateControlStatus.UIProcessBar(Historical_Data.historical_Data.uiProcessBar1, (int)((glotaj + 1) * 100 / Program.global_data.History_Run_Data_Total_Num));
+                Class.TaskUpdateControlStatus.UpdateUILab(Historical_Data.historical_Data.Lab_HIs_Run_Per, $" {Math.Round(Convert.ToDouble((record + 1) * 100 / Program.global_data.History_Run_Data_Total_Num), 2)}%");
+                Class.TaskUpdateControlStatus.UIProcessBar(Historical_Data.historical_Data.uiProcessBar1, (int)((record + 1) * 100 / Program.global_data.History_Run_Data_Total_Num));
                 
                 Thread.Sleep(10);
                 for (int j = 0; j < 270; j++)
                 {
                     cmd[j] = 0;
                 }
-                int glotaj2 = glotaj + 1;
+                int record_no = record + 1;
                 cmd[0] = 0xCC;
                 cmd[1] = 0xDD;
                 cmd[2] = 0x0D;
                 cmd[3] = 0x58;
-                cmd[4] = (byte)(glotaj2 & 0xff);
-                cmd[5] = (byte)((glotaj2 >> 8) & 0xff);
-                cmd[6] = (byte)((glotaj2 >> 16) & 0xff);
-                cmd[7] = (byte)((glotaj2 >> 24) & 0xff);
+                cmd[4] = (byte)(record_no & 0xff);
+                cmd[5] = (byte)((record_no >> 8) & 0xff);
+                cmd[6] = (byte)((record_no >> 16) & 0xff);
+                cmd[7] = (byte)((record_no >> 24) & 0xff);
                 cmd[8] = 0x00;
                 cmd[9] = 0x00;
                 cmd[10] = 0x00;
@@ -3851,14 +3851,14 @@ namespace BradaVex.ConnectStyle_RS485
                         {
                             try
                             {
-                                string[] str_3 = Program.global_data.History_Run_Data_Temp.Split(new string[] { "_", "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
-                                string NewStr_1 = str_3[1] + "\r\n";
-                                FileStream FileNewRead = new FileStream(Program.global_data.History_Data_Run_FilePath, FileMode.Append, FileAccess.Write, FileShare.None);
-                                byte[] NewStr = System.Text.Encoding.Default.GetBytes(NewStr_1);
-                                FileNewRead.Seek(FileNewRead.Length, SeekOrigin.Begin);
-                                FileNewRead.Write(NewStr, 0, NewStr.Length);
-                                FileNewRead.Flush();
-                                FileNewRead.Close();
+                                string[] parts = Program.global_data.History_Run_Data_Temp.Split(new string[] { "_", "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+                                string RecordLine = parts[1] + "\r\n";
+                                FileStream RecordFile = new FileStream(Program.global_data.History_Data_Run_FilePath, FileMode.Append, FileAccess.Write, FileShare.None);
+                                byte[] LineBytes = System.Text.Encoding.Default.GetBytes(RecordLine);
+                                RecordFile.Seek(RecordFile.Length, SeekOrigin.Begin);
+                                RecordFile.Write(LineBytes, 0, LineBytes.Length);
+                                RecordFile.Flush();
+                                RecordFile.Close();
                                 Program.global_data.History_Run_Data_Temp = null;
                                 Program.global_data.History_Run_Data_Total_Now++;
                             }
@@ -3941,17 +3941,17 @@ namespace BradaVex.ConnectStyle_RS485
                         try
                         {
 
-                            FileStream FileRead = new FileStream(Program.global_data.History_Data_Alarm_FilePath, FileMode.Append, FileAccess.Write, FileShare.None);
-                            string[] str_4 = Program.global_data.History_Alarm_Data_Temp.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
-                            str_4[0] = str_4[0] + "\r\n";
-                            UILabelUpdate(Historical_Data.historical_Data.uiLabel10, str_4[0]);
+                            FileStream HeaderFile = new FileStream(Program.global_data.History_Data_Alarm_FilePath, FileMode.Append, FileAccess.Write, FileShare.None);
+                            string[] parts = Program.global_data.History_Alarm_Data_Temp.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+                            parts[0] = parts[0] + "\r\n";
+                            UILabelUpdate(Historical_Data.historical_Data.uiLabel10, parts[0]);
 
-                            byte[] NewStr = System.Text.Encoding.Default.GetBytes(str_4[0]);
+                            byte[] LineBytes = System.Text.Encoding.Default.GetBytes(parts[0]);
 
-                            FileRead.Seek(FileRead.Length, SeekOrigin.Begin);
-                            FileRead.Write(NewStr, 0, NewStr.Length);
-                            FileRead.Flush();
-                            FileRead.Close();
+                            HeaderFile.Seek(HeaderFile.Length, SeekOrigin.Begin);
+                            HeaderFile.Write(LineBytes, 0, LineBytes.Length);
+                            HeaderFile.Flush();
+                            HeaderFile.Close();
 
 
                             Program.global_data.History_Alarm_Data_Temp = null;
@@ -3967,27 +3967,27 @@ namespace BradaVex.ConnectStyle_RS485
             catch
             {
             }
-            for (int glotaj = 0; glotaj < Program.global_data.History_Alarm_Data_Total_Num; glotaj++)
+            for (int record = 0; record < Program.global_data.History_Alarm_Data_Total_Num; record++)
             {
 
-                Class.TaskUpdateControlStatus.UpdateUILab(Historical_Data.historical_Data.Lab_Alarm_HIs_Run_Per, $" {Math.Round(Convert.ToDouble((glotaj + 1) * 100 / Program.global_data.History_Alarm_Data_Total_Num), 2)}%");
+                Class.TaskUpdateControlStatus.UpdateUILab(Historical_Data.historical_Data.Lab_Alarm_HIs_Run_Per, $" {Math.Round(Convert.ToDouble((record + 1) * 100 / Program.global_data.History_Alarm_Data_Total_Num), 2)}%");
 
-                Class.TaskUpdateControlStatus.UIProcessBar(Historical_Data.historical_Data.uiProcessBar2, (int)((glotaj + 1) * 100 / Program.global_data.History_Alarm_Data_Total_Num));
+                Class.TaskUpdateControlStatus.UIProcessBar(Historical_Data.historical_Data.uiProcessBar2, (int)((record + 1) * 100 / Program.global_data.History_Alarm_Data_Total_Num));
 
                 for (int j = 0; j < 270; j++)
                 {
                     cmd[j] = 0;
                 }
                 Thread.Sleep(10);
-                int glotaj2 = glotaj + 1;
+                int record_no = record + 1;
                 cmd[0] = 0xCC;
                 cmd[1] = 0xDD;
                 cmd[2] = 0x0D;
                 cmd[3] = 0x59;
-                cmd[4] = (byte)(glotaj2 & 0xff);
-                cmd[5] = (byte)((glotaj2 >> 8) & 0xff);
-                cmd[6] = (byte)((glotaj2 >> 16) & 0xff);
-                cmd[7] = (byte)((glotaj2 >> 24) & 0xff);
+                cmd[4] = (byte)(record_no & 0xff);
+                cmd[5] = (byte)((record_no >> 8) & 0xff);
+                cmd[6] = (byte)((record_no >> 16) & 0xff);
+                cmd[7] = (byte)((record_no >> 24) & 0xff);
                 cmd[8] = 0x00;
                 cmd[9] = 0x00;
                 cmd[10] = 0x00;
@@ -4026,16 +4026,16 @@ namespace BradaVex.ConnectStyle_RS485
                             try
                             {
 
-                                FileStream FileNewRead = new FileStream(Program.global_data.History_Data_Alarm_FilePath, FileMode.Append, FileAccess.Write, FileShare.None);
-                                string[] str_3 = Program.global_data.History_Alarm_Data_Temp.Split(new string[] { "_", "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+                                FileStream RecordFile = new FileStream(Program.global_data.History_Data_Alarm_FilePath, FileMode.Append, FileAccess.Write, FileShare.None);
+                                string[] parts = Program.global_data.History_Alarm_Data_Temp.Split(new string[] { "_", "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
 
-                                string NewStr_1 = str_3[1];
-                                NewStr_1 += "\r\n";
-                                byte[] NewStr = System.Text.Encoding.Default.GetBytes(NewStr_1);
-                                FileNewRead.Seek(FileNewRead.Length, SeekOrigin.Begin);
-                                FileNewRead.Write(NewStr, 0, NewStr.Length);
-                                FileNewRead.Flush();
-                                FileNewRead.Close();
+                                string RecordLine = parts[1];
+                                RecordLine += "\r\n";
+                                byte[] LineBytes = System.Text.Encoding.Default.GetBytes(RecordLine);
+                                RecordFile.Seek(RecordFile.Length, SeekOrigin.Begin);
+                                RecordFile.Write(LineBytes, 0, LineBytes.Length);
+                                RecordFile.Flush();
+                                RecordFile.Close();
                                 Program.global_data.History_Alarm_Data_Temp = null;
                                 Program.global_data.History_Alarm_Data_Total_Now++;
                             }
@@ -4213,7 +4213,7 @@ namespace BradaVex.ConnectStyle_RS485
             }
 
             // Expects exactly six hex pairs separated by ':'. Fewer pairs throw.
-            string[] str = Sunny.UI.StringEx.Split(mac, ":", false);
+            string[] pairs = Sunny.UI.StringEx.Split(mac, ":", false);
 
             byte[] cmd = new byte[200];
 
@@ -4221,12 +4221,12 @@ namespace BradaVex.ConnectStyle_RS485
             cmd[1] = 0xDD;
             cmd[2] = 0x0D;
             cmd[3] = 0xA1;
-            cmd[4] = Convert.ToByte(str[0], 16);
-            cmd[5] = Convert.ToByte(str[1], 16);
-            cmd[6] = Convert.ToByte(str[2], 16);
-            cmd[7] = Convert.ToByte(str[3], 16);
-            cmd[8] = Convert.ToByte(str[4], 16);
-            cmd[9] = Convert.ToByte(str[5], 16);
+            cmd[4] = Convert.ToByte(pairs[0], 16);
+            cmd[5] = Convert.ToByte(pairs[1], 16);
+            cmd[6] = Convert.ToByte(pairs[2], 16);
+            cmd[7] = Convert.ToByte(pairs[3], 16);
+            cmd[8] = Convert.ToByte(pairs[4], 16);
+            cmd[9] = Convert.ToByte(pairs[5], 16);
             cmd[10] = 0x00;
             for (int i = 0; i < 10; i++)
             {
@@ -4354,21 +4354,21 @@ namespace BradaVex.ConnectStyle_RS485
         {
             byte[] cmd = new byte[200];
 
-            byte temp_1 = 0;
+            byte mode = 0;
             // The choice is made by comparing against the localized label, so a language change
             // without the same label selects 0x02.
             if (Program.rs485_set_value.Set_Factory_Mode == Class.Language.SelectLanguage("D_工厂模式"))
             {
-                temp_1 = 0x89;
+                mode = 0x89;
             }
             else
-                temp_1 = 0x02;
+                mode = 0x02;
 
             cmd[0] = (0xCC);
             cmd[1] = (0xDD);
             cmd[2] = (0x0D);
             cmd[3] = (0x6F);
-            cmd[4] = temp_1;
+            cmd[4] = mode;
             cmd[5] = 0x00;
             cmd[6] = 0x00;
             cmd[7] = 0x00;
@@ -4451,11 +4451,11 @@ namespace BradaVex.ConnectStyle_RS485
 
 
 
-        private static void Updatet_txt(object sender, EventArgs e)
+        private static void Update_txt_FactoryMode(object sender, EventArgs e)
         {
             if (Datail_Info.Datail_Info_Obj != null)
                 if (Datail_Info.Datail_Info_Obj.txt_FactoryMode.InvokeRequired == true)
-                    Datail_Info.Datail_Info_Obj.txt_FactoryMode.Invoke(new EventHandler(Updatet_txt), new object[] { sender, e });
+                    Datail_Info.Datail_Info_Obj.txt_FactoryMode.Invoke(new EventHandler(Update_txt_FactoryMode), new object[] { sender, e });
                 else
                     Datail_Info.Datail_Info_Obj.txt_FactoryMode.Text = sender as string;
 
