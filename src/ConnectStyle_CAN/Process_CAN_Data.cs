@@ -295,14 +295,14 @@ namespace BradaVex.ConnectStyle_CAN
                             // and returns to polling at once.
                             if (Program.global_data.Corrent_Cell_Offset_Num != 255)
                             {
-                                byte[] Data = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Cell_Vol_Offset[Program.global_data.Corrent_Cell_Offset_Num]);
+                                byte[] Offset_Bytes = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Cell_Vol_Offset[Program.global_data.Corrent_Cell_Offset_Num]);
                                 CAN_Send_7Data(0x758,
                                     0x00,
                                     0x4E,
                                     0x56,
                                     (byte)(Program.global_data.Corrent_Cell_Offset_Num),//00 4E 56 电芯号 偏差高低
-                                    Data[0],
-                                    Data[1],
+                                    Offset_Bytes[0],
+                                    Offset_Bytes[1],
                                     0x00,
                                     0x00);
                                 Program.global_data.CAN_Data_Set_Item = CAN_Set_Item.Normal_Send_Mode;
@@ -323,14 +323,14 @@ namespace BradaVex.ConnectStyle_CAN
                                     // Only the two lowest bytes of the offset value are sent, low
                                     // byte first, as BitConverter returns them on a little-endian
                                     // machine.
-                                    byte[] Data = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Cell_Vol_Offset[CAN_Corrent_Time]);
+                                    byte[] Offset_Bytes = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Cell_Vol_Offset[CAN_Corrent_Time]);
                                     CAN_Send_7Data(0x758,
                                         0x00,
                                         0x4E,
                                         0x56,
                                        (byte)(CAN_Corrent_Time),
-                                        Data[0],
-                                        Data[1],
+                                        Offset_Bytes[0],
+                                        Offset_Bytes[1],
                                         0x00,
                                         0x00);
                                     CAN_Corrent_Time++;
@@ -370,15 +370,15 @@ namespace BradaVex.ConnectStyle_CAN
                         case CAN_Set_Item.Set_RTC_Time:
                             // The current local time is split on ':' into six fields. The year is
                             // sent as an offset from 2000 in one byte, for example 2024 gives 24.
-                            String s = DateTime.Now.ToString("yyyy:MM:dd:HH:mm:ss");
-                            string[] data = s.Split(new string[] { ":", ":", ":", ":", ":" }, StringSplitOptions.RemoveEmptyEntries);
-                            int Year = int.Parse(data[0]) - 2000;
+                            String Time_Text = DateTime.Now.ToString("yyyy:MM:dd:HH:mm:ss");
+                            string[] Time_Fields = Time_Text.Split(new string[] { ":", ":", ":", ":", ":" }, StringSplitOptions.RemoveEmptyEntries);
+                            int Year = int.Parse(Time_Fields[0]) - 2000;
                             byte Year_B = (byte)Year;
-                            byte Month = Convert.ToByte(data[1]);
-                            byte day = Convert.ToByte(data[2]);
-                            byte Hour = Convert.ToByte(data[3]);
-                            byte Minute = Convert.ToByte(data[4]);
-                            byte Second = Convert.ToByte(data[5]);
+                            byte Month = Convert.ToByte(Time_Fields[1]);
+                            byte day = Convert.ToByte(Time_Fields[2]);
+                            byte Hour = Convert.ToByte(Time_Fields[3]);
+                            byte Minute = Convert.ToByte(Time_Fields[4]);
+                            byte Second = Convert.ToByte(Time_Fields[5]);
                             CAN_Send_7Data(0X753,
                             0x00,
                             0x4E,
@@ -429,7 +429,7 @@ namespace BradaVex.ConnectStyle_CAN
                         case CAN_Set_Item.Read_SecondAlarm_Param:
                             // Requests parameter indices 60 to 102, which is 43 frames, 50 ms
                             // apart. The pass blocks for about 2.2 s before polling resumes.
-                            for (int i = (int)60; i <= (int)102; i++)
+                            for (int i = 60; i <= 102; i++)
                             {
                                 CAN_Send_7Data(0x761,
                             0x00,
@@ -449,24 +449,24 @@ namespace BradaVex.ConnectStyle_CAN
                             // The value is taken from BMS_Arg_Set_1 at the index held in
                             // Set_First_Or_Second_Alarm_Param_Command, and that index also goes
                             // out as byte 3. The four value bytes are sent low byte first.
-                            byte[] ddd = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
+                            byte[] Second_Alarm_Bytes = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
 
                             CAN_Send_7Data(0x760,
                              0x00,
                              0x59,
                              (byte)Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command,
                              0x04,
-                             ddd[0],
-                             ddd[1],
-                             ddd[2],
-                             ddd[3]);
+                             Second_Alarm_Bytes[0],
+                             Second_Alarm_Bytes[1],
+                             Second_Alarm_Bytes[2],
+                             Second_Alarm_Bytes[3]);
                             Program.global_data.CAN_Data_Set_Item = CAN_Set_Item.Normal_Send_Mode;
                             break;
 
                         case CAN_Set_Item.Read_FirstAlarm_Param:
                             // Requests indices 1 to 46, which is 46 frames, 50 ms apart, blocking
                             // for about 2.3 s.
-                            for (int i = (int)1; i <= (int)46; i++)
+                            for (int i = 1; i <= 46; i++)
                             {
                                 CAN_Send_7Data(0x761,
                             0x00,
@@ -485,32 +485,32 @@ namespace BradaVex.ConnectStyle_CAN
                         case CAN_Set_Item.Set_FirstAlarm_Param:
                             // This uses the same frame layout and index source as the second-alarm
                             // and factory parameter writes.
-                            byte[] sdsd = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
+                            byte[] First_Alarm_Bytes = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
 
                             CAN_Send_7Data(0x760,
                              0x00,
                              0x59,
                              (byte)Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command,
                              0x04,
-                             sdsd[0],
-                             sdsd[1],
-                             sdsd[2],
-                             sdsd[3]);
+                             First_Alarm_Bytes[0],
+                             First_Alarm_Bytes[1],
+                             First_Alarm_Bytes[2],
+                             First_Alarm_Bytes[3]);
                             Program.global_data.CAN_Data_Set_Item = CAN_Set_Item.Normal_Send_Mode;
                             break;
 
                         case CAN_Set_Item.Set_Factory_Param:
-                            byte[] FacDa = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
+                            byte[] Factory_Param_Bytes = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
 
                             CAN_Send_7Data(0x760,
                              0x00,
                              0x59,
                              (byte)Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command,
                              0x04,
-                             FacDa[0],
-                             FacDa[1],
-                             FacDa[2],
-                             FacDa[3]);
+                             Factory_Param_Bytes[0],
+                             Factory_Param_Bytes[1],
+                             Factory_Param_Bytes[2],
+                             Factory_Param_Bytes[3]);
                             Program.global_data.CAN_Data_Set_Item = CAN_Set_Item.Normal_Send_Mode;
                             break;
 
@@ -542,18 +542,18 @@ namespace BradaVex.ConnectStyle_CAN
                             Program.global_data.CAN_Data_Set_Item = CAN_Set_Item.Normal_Send_Mode;
                             break;
                         case CAN_Set_Item.Set_Factory_Mode:
-                            byte setFada = 0x00;
+                            byte Factory_Mode_Byte = 0x00;
                             // Any value other than exactly "工厂模式" sends 0x02. The reply handler at
                             // 0x666 compares against 137, which is 0x89.
                             if (Program.rs485_set_value.Set_Factory_Mode == "工厂模式")
-                                setFada = 0x89;
+                                Factory_Mode_Byte = 0x89;
                             else
-                                setFada = 0x02;
+                                Factory_Mode_Byte = 0x02;
                             CAN_Send_7Data(0x767,
                                  0x00,
                                  0x4E,
                                  0x56,
-                                 setFada,
+                                 Factory_Mode_Byte,
                                  0x00,
                                    0x00,
                                      0x00,
@@ -563,13 +563,13 @@ namespace BradaVex.ConnectStyle_CAN
 
                         case CAN_Set_Item.Set_CycleTimes:
                             // Only the low two bytes of Set_CycleTimes are sent, low byte first.
-                            byte[] Cycle = BitConverter.GetBytes(Program.rs485_set_value.Set_CycleTimes);
+                            byte[] Cycle_Bytes = BitConverter.GetBytes(Program.rs485_set_value.Set_CycleTimes);
                             CAN_Send_7Data(0x769,
                                         0x00,
                                         0x4E,
                                         0x56,
-                                        Cycle[0],
-                                         Cycle[1],
+                                        Cycle_Bytes[0],
+                                         Cycle_Bytes[1],
                                            0x00,
                                              0x00,
                                                0x00);
@@ -579,35 +579,35 @@ namespace BradaVex.ConnectStyle_CAN
                         case CAN_Set_Item.Set_Pack_SN:
                             // The serial number is copied into a zero-padded 100-byte buffer, so
                             // the last frame's unused bytes go out as 0.
-                            byte[] Buf = new byte[100];
-                            int temp = 0;
-                            // ID is static, so every instance shares it.
-                            ID = System.Text.Encoding.ASCII.GetBytes(Program.rs485_set_value.Set_PACK_SN);
+                            byte[] Pack_SN_Buf = new byte[100];
+                            int Frame_Num = 0;
+                            // Set_Pack_SN_Bytes is static, so every instance shares it.
+                            Set_Pack_SN_Bytes = System.Text.Encoding.ASCII.GetBytes(Program.rs485_set_value.Set_PACK_SN);
                             for (int i = 0; i < 100; i++)// 初始化长度100
                             {
                                 if (i < Program.rs485_set_value.Set_PACK_SN.Length)
                                 {
-                                    Buf[i] = ID[i];
+                                    Pack_SN_Buf[i] = Set_Pack_SN_Bytes[i];
                                 }
                                 else
-                                    Buf[i] = 0;
+                                    Pack_SN_Buf[i] = 0;
                             }
 
-                            temp = 0;
+                            Frame_Num = 0;
                             // The number of frames is the length divided by 5, rounded up. For a
                             // 12-character string, (12+4)/5 = 3 frames carry bytes 0 to 14. Byte 2
                             // is the total length and byte 3 is the 1-based frame number.
-                            for (temp = 0; temp < ((Program.rs485_set_value.Set_PACK_SN.Length + 4) / 5); temp++)
+                            for (Frame_Num = 0; Frame_Num < ((Program.rs485_set_value.Set_PACK_SN.Length + 4) / 5); Frame_Num++)
                             {
                                 CAN_Send_7Data(0x756,
                                         0x00,
                                         (byte)Program.rs485_set_value.Set_PACK_SN.Length,
-                                        (byte)(temp + 1),
-                                        Buf[5 * temp],
-                                        Buf[5 * temp + 1],
-                                        Buf[5 * temp + 2],
-                                        Buf[5 * temp + 3],
-                                        Buf[5 * temp + 4]);
+                                        (byte)(Frame_Num + 1),
+                                        Pack_SN_Buf[5 * Frame_Num],
+                                        Pack_SN_Buf[5 * Frame_Num + 1],
+                                        Pack_SN_Buf[5 * Frame_Num + 2],
+                                        Pack_SN_Buf[5 * Frame_Num + 3],
+                                        Pack_SN_Buf[5 * Frame_Num + 4]);
                                 System.Threading.Thread.Sleep(50);
                             }
                             Program.global_data.CAN_Data_Set_Item = CAN_Set_Item.Normal_Send_Mode;
@@ -646,7 +646,7 @@ namespace BradaVex.ConnectStyle_CAN
                         case CAN_Set_Item.Read_Factory_Param:
                             // Requests factory parameter indices 120 to 147, which is 28 frames,
                             // 50 ms apart, blocking for about 1.4 s.
-                            for (int i = (int)120; i <= (int)147; i++)
+                            for (int i = 120; i <= 147; i++)
                             {
                                 CAN_Send_7Data(0x761,
                             0x00,
@@ -825,14 +825,14 @@ namespace BradaVex.ConnectStyle_CAN
                     case CAN_Set_Item.Corrent_Cell_Vol:
                         if (Program.global_data.Corrent_Cell_Offset_Num != 255)
                         {
-                            byte[] Data = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Cell_Vol_Offset[Program.global_data.Corrent_Cell_Offset_Num]);
+                            byte[] Offset_Bytes = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Cell_Vol_Offset[Program.global_data.Corrent_Cell_Offset_Num]);
                             CAN_Send_7Data(0x758,
                                 0x00,
                                 0x4E,
                                 0x56,
                                 (byte)(Program.global_data.Corrent_Cell_Offset_Num),//00 4E 56 电芯号 偏差高低
-                                Data[0],
-                                Data[1],
+                                Offset_Bytes[0],
+                                Offset_Bytes[1],
                                 0x00,
                                 0x00);
                             Program.global_data.CAN_Data_Set_Item = CAN_Set_Item.Normal_Send_Mode;
@@ -846,14 +846,14 @@ namespace BradaVex.ConnectStyle_CAN
                             }
                             else
                             {
-                                byte[] Data = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Cell_Vol_Offset[CAN_Corrent_Time]);
+                                byte[] Offset_Bytes = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Cell_Vol_Offset[CAN_Corrent_Time]);
                                 CAN_Send_7Data(0x758,
                                     0x00,
                                     0x4E,
                                     0x56,
                                    (byte)(CAN_Corrent_Time),
-                                    Data[0],
-                                    Data[1],
+                                    Offset_Bytes[0],
+                                    Offset_Bytes[1],
                                     0x00,
                                     0x00);
                                 CAN_Corrent_Time++;
@@ -889,15 +889,15 @@ namespace BradaVex.ConnectStyle_CAN
                         break;
 
                     case CAN_Set_Item.Set_RTC_Time:
-                        String s = DateTime.Now.ToString("yyyy:MM:dd:HH:mm:ss");
-                        string[] data = s.Split(new string[] { ":", ":", ":", ":", ":" }, StringSplitOptions.RemoveEmptyEntries);
-                        int Year = int.Parse(data[0]) - 2000;
+                        String Time_Text = DateTime.Now.ToString("yyyy:MM:dd:HH:mm:ss");
+                        string[] Time_Fields = Time_Text.Split(new string[] { ":", ":", ":", ":", ":" }, StringSplitOptions.RemoveEmptyEntries);
+                        int Year = int.Parse(Time_Fields[0]) - 2000;
                         byte Year_B = (byte)Year;
-                        byte Month = Convert.ToByte(data[1]);
-                        byte day = Convert.ToByte(data[2]);
-                        byte Hour = Convert.ToByte(data[3]);
-                        byte Minute = Convert.ToByte(data[4]);
-                        byte Second = Convert.ToByte(data[5]);
+                        byte Month = Convert.ToByte(Time_Fields[1]);
+                        byte day = Convert.ToByte(Time_Fields[2]);
+                        byte Hour = Convert.ToByte(Time_Fields[3]);
+                        byte Minute = Convert.ToByte(Time_Fields[4]);
+                        byte Second = Convert.ToByte(Time_Fields[5]);
                         CAN_Send_7Data(0X753,
                         0x00,
                         0x4E,
@@ -941,7 +941,7 @@ namespace BradaVex.ConnectStyle_CAN
                         break;
 
                     case CAN_Set_Item.Read_SecondAlarm_Param:
-                        for (int i = (int)60; i <= (int)102; i++)
+                        for (int i = 60; i <= 102; i++)
                         {
                             CAN_Send_7Data(0x761,
                         0x00,
@@ -958,22 +958,22 @@ namespace BradaVex.ConnectStyle_CAN
                         break;
 
                     case CAN_Set_Item.Set_SecondAlarm_Param:
-                        byte[] ddd = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
+                        byte[] Second_Alarm_Bytes = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
 
                         CAN_Send_7Data(0x760,
                          0x00,
                          0x59,
                          (byte)Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command,
                          0x04,
-                         ddd[0],
-                         ddd[1],
-                         ddd[2],
-                         ddd[3]);
+                         Second_Alarm_Bytes[0],
+                         Second_Alarm_Bytes[1],
+                         Second_Alarm_Bytes[2],
+                         Second_Alarm_Bytes[3]);
                         Program.global_data.CAN_Data_Set_Item = CAN_Set_Item.Normal_Send_Mode;
                         break;
 
                     case CAN_Set_Item.Read_FirstAlarm_Param:
-                        for (int i = (int)1; i <= (int)46; i++)
+                        for (int i = 1; i <= 46; i++)
                         {
                             CAN_Send_7Data(0x761,
                         0x00,
@@ -990,31 +990,31 @@ namespace BradaVex.ConnectStyle_CAN
                         break;
 
                     case CAN_Set_Item.Set_FirstAlarm_Param:
-                        byte[] sdsd = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
+                        byte[] First_Alarm_Bytes = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
 
                         CAN_Send_7Data(0x760,
                          0x00,
                          0x59,
                          (byte)Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command,
                          0x04,
-                         sdsd[0],
-                         sdsd[1],
-                         sdsd[2],
-                         sdsd[3]);
+                         First_Alarm_Bytes[0],
+                         First_Alarm_Bytes[1],
+                         First_Alarm_Bytes[2],
+                         First_Alarm_Bytes[3]);
                         Program.global_data.CAN_Data_Set_Item = CAN_Set_Item.Normal_Send_Mode;
                         break;
 
                     case CAN_Set_Item.Set_Factory_Param:
-                        byte[] FacDa = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
+                        byte[] Factory_Param_Bytes = BitConverter.GetBytes((int)Program.bms_rev_basic_info.BMS_Arg_Set_1[Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command]);
                         CAN_Send_7Data(0x760,
                          0x00,
                          0x59,
                          (byte)Program.rs485_set_value.Set_First_Or_Second_Alarm_Param_Command,
                          0x04,
-                         FacDa[0],
-                         FacDa[1],
-                         FacDa[2],
-                         FacDa[3]);
+                         Factory_Param_Bytes[0],
+                         Factory_Param_Bytes[1],
+                         Factory_Param_Bytes[2],
+                         Factory_Param_Bytes[3]);
                         Program.global_data.CAN_Data_Set_Item = CAN_Set_Item.Normal_Send_Mode;
                         break;
 
@@ -1045,16 +1045,16 @@ namespace BradaVex.ConnectStyle_CAN
                         break;
 
                     case CAN_Set_Item.Set_Factory_Mode:
-                        byte setFada = 0x00;
+                        byte Factory_Mode_Byte = 0x00;
                         if (Program.rs485_set_value.Set_Factory_Mode == "工厂模式")
-                            setFada = 0x89;
+                            Factory_Mode_Byte = 0x89;
                         else
-                            setFada = 0x02;
+                            Factory_Mode_Byte = 0x02;
                         CAN_Send_7Data(0x767,
                              0x00,
                              0x4E,
                              0x56,
-                             setFada,
+                             Factory_Mode_Byte,
                              0x00,
                                0x00,
                                  0x00,
@@ -1063,13 +1063,13 @@ namespace BradaVex.ConnectStyle_CAN
                         break;
 
                     case CAN_Set_Item.Set_CycleTimes:
-                        byte[] Cycle = BitConverter.GetBytes(Program.rs485_set_value.Set_CycleTimes);
+                        byte[] Cycle_Bytes = BitConverter.GetBytes(Program.rs485_set_value.Set_CycleTimes);
                         CAN_Send_7Data(0x769,
                                     0x00,
                                     0x4E,
                                     0x56,
-                                    Cycle[0],
-                                     Cycle[1],
+                                    Cycle_Bytes[0],
+                                     Cycle_Bytes[1],
                                        0x00,
                                          0x00,
                                            0x00);
@@ -1077,31 +1077,31 @@ namespace BradaVex.ConnectStyle_CAN
                         break;
 
                     case CAN_Set_Item.Set_Pack_SN:
-                        byte[] Buf = new byte[100];
-                        int temp = 0;
-                        ID = System.Text.Encoding.ASCII.GetBytes(Program.rs485_set_value.Set_PACK_SN);
+                        byte[] Pack_SN_Buf = new byte[100];
+                        int Frame_Num = 0;
+                        Set_Pack_SN_Bytes = System.Text.Encoding.ASCII.GetBytes(Program.rs485_set_value.Set_PACK_SN);
                         for (int i = 0; i < 100; i++)// 初始化长度100
                         {
                             if (i < Program.rs485_set_value.Set_PACK_SN.Length)
                             {
-                                Buf[i] = ID[i];
+                                Pack_SN_Buf[i] = Set_Pack_SN_Bytes[i];
                             }
                             else
-                                Buf[i] = 0;
+                                Pack_SN_Buf[i] = 0;
                         }
 
-                        temp = 0;
-                        for (temp = 0; temp < ((Program.rs485_set_value.Set_PACK_SN.Length + 4) / 5); temp++)
+                        Frame_Num = 0;
+                        for (Frame_Num = 0; Frame_Num < ((Program.rs485_set_value.Set_PACK_SN.Length + 4) / 5); Frame_Num++)
                         {
                             CAN_Send_7Data(0x756,
                                     0x00,
                                     (byte)Program.rs485_set_value.Set_PACK_SN.Length,
-                                    (byte)(temp + 1),
-                                    Buf[5 * temp],
-                                    Buf[5 * temp + 1],
-                                    Buf[5 * temp + 2],
-                                    Buf[5 * temp + 3],
-                                    Buf[5 * temp + 4]);
+                                    (byte)(Frame_Num + 1),
+                                    Pack_SN_Buf[5 * Frame_Num],
+                                    Pack_SN_Buf[5 * Frame_Num + 1],
+                                    Pack_SN_Buf[5 * Frame_Num + 2],
+                                    Pack_SN_Buf[5 * Frame_Num + 3],
+                                    Pack_SN_Buf[5 * Frame_Num + 4]);
                             System.Threading.Thread.Sleep(50);
                         }
                         Program.global_data.CAN_Data_Set_Item = CAN_Set_Item.Normal_Send_Mode;
@@ -1137,7 +1137,7 @@ namespace BradaVex.ConnectStyle_CAN
                         break;
 
                     case CAN_Set_Item.Read_Factory_Param:
-                        for (int i = (int)120; i <= (int)147; i++)
+                        for (int i = 120; i <= 147; i++)
                         {
                             CAN_Send_7Data(0x761,
                         0x00,
@@ -1228,15 +1228,15 @@ namespace BradaVex.ConnectStyle_CAN
         /// </summary>
         private byte[] Temp_Cell = new byte[110 + 2];
         private byte[] Temp_Temperature = new byte[20 + 20 + 2];
-        public static byte[] ID = new byte[100];//20201023
+        public static byte[] Set_Pack_SN_Bytes = new byte[100];//20201023
         byte[] Pack_SN = new byte[30 * 2];
         /// <summary>Set when a history record could not be written, so the end of the transfer reports failure.</summary>
         private bool History_Run_Save_Failed, History_Alarm_Save_Failed;
 
         private void DisplayUpdate(CANFrame frame)
         {
-            double Data1 = 0;
-            double Data2 = 0;
+            double Vol_Value = 0;
+            double Cur_Value = 0;
             try
             {
                 // Any received frame clears this counter, whatever its identifier.
@@ -1253,17 +1253,17 @@ namespace BradaVex.ConnectStyle_CAN
                                 break;
                             case 0x02:
 
-                                int CAD_Line_Current = 0;
+                                int Raw_Current = 0;
                                 // The current is big-endian with an offset of 30000. For example,
                                 // raw 30150 gives +150, which is 15.0 A at precision 0 or 1.50 A
                                 // otherwise. Raw 29900 gives −100, which is a discharge.
-                                CAD_Line_Current = frame.CAN_Data[3] << 8 | frame.CAN_Data[4];
+                                Raw_Current = frame.CAN_Data[3] << 8 | frame.CAN_Data[4];
                                 // A value of exactly 30000 is the only one treated as rest.
-                                if (CAD_Line_Current > 30000)//充放电状态
+                                if (Raw_Current > 30000)//充放电状态
                                 {
                                     Program.bms_rev_basic_info.BatStatus = Class.Language.SelectLanguage("S_充电");
                                 }
-                                else if (CAD_Line_Current < 30000)
+                                else if (Raw_Current < 30000)
                                 {
                                     Program.bms_rev_basic_info.BatStatus = Class.Language.SelectLanguage("S_放电");
                                 }
@@ -1274,17 +1274,17 @@ namespace BradaVex.ConnectStyle_CAN
 
                                 try
                                 {
-                                    Data2 = CAD_Line_Current - 30000;
-                                    Data1 = frame.CAN_Data[1] << 8 | frame.CAN_Data[2];
+                                    Cur_Value = Raw_Current - 30000;
+                                    Vol_Value = frame.CAN_Data[1] << 8 | frame.CAN_Data[2];
                                     if (TotVol_TotCur_Precision == 0) //因为做过升级
                                     {
-                                        Program.bms_rev_basic_info.TotalCur = Data2 / 10;
-                                        Program.bms_rev_basic_info.TotalVol = Data1 / 10;
+                                        Program.bms_rev_basic_info.TotalCur = Cur_Value / 10;
+                                        Program.bms_rev_basic_info.TotalVol = Vol_Value / 10;
                                     }
                                     else
                                     {
-                                        Program.bms_rev_basic_info.TotalCur = Data2 / 100;
-                                        Program.bms_rev_basic_info.TotalVol = Data1 / 100;
+                                        Program.bms_rev_basic_info.TotalCur = Cur_Value / 100;
+                                        Program.bms_rev_basic_info.TotalVol = Vol_Value / 100;
                                     }
                                     Program.bms_rev_basic_info.SOC = frame.CAN_Data[5];
 
@@ -1344,13 +1344,13 @@ namespace BradaVex.ConnectStyle_CAN
                             case 0x09:
                                 // The precision flag from this frame applies to the next 0x02
                                 // frame that is decoded.
-                                TotVol_TotCur_Precision = (int)(frame.CAN_Data[1]);//进入正常工作模式即会置为1
+                                TotVol_TotCur_Precision = frame.CAN_Data[1];//进入正常工作模式即会置为1
                                 Program.bms_rev_basic_info.TotalVol1 = (frame.CAN_Data[2] << 8 | frame.CAN_Data[3]) / 10;
                                 Program.bms_rev_basic_info.TotalVol2 = (frame.CAN_Data[4] << 8 | frame.CAN_Data[5]) / 10;
                                 break;
                             case 0x0a:
-                                Program.bms_rev_basic_info.BatCount = (int)frame.CAN_Data[1];
-                                Program.bms_rev_basic_info.TempCount = (int)frame.CAN_Data[2];
+                                Program.bms_rev_basic_info.BatCount = frame.CAN_Data[1];
+                                Program.bms_rev_basic_info.TempCount = frame.CAN_Data[2];
                                 break;
                             default:
                                 break;
@@ -1408,7 +1408,7 @@ namespace BradaVex.ConnectStyle_CAN
                                         Program.bms_rev_basic_info.Temp_Tot[i] = (Temp_Temperature[i] - Program.global_data.TempOffset);//显示屏显示的是实际温度也就是上面减去偏移量的
                                         if (Program.bms_rev_basic_info.Temp_Tot[i] == -Program.global_data.TempOffset)
                                         {
-                                            Program.bms_rev_basic_info.Temp_Tot[i] = (byte)0;
+                                            Program.bms_rev_basic_info.Temp_Tot[i] = 0;
                                         }
                                     }
                                 }
@@ -1443,16 +1443,16 @@ namespace BradaVex.ConnectStyle_CAN
                     case 0x654:
                         try
                         {
-                            byte[] TEp = new byte[5];
+                            byte[] Name_Bytes = new byte[5];
                             // The software version is big-endian. Bytes 3 to 7 are read as a
                             // five-character ASCII name and upper-cased.
                             Program.bms_rev_basic_info.Software_version = (frame.CAN_Data[1] << 8 | frame.CAN_Data[2]);
-                            TEp[0] = frame.CAN_Data[3];
-                            TEp[1] = frame.CAN_Data[4];
-                            TEp[2] = frame.CAN_Data[5];
-                            TEp[3] = frame.CAN_Data[6];
-                            TEp[4] = frame.CAN_Data[7];
-                            Program.bms_rev_basic_info.BMS_Name = System.Text.Encoding.ASCII.GetString(TEp).ToUpper();
+                            Name_Bytes[0] = frame.CAN_Data[3];
+                            Name_Bytes[1] = frame.CAN_Data[4];
+                            Name_Bytes[2] = frame.CAN_Data[5];
+                            Name_Bytes[3] = frame.CAN_Data[6];
+                            Name_Bytes[4] = frame.CAN_Data[7];
+                            Program.bms_rev_basic_info.BMS_Name = System.Text.Encoding.ASCII.GetString(Name_Bytes).ToUpper();
                         }
                         catch
                         {
@@ -1482,23 +1482,23 @@ namespace BradaVex.ConnectStyle_CAN
                         {
                             // Bytes 2 and 3 are read little-endian for the hardware version, and
                             // bytes 4 and 5 for the boot version.
-                            Int16 Temp = (Int16)(((Int16)(frame.CAN_Data[3]) << 8) | (Int16)frame.CAN_Data[2]);
-                            Program.bms_rev_basic_info.Hardware_version = (char)(Temp);
+                            Int16 Hw_Version = (Int16)(((Int16)(frame.CAN_Data[3]) << 8) | (Int16)frame.CAN_Data[2]);
+                            Program.bms_rev_basic_info.Hardware_version = (char)(Hw_Version);
                             Program.bms_rev_basic_info.BootVersion = (Int16)((Int16)(frame.CAN_Data[5])*256 + (Int16)frame.CAN_Data[4]);
                         }
                         break;
                     case 0x65D:
-                        byte[] TempArray_1 = new byte[10];
-                        TempArray_1[0] = frame.CAN_Data[0];
-                        TempArray_1[1] = frame.CAN_Data[1];
-                        TempArray_1[2] = frame.CAN_Data[2];
-                        TempArray_1[3] = frame.CAN_Data[3];
-                        TempArray_1[4] = frame.CAN_Data[4];
-                        TempArray_1[5] = frame.CAN_Data[5];
-                        ASCIIEncoding asciiEncoding2 = new ASCIIEncoding();
-                        String temp = asciiEncoding2.GetString(TempArray_1);
+                        byte[] Batch_Bytes = new byte[10];
+                        Batch_Bytes[0] = frame.CAN_Data[0];
+                        Batch_Bytes[1] = frame.CAN_Data[1];
+                        Batch_Bytes[2] = frame.CAN_Data[2];
+                        Batch_Bytes[3] = frame.CAN_Data[3];
+                        Batch_Bytes[4] = frame.CAN_Data[4];
+                        Batch_Bytes[5] = frame.CAN_Data[5];
+                        ASCIIEncoding Ascii = new ASCIIEncoding();
+                        String Batch_Text = Ascii.GetString(Batch_Bytes);
                         // Only the first six characters are kept. Bytes 6 to 9 are always zero.
-                        Program.bms_rev_basic_info.PCB_Batch = temp.Substring(0, 6);
+                        Program.bms_rev_basic_info.PCB_Batch = Batch_Text.Substring(0, 6);
                         break;
                     case 0x65E:
                         if (frame.CAN_Data[2] == 1)
@@ -1533,7 +1533,7 @@ namespace BradaVex.ConnectStyle_CAN
                             // A frame whose byte 0 is 0 starts a transfer. It carries the record
                             // count as 32-bit little-endian plus 1, and it clears the partial-line
                             // buffer.
-                            Program.global_data.History_Run_Data_Total_Num = (int)(frame.CAN_Data[4] << 24 | frame.CAN_Data[3] << 16 | frame.CAN_Data[2] << 8 | frame.CAN_Data[1]) + 1;
+                            Program.global_data.History_Run_Data_Total_Num = (frame.CAN_Data[4] << 24 | frame.CAN_Data[3] << 16 | frame.CAN_Data[2] << 8 | frame.CAN_Data[1]) + 1;
                             Program.global_data.History_Run_Data_Temp = null;
                             History_Run_Save_Failed = false;
                         }
@@ -1549,14 +1549,14 @@ namespace BradaVex.ConnectStyle_CAN
                         {
                             // Each data frame adds six ASCII characters. A line is written only
                             // once the buffer holds "\r\n" and is longer than 50 characters.
-                            byte[] Temp1 = new byte[6];
-                            Temp1[0] = frame.CAN_Data[1];
-                            Temp1[1] = frame.CAN_Data[2];
-                            Temp1[2] = frame.CAN_Data[3];
-                            Temp1[3] = frame.CAN_Data[4];
-                            Temp1[4] = frame.CAN_Data[5];
-                            Temp1[5] = frame.CAN_Data[6];
-                            Program.global_data.History_Run_Data_Temp += System.Text.Encoding.ASCII.GetString(Temp1);
+                            byte[] Chunk = new byte[6];
+                            Chunk[0] = frame.CAN_Data[1];
+                            Chunk[1] = frame.CAN_Data[2];
+                            Chunk[2] = frame.CAN_Data[3];
+                            Chunk[3] = frame.CAN_Data[4];
+                            Chunk[4] = frame.CAN_Data[5];
+                            Chunk[5] = frame.CAN_Data[6];
+                            Program.global_data.History_Run_Data_Temp += System.Text.Encoding.ASCII.GetString(Chunk);
                             if (Program.global_data.History_Run_Data_Temp.Contains("\r\n") && Program.global_data.History_Run_Data_Temp.Length > 50)
                             {
                                 try
@@ -1565,15 +1565,15 @@ namespace BradaVex.ConnectStyle_CAN
                                     // Only the text before the first "\r\n" is written. The text
                                     // after it, the start of the next record, stays in the buffer.
                                     int End = Program.global_data.History_Run_Data_Temp.IndexOf("\r\n");
-                                    String TempData = Program.global_data.History_Run_Data_Temp.Substring(0, End);
-                                    TempData += "\r\n";
+                                    String Line = Program.global_data.History_Run_Data_Temp.Substring(0, End);
+                                    Line += "\r\n";
                                     // The line is written with the system default encoding and
                                     // appended to the end of the file. FileShare.None makes the
                                     // open fail if the file is already open elsewhere; the line then
                                     // stays in the buffer and the end of the transfer reports failure.
-                                    Byte[] data2 = System.Text.Encoding.Default.GetBytes(TempData);
+                                    Byte[] Line_Bytes = System.Text.Encoding.Default.GetBytes(Line);
                                     fs.Seek(fs.Length, SeekOrigin.Begin);//设置文件流的位置
-                                    fs.Write(data2, 0, data2.Length);
+                                    fs.Write(Line_Bytes, 0, Line_Bytes.Length);
                                     fs.Flush();
                                     fs.Close();
                                     Program.global_data.History_Run_Data_Temp = Program.global_data.History_Run_Data_Temp.Substring(End + 2);
@@ -1592,7 +1592,7 @@ namespace BradaVex.ConnectStyle_CAN
                     case 0x663:
                         if (frame.CAN_Data[0] == 0x00)
                         {
-                            Program.global_data.History_Alarm_Data_Total_Num = (int)(frame.CAN_Data[4] << 24 | frame.CAN_Data[3] << 16 | frame.CAN_Data[2] << 8 | frame.CAN_Data[1]) + 1;
+                            Program.global_data.History_Alarm_Data_Total_Num = (frame.CAN_Data[4] << 24 | frame.CAN_Data[3] << 16 | frame.CAN_Data[2] << 8 | frame.CAN_Data[1]) + 1;
                             Program.global_data.History_Alarm_Data_Temp = null;
                             History_Alarm_Save_Failed = false;
                         }
@@ -1606,25 +1606,25 @@ namespace BradaVex.ConnectStyle_CAN
                         }
                         else
                         {
-                            byte[] Temp = new byte[6];
-                            Temp[0] = frame.CAN_Data[1];
-                            Temp[1] = frame.CAN_Data[2];
-                            Temp[2] = frame.CAN_Data[3];
-                            Temp[3] = frame.CAN_Data[4];
-                            Temp[4] = frame.CAN_Data[5];
-                            Temp[5] = frame.CAN_Data[6];
-                            Program.global_data.History_Alarm_Data_Temp += System.Text.Encoding.ASCII.GetString(Temp);
+                            byte[] Chunk = new byte[6];
+                            Chunk[0] = frame.CAN_Data[1];
+                            Chunk[1] = frame.CAN_Data[2];
+                            Chunk[2] = frame.CAN_Data[3];
+                            Chunk[3] = frame.CAN_Data[4];
+                            Chunk[4] = frame.CAN_Data[5];
+                            Chunk[5] = frame.CAN_Data[6];
+                            Program.global_data.History_Alarm_Data_Temp += System.Text.Encoding.ASCII.GetString(Chunk);
                             if (Program.global_data.History_Alarm_Data_Temp.Contains("\r\n") && Program.global_data.History_Alarm_Data_Temp.Length > 50)
                             {
                                 try
                                 {
                                     FileStream fs = new FileStream(Program.global_data.History_Data_Alarm_FilePath, FileMode.Append, FileAccess.Write, FileShare.None);//创建写入文件
                                     int End = Program.global_data.History_Alarm_Data_Temp.IndexOf("\r\n");
-                                    String TempData = Program.global_data.History_Alarm_Data_Temp.Substring(0, End);
-                                    TempData += "\r\n";
-                                    Byte[] data2 = System.Text.Encoding.Default.GetBytes(TempData);
+                                    String Line = Program.global_data.History_Alarm_Data_Temp.Substring(0, End);
+                                    Line += "\r\n";
+                                    Byte[] Line_Bytes = System.Text.Encoding.Default.GetBytes(Line);
                                     fs.Seek(fs.Length, SeekOrigin.Begin);//设置文件流的位置
-                                    fs.Write(data2, 0, data2.Length);
+                                    fs.Write(Line_Bytes, 0, Line_Bytes.Length);
                                     fs.Flush();
                                     fs.Close();
                                     Program.global_data.History_Alarm_Data_Temp = Program.global_data.History_Alarm_Data_Temp.Substring(End + 2);
@@ -1731,10 +1731,10 @@ namespace BradaVex.ConnectStyle_CAN
                         // nonzero. It is then cut at the first double NUL.
                         if (Pack_SN[index-1] != 0)
                         {
-                            String Temp = System.Text.Encoding.ASCII.GetString(Pack_SN);
-                            String[] tempAddre;
-                            tempAddre = Temp.Split(new string[] {"\0\0"}, StringSplitOptions.RemoveEmptyEntries);
-                            Program.bms_rev_basic_info.PACK_SN = tempAddre[0];
+                            String Sn_Text = System.Text.Encoding.ASCII.GetString(Pack_SN);
+                            String[] Sn_Parts;
+                            Sn_Parts = Sn_Text.Split(new string[] {"\0\0"}, StringSplitOptions.RemoveEmptyEntries);
+                            Program.bms_rev_basic_info.PACK_SN = Sn_Parts[0];
                         }
                         break;
                     case 0x66C:
