@@ -71,7 +71,7 @@ namespace BradaVex.ConnectStyle_4G
         /**************** 4G模块版本信息 ****************/
         public void NOVA_Mqtt_GetVersion()
         {
-            NOVA_Mqtt_Req_4gSwersion();
+            NOVA_Mqtt_Req_4gVersion();
         }
 
         /**************** 读取MQTT服务器连接IP和端口 ****************/

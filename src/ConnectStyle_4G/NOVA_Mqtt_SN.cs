@@ -139,18 +139,16 @@ namespace BradaVex.ConnectStyle_4G
         }
 
 
-        private string C_Json_Anasisly(string str, string key)
+        private string C_Json_Analysis(string str, string key)
         {
-            string Value = null;
-
-            return Value;
+            return null;
         }
 
         private void MqttClient_ApplicationMessageReceived(object sender, MqttApplicationMessageReceivedEventArgs e)
         {
 
             string data_topic = e.ApplicationMessage.Topic;
-            string reble_str = System.Text.Encoding.UTF8.GetString(e.ApplicationMessage.Payload);
+            string payload = System.Text.Encoding.UTF8.GetString(e.ApplicationMessage.Payload);
 
 
             string reply_topic = "v1/" + sn + "/me/telemetry";
@@ -160,17 +158,17 @@ namespace BradaVex.ConnectStyle_4G
 
                 if (reply_topic.Equals(data_topic))
                 {
-                    JObject ob = (JObject)JsonConvert.DeserializeObject(reble_str);
+                    JObject reply = (JObject)JsonConvert.DeserializeObject(payload);
 
-                    string method = ob["Method"].ToString();
+                    string method = reply["Method"].ToString();
 
                     Program.global_data.Upper_Connect_Rev_Data = 0;
                     /**** DTU透传数据 ****/
                     switch (method)
                     {
                         case "DTU":
-                            string rev_str = ob["DATA"].ToString();
-                            anasisly_data(rev_str);
+                            string dtu_hex = reply["DATA"].ToString();
+                            Decode_DTU_Data(dtu_hex);
 
                             break;
 
@@ -178,11 +176,11 @@ namespace BradaVex.ConnectStyle_4G
                         case "GET_INFO":
                             try
                             {
-                                Program.bms_rev_basic_info.FourGeneration_SN = ob["SN_4G"].ToString();
-                                Program.bms_rev_basic_info.BMS_SN = Convert.ToUInt64(ob["SN_BMS"].ToString());
-                                Program.bms_rev_basic_info.IMEI = ob["SIM_IMEI"].ToString();
-                                Program.bms_rev_basic_info.ICCID = ob["SIM_CCID"].ToString();
-                                Program.bms_rev_basic_info.PACK_SN = ob["PACK_SN"].ToString();
+                                Program.bms_rev_basic_info.FourGeneration_SN = reply["SN_4G"].ToString();
+                                Program.bms_rev_basic_info.BMS_SN = Convert.ToUInt64(reply["SN_BMS"].ToString());
+                                Program.bms_rev_basic_info.IMEI = reply["SIM_IMEI"].ToString();
+                                Program.bms_rev_basic_info.ICCID = reply["SIM_CCID"].ToString();
+                                Program.bms_rev_basic_info.PACK_SN = reply["PACK_SN"].ToString();
                             }
                             catch
                             {
@@ -191,33 +189,33 @@ namespace BradaVex.ConnectStyle_4G
 
                             break;
                         case "GET_VERSION":
-                            Program.bms_rev_basic_info.FourGeneration_SwVersion = ob["SwVersion"].ToString();
-                            Program.bms_rev_basic_info.FourGeneration_SwChildVersion = ob["SwChild"].ToString();
-                            Program.bms_rev_basic_info.FourGeneration_HWVersion = ob["HwVersion"].ToString();
-                            Program.bms_rev_basic_info.FourGeneration_Tpye_Mode = ob["TYPE_4G_MODULE"].ToString();
+                            Program.bms_rev_basic_info.FourGeneration_SwVersion = reply["SwVersion"].ToString();
+                            Program.bms_rev_basic_info.FourGeneration_SwChildVersion = reply["SwChild"].ToString();
+                            Program.bms_rev_basic_info.FourGeneration_HWVersion = reply["HwVersion"].ToString();
+                            Program.bms_rev_basic_info.FourGeneration_Tpye_Mode = reply["TYPE_4G_MODULE"].ToString();
                             break;
                         case "GET_RSSI":
-                            Program.bms_rev_basic_info._4GCommunicationSignalStrength = ob["Rssi"].ToString();
-                            if (ob["Satellites_num"].ToString() != null)
+                            Program.bms_rev_basic_info._4GCommunicationSignalStrength = reply["Rssi"].ToString();
+                            if (reply["Satellites_num"].ToString() != null)
                             {
-                                Program.bms_rev_basic_info._4GNumber = ob["Satellites_num"].ToString();// 4G模块连接的卫星数量
+                                Program.bms_rev_basic_info._4GNumber = reply["Satellites_num"].ToString();// 4G模块连接的卫星数量
                             }
 
                             break;
                         case "GET_POSITION":
-                            Program.bms_rev_basic_info.Longitude = ob["Longitude"].ToString();
-                            Program.bms_rev_basic_info.Latitude = ob["Latitude"].ToString();
+                            Program.bms_rev_basic_info.Longitude = reply["Longitude"].ToString();
+                            Program.bms_rev_basic_info.Latitude = reply["Latitude"].ToString();
                             break;
                         case "READ_EIP_PORT":
-                            Program.bms_rev_basic_info.Extern_IP = ob["IP"].ToString();
-                            Program.bms_rev_basic_info.Extern_Port = ob["PORT"].ToString();
+                            Program.bms_rev_basic_info.Extern_IP = reply["IP"].ToString();
+                            Program.bms_rev_basic_info.Extern_Port = reply["PORT"].ToString();
                             break;
 
                         //**************** 4G模块基本信息 End
 
                         //**************** 4G模块升级步骤
                         case "OTA_SELF":
-                            if (ob["STATUS"].ToString() == "RESET")
+                            if (reply["STATUS"].ToString() == "RESET")
                             {
                                 Program.global_data.MQTT_4G_Update_Step = 100;
                                 Process_CAN_Data.uIPage.ShowSuccessDialog("成功提示", "恭喜您,4G板固件更新成功，4G板即将复位重启！");
@@ -225,18 +223,18 @@ namespace BradaVex.ConnectStyle_4G
                             }
                             break;
                         case "UPDATE":
-                            if (ob["STATUS"].ToString() == "Downloading")
+                            if (reply["STATUS"].ToString() == "Downloading")
                             {
                                 Program.global_data.MQTT_4G_BMS_Update_Step = 2;
                             }
-                            else if (ob["STATUS"].ToString() == "Ok")
+                            else if (reply["STATUS"].ToString() == "Ok")
                             {
                                 Program.global_data.MQTT_4G_BMS_Update_Step = 3;
                                 Program.global_data.MQTT_4G_Data_Set_Item = MQTT_4G_Set_Item.Update_BMS_FirmWare_Step2;
                             }
                             break;
                         case "OTA_BMS":
-                            if (ob["STATUS"].ToString() == "NotAllow")
+                            if (reply["STATUS"].ToString() == "NotAllow")
                             {
                                 Process_CAN_Data.uIPage.ShowErrorDialog("失败提示", "很抱歉，底板当前未处于充电状态，暂时无法更新，请稍后重试！");
                                 Program.global_data.MQTT_4G_BMS_Update_Step = 0;
@@ -246,7 +244,7 @@ namespace BradaVex.ConnectStyle_4G
                             {
                                 try
                                 {
-                                    string str = ob["STATUS"].ToString();
+                                    string str = reply["STATUS"].ToString();
                                     string[] result = str.Split('%');
                                     int value = int.Parse(result[0]);
                                     if (value > 0 && value <= 6)
@@ -304,9 +302,8 @@ namespace BradaVex.ConnectStyle_4G
         }
 
 
-        private void anasisly_data(string str)
+        private void Decode_DTU_Data(string str)
         {
-            string rev_data = str;
             if (str.Length % 2 != 0)
             {
                 return;
@@ -322,8 +319,8 @@ namespace BradaVex.ConnectStyle_4G
 
             for (int i1 = 0; i1 < str.Length;)
             {
-                string templete_data = str.Substring(i1, 2);
-                rev_data_hex[i1 / 2] = Convert.ToInt32(templete_data, 16);
+                string hex_byte = str.Substring(i1, 2);
+                rev_data_hex[i1 / 2] = Convert.ToInt32(hex_byte, 16);
                 i1 += 2;
             }
 
@@ -337,17 +334,17 @@ namespace BradaVex.ConnectStyle_4G
 
                         /*********电池数据 ***/
                         double TotalVol = ((double)(rev_data_hex[4] * 256 + rev_data_hex[5]));
-                        double double_val = 0;
-                        double_val = ((double)(rev_data_hex[6] * 256 + rev_data_hex[7]));
+                        double raw_current = 0;
+                        raw_current = ((double)(rev_data_hex[6] * 256 + rev_data_hex[7]));
                         Program.bms_rev_basic_info.TotalVol = TotalVol / Program.bms_rev_basic_info.precision;
-                        if (double_val > 30000)
+                        if (raw_current > 30000)
                         {
-                            Program.bms_rev_basic_info.TotalCur = (double_val - 30000) / Program.bms_rev_basic_info.precision;
+                            Program.bms_rev_basic_info.TotalCur = (raw_current - 30000) / Program.bms_rev_basic_info.precision;
                             Program.bms_rev_basic_info.BatStatus = Language.SelectLanguage("S_充电");
                         }
-                        else if (double_val < 30000)
+                        else if (raw_current < 30000)
                         {
-                            Program.bms_rev_basic_info.TotalCur = (30000 - double_val) / Program.bms_rev_basic_info.precision;
+                            Program.bms_rev_basic_info.TotalCur = (30000 - raw_current) / Program.bms_rev_basic_info.precision;
                             Program.bms_rev_basic_info.BatStatus = Language.SelectLanguage("S_放电");
                         }
                         else
@@ -433,8 +430,8 @@ namespace BradaVex.ConnectStyle_4G
                     /* 回复BMS序列号 */
 
                     case 0x56:
-                        long i4tmp = (rev_data_hex[7] << 24 | rev_data_hex[6] << 16 | rev_data_hex[5] << 8 | rev_data_hex[4]);
-                        Program.bms_rev_basic_info.BMS_SN = (ulong)(i4tmp + 787986650000);
+                        long raw_sn = (rev_data_hex[7] << 24 | rev_data_hex[6] << 16 | rev_data_hex[5] << 8 | rev_data_hex[4]);
+                        Program.bms_rev_basic_info.BMS_SN = (ulong)(raw_sn + 787986650000);
                         goto default;
 
                     /* 回复PCB批次 */
@@ -471,8 +468,8 @@ namespace BradaVex.ConnectStyle_4G
 
                     /* 回复软件版本号 */
                     case 0x65:
-                        Program.bms_rev_basic_info.SwChildVersion = (((int)rev_data_hex[5]) << 8) | rev_data_hex[4];
-                        Program.bms_rev_basic_info.BootVersion = (((int)rev_data_hex[7]) << 8) | rev_data_hex[6];
+                        Program.bms_rev_basic_info.SwChildVersion = (rev_data_hex[5] << 8) | rev_data_hex[4];
+                        Program.bms_rev_basic_info.BootVersion = (rev_data_hex[7] << 8) | rev_data_hex[6];
 
                         Program.global_data.Rev_Basic_Info_Delay_Times = 0;
                         goto default;
@@ -521,8 +518,8 @@ namespace BradaVex.ConnectStyle_4G
         public void NOVA_Mqtt_Req_DTU(string hex)
         {
             string topic = "v1/" + sn + "/me/rpc/request";
-            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"" + hex + "\"}";
-            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            string json = "{\"Method\":\"DTU\",\"DATA\":\"" + hex + "\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(json), MqttQualityOfServiceLevel.AtMostOnce, false);
             mqttClient.PublishAsync(new[] { message });
         }
 
@@ -536,11 +533,11 @@ namespace BradaVex.ConnectStyle_4G
         }
 
 
-        public void NOVA_Mqtt_Req_4gSwersion()
+        public void NOVA_Mqtt_Req_4gVersion()
         {
             string topic = "v1/" + sn + "/me/rpc/request";
-            string rev_data = "{\"Method\":\"GET_VERSION\"}";
-            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            string json = "{\"Method\":\"GET_VERSION\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(json), MqttQualityOfServiceLevel.AtMostOnce, false);
             mqttClient.PublishAsync(new[] { message });
         }
 
@@ -548,16 +545,16 @@ namespace BradaVex.ConnectStyle_4G
         public void NOVA_Mqtt_Req_BMS_SW_Child()
         {
             string topic = "v1/" + sn + "/me/rpc/request";
-            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D65000000000000FA0D0A\"}";
-            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            string json = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D65000000000000FA0D0A\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(json), MqttQualityOfServiceLevel.AtMostOnce, false);
             mqttClient.PublishAsync(new[] { message });
         }
         /**************** 更新电池组基本信息 ****************/
         public void NOVA_Mqtt_Req_Basic()
         {
             string topic = "v1/" + sn + "/me/rpc/request";
-            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0A02000000000000CC0D0A\"}";
-            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            string json = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0A02000000000000CC0D0A\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(json), MqttQualityOfServiceLevel.AtMostOnce, false);
             mqttClient.PublishAsync(new[] { message });
 
 
@@ -566,8 +563,8 @@ namespace BradaVex.ConnectStyle_4G
         public void NOVA_Mqtt_Req_Temp()
         {
             string topic = "v1/" + sn + "/me/rpc/request";
-            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0A30000000000000FA0D0A\"}";
-            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            string json = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0A30000000000000FA0D0A\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(json), MqttQualityOfServiceLevel.AtMostOnce, false);
             mqttClient.PublishAsync(new[] { message });
             return;
         }
@@ -575,8 +572,8 @@ namespace BradaVex.ConnectStyle_4G
         public void NOVA_Mqtt_Req_Vol()
         {
             string topic = "v1/" + sn + "/me/rpc/request";
-            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0A10000000000000FA0D0A\"}";
-            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            string json = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0A10000000000000FA0D0A\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(json), MqttQualityOfServiceLevel.AtMostOnce, false);
             mqttClient.PublishAsync(new[] { message });
             return;
         }
@@ -585,24 +582,24 @@ namespace BradaVex.ConnectStyle_4G
         public void NOVA_Mqtt_Req_Status()
         {
             string topic = "v1/" + sn + "/me/rpc/request";
-            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D04000000000000FA0D0A\"}";
-            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            string json = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D04000000000000FA0D0A\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(json), MqttQualityOfServiceLevel.AtMostOnce, false);
             mqttClient.PublishAsync(new[] { message });
         }
         /**************** 更新电池组状态告警信息 ****************/
         public void NOVA_Mqtt_Req_Alarm()
         {
             string topic = "v1/" + sn + "/me/rpc/request";
-            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D03000000000000FA0D0A\"}";
-            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            string json = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D03000000000000FA0D0A\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(json), MqttQualityOfServiceLevel.AtMostOnce, false);
             mqttClient.PublishAsync(new[] { message });
         }
         /**************** 更新PCB批次信息 ****************/
         public void NOVA_Mqtt_Req_Batch()
         {
             string topic = "v1/" + sn + "/me/rpc/request";
-            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0A62000000000000FA0D0A\"}";
-            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            string json = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0A62000000000000FA0D0A\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(json), MqttQualityOfServiceLevel.AtMostOnce, false);
             mqttClient.PublishAsync(new[] { message });
 
 
@@ -611,8 +608,8 @@ namespace BradaVex.ConnectStyle_4G
         public void NOVA_Mqtt_Req_HwVersion()
         {
             string topic = "v1/" + sn + "/me/rpc/request";
-            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0A64000000000000FA0D0A\"}";
-            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            string json = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0A64000000000000FA0D0A\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(json), MqttQualityOfServiceLevel.AtMostOnce, false);
             mqttClient.PublishAsync(new[] { message });
 
 
@@ -621,8 +618,8 @@ namespace BradaVex.ConnectStyle_4G
         public void NOVA_Mqtt_Req_Current_K()
         {
             string topic = "v1/" + sn + "/me/rpc/request";
-            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D69000000000000FA0D0A\"}";
-            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            string json = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D69000000000000FA0D0A\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(json), MqttQualityOfServiceLevel.AtMostOnce, false);
             mqttClient.PublishAsync(new[] { message });
 
 
@@ -631,8 +628,8 @@ namespace BradaVex.ConnectStyle_4G
         public void NOVA_Mqtt_Req_BMS_SN()
         {
             string topic = "v1/" + sn + "/me/rpc/request";
-            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0A56000000000000FA0D0A\"}";
-            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            string json = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0A56000000000000FA0D0A\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(json), MqttQualityOfServiceLevel.AtMostOnce, false);
             mqttClient.PublishAsync(new[] { message });
 
 
@@ -642,8 +639,8 @@ namespace BradaVex.ConnectStyle_4G
         public void NOVA_Mqtt_Req_FourData()
         {
             string topic = "v1/" + sn + "/me/rpc/request";
-            string rev_data = "{\"Method\":\"GET_INFO\"}";
-            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            string json = "{\"Method\":\"GET_INFO\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(json), MqttQualityOfServiceLevel.AtMostOnce, false);
             mqttClient.PublishAsync(new[] { message });
 
         }
@@ -652,8 +649,8 @@ namespace BradaVex.ConnectStyle_4G
         public void NOVA_Mqtt_Req_RSSI()
         {
             string topic = "v1/" + sn + "/me/rpc/request";
-            string rev_data = "{\"Method\":\"GET_RSSI\"}";
-            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            string json = "{\"Method\":\"GET_RSSI\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(json), MqttQualityOfServiceLevel.AtMostOnce, false);
             mqttClient.PublishAsync(new[] { message });
 
         }
@@ -662,8 +659,8 @@ namespace BradaVex.ConnectStyle_4G
         public void NOVA_Mqtt_Req_Position()
         {
             string topic = "v1/" + sn + "/me/rpc/request";
-            string rev_data = "{\"Method\":\"GET_POSITION\"}";
-            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            string json = "{\"Method\":\"GET_POSITION\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(json), MqttQualityOfServiceLevel.AtMostOnce, false);
             mqttClient.PublishAsync(new[] { message });
 
         }
@@ -672,8 +669,8 @@ namespace BradaVex.ConnectStyle_4G
         public void NOVA_Mqtt_Select_Factory_Mode()
         {
             string topic = "v1/" + sn + "/me/rpc/request";
-            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D6E0000000000000D0A\"}";
-            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            string json = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D6E0000000000000D0A\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(json), MqttQualityOfServiceLevel.AtMostOnce, false);
             mqttClient.PublishAsync(new[] { message });
 
 
@@ -683,45 +680,45 @@ namespace BradaVex.ConnectStyle_4G
         public void NOVA_Mqtt_Set_Pack_SN()
         {
             string topic = "v1/" + sn + "/me/rpc/request";
-            int index_i = 0;
+            int frame_num = 0;
             byte[] send_data = new byte[200];
-            byte[] temp_data1 = new byte[100];
-            byte[] temp_data2 = new byte[100];
+            byte[] sn_bytes = new byte[100];
+            byte[] sn_padded = new byte[100];
 
-            temp_data1 = Encoding.Default.GetBytes(Program.rs485_set_value.Set_PACK_SN);
+            sn_bytes = Encoding.Default.GetBytes(Program.rs485_set_value.Set_PACK_SN);
             for (int i = 0; i < 100; i++)
             {
                 if (i < (Program.rs485_set_value.Set_PACK_SN.Length))
                 {
-                    temp_data2[i] = temp_data1[i];
+                    sn_padded[i] = sn_bytes[i];
                 }
                 else
                 {
-                    temp_data2[i] = 0;
+                    sn_padded[i] = 0;
                 }
             }
 
-            int length_temp = 0;
+            int sn_length = 0;
             if ((Program.rs485_set_value.Set_PACK_SN.Length % 5) == 0)//取整
             {
-                length_temp = Program.rs485_set_value.Set_PACK_SN.Length + 1;
+                sn_length = Program.rs485_set_value.Set_PACK_SN.Length + 1;
             }
             else
             {
-                length_temp = Program.rs485_set_value.Set_PACK_SN.Length;
+                sn_length = Program.rs485_set_value.Set_PACK_SN.Length;
             }
-            for (index_i = 0; index_i < (length_temp + 4) / 5; index_i++)
+            for (frame_num = 0; frame_num < (sn_length + 4) / 5; frame_num++)
             {
                 send_data[0] = 0xCC;
                 send_data[1] = 0xDD;
                 send_data[2] = 0x0D;
                 send_data[3] = 0x88;
-                send_data[4] = (byte)(index_i);//从0开始
-                send_data[5] = (byte)(temp_data2[index_i * 5 + 0]);
-                send_data[6] = (byte)(temp_data2[index_i * 5 + 1]);
-                send_data[7] = (byte)(temp_data2[index_i * 5 + 2]);
-                send_data[8] = (byte)(temp_data2[index_i * 5 + 3]);
-                send_data[9] = (byte)(temp_data2[index_i * 5 + 4]);
+                send_data[4] = (byte)(frame_num);//从0开始
+                send_data[5] = sn_padded[frame_num * 5 + 0];
+                send_data[6] = sn_padded[frame_num * 5 + 1];
+                send_data[7] = sn_padded[frame_num * 5 + 2];
+                send_data[8] = sn_padded[frame_num * 5 + 3];
+                send_data[9] = sn_padded[frame_num * 5 + 4];
                 send_data[10] = 0x00;
                 for (int i = 0; i < 10; i++)
                 {
@@ -730,9 +727,9 @@ namespace BradaVex.ConnectStyle_4G
                 send_data[11] = 0x0D;
                 send_data[12] = 0x0A;
 
-                string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D88" + send_data[4].ToString("x2") +
+                string json = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D88" + send_data[4].ToString("x2") +
                     send_data[5].ToString("x2") + send_data[6].ToString("x2") + send_data[7].ToString("x2") + send_data[8].ToString("x2") + send_data[9].ToString("x2") + "000D0A\"}";
-                var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+                var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(json), MqttQualityOfServiceLevel.AtMostOnce, false);
                 mqttClient.PublishAsync(new[] { message });
                 Thread.Sleep(100);
                 for (int i = 0; i < 200; i++)
@@ -747,36 +744,36 @@ namespace BradaVex.ConnectStyle_4G
         public void NOVA_Mqtt_Set_Factory_Mode()
         {
 
-            byte send_data = 0;
+            byte mode = 0;
             if (Program.rs485_set_value.Set_Factory_Mode == "工厂模式")
             {
-                send_data = 0x89;
+                mode = 0x89;
             }
             else
             {
-                send_data = 0x02;
+                mode = 0x02;
             }
 
             string topic = "v1/" + sn + "/me/rpc/request";
-            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D6F" + send_data.ToString("x2") + "0000000000000D0A\"}";
-            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            string json = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D6F" + mode.ToString("x2") + "0000000000000D0A\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(json), MqttQualityOfServiceLevel.AtMostOnce, false);
             mqttClient.PublishAsync(new[] { message });
         }
         /**************** BMS SN设定 ****************/
-        public void NOVA_Mqtt_Set_SOC()
+        public void NOVA_Mqtt_Set_BMS_SN()
         {
 
             byte[] cmd = new byte[13];
 
-            byte[] temp = BitConverter.GetBytes(Program.rs485_set_value.Set_BMS_SN);
+            byte[] sn_bytes = BitConverter.GetBytes(Program.rs485_set_value.Set_BMS_SN);
             cmd[0] = 0xCC;
             cmd[1] = 0xDD;
             cmd[2] = 0x0D;
             cmd[3] = 0x55;
-            cmd[4] = temp[0];
-            cmd[5] = temp[1];
-            cmd[6] = temp[2];
-            cmd[7] = temp[3];
+            cmd[4] = sn_bytes[0];
+            cmd[5] = sn_bytes[1];
+            cmd[6] = sn_bytes[2];
+            cmd[7] = sn_bytes[3];
             cmd[8] = 0x00;
             cmd[9] = 0x00;
             cmd[10] = 0x00;
@@ -789,8 +786,8 @@ namespace BradaVex.ConnectStyle_4G
             cmd[12] = 0x0A;
 
             string topic = "v1/" + sn + "/me/rpc/request";
-            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"" + BitConverter.ToString(cmd).Replace("-", "") + "\"}";
-            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            string json = "{\"Method\":\"DTU\",\"DATA\":\"" + BitConverter.ToString(cmd).Replace("-", "") + "\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(json), MqttQualityOfServiceLevel.AtMostOnce, false);
             mqttClient.PublishAsync(new[] { message });
         }
 
@@ -798,9 +795,9 @@ namespace BradaVex.ConnectStyle_4G
         public void NOVA_Mqtt_Req_Update_4G(string IP, string path, string UserName, string PassWord)
         {
             string topic = "v1/" + sn + "/me/rpc/request";
-            string rev_data = "{\"Method\":\"OTA_SELF\",\"PATH\":" + JsonConvert.ToString(IP) + ",\"FILENAME\":" + JsonConvert.ToString(path) + ",\"USER\":" + JsonConvert.ToString(UserName) + ",\"PASSWORD\":" + JsonConvert.ToString(PassWord) + "}";
+            string json = "{\"Method\":\"OTA_SELF\",\"PATH\":" + JsonConvert.ToString(IP) + ",\"FILENAME\":" + JsonConvert.ToString(path) + ",\"USER\":" + JsonConvert.ToString(UserName) + ",\"PASSWORD\":" + JsonConvert.ToString(PassWord) + "}";
 
-            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(json), MqttQualityOfServiceLevel.AtMostOnce, false);
 
             mqttClient.PublishAsync(new[] { message });
         }
@@ -808,24 +805,24 @@ namespace BradaVex.ConnectStyle_4G
         public void NOVA_Mqtt_Req_Update_BMS_1(string IP, string path, string UserName, string PassWord)
         {
             string topic = "v1/" + sn + "/me/rpc/request";
-            string rev_data = "{\"Method\":\"UPDATE\",\"PATH\":" + JsonConvert.ToString(IP) + ",\"FILENAME\":" + JsonConvert.ToString(path) + ",\"USER\":" + JsonConvert.ToString(UserName) + ",\"PASSWORD\":" + JsonConvert.ToString(PassWord) + "}";
-            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            string json = "{\"Method\":\"UPDATE\",\"PATH\":" + JsonConvert.ToString(IP) + ",\"FILENAME\":" + JsonConvert.ToString(path) + ",\"USER\":" + JsonConvert.ToString(UserName) + ",\"PASSWORD\":" + JsonConvert.ToString(PassWord) + "}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(json), MqttQualityOfServiceLevel.AtMostOnce, false);
             mqttClient.PublishAsync(new[] { message });
         }
         /**************** 电池组升级指令 ****************/
         public void NOVA_Mqtt_Req_Update_BMS_2()
         {
             string topic = "v1/" + sn + "/me/rpc/request";
-            string rev_data = "{\"Method\":\"OTA_BMS\"}";
-            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            string json = "{\"Method\":\"OTA_BMS\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(json), MqttQualityOfServiceLevel.AtMostOnce, false);
             mqttClient.PublishAsync(new[] { message });
         }
         /**************** 随时随地更新 ****************/
         public void NOVA_Mqtt_Req_Update_BMS_ANYTIME()
         {
             string topic = "v1/" + sn + "/me/rpc/request";
-            string rev_data = "{\"Method\":\"OTA_BMS_ANYTIME\"}";
-            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            string json = "{\"Method\":\"OTA_BMS_ANYTIME\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(json), MqttQualityOfServiceLevel.AtMostOnce, false);
             mqttClient.PublishAsync(new[] { message });
         }
 
@@ -836,32 +833,32 @@ namespace BradaVex.ConnectStyle_4G
         public void NOVA_Mqtt_Req_History_Run_HeadData()
         {
             string topic = "v1/" + sn + "/me/rpc/request";
-            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D580000000000000F0D0A\"}";
-            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            string json = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D580000000000000F0D0A\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(json), MqttQualityOfServiceLevel.AtMostOnce, false);
             mqttClient.PublishAsync(new[] { message });
         }
         //请求运行历史记录信息
         public void NOVA_Mqtt_Req_History_Run_Data()
         {
             string topic = "v1/" + sn + "/me/rpc/request";
-            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D580100000000000F0D0A\"}";
-            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            string json = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D580100000000000F0D0A\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(json), MqttQualityOfServiceLevel.AtMostOnce, false);
             mqttClient.PublishAsync(new[] { message });
         }
         //历史记录头部信息
         public void NOVA_Mqtt_Req_History_Alarm_HeadData()
         {
             string topic = "v1/" + sn + "/me/rpc/request";
-            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D590000000000000F0D0A\"}";
-            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            string json = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D590000000000000F0D0A\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(json), MqttQualityOfServiceLevel.AtMostOnce, false);
             mqttClient.PublishAsync(new[] { message });
         }
         //请求告警历史记录信息
         public void NOVA_Mqtt_Req_History_Alarm_Data()
         {
             string topic = "v1/" + sn + "/me/rpc/request";
-            string rev_data = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D590100000000000F0D0A\"}";
-            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(rev_data), MqttQualityOfServiceLevel.AtMostOnce, false);
+            string json = "{\"Method\":\"DTU\",\"DATA\":\"CCDD0D590100000000000F0D0A\"}";
+            var message = new MqttApplicationMessage(topic, System.Text.Encoding.UTF8.GetBytes(json), MqttQualityOfServiceLevel.AtMostOnce, false);
             mqttClient.PublishAsync(new[] { message });
         }
     }

@@ -120,7 +120,7 @@ namespace BradaVex.ConnectStyle_4G
                             nova_mqtt.NOVA_Mqtt_Req_FourData();
                             break;
                         case 10:
-                            nova_mqtt.NOVA_Mqtt_Req_4gSwersion();
+                            nova_mqtt.NOVA_Mqtt_Req_4gVersion();
                             break;
                         case 11:
                             nova_mqtt.NOVA_Mqtt_Req_BMS_SW_Child();

@@ -175,7 +175,7 @@ namespace BradaVex.Tests
             TimerTick(Process_4G_Data_SN.Timer_4G_Send);
             Assert.Equal(1, Program.global_data.Upper_MQTT_4G_Send_Times);
             Program.rs485_set_value.Set_BMS_SN = 54321;
-            link.nova_mqtt.NOVA_Mqtt_Set_SOC(); // sets the BMS SN
+            link.nova_mqtt.NOVA_Mqtt_Set_BMS_SN(); // sets the BMS SN
             link.nova_mqtt.NOVA_Mqtt_Req_BMS_SN();
             Assert.True(Until(() => Program.bms_rev_basic_info.BMS_SN == 787986650000 + 54321));
             ClickConnect();
