@@ -116,10 +116,9 @@ namespace BradaVex.ConnectStyle_4G
         {
             mqttClient.DisconnectAsync();
         }
-        private string C_Json_Anasisly(string str, string key)
+        private string C_Json_Analysis(string str, string key)
         {
-            string RevData = null;
-            return RevData;
+            return null;
         }
         /// <summary>
         /// 收到消息进行解析
@@ -129,31 +128,31 @@ namespace BradaVex.ConnectStyle_4G
         private void MqttClient_ApplicationMessageReceived(object sender, MqttApplicationMessageReceivedEventArgs e)
         {
             string topic = e.ApplicationMessage.Topic;
-            string da = Encoding.UTF8.GetString(e.ApplicationMessage.Payload);
-            string ReqTopic = "v1/" + sn + "/me/telemetry";
-            if (ReqTopic.Equals(topic))
+            string payload = Encoding.UTF8.GetString(e.ApplicationMessage.Payload);
+            string telemetryTopic = "v1/" + sn + "/me/telemetry";
+            if (telemetryTopic.Equals(topic))
             {
                 Program.global_data.Upper_Connect_Rev_Data = 0;
                 Program.global_data.Rev_Basic_Info_Delay_Times = 0;
-                JObject j1 = (JObject)JsonConvert.DeserializeObject(da);
-                string da1 = j1["Method"].ToString();
+                JObject reply = (JObject)JsonConvert.DeserializeObject(payload);
+                string method = reply["Method"].ToString();
                 if (Program.MQTT_TO_485.isStartTestTbox)
                 {
-                    switch (da1)
+                    switch (method)
                     {
                         case "DTU":
-                            string ddaa1 = j1["DATA"].ToString();
-                            Program.MQTT_TO_485.TboxTextStr = ddaa1;
+                            string dtu_data = reply["DATA"].ToString();
+                            Program.MQTT_TO_485.TboxTextStr = dtu_data;
                             break;
                     }
                 }
                 else
                 {
-                    switch (da1)
+                    switch (method)
                     {
                         case "DTU":
-                            string dt = j1["DATA"].ToString();
-                            byte[] rev = strToHexByte(dt);
+                            string dtu_hex = reply["DATA"].ToString();
+                            byte[] rev = strToHexByte(dtu_hex);
                             if (rev.Length >= 10 && rev[0] == 0x4F && rev[1] == 0x54 && rev[2] == 0x41 && rev[3] == 0x5F && rev[4] == 0x42 && rev[5] == 0x4D && rev[6] == 0x53 && rev[7] == 0x5F && rev[8] == 0x4F && rev[9] == 0x4B)
                             {
                                 Process_CAN_Data.uIPage.ShowInfoTip("OTA升级完成", 1000, true);
@@ -302,29 +301,29 @@ namespace BradaVex.ConnectStyle_4G
                             }
                             break;
                         case "UPDATE": //BMS升级
-                            if (j1["STATUS"].ToString() == "Downloading")
+                            if (reply["STATUS"].ToString() == "Downloading")
                             {
 
                             }
-                            else if (j1["STATUS"].ToString() == "Ok")
+                            else if (reply["STATUS"].ToString() == "Ok")
                             {
                                 Process_CAN_Data.uIPage.ShowInfoTip("建立连接完成，开始下载文件", 1000, true);
                                 Program.global_data.MQTT_4G_Data_Set_Item = BradaVex.Forms.MQTT_4G_Set_Item.Update_BMS_FirmWare_Step3;
                             }
-                            else if (j1["STATUS"].ToString() == "Fail") //固件版本查询返回异常
+                            else if (reply["STATUS"].ToString() == "Fail") //固件版本查询返回异常
                             {
                                 MessageBox.Show("文件拉取失败");
                             }
                             break;
                         case "OTA_BMS":
-                            if (j1["STATUS"].ToString() == "100%") //升级完成
+                            if (reply["STATUS"].ToString() == "100%") //升级完成
                             {
                                 Process_CAN_Data.uIPage.ShowInfoTip("文件拉取完成，请点击升级按钮进行升级", 1000, true);
                                 Program.MQTT_TO_485.isCompleate_Tbox = true;
                                 Program.global_data.MQTT_4G_BMS_Update_Step = 0;
                             }
                             else
-                                Program.global_data.MQTT_4G_BMS_Update_Step = int.Parse((j1["STATUS"].ToString()).Replace("%", ""));
+                                Program.global_data.MQTT_4G_BMS_Update_Step = int.Parse((reply["STATUS"].ToString()).Replace("%", ""));
                             break;
                     }
                 }
@@ -337,14 +336,12 @@ namespace BradaVex.ConnectStyle_4G
         /// <returns></returns>
         public string MqttMessage()
         {
-            string SendMessage = "";
-            SendMessage = "{\"Method\":\"DTU\",\"DATA\":\"4454" + "11" //DT鉴权通讯协议
+            return "{\"Method\":\"DTU\",\"DATA\":\"4454" + "11" //DT鉴权通讯协议
             + Program.MQTT_TO_485.ConnectType.ToString("x2") //1：TBOX 2：RMModule 3：126
             + Program.MQTT_TO_485.BaudRate[0].ToString("x2")  //波特率
             + Program.MQTT_TO_485.BaudRate[1].ToString("x2")
             + Program.MQTT_TO_485.BaudRate[2].ToString("x2")
             + Program.MQTT_TO_485.BaudRate[3].ToString("x2");
-            return SendMessage;
         }
 
         /// <summary>
@@ -605,18 +602,18 @@ namespace BradaVex.ConnectStyle_4G
         /// </summary>
         public void NOVA_Mqtt_Set_RTC()
         {
-            string time1 = DateTime.Now.ToString("yyyy:MM:dd:HH:mm:ss");
-            string[] newStr = time1.Split(new string[] { ":", ":", ":", ":", ":" }, StringSplitOptions.RemoveEmptyEntries);
-            int year = Int32.Parse(newStr[0]) - 2000;
-            byte year1 = (byte)year;
-            byte month = Convert.ToByte(newStr[1]);
-            byte day = Convert.ToByte(newStr[2]);
-            byte hour = Convert.ToByte(newStr[3]);
-            byte min = Convert.ToByte(newStr[4]);
-            byte sec = Convert.ToByte(newStr[5]);
+            string time = DateTime.Now.ToString("yyyy:MM:dd:HH:mm:ss");
+            string[] fields = time.Split(new string[] { ":", ":", ":", ":", ":" }, StringSplitOptions.RemoveEmptyEntries);
+            int year = Int32.Parse(fields[0]) - 2000;
+            byte year_byte = (byte)year;
+            byte month = Convert.ToByte(fields[1]);
+            byte day = Convert.ToByte(fields[2]);
+            byte hour = Convert.ToByte(fields[3]);
+            byte min = Convert.ToByte(fields[4]);
+            byte sec = Convert.ToByte(fields[5]);
 
             string ReqTopic = "v1/" + sn + "/me/rpc/request";
-            string send = "{\"Method\":\"DTU\",\"DATA\":\"4454" + "1101" + "00002580" + "CCDD0D52" + year1.ToString("x2") + month.ToString("x2") + day.ToString("x2") + hour.ToString("x2") + min.ToString("x2") + sec.ToString("x2") + "000D0A7855\"}";
+            string send = "{\"Method\":\"DTU\",\"DATA\":\"4454" + "1101" + "00002580" + "CCDD0D52" + year_byte.ToString("x2") + month.ToString("x2") + day.ToString("x2") + hour.ToString("x2") + min.ToString("x2") + sec.ToString("x2") + "000D0A7855\"}";
             var message = new MqttApplicationMessage(ReqTopic, Encoding.UTF8.GetBytes(send), MqttQualityOfServiceLevel.AtMostOnce, false);
             mqttClient.PublishAsync(message);
         }
