@@ -20,7 +20,7 @@ namespace BradaVex.ConnectStyle_RS485
 {
     public class Process_RS485_Data
     {
-        public static Thread t;
+        public static Thread WorkerThread;
         private static bool ThreadRuning = true;
         public Process_RS485_Data()
         {
@@ -30,13 +30,13 @@ namespace BradaVex.ConnectStyle_RS485
         /// </summary>
         public void Process_RS485_Data_Start_Thread()
         {
-            // Only one worker runs at a time. Process_RS485_Data_Abort_Thread clears t, so a later
-            // call starts a new one.
-            if (t == null)
+            // Only one worker runs at a time. Process_RS485_Data_Abort_Thread clears WorkerThread,
+            // so a later call starts a new one.
+            if (WorkerThread == null)
             {
-                t = new Thread(Process_Data);
-                t.IsBackground = true;
-                t.Start();
+                WorkerThread = new Thread(Process_Data);
+                WorkerThread.IsBackground = true;
+                WorkerThread.Start();
             }
         }
 
@@ -76,15 +76,15 @@ namespace BradaVex.ConnectStyle_RS485
         /// </summary>
         public void Process_RS485_Data_Abort_Thread()
         {
-            if (t != null)
+            if (WorkerThread != null)
             {
-                if (t.IsAlive)
+                if (WorkerThread.IsAlive)
                 {
                     // Thread.Abort is available on .NET Framework. It raises ThreadAbortException
                     // inside the worker, which the catch there logs.
-                    t.Abort();
+                    WorkerThread.Abort();
                 }
-                t = null;
+                WorkerThread = null;
             }
         }
         /// <summary>
