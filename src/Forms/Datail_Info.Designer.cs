@@ -6,7 +6,7 @@ namespace BradaVex.Forms
 {
     partial class Datail_Info
     {
-        // The fields, components and Dispose are declared in Datail_Info.cs and Datail_Info.3.cs.
+        // The fields, components and Dispose are declared in Datail_Info.cs and Datail_Info.FunctionButtons.cs.
         // The controls that only a handler names are declared here.
         private UIButton Button_Static_Current_Set;
         private UIButton uiButton1;
