@@ -269,23 +269,23 @@ namespace BradaVex.Forms
 			}
 			// Clearing the flag first means one received batch is copied into the grid only once.
 			Program.rs485_set_value.isStartShowData = false;
-			int num = 0;
+			int row = 0;
 			// Rows 0..42 map to BMS_Arg_Set_1[60..102], so grid row n shows slot 60+n; e.g. row 0
 			// is slot 60, row 42 is slot 102. Changing the table length or the start slot must
 			// keep this in step with the set handler.
-			for (int num2 = 60; num2 <= 102; num2++)
+			for (int slot = 60; slot <= 102; slot++)
 			{
 				// 32767 is the sentinel written before each read, so a slot still holding it was
 				// never filled by the device and is shown as N/A.
-				if (Program.bms_rev_basic_info.BMS_Arg_Set_1[num2] == 32767f)
+				if (Program.bms_rev_basic_info.BMS_Arg_Set_1[slot] == 32767f)
 				{
-					DataGridView_Alarm.Rows[num].Cells[1].Value = "N/A";
+					DataGridView_Alarm.Rows[row].Cells[1].Value = "N/A";
 				}
 				else
 				{
-					DataGridView_Alarm.Rows[num].Cells[1].Value = Program.bms_rev_basic_info.BMS_Arg_Set_1[num2];
+					DataGridView_Alarm.Rows[row].Cells[1].Value = Program.bms_rev_basic_info.BMS_Arg_Set_1[slot];
 				}
-				num++;
+				row++;
 			}
 			Timer_1000.Enabled = false;
 			Timer_1000.Stop();
