@@ -35,13 +35,12 @@ namespace BradaVex.Forms
         {
 
 
-            int Botton_Num = 0;
-            Botton_Num = e.RowIndex;
+            int rowIndex = e.RowIndex;
             // Column 2 holds the Set buttons and column 1 the value to write.
             if (e.ColumnIndex == 2)
             {
                 isAutoUpdate = true;
-                switch (Botton_Num)
+                switch (rowIndex)
                 {
                     case 0://设置SOC值
                         //进行输入框输入值检查
@@ -153,12 +152,12 @@ namespace BradaVex.Forms
                         switch (Program.global_data.Upper_Connect_Style)
                         {
                             case 1://CAN
-                                byte[] temp = new byte[4];
+                                byte[] cycleBytes = new byte[4];
                                 // GetBytes returns a fresh four-byte array, low byte first on
                                 // these hosts. The 0..1000 check above keeps the count within two
                                 // bytes. Example: 1000 is sent as E8 03.
-                                temp = BitConverter.GetBytes(Program.rs485_set_value.Set_CycleTimes); ;
-                                Process_Data_Task.CanSendData(1897, new byte[] { 0x4E, 0x56, temp[0], temp[1], 0x00, 0x00, 0x00 });
+                                cycleBytes = BitConverter.GetBytes(Program.rs485_set_value.Set_CycleTimes);
+                                Process_Data_Task.CanSendData(1897, new byte[] { 0x4E, 0x56, cycleBytes[0], cycleBytes[1], 0x00, 0x00, 0x00 });
                                 break;
                             case 2://RS485
                                                   
@@ -198,13 +197,13 @@ namespace BradaVex.Forms
                         {
                             case 1://CAN
 
-                                byte[] temp = new byte[4];
+                                byte[] chargeKBytes = new byte[4];
                                 // The 1..500 range fits in two bytes. The charge K uses a 0x01
                                 // first byte with the value in bytes 3..4, while the discharge K
                                 // below uses 0x00 with the value in bytes 1..2, on the same ID
                                 // 1892. Example: 300 is sent here as 2C 01.
-                                temp = BitConverter.GetBytes(Program.rs485_set_value.Set_ChargeK);
-                                Process_Data_Task.CanSendData(1892, new byte[] { 0x01, 0x00, 0x00, temp[0], temp[1], 0x00, 0x00 });
+                                chargeKBytes = BitConverter.GetBytes(Program.rs485_set_value.Set_ChargeK);
+                                Process_Data_Task.CanSendData(1892, new byte[] { 0x01, 0x00, 0x00, chargeKBytes[0], chargeKBytes[1], 0x00, 0x00 });
                                 break;
 
                             case 2://RS485
@@ -243,12 +242,12 @@ namespace BradaVex.Forms
                         switch (Program.global_data.Upper_Connect_Style)
                         {
                             case 1://CAN                        
-                                byte[] temp = new byte[4];
+                                byte[] dischargeKBytes = new byte[4];
                                 // Shares ID 1892 with the charge K. The first byte and the value
                                 // offset are what tell the two apart, so both layouts must change
                                 // together.
-                                temp = BitConverter.GetBytes(Program.rs485_set_value.Set_DischargeK);
-                                Process_Data_Task.CanSendData(1892, new byte[] { 0x00, temp[0], temp[1], 0x00, 0x00, 0x00, 0x00 });
+                                dischargeKBytes = BitConverter.GetBytes(Program.rs485_set_value.Set_DischargeK);
+                                Process_Data_Task.CanSendData(1892, new byte[] { 0x00, dischargeKBytes[0], dischargeKBytes[1], 0x00, 0x00, 0x00, 0x00 });
 
                                 break;
                             case 2://RS485
@@ -274,11 +273,11 @@ namespace BradaVex.Forms
                         {
                             case 1://CAN
 
-                                string dt = DateTime.Now.ToString("yyyy:MM:dd:HH:mm:ss");//当前时间
+                                string now = DateTime.Now.ToString("yyyy:MM:dd:HH:mm:ss");//当前时间
                                 // The fixed pattern yields six fields: year, month, day, hour,
                                 // minute, second. The year is sent as its offset from 2000, which
                                 // fits one byte for 2000..2255. Example: 2024 is sent as 24.
-                                string[] RTC_Time = dt.Split(new string[] { ":", ":", ":", ":", ":" }, StringSplitOptions.RemoveEmptyEntries);
+                                string[] RTC_Time = now.Split(new string[] { ":", ":", ":", ":", ":" }, StringSplitOptions.RemoveEmptyEntries);
                                 int Temp_Years = int.Parse(RTC_Time[0]) - 2000;//获取年
                                 byte Years = (byte)Temp_Years;  //年
                                 byte Months = Convert.ToByte(RTC_Time[1]);//月
@@ -331,11 +330,11 @@ namespace BradaVex.Forms
                                     Datail_Info_Obj.DataGridView_Basic_Data_Corrent.Rows[5].Cells[1].Value = "输入错误";
                                     return;
                                 }
-                                int buff = (int)(ah * Program.bms_rev_basic_info.precision);
+                                int scaledCapacity = (int)(ah * Program.bms_rev_basic_info.precision);
                                 // The scaled capacity goes low byte first in bytes 3..6: 1000 is
                                 // sent as E8 03 00 00. The selector 0x7C in byte 1 must match the
                                 // one used by the capacity read on 1889.
-                                Process_Data_Task.CanSendData(1888, new byte[] { 0x56, 0x7C, 0x04, (byte)(buff & 0xFF), (byte)(buff >> 8 & 0XFF), (byte)(buff >> 16 & 0XFF), (byte)(buff >> 24 & 0XFF) });
+                                Process_Data_Task.CanSendData(1888, new byte[] { 0x56, 0x7C, 0x04, (byte)(scaledCapacity & 0xFF), (byte)(scaledCapacity >> 8 & 0XFF), (byte)(scaledCapacity >> 16 & 0XFF), (byte)(scaledCapacity >> 24 & 0XFF) });
                                 break;
                             case 2://RS485
                                 await Task.Run(() => CallFunction(() => Process_RS485_Data.SetInitCapacity()));
@@ -366,7 +365,7 @@ namespace BradaVex.Forms
 
                                 // The code goes low byte first in bytes 3..6. Selector 0x81 pairs
                                 // with the cell-type read on 1889.
-                                Process_Data_Task.CanSendData(1888, new byte[] { 0x56, 0x81, 0x04, (byte)((int)(keys[0]) & 0xFF), (byte)((int)(keys[0]) >> 8 & 0XFF), (byte)((int)(keys[0]) >> 16 & 0XFF), (byte)((int)(keys[0]) >> 24 & 0XFF) });
+                                Process_Data_Task.CanSendData(1888, new byte[] { 0x56, 0x81, 0x04, (byte)(keys[0] & 0xFF), (byte)(keys[0] >> 8 & 0XFF), (byte)(keys[0] >> 16 & 0XFF), (byte)(keys[0] >> 24 & 0XFF) });
                                 break;
                             case 2://RS485
                                 await Task.Run(() => CallFunction(() => Process_RS485_Data.SetBatteryModel()));
@@ -390,12 +389,12 @@ namespace BradaVex.Forms
                                 {
                                     return;
                                 }
-                                byte[] tempBuffer = new byte[10];
+                                byte[] cellCountBytes = new byte[10];
                                 // GetBytes replaces the preallocated array with a four-byte one,
                                 // so only indexes 0..3 are used. Selector 0x78 pairs with the
                                 // cell-count read on 1889.
-                                tempBuffer = BitConverter.GetBytes(Datail_Info_Obj.DataGridView_Basic_Data_Corrent.Rows[7].Cells[1].Value.ToInt());
-                                Process_Data_Task.CanSendData(1888, new byte[] { 0x56, 0x78, 0x04, tempBuffer[0], tempBuffer[1], tempBuffer[2], tempBuffer[3] });
+                                cellCountBytes = BitConverter.GetBytes(Datail_Info_Obj.DataGridView_Basic_Data_Corrent.Rows[7].Cells[1].Value.ToInt());
+                                Process_Data_Task.CanSendData(1888, new byte[] { 0x56, 0x78, 0x04, cellCountBytes[0], cellCountBytes[1], cellCountBytes[2], cellCountBytes[3] });
                                 break;
                             case 2://RS485
                                 await Task.Run(() => CallFunction(() => Process_RS485_Data.SetCellNumber()));
@@ -421,7 +420,7 @@ namespace BradaVex.Forms
                                 // Reverse lookup in controllerProtocolType. Selector 0x96 pairs
                                 // with the protocol read on 1889.
                                 List<int> keys = GetKeysByValue(Datail_Info_Obj.controllerProtocolType, selectedValue);
-                                Process_Data_Task.CanSendData(1888, new byte[] { 0x56, 0x96, 0x04, (byte)((int)(keys[0]) & 0xFF), (byte)((int)(keys[0]) >> 8 & 0XFF), (byte)((int)(keys[0]) >> 16 & 0XFF), (byte)((int)(keys[0]) >> 24 & 0XFF) });
+                                Process_Data_Task.CanSendData(1888, new byte[] { 0x56, 0x96, 0x04, (byte)(keys[0] & 0xFF), (byte)(keys[0] >> 8 & 0XFF), (byte)(keys[0] >> 16 & 0XFF), (byte)(keys[0] >> 24 & 0XFF) });
                                 break;
                             case 2://RS485
                                 await Task.Run(() => CallFunction(() => Process_RS485_Data.SetProtocol()));
@@ -504,13 +503,13 @@ namespace BradaVex.Forms
                         {
                             case 1://CAN2.0
 
-                                byte[] tempBufferSen = new byte[10];
+                                byte[] snBytes = new byte[10];
                                 // GetBytes on the ulong gives eight bytes, low byte first on the
                                 // little-endian Windows hosts. Only indexes 0..3 go into the CAN
                                 // frame, so an offset of 123 travels as 7B 00 00 00 and any bits
                                 // above 32 are not sent.
-                                tempBufferSen = BitConverter.GetBytes(Program.rs485_set_value.Set_BMS_SN);
-                                Process_Data_Task.CanSendData(1883, new byte[] { 0x4E, 0x56, tempBufferSen[0], tempBufferSen[1], tempBufferSen[2], tempBufferSen[3], 0x00 });
+                                snBytes = BitConverter.GetBytes(Program.rs485_set_value.Set_BMS_SN);
+                                Process_Data_Task.CanSendData(1883, new byte[] { 0x4E, 0x56, snBytes[0], snBytes[1], snBytes[2], snBytes[3], 0x00 });
                                 break;
                             case 2://RS485
 
@@ -546,8 +545,8 @@ namespace BradaVex.Forms
                         switch (Program.global_data.Upper_Connect_Style)
                         {
                             case 1://CAN2.0
-                                byte[] array = Encoding.ASCII.GetBytes(Program.rs485_set_value.Set_PCB_Batch);
-                                Process_Data_Task.CanSendData(1886, new byte[] { array[0], array[1], array[2], array[3], array[4], array[5], 0x00 });
+                                byte[] batchBytes = Encoding.ASCII.GetBytes(Program.rs485_set_value.Set_PCB_Batch);
+                                Process_Data_Task.CanSendData(1886, new byte[] { batchBytes[0], batchBytes[1], batchBytes[2], batchBytes[3], batchBytes[4], batchBytes[5], 0x00 });
                                 break;
                             case 2://RS485
 
@@ -572,10 +571,10 @@ namespace BradaVex.Forms
                                 // SetPar takes the parameter code and the grid row index. Codes
                                 // 153..155 and rows 13..15 belong together, so moving these rows
                                 // changes the row passed to the device call.
-                                await Task.Run(() => CallFunction(() => Process_RS485_Data.SetPar(153, Botton_Num)));
+                                await Task.Run(() => CallFunction(() => Process_RS485_Data.SetPar(153, rowIndex)));
                                 break;
                             case 3:
-                                NOVA_Mqtt.SendMqttData(Process_RS485_Data.SetPar(153, Botton_Num));
+                                NOVA_Mqtt.SendMqttData(Process_RS485_Data.SetPar(153, rowIndex));
                                 break;
 
                             default:
@@ -589,10 +588,10 @@ namespace BradaVex.Forms
                             case 1://CAN2.0
                                 break;
                             case 2://RS485
-                                await Task.Run(() => CallFunction(() => Process_RS485_Data.SetPar(154, Botton_Num)));
+                                await Task.Run(() => CallFunction(() => Process_RS485_Data.SetPar(154, rowIndex)));
                                 break;
                             case 3:
-                                NOVA_Mqtt.SendMqttData(Process_RS485_Data.SetPar(154, Botton_Num));
+                                NOVA_Mqtt.SendMqttData(Process_RS485_Data.SetPar(154, rowIndex));
                                 break;
 
                             default:
@@ -606,10 +605,10 @@ namespace BradaVex.Forms
                             case 1://CAN2.0
                                 break;
                             case 2://RS485
-                                await Task.Run(() => CallFunction(() => Process_RS485_Data.SetPar(155, Botton_Num)));
+                                await Task.Run(() => CallFunction(() => Process_RS485_Data.SetPar(155, rowIndex)));
                                 break;
                             case 3:
-                                NOVA_Mqtt.SendMqttData(Process_RS485_Data.SetPar(155, Botton_Num));
+                                NOVA_Mqtt.SendMqttData(Process_RS485_Data.SetPar(155, rowIndex));
                                 break;
 
                             default:
@@ -761,7 +760,7 @@ namespace BradaVex.Forms
             if (e.ColumnIndex == 3)
             {
                 isAutoUpdate = true;
-                switch (Botton_Num)
+                switch (rowIndex)
                 {
                     case 0://读取SOC值
                         switch (Program.global_data.Upper_Connect_Style)
@@ -998,10 +997,10 @@ namespace BradaVex.Forms
                             case 1://CAN2.0
                                 break;
                             case 2:
-                                await Task.Run(() => CallFunction(() => Process_RS485_Data.ReadPar(153, Botton_Num)));
+                                await Task.Run(() => CallFunction(() => Process_RS485_Data.ReadPar(153, rowIndex)));
                                 break;
                             case 3:
-                                NOVA_Mqtt.SendMqttData(Process_RS485_Data.ReadPar(153, Botton_Num));
+                                NOVA_Mqtt.SendMqttData(Process_RS485_Data.ReadPar(153, rowIndex));
                                 break;
 
                             default:
@@ -1014,10 +1013,10 @@ namespace BradaVex.Forms
                             case 1://CAN2.0
                                 break;
                             case 2:
-                                await Task.Run(() => CallFunction(() => Process_RS485_Data.ReadPar(154, Botton_Num)));
+                                await Task.Run(() => CallFunction(() => Process_RS485_Data.ReadPar(154, rowIndex)));
                                 break;
                             case 3:
-                                NOVA_Mqtt.SendMqttData(Process_RS485_Data.ReadPar(154, Botton_Num));
+                                NOVA_Mqtt.SendMqttData(Process_RS485_Data.ReadPar(154, rowIndex));
                                 break;
 
                             default:
@@ -1030,10 +1029,10 @@ namespace BradaVex.Forms
                             case 1://CAN2.0
                                 break;
                             case 2:
-                                await Task.Run(() => CallFunction(() => Process_RS485_Data.ReadPar(155, Botton_Num)));
+                                await Task.Run(() => CallFunction(() => Process_RS485_Data.ReadPar(155, rowIndex)));
                                 break;
                             case 3:
-                                NOVA_Mqtt.SendMqttData(Process_RS485_Data.ReadPar(155, Botton_Num));
+                                NOVA_Mqtt.SendMqttData(Process_RS485_Data.ReadPar(155, rowIndex));
                                 break;
 
                             default:

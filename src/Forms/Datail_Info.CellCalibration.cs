@@ -88,8 +88,8 @@ namespace BradaVex.Forms
 							{
 								// Only the first two bytes of the offset go out, low byte first on
 								// little-endian Windows; an offset of 20 sends 0x14, 0x00.
-								byte[] toIntArray_val = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Cell_Vol_Offset[i]);
-								Process_Data_Task.CanSendData(0x758, new byte[] { 0x4E, 0x56, (byte)i, toIntArray_val[0], toIntArray_val[1], 0x00, 0x00 });
+								byte[] offsetBytes = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Cell_Vol_Offset[i]);
+								Process_Data_Task.CanSendData(0x758, new byte[] { 0x4E, 0x56, (byte)i, offsetBytes[0], offsetBytes[1], 0x00, 0x00 });
 								Thread.Sleep(10);
 							}
 							break;
@@ -118,13 +118,12 @@ namespace BradaVex.Forms
 		
 		private async void DataGridView_Cell_Corrent_CellContentClick(object sender, DataGridViewCellEventArgs e)
         {
-			int Botton_Num = 0;
-			Botton_Num = e.RowIndex;
+			int rowIndex = e.RowIndex;
 
 			// The read column copies the live cell voltage into column 1.
 			if (e.ColumnIndex == 3)//读取
 			{
-				DataGridView_Cell_Corrent.Rows[Botton_Num].Cells[1].Value = Program.bms_rev_basic_info.Cell_Vol[Botton_Num];
+				DataGridView_Cell_Corrent.Rows[rowIndex].Cells[1].Value = Program.bms_rev_basic_info.Cell_Vol[rowIndex];
 				return;
 			}
 
@@ -134,7 +133,7 @@ namespace BradaVex.Forms
 			{
 				try
 				{
-					if (Convert.ToInt32(DataGridView_Cell_Corrent.Rows[Botton_Num].Cells[2].Value) < 2000 || Convert.ToInt32(DataGridView_Cell_Corrent.Rows[Botton_Num].Cells[2].Value) > 5000)
+					if (Convert.ToInt32(DataGridView_Cell_Corrent.Rows[rowIndex].Cells[2].Value) < 2000 || Convert.ToInt32(DataGridView_Cell_Corrent.Rows[rowIndex].Cells[2].Value) > 5000)
 					{
 						if (Program.global_data.Language == 1)
 						{
@@ -149,8 +148,8 @@ namespace BradaVex.Forms
 					}
 					else
 					{
-						real_Value = Program.bms_rev_basic_info.Cell_Vol[Botton_Num];
-						Input_Value = Convert.ToInt32(DataGridView_Cell_Corrent.Rows[Botton_Num].Cells[2].Value);
+						real_Value = Program.bms_rev_basic_info.Cell_Vol[rowIndex];
+						Input_Value = Convert.ToInt32(DataGridView_Cell_Corrent.Rows[rowIndex].Cells[2].Value);
 						if (Input_Value >= real_Value)
 						{
 							Offset_Value = Math.Abs(real_Value - Input_Value);
@@ -164,18 +163,18 @@ namespace BradaVex.Forms
 				}
 				catch
 				{
-					Process_CAN_Data.uIPage.ShowErrorTip((Botton_Num + 1) + Class.Language.SelectLanguage("CAN_节单体校准失败"));
+					Process_CAN_Data.uIPage.ShowErrorTip((rowIndex + 1) + Class.Language.SelectLanguage("CAN_节单体校准失败"));
 					return;
 				}
 
-				Program.bms_rev_basic_info.BMS_Cell_Vol_Offset[Botton_Num] = Offset_Value;
-				Program.global_data.Corrent_Cell_Offset_Num = Botton_Num;
+				Program.bms_rev_basic_info.BMS_Cell_Vol_Offset[rowIndex] = Offset_Value;
+				Program.global_data.Corrent_Cell_Offset_Num = rowIndex;
 
 				switch (Program.global_data.Upper_Connect_Style)
 				{
 					case 1:
-						byte[] toIntArray_val = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Cell_Vol_Offset[Program.global_data.Corrent_Cell_Offset_Num]);
-						Process_Data_Task.CanSendData(0x758, new byte[] { 0x4E, 0x56, (byte)Program.global_data.Corrent_Cell_Offset_Num, toIntArray_val[0], toIntArray_val[1], 0x00, 0x00 });
+						byte[] offsetBytes = BitConverter.GetBytes(Program.bms_rev_basic_info.BMS_Cell_Vol_Offset[Program.global_data.Corrent_Cell_Offset_Num]);
+						Process_Data_Task.CanSendData(0x758, new byte[] { 0x4E, 0x56, (byte)Program.global_data.Corrent_Cell_Offset_Num, offsetBytes[0], offsetBytes[1], 0x00, 0x00 });
 						break;
 					case 2:
 						// CallFunction sleeps 400 ms in total, so it runs off the UI thread.
@@ -221,26 +220,26 @@ namespace BradaVex.Forms
 				.ToList();
 		}
 
-		public void UpdatetDataGridView(Sunny.UI.UIDataGridView DG, int row, int Col, string str)
+		public void UpdatetDataGridView(Sunny.UI.UIDataGridView grid, int row, int col, string text)
 		{
-			if (DG == null) return;
+			if (grid == null) return;
 			// Invoke blocks until the UI thread has written the cell.
-			if (DG.InvokeRequired)
-				DG.Invoke(new Action<Sunny.UI.UIDataGridView, int, int, string>(UpdatetDataGridView), DG, row, Col, str);
+			if (grid.InvokeRequired)
+				grid.Invoke(new Action<Sunny.UI.UIDataGridView, int, int, string>(UpdatetDataGridView), grid, row, col, text);
 			else
 			{
-				if (DG.Name == "DataGridView_Basic_Data_Corrent")
+				if (grid.Name == "DataGridView_Basic_Data_Corrent")
 				{
 					// The basic-data grid is written only while auto update is on, and rows past
 					// the end are ignored.
 					if (Datail_Info_Obj.isAutoUpdate) 
 					{
-						if (DG.Rows.Count > row) DG.Rows[row].Cells[Col].Value = str;
+						if (grid.Rows.Count > row) grid.Rows[row].Cells[col].Value = text;
 					}
 				}
 				else
 				{
-					if (DG.Rows.Count > row) DG.Rows[row].Cells[Col].Value = str;
+					if (grid.Rows.Count > row) grid.Rows[row].Cells[col].Value = text;
 				}
 					
 			}

@@ -250,13 +250,13 @@ namespace BradaVex.Forms
                 {
                     case 1://CAN
                         Process_Data_Task.Pack_SN = new byte[60];//pack编码
-                        byte[] ID = new byte[100];
-                        byte[] temp3 = new byte[100];
+                        byte[] snBytes = new byte[100];
+                        byte[] paddedSn = new byte[100];
                         int Frame_Num = 0;
                         // ASCII encoding gives one byte per character, and any non-ASCII character
                         // becomes '?'. So the byte count always equals Set_PACK_SN.Length, and
-                        // indexing ID by the string length stays in range.
-                        ID = Encoding.ASCII.GetBytes(Program.rs485_set_value.Set_PACK_SN);//转换
+                        // indexing snBytes by the string length stays in range.
+                        snBytes = Encoding.ASCII.GetBytes(Program.rs485_set_value.Set_PACK_SN);//转换
                         // Copies the serial into a 100-byte buffer and zero-fills the rest. This
                         // way the last frame's unused slots are sent as 0 rather than read past
                         // the encoded bytes.
@@ -264,24 +264,24 @@ namespace BradaVex.Forms
                         {
                             if (i < Program.rs485_set_value.Set_PACK_SN.Length)
                             {
-                                temp3[i] = ID[i];
+                                paddedSn[i] = snBytes[i];
                             }
                             else
                             {
-                                temp3[i] = 0;
+                                paddedSn[i] = 0;
                             }
                         }
                         Frame_Num = 0;
                         // Frame count rounds up to whole 5-character chunks: (length + 4) / 5. A
                         // 12-character serial gives 16 / 5 = 3 frames, the last one carrying 2
                         // characters and 3 zero bytes. The serial must stay within 100 characters
-                        // so that 5 * Frame_Num + 4 stays inside temp3.
+                        // so that 5 * Frame_Num + 4 stays inside paddedSn.
                         for (Frame_Num = 0; Frame_Num < (Program.rs485_set_value.Set_PACK_SN.Length + 4) / 5; Frame_Num++)
                         {
                             // Each 7-byte frame is: total serial length, 1-based frame number,
                             // then five serial bytes. The length byte is a byte cast, so it only
                             // holds the true length up to 255.
-                            Process_Data_Task.CanSendData(0x756, new byte[] { (byte)(Program.rs485_set_value.Set_PACK_SN.Length), (byte)(Frame_Num + 1), temp3[5 * Frame_Num + 0], temp3[5 * Frame_Num + 1], temp3[5 * Frame_Num + 2], temp3[5 * Frame_Num + 3], temp3[5 * Frame_Num + 4] });
+                            Process_Data_Task.CanSendData(0x756, new byte[] { (byte)(Program.rs485_set_value.Set_PACK_SN.Length), (byte)(Frame_Num + 1), paddedSn[5 * Frame_Num + 0], paddedSn[5 * Frame_Num + 1], paddedSn[5 * Frame_Num + 2], paddedSn[5 * Frame_Num + 3], paddedSn[5 * Frame_Num + 4] });
                             // 50 ms gap between consecutive frames of the same serial.
                             System.Threading.Thread.Sleep(50);
                         }
@@ -662,8 +662,8 @@ namespace BradaVex.Forms
 
         private void BtnCellOverCellSet_Click(object sender, EventArgs e)
         {
-            CellOverCellSet cs = new CellOverCellSet();
-            cs.ShowDialog();
+            CellOverCellSet dialog = new CellOverCellSet();
+            dialog.ShowDialog();
         }
 
         #region MAC&userSN 二维码

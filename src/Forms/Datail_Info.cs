@@ -122,12 +122,12 @@ namespace BradaVex.Forms
         /// enumeration order. Keys are not stored in the cell, so mapping a choice back to a code
         /// has to go through the value text.
         /// </summary>
-        public void AddBatteryModelConBox(int RowIndex, Dictionary<int, string> dicBatteryModel)
+        public void AddBatteryModelConBox(int RowIndex, Dictionary<int, string> options)
         {
-            var cb = new DataGridViewComboBoxCell();
-            foreach (var item in dicBatteryModel) cb.Items.Add(item.Value);
+            var comboCell = new DataGridViewComboBoxCell();
+            foreach (var item in options) comboCell.Items.Add(item.Value);
             DataGridView_Basic_Data_Corrent.Rows[RowIndex].Cells[1].ValueType = typeof(DataGridViewComboBoxCell);
-            DataGridView_Basic_Data_Corrent.Rows[RowIndex].Cells[1] = cb;
+            DataGridView_Basic_Data_Corrent.Rows[RowIndex].Cells[1] = comboCell;
             // Under Mono the cell indexer inserts instead of replacing, pushing the old value cell
             // into the Set column and the buttons one column right; drop that old cell.
             if (DataGridView_Basic_Data_Corrent.Rows[RowIndex].Cells.Count > DataGridView_Basic_Data_Corrent.ColumnCount)
