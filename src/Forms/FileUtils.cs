@@ -428,17 +428,17 @@ namespace BradaVex.Forms
         {
             try
             {
-                // summary_Info_Par may not have been created yet; without this check the loop
+                // summary_Info may not have been created yet; without this check the loop
                 // would throw and the catch would skip the whole reset.
-                if (Summary_Info.summary_Info_Par != null)
+                if (Summary_Info.summary_Info != null)
                 {
-                    // The loop bound comes from isAloneNormal alone, so isTempNormal must be at
+                    // The loop bound comes from isCellAbnormal alone, so isTempAbnormal must be at
                     // least as long. If it is shorter, the index throws partway through the loop
                     // and the rest of the reset is skipped.
-                    for (int i = 0; i < Summary_Info.summary_Info_Par.isAloneNormal.Length; i++)
+                    for (int i = 0; i < Summary_Info.summary_Info.isCellAbnormal.Length; i++)
                     {
-                        Summary_Info.summary_Info_Par.isAloneNormal[i] = false;
-                        Summary_Info.summary_Info_Par.isTempNormal[i] = false;
+                        Summary_Info.summary_Info.isCellAbnormal[i] = false;
+                        Summary_Info.summary_Info.isTempAbnormal[i] = false;
                     }
                 }
                 PCB_Batch = ""; Software_version = 0;

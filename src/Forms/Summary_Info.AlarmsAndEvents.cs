@@ -27,13 +27,13 @@ namespace BradaVex.Forms
         // ------------------------- 定时器 -------------------------------------------------
         private void Timer_1000_Tick(object sender, EventArgs e)
         {
-            // UpadteAlarm has to run before UpdateScrolling because the scrolling text reads the
+            // UpdateAlarm has to run before UpdateScrolling because the scrolling text reads the
             // Alarm_Level it writes in this same tick.
             UpdateBaseInfo();
             UpdateCell();
             UpdateTemp();
-            UpdateInputOuput();
-            UpadteAlarm();
+            UpdateInputOutput();
+            UpdateAlarm();
 
             UpdateScrolling();
             ScrollingText_RealTime.Text = ScrollingText_RightNow;
@@ -41,7 +41,7 @@ namespace BradaVex.Forms
         }
 
         // ------------------------- 报警数据更新 ---------------------------------------------
-        public void UpadteAlarm()
+        public void UpdateAlarm()
         {
             // Language 1 selects the English texts. Every other value falls through to the Chinese
             // branch.
@@ -68,15 +68,15 @@ namespace BradaVex.Forms
                 {
                     if (((Program.bms_rev_basic_info.Alarm_First >> i) & 1) == 1) // 一级报警
                     {
-                        UpdateLabeBackground(alarmList[i], Color.Red);
+                        UpdateLabelBackground(alarmList[i], Color.Red);
                     }
                     else if (((Program.bms_rev_basic_info.Alarm_Second >> i) & 1) == 1) // 二级报警
                     {
-                        UpdateLabeBackground(alarmList[i], Color.Yellow);
+                        UpdateLabelBackground(alarmList[i], Color.Yellow);
                     }
                     else // 无报警
                     {
-                        UpdateLabeBackground(alarmList[i], Color.Transparent);
+                        UpdateLabelBackground(alarmList[i], Color.Transparent);
                     }
                 }
 
@@ -100,15 +100,15 @@ namespace BradaVex.Forms
                 {
                     if (((Program.bms_rev_basic_info.Alarm_First >> i) & 1) == 1) // 一级报警
                     {
-                        UpdateLabeBackground(alarmList[i], Color.Red);
+                        UpdateLabelBackground(alarmList[i], Color.Red);
                     }
                     else if (((Program.bms_rev_basic_info.Alarm_Second >> i) & 1) == 1) // 二级报警
                     {
-                        UpdateLabeBackground(alarmList[i], Color.Yellow);
+                        UpdateLabelBackground(alarmList[i], Color.Yellow);
                     }
                     else // 无报警
                     {
-                        UpdateLabeBackground(alarmList[i], Color.Transparent);
+                        UpdateLabelBackground(alarmList[i], Color.Transparent);
                     }
                 }
 
@@ -269,7 +269,7 @@ namespace BradaVex.Forms
             else if ((ScrollingText_Times >= 10) && (ScrollingText_Times < 20))
             {
                 // The comparison uses the localized no-alarm text, so it only holds when that text
-                // matches what UpadteAlarm wrote for the current language.
+                // matches what UpdateAlarm wrote for the current language.
                 if (Program.bms_rev_basic_info.Alarm_Level != Class.Language.SelectLanguage("S_无报警"))
                 {
                     if (Program.global_data.Language == 1)
@@ -390,46 +390,46 @@ namespace BradaVex.Forms
             try
             {
                 //从文件中读取出字符串
-                string str = File.ReadAllText(name);
+                string fileText = File.ReadAllText(name);
                 //将字符串转换为Json数据
-                JObject jArray = (JObject)JsonConvert.DeserializeObject(str);
+                JObject json = (JObject)JsonConvert.DeserializeObject(fileText);
 
                 // The file must hold a numeric "温度个数" and every key T1 to T32. A missing key gives
                 // null, and calling ToString on it throws into the catch below.
-                Basic_Item_Temp_Num = int.Parse(jArray["温度个数"].ToString());
+                Basic_Item_Temp_Num = int.Parse(json["温度个数"].ToString());
                 // Basic_Item_Temp must have room for at least 32 entries.
-                Basic_Item_Temp[0] = jArray["T1"].ToString();
-                Basic_Item_Temp[1] = jArray["T2"].ToString();
-                Basic_Item_Temp[2] = jArray["T3"].ToString();
-                Basic_Item_Temp[3] = jArray["T4"].ToString();
-                Basic_Item_Temp[4] = jArray["T5"].ToString();
-                Basic_Item_Temp[5] = jArray["T6"].ToString();
-                Basic_Item_Temp[6] = jArray["T7"].ToString();
-                Basic_Item_Temp[7] = jArray["T8"].ToString();
-                Basic_Item_Temp[8] = jArray["T9"].ToString();
-                Basic_Item_Temp[9] = jArray["T10"].ToString();
-                Basic_Item_Temp[10] = jArray["T11"].ToString();
-                Basic_Item_Temp[11] = jArray["T12"].ToString();
-                Basic_Item_Temp[12] = jArray["T13"].ToString();
-                Basic_Item_Temp[13] = jArray["T14"].ToString();
-                Basic_Item_Temp[14] = jArray["T15"].ToString();
-                Basic_Item_Temp[15] = jArray["T16"].ToString();
-                Basic_Item_Temp[16] = jArray["T17"].ToString();
-                Basic_Item_Temp[17] = jArray["T18"].ToString();
-                Basic_Item_Temp[18] = jArray["T19"].ToString();
-                Basic_Item_Temp[19] = jArray["T20"].ToString();
-                Basic_Item_Temp[20] = jArray["T21"].ToString();
-                Basic_Item_Temp[21] = jArray["T22"].ToString();
-                Basic_Item_Temp[22] = jArray["T23"].ToString();
-                Basic_Item_Temp[23] = jArray["T24"].ToString();
-                Basic_Item_Temp[24] = jArray["T25"].ToString();
-                Basic_Item_Temp[25] = jArray["T26"].ToString();
-                Basic_Item_Temp[26] = jArray["T27"].ToString();
-                Basic_Item_Temp[27] = jArray["T28"].ToString();
-                Basic_Item_Temp[28] = jArray["T29"].ToString();
-                Basic_Item_Temp[29] = jArray["T30"].ToString();
-                Basic_Item_Temp[30] = jArray["T31"].ToString();
-                Basic_Item_Temp[31] = jArray["T32"].ToString();
+                Basic_Item_Temp[0] = json["T1"].ToString();
+                Basic_Item_Temp[1] = json["T2"].ToString();
+                Basic_Item_Temp[2] = json["T3"].ToString();
+                Basic_Item_Temp[3] = json["T4"].ToString();
+                Basic_Item_Temp[4] = json["T5"].ToString();
+                Basic_Item_Temp[5] = json["T6"].ToString();
+                Basic_Item_Temp[6] = json["T7"].ToString();
+                Basic_Item_Temp[7] = json["T8"].ToString();
+                Basic_Item_Temp[8] = json["T9"].ToString();
+                Basic_Item_Temp[9] = json["T10"].ToString();
+                Basic_Item_Temp[10] = json["T11"].ToString();
+                Basic_Item_Temp[11] = json["T12"].ToString();
+                Basic_Item_Temp[12] = json["T13"].ToString();
+                Basic_Item_Temp[13] = json["T14"].ToString();
+                Basic_Item_Temp[14] = json["T15"].ToString();
+                Basic_Item_Temp[15] = json["T16"].ToString();
+                Basic_Item_Temp[16] = json["T17"].ToString();
+                Basic_Item_Temp[17] = json["T18"].ToString();
+                Basic_Item_Temp[18] = json["T19"].ToString();
+                Basic_Item_Temp[19] = json["T20"].ToString();
+                Basic_Item_Temp[20] = json["T21"].ToString();
+                Basic_Item_Temp[21] = json["T22"].ToString();
+                Basic_Item_Temp[22] = json["T23"].ToString();
+                Basic_Item_Temp[23] = json["T24"].ToString();
+                Basic_Item_Temp[24] = json["T25"].ToString();
+                Basic_Item_Temp[25] = json["T26"].ToString();
+                Basic_Item_Temp[26] = json["T27"].ToString();
+                Basic_Item_Temp[27] = json["T28"].ToString();
+                Basic_Item_Temp[28] = json["T29"].ToString();
+                Basic_Item_Temp[29] = json["T30"].ToString();
+                Basic_Item_Temp[30] = json["T31"].ToString();
+                Basic_Item_Temp[31] = json["T32"].ToString();
             }
             catch
             {
@@ -684,27 +684,27 @@ namespace BradaVex.Forms
         {
             // Gathers columns 1 and 3 of every row, numbered in one running sequence. For example,
             // row 0 holding 3300 and 3310 gives "1: 3300\r\n2: 3310\r\n".
-            string str = "";
-            int Line = 0;
+            string text = "";
+            int number = 0;
 
             for (int i = 0; i < DataGridView_Cell_Vol.Rows.Count; i++)
             {
                 // Null cells and cells equal to the empty string are skipped and take no number.
                 if (DataGridView_Cell_Vol.Rows[i].Cells[1].Value != null && !DataGridView_Cell_Vol.Rows[i].Cells[1].Value.Equals(""))
                 {
-                    str += string.Format("{0}: {1}\r\n", ++Line, DataGridView_Cell_Vol.Rows[i].Cells[1].Value);
+                    text += string.Format("{0}: {1}\r\n", ++number, DataGridView_Cell_Vol.Rows[i].Cells[1].Value);
                 }
                 if (DataGridView_Cell_Vol.Rows[i].Cells[3].Value != null && !DataGridView_Cell_Vol.Rows[i].Cells[3].Value.Equals(""))
                 {
-                    str += string.Format("{0}: {1}\r\n", ++Line, DataGridView_Cell_Vol.Rows[i].Cells[3].Value);
+                    text += string.Format("{0}: {1}\r\n", ++number, DataGridView_Cell_Vol.Rows[i].Cells[3].Value);
                 }
             }
 
             // Clipboard.SetText throws on an empty string, so nothing is copied when no voltages
             // are present.
-            if (!string.IsNullOrEmpty(str))
+            if (!string.IsNullOrEmpty(text))
             {
-                Clipboard.SetText(str);
+                Clipboard.SetText(text);
             }
         }
 

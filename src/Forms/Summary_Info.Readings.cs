@@ -48,7 +48,7 @@ namespace BradaVex.Forms
             // Any cell flagged abnormal by UpdateCell replaces the pack voltage with the
             // abnormal-sampling text. This check must come before the reset further down, or the
             // flags would already be cleared.
-            if (isAloneNormal.Any(b => b))
+            if (isCellAbnormal.Any(b => b))
             {
                 lab_V.Text = "采样异常";
             }
@@ -68,17 +68,17 @@ namespace BradaVex.Forms
             // Second use of the same flags. After showing the abnormal text, the array is replaced
             // with 255 false entries, so an abnormal mark lasts only until UpdateCell sets it
             // again.
-            if (isAloneNormal.Any(b => b))
+            if (isCellAbnormal.Any(b => b))
             {
                 DataGridView_Basic_Info.Rows[0].Cells[5].Value = "采样异常";
-                isAloneNormal = new bool[255];
+                isCellAbnormal = new bool[255];
             }
             else
             {
                 DataGridView_Basic_Info.Rows[0].Cells[5].Value = Program.bms_rev_basic_info.SingleVol_Diff.ToString() + "mV";
             }
             // Unlike the cell flags, the temperature flags are not reset here.
-            if (isTempNormal.Any(b => b))
+            if (isTempAbnormal.Any(b => b))
             {
                 DataGridView_Basic_Info.Rows[1].Cells[1].Value = "采样异常";
             }
@@ -167,16 +167,16 @@ namespace BradaVex.Forms
             }
             // A precision of 10 shows "0.1" and 100 shows "0.01". Any other value leaves the cell
             // empty.
-            string stran = "";
+            string precisionText = "";
             if (Program.bms_rev_basic_info.precision == 10)
             {
-                stran = "0.1";
+                precisionText = "0.1";
             }
             else if (Program.bms_rev_basic_info.precision == 100)
             {
-                stran = "0.01";
+                precisionText = "0.01";
             }
-            DataGridView_Basic_Info.Rows[4].Cells[3].Value = stran;
+            DataGridView_Basic_Info.Rows[4].Cells[3].Value = precisionText;
             DataGridView_Basic_Info.Rows[4].Cells[5].Value = Program.bms_rev_basic_info.InsulationResistance;
 
             string alarm_level = "";
@@ -238,7 +238,7 @@ namespace BradaVex.Forms
                 DataGridView_Cell_Vol.RowCount = 0;
             }
 
-            int dwBalanceCount = 0;
+            int nonZeroCellCount = 0;
             // With no cell count received, the count becomes the number of non-zero readings among
             // the first 30 cells.
             if (Program.bms_rev_basic_info.BatCount == 0)
@@ -247,10 +247,10 @@ namespace BradaVex.Forms
                 {
                     if (Program.bms_rev_basic_info.Cell_Vol[i] != 0)
                     {
-                        dwBalanceCount++;
+                        nonZeroCellCount++;
                     }
                 }
-                Program.bms_rev_basic_info.BatCount = dwBalanceCount;
+                Program.bms_rev_basic_info.BatCount = nonZeroCellCount;
             }
             // Rounds the row count up, so an odd count still gets a row for its last cell.
             if (Program.bms_rev_basic_info.BatCount % 2 == 0)
@@ -313,7 +313,7 @@ namespace BradaVex.Forms
                     {
                         DataGridView_Cell_Vol.Rows[((i - 1) / 2)].Cells[3].Value = "采样异常";
                     }
-                    isAloneNormal[i] = true;
+                    isCellAbnormal[i] = true;
                 }
                 else
                 {
@@ -349,7 +349,7 @@ namespace BradaVex.Forms
                         DataGridView_Cell_Vol.Rows[(i - 1) / 2].Cells[2].Style.BackColor = Color.FromArgb(255, 255, 255);
 
                     }
-                    isAloneNormal[i] = false;
+                    isCellAbnormal[i] = false;
                 }
             }
 
@@ -408,11 +408,11 @@ namespace BradaVex.Forms
             }
             else
             {
-                Dictionary<string, string> dictInfo1 = new Dictionary<string, string>();
-                Dictionary<string, string> dictInfo2 = new Dictionary<string, string>();
-                Dictionary<string, string> dictInfo3 = new Dictionary<string, string>();
+                Dictionary<string, string> cellTemps = new Dictionary<string, string>();
+                Dictionary<string, string> ambientTemps = new Dictionary<string, string>();
+                Dictionary<string, string> mosTemps = new Dictionary<string, string>();
 
-                int num1 = 0, num2 = 0, num3 = 0;
+                int cellTempCount = 0, ambientTempCount = 0, mosTempCount = 0;
                 // Readings equal to the negated TempOffset are skipped and get no row. Indices 0
                 // to 5 are cell sensors, 6 and 7 are ambient sensors numbered 1 and 2, and 8 and 9
                 // are MOS sensors numbered 1 and 2. Indices from 10 up are never shown.
@@ -422,7 +422,7 @@ namespace BradaVex.Forms
                     {
                         if (i < 6)
                         {
-                            num1++;
+                            cellTempCount++;
                             // 215 marks an open sensor and 214 a shorted one; any other value is
                             // shown as the number.
                             switch (Program.bms_rev_basic_info.Temp_Tot[i])
@@ -431,45 +431,45 @@ namespace BradaVex.Forms
                                     // Cell sensors put the open or short text into the table
                                     // directly, while the other groups look it up through
                                     // SelectLanguage.
-                                    dictInfo1.Add(string.Format("{0}{1}", Class.Language.SelectLanguage("S_电芯温度"), i + 1), "温度开路");
+                                    cellTemps.Add(string.Format("{0}{1}", Class.Language.SelectLanguage("S_电芯温度"), i + 1), "温度开路");
                                     break;
                                 case 214:
-                                    dictInfo1.Add(string.Format("{0}{1}", Class.Language.SelectLanguage("S_电芯温度"), i + 1), "温度短路");
+                                    cellTemps.Add(string.Format("{0}{1}", Class.Language.SelectLanguage("S_电芯温度"), i + 1), "温度短路");
                                     break;
                                 default:
-                                    dictInfo1.Add(string.Format("{0}{1}", Class.Language.SelectLanguage("S_电芯温度"), i + 1), string.Format("{0}", Program.bms_rev_basic_info.Temp_Tot[i]));
+                                    cellTemps.Add(string.Format("{0}{1}", Class.Language.SelectLanguage("S_电芯温度"), i + 1), string.Format("{0}", Program.bms_rev_basic_info.Temp_Tot[i]));
                                     break;
                             }
                         }
                         if (i >= 6 && i < 8)
                         {
-                            num2++;
+                            ambientTempCount++;
                             switch (Program.bms_rev_basic_info.Temp_Tot[i])
                             {
                                 case 215:
-                                    dictInfo2.Add(string.Format("{0}{1}", Class.Language.SelectLanguage("S_环境温度"), i - 5), Class.Language.SelectLanguage("S_温度开路"));
+                                    ambientTemps.Add(string.Format("{0}{1}", Class.Language.SelectLanguage("S_环境温度"), i - 5), Class.Language.SelectLanguage("S_温度开路"));
                                     break;
                                 case 214:
-                                    dictInfo2.Add(string.Format("{0}{1}", Class.Language.SelectLanguage("S_环境温度"), i - 5), Class.Language.SelectLanguage("S_温度短路"));
+                                    ambientTemps.Add(string.Format("{0}{1}", Class.Language.SelectLanguage("S_环境温度"), i - 5), Class.Language.SelectLanguage("S_温度短路"));
                                     break;
                                 default:
-                                    dictInfo2.Add(string.Format("{0}{1}", Class.Language.SelectLanguage("S_环境温度"), i - 5), string.Format("{0}", Program.bms_rev_basic_info.Temp_Tot[i]));
+                                    ambientTemps.Add(string.Format("{0}{1}", Class.Language.SelectLanguage("S_环境温度"), i - 5), string.Format("{0}", Program.bms_rev_basic_info.Temp_Tot[i]));
                                     break;
                             }
                         }
                         if (i >= 8 && i < 10)
                         {
-                            num3++;
+                            mosTempCount++;
                             switch (Program.bms_rev_basic_info.Temp_Tot[i])
                             {
                                 case 215:
-                                    dictInfo3.Add(string.Format("{0}{1}", Class.Language.SelectLanguage("S_MOS温度"), i - 7), Class.Language.SelectLanguage("S_温度开路"));
+                                    mosTemps.Add(string.Format("{0}{1}", Class.Language.SelectLanguage("S_MOS温度"), i - 7), Class.Language.SelectLanguage("S_温度开路"));
                                     break;
                                 case 214:
-                                    dictInfo3.Add(string.Format("{0}{1}", Class.Language.SelectLanguage("S_MOS温度"), i - 7), Class.Language.SelectLanguage("S_温度短路"));
+                                    mosTemps.Add(string.Format("{0}{1}", Class.Language.SelectLanguage("S_MOS温度"), i - 7), Class.Language.SelectLanguage("S_温度短路"));
                                     break;
                                 default:
-                                    dictInfo3.Add(string.Format("{0}{1}", Class.Language.SelectLanguage("S_MOS温度"), i - 7), string.Format("{0}", Program.bms_rev_basic_info.Temp_Tot[i]));
+                                    mosTemps.Add(string.Format("{0}{1}", Class.Language.SelectLanguage("S_MOS温度"), i - 7), string.Format("{0}", Program.bms_rev_basic_info.Temp_Tot[i]));
                                     break;
                             }
                         }
@@ -477,31 +477,31 @@ namespace BradaVex.Forms
                 }
                 // The row count equals the number of readings kept, so each dictionary entry below
                 // gets its own row. Keys include the sensor index, so Add never meets a duplicate.
-                DataGridView_Temp.RowCount = num1 + num2 + num3;
+                DataGridView_Temp.RowCount = cellTempCount + ambientTempCount + mosTempCount;
 
                 // Rows are filled group by group: cell sensors first, then ambient, then MOS.
                 int k = 0;
-                foreach (var add in dictInfo1)
+                foreach (var entry in cellTemps)
                 {
-                    DataGridView_Temp.Rows[k].Cells[0].Value = add.Key;
-                    DataGridView_Temp.Rows[k].Cells[1].Value = add.Value;
+                    DataGridView_Temp.Rows[k].Cells[0].Value = entry.Key;
+                    DataGridView_Temp.Rows[k].Cells[1].Value = entry.Value;
                     k++;
                 }
-                foreach (var add in dictInfo2)
+                foreach (var entry in ambientTemps)
                 {
-                    DataGridView_Temp.Rows[k].Cells[0].Value = add.Key;
-                    DataGridView_Temp.Rows[k].Cells[1].Value = add.Value;
+                    DataGridView_Temp.Rows[k].Cells[0].Value = entry.Key;
+                    DataGridView_Temp.Rows[k].Cells[1].Value = entry.Value;
                     k++;
                 }
-                foreach (var add in dictInfo3)
+                foreach (var entry in mosTemps)
                 {
-                    DataGridView_Temp.Rows[k].Cells[0].Value = add.Key;
-                    DataGridView_Temp.Rows[k].Cells[1].Value = add.Value;
+                    DataGridView_Temp.Rows[k].Cells[0].Value = entry.Key;
+                    DataGridView_Temp.Rows[k].Cells[1].Value = entry.Value;
                     k++;
                 }
             }
         }
-        public void UpdateInputOuput()
+        public void UpdateInputOutput()
         {
             // Bits 0 to 7 of InputStatus drive input checkboxes 1 to 8.
             CheckBox_InputStatus_1.Checked = Convert.ToBoolean(Program.bms_rev_basic_info.InputStatus & 0x01);

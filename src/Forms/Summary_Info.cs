@@ -12,7 +12,7 @@ namespace BradaVex.Forms
 {
     public partial class Summary_Info : Sunny.UI.UIPage
     {
-        public static Summary_Info summary_Info_Par;
+        public static Summary_Info summary_Info;
         private List<Label> alarmList;
         private BindingSource bindingSource1;
         private Sunny.UI.UIGroupBox uiGroupBox6;
@@ -108,19 +108,19 @@ namespace BradaVex.Forms
         private Label alarmInfo17;
         private Label alarmInfo16;
         private Label alarmInfo23;
-        public void UpdateLabeBackground(Label lab, Color color)
+        public void UpdateLabelBackground(Label label, Color color)
         {
             // Invoke blocks the calling thread until the UI thread has applied the colour. A
             // caller that holds a lock the UI thread is waiting on will deadlock.
-            if (lab.InvokeRequired)
+            if (label.InvokeRequired)
             {
                 // 在控件的线程中调用此方法  
-                lab.Invoke(new Action<Label, Color>(UpdateLabeBackground), lab, color);
+                label.Invoke(new Action<Label, Color>(UpdateLabelBackground), label, color);
             }
             else
             {
                 // 在这里可以直接更新控件  
-                lab.BackColor = color;
+                label.BackColor = color;
             }
         }
 
@@ -129,8 +129,8 @@ namespace BradaVex.Forms
         /// The arrays are fixed at 255 entries, so any index from 0 to 254 is valid without
         /// resizing.
         /// </summary>
-        public bool[] isAloneNormal = new bool[255];
-        public bool[] isTempNormal = new bool[255];
+        public bool[] isCellAbnormal = new bool[255];
+        public bool[] isTempAbnormal = new bool[255];
 
         /// <summary>
         /// The label count here (42) differs from the size of Basic_Item_Temp (40).
@@ -219,7 +219,7 @@ namespace BradaVex.Forms
             // The page exposes itself through this static field before InitializeComponent runs,
             // so it always points at the most recently constructed page, even while its controls
             // are still being built.
-            summary_Info_Par = this;
+            summary_Info = this;
 
             InitializeComponent();
 
@@ -237,11 +237,11 @@ namespace BradaVex.Forms
             // Labels are looked up by name, so the designer must contain alarmInfo1 up to
             // alarmInfoN, where N is the length of Basic_Item_Alarm_CH (23 here). The search is
             // recursive because the labels sit inside nested layout panels. If one is missing,
-            // Find returns an empty array and labl[0] throws.
+            // Find returns an empty array and found[0] throws.
             for (int i = 0; i < Basic_Item_Alarm_CH.Length; i++)
             {
-                var labl = this.Controls.Find("alarmInfo" + (i + 1).ToString(), true);
-                alarmList.Add((Label)labl[0]);
+                var found = this.Controls.Find("alarmInfo" + (i + 1).ToString(), true);
+                alarmList.Add((Label)found[0]);
             }
 
             // This loop fills the labels in list order, so alarmInfoK shows entry K-1. The table

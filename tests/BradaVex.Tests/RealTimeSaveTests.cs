@@ -22,7 +22,7 @@ namespace BradaVex.Tests
                 // Discharge over-temperature (bit 13) and short circuit (bit 15): the alarm text
                 // the page builds goes into one column.
                 info.Alarm_First = (1 << 13) | (1 << 15);
-                page.UpadteAlarm();
+                page.UpdateAlarm();
                 // As the page's and the main window's recording handlers start and stop it.
                 Program.realtime_save.localFilePath = file;
                 Program.global_data.RealTime_Save_Status = true;
