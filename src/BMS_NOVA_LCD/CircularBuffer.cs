@@ -440,7 +440,7 @@ namespace BMS_NOVA_LCD
             Program.bms_rev_basic_info.BalanceStatus = (uint)(cmd[a + 1] << 24 | cmd[a + 2] << 16 | cmd[a + 3] << 8 | cmd[a + 4]);
             a = a + 4;
             //保留
-            Program.bms_rev_basic_info.Revers06 = (cmd[a + 1] << 24 | cmd[a + 2] << 16 | cmd[a + 3] << 8 | cmd[a + 4]);
+            Program.bms_rev_basic_info.Reserved06 = (cmd[a + 1] << 24 | cmd[a + 2] << 16 | cmd[a + 3] << 8 | cmd[a + 4]);
 
         }
         /// <summary>

@@ -622,7 +622,7 @@ namespace BradaVex.Forms
         public int Accumulative_Charging_Capacity = 0;   //累计正数量
         public float Design_Capacity = 0;    //设计容量
         public string PCB_Batch;//PCB批次和生产时间
-        public int Revers06 = 0;
+        public int Reserved06 = 0;
     }
 
     public class ParVersion

@@ -218,7 +218,7 @@ namespace BradaVex.Forms
             DataGridView_Basic_Info.Rows[10].Cells[1].Value = Program.bms_rev_basic_info._4GNumber;
             DataGridView_Basic_Info.Rows[10].Cells[3].Value = Program.bms_rev_basic_info.TimeFlage;
 
-            DataGridView_Basic_Info.Rows[10].Cells[5].Value = Program.bms_rev_basic_info.Revers06;
+            DataGridView_Basic_Info.Rows[10].Cells[5].Value = Program.bms_rev_basic_info.Reserved06;
             DataGridView_Basic_Info.Rows[11].Cells[1].Value = string.Format("V{0}", Program.bms_rev_basic_info.Hardware_Funcation_versionNum);
 
         }
