@@ -17,7 +17,7 @@ namespace BradaVex.Forms
         public static CellOverCellSet cellOverCellSet;
         private bool _Status;
         public List<CheckBox> CheckBoxs = new List<CheckBox>();
-        private byte[] Code = new byte[3];
+        private byte[] cellMask = new byte[3];
         public CellOverCellSet()
         {
             InitializeComponent();
@@ -32,7 +32,7 @@ namespace BradaVex.Forms
             int boxHeight = 20;
             int left = 10;
             int top = 10;
-            int h = 8; // 每行多少个
+            int perRow = 8; // 每行多少个
 
             // 创建多选框并添加到面板
             CheckBoxs.Clear();
@@ -46,7 +46,7 @@ namespace BradaVex.Forms
                 checkBox.Checked = true;
                 checkBox.Text = $"{i + 1}";
                 checkBox.Size = new System.Drawing.Size(boxWidth, boxHeight);
-                checkBox.Location = new System.Drawing.Point(left + (i % h) * (boxWidth + 10), top + (i / h) * (boxHeight + 10));
+                checkBox.Location = new System.Drawing.Point(left + (i % perRow) * (boxWidth + 10), top + (i / perRow) * (boxHeight + 10));
                 checkBox.CheckedChanged += CheckBox_Click;
                 CheckBoxs.Add(checkBox);
                 panel1.Controls.Add(checkBox);
@@ -61,9 +61,9 @@ namespace BradaVex.Forms
 
         public void InitCheckBoxValue()
         {
-            string s = GetBinaryString();
-            Code = BinaryStringToByteArray(s);
-            Console.WriteLine(string.Join(" ", Code));
+            string binary = GetBinaryString();
+            cellMask = BinaryStringToByteArray(binary);
+            Console.WriteLine(string.Join(" ", cellMask));
             TxtCellNum.Text = $"{CheckBoxs.Count(cb => cb.Checked)}";
         }
 
@@ -161,26 +161,26 @@ namespace BradaVex.Forms
         }
         private async void BtnSetCell_Click(object sender, EventArgs e)
         {
-            // The first option sends an empty mask; the boxes' mask in Code is kept for the second.
-            byte[] Code = Status ? this.Code : new byte[3];
+            // The first option sends an empty mask; the boxes' mask in cellMask is kept for the second.
+            byte[] mask = Status ? cellMask : new byte[3];
 
             switch (Program.global_data.Upper_Connect_Style)
             {
                 case 1:
-                    Process_Data_Task.CanSendData(1888, new byte[] { 0x56, 0x78, 0x04, Convert.ToByte(TxtCellNum.Text), Code[0], Code[1], Code[2] });
+                    Process_Data_Task.CanSendData(1888, new byte[] { 0x56, 0x78, 0x04, Convert.ToByte(TxtCellNum.Text), mask[0], mask[1], mask[2] });
                     break;
                 case 2:
                     await Task.Run(() =>
                     {
                         CallFunction(() =>
                         {
-                            Process_RS485_Data.SetCell(TxtCellNum.Text, Code);
+                            Process_RS485_Data.SetCell(TxtCellNum.Text, mask);
                         });
                     });
 
                     break;
                 case 3:
-                    NOVA_Mqtt.SendMqttData(Process_RS485_Data.SetCell(TxtCellNum.Text, Code));
+                    NOVA_Mqtt.SendMqttData(Process_RS485_Data.SetCell(TxtCellNum.Text, mask));
                     break;
             }
         }
@@ -221,9 +221,9 @@ namespace BradaVex.Forms
 
             if (Program.global_data.Upper_Connect_Style == 3)
             {
-                byte[] ss = new byte[13];
-                Array.Copy(data, 0, ss, 0, 13);
-                return BitConverter.ToString(ss).Replace("-", "");
+                byte[] frame = new byte[13];
+                Array.Copy(data, 0, frame, 0, 13);
+                return BitConverter.ToString(frame).Replace("-", "");
             }
             else
             {
