@@ -640,11 +640,11 @@ namespace BradaVex
                                                                   string.Format("{0}", CAN_StructTemp.CAN_Data[3]));
                                                                     if (CAN_StructTemp.CAN_Data[6] != 0)
                                                                     {
-                                                                        Class.TaskUpdateControlStatus.UpdateUIComboBox(CellOverCellSet.cellOverCellSet.uiComboBox_ChapterJump, 1);
+                                                                        Class.TaskUpdateControlStatus.UpdateUIComboBox(CellOverCellSet.cellOverCellSet.uiComboBox_SkipCells, 1);
                                                                     }
                                                                     else
                                                                     {
-                                                                        Class.TaskUpdateControlStatus.UpdateUIComboBox(CellOverCellSet.cellOverCellSet.uiComboBox_ChapterJump, 0);
+                                                                        Class.TaskUpdateControlStatus.UpdateUIComboBox(CellOverCellSet.cellOverCellSet.uiComboBox_SkipCells, 0);
 
                                                                     }
                                                                     if (CellOverCellSet.cellOverCellSet.Status)

@@ -1248,11 +1248,11 @@ namespace BMS_NOVA_LCD
                                     Class.TaskUpdateControlStatus.UpdateUITextBox(Forms.CellOverCellSet.cellOverCellSet.TxtCellNum, $"{cmd[5]}");
                                     if (cmd[8] != 0)
                                     {
-                                        Class.TaskUpdateControlStatus.UpdateUIComboBox(Forms.CellOverCellSet.cellOverCellSet.uiComboBox_ChapterJump, 1);
+                                        Class.TaskUpdateControlStatus.UpdateUIComboBox(Forms.CellOverCellSet.cellOverCellSet.uiComboBox_SkipCells, 1);
                                     }
                                     else
                                     {
-                                        Class.TaskUpdateControlStatus.UpdateUIComboBox(Forms.CellOverCellSet.cellOverCellSet.uiComboBox_ChapterJump, 0);
+                                        Class.TaskUpdateControlStatus.UpdateUIComboBox(Forms.CellOverCellSet.cellOverCellSet.uiComboBox_SkipCells, 0);
                                     }
                                     if (Forms.CellOverCellSet.cellOverCellSet.Status)
                                     {

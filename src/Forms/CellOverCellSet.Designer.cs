@@ -39,7 +39,7 @@ namespace BradaVex.Forms
             uiMarkLabel2 = new UIMarkLabel();
             tableLayoutPanel1 = new TableLayoutPanel();
             this.TxtCellNum = new Sunny.UI.UITextBox();
-            this.uiComboBox_ChapterJump = new Sunny.UI.UIComboBox();
+            this.uiComboBox_SkipCells = new Sunny.UI.UIComboBox();
             tableLayoutPanel1.SuspendLayout();
             SuspendLayout();
             // 
@@ -123,7 +123,7 @@ namespace BradaVex.Forms
             tableLayoutPanel1.Controls.Add(uiMarkLabel1, 0, 0);
             tableLayoutPanel1.Controls.Add(BtnGetCell, 2, 2);
             tableLayoutPanel1.Controls.Add(this.TxtCellNum, 1, 0);
-            tableLayoutPanel1.Controls.Add(this.uiComboBox_ChapterJump, 3, 0);
+            tableLayoutPanel1.Controls.Add(this.uiComboBox_SkipCells, 3, 0);
             tableLayoutPanel1.Dock = DockStyle.Fill;
             tableLayoutPanel1.Location = new Point(0, 0);
             tableLayoutPanel1.Name = "tableLayoutPanel1";
@@ -151,26 +151,26 @@ namespace BradaVex.Forms
             this.TxtCellNum.Watermark = "";
             this.TxtCellNum.ZoomScaleRect = new Rectangle(0, 0, 0, 0);
             // 
-            // uiComboBox_ChapterJump
+            // uiComboBox_SkipCells
             // 
-            this.uiComboBox_ChapterJump.Anchor = AnchorStyles.Left;
-            this.uiComboBox_ChapterJump.DataSource = null;
-            this.uiComboBox_ChapterJump.FillColor = Color.White;
-            this.uiComboBox_ChapterJump.Font = new Font("微软雅黑", 12F, FontStyle.Regular, GraphicsUnit.Point, 134);
-            this.uiComboBox_ChapterJump.Items.AddRange(new object[] {
+            this.uiComboBox_SkipCells.Anchor = AnchorStyles.Left;
+            this.uiComboBox_SkipCells.DataSource = null;
+            this.uiComboBox_SkipCells.FillColor = Color.White;
+            this.uiComboBox_SkipCells.Font = new Font("微软雅黑", 12F, FontStyle.Regular, GraphicsUnit.Point, 134);
+            this.uiComboBox_SkipCells.Items.AddRange(new object[] {
             "无跳节",
             "有跳节"});
-            this.uiComboBox_ChapterJump.Location = new Point(604, 10);
-            this.uiComboBox_ChapterJump.Margin = new Padding(4, 5, 4, 5);
-            this.uiComboBox_ChapterJump.MinimumSize = new Size(63, 0);
-            this.uiComboBox_ChapterJump.Name = "uiComboBox_ChapterJump";
-            this.uiComboBox_ChapterJump.Padding = new Padding(0, 0, 30, 2);
-            this.uiComboBox_ChapterJump.Size = new Size(129, 29);
-            this.uiComboBox_ChapterJump.TabIndex = 168;
-            this.uiComboBox_ChapterJump.TextAlignment = ContentAlignment.MiddleLeft;
-            this.uiComboBox_ChapterJump.Watermark = "";
-            this.uiComboBox_ChapterJump.ZoomScaleRect = new Rectangle(0, 0, 0, 0);
-            this.uiComboBox_ChapterJump.SelectedIndexChanged += this.uiComboBox_ChapterJump_SelectedIndexChanged;
+            this.uiComboBox_SkipCells.Location = new Point(604, 10);
+            this.uiComboBox_SkipCells.Margin = new Padding(4, 5, 4, 5);
+            this.uiComboBox_SkipCells.MinimumSize = new Size(63, 0);
+            this.uiComboBox_SkipCells.Name = "uiComboBox_SkipCells";
+            this.uiComboBox_SkipCells.Padding = new Padding(0, 0, 30, 2);
+            this.uiComboBox_SkipCells.Size = new Size(129, 29);
+            this.uiComboBox_SkipCells.TabIndex = 168;
+            this.uiComboBox_SkipCells.TextAlignment = ContentAlignment.MiddleLeft;
+            this.uiComboBox_SkipCells.Watermark = "";
+            this.uiComboBox_SkipCells.ZoomScaleRect = new Rectangle(0, 0, 0, 0);
+            this.uiComboBox_SkipCells.SelectedIndexChanged += this.uiComboBox_SkipCells_SelectedIndexChanged;
             // 
             // CellOverCellSet
             // 
@@ -194,6 +194,6 @@ namespace BradaVex.Forms
         private TableLayoutPanel tableLayoutPanel1;
         private UIMarkLabel uiMarkLabel2;
         private UIButton BtnSetCell;
-        public UIComboBox uiComboBox_ChapterJump;
+        public UIComboBox uiComboBox_SkipCells;
     }
 }

@@ -54,7 +54,7 @@ namespace BradaVex.Forms
                 InitCheckBoxValue();
             }
 
-            uiComboBox_ChapterJump.SelectedIndex = 0;
+            uiComboBox_SkipCells.SelectedIndex = 0;
 
             BtnGetCellFunc();
         }
@@ -266,9 +266,9 @@ namespace BradaVex.Forms
                     break;
             }
         }
-        private void uiComboBox_ChapterJump_SelectedIndexChanged(object sender, EventArgs e)
+        private void uiComboBox_SkipCells_SelectedIndexChanged(object sender, EventArgs e)
         {
-            switch (uiComboBox_ChapterJump.SelectedIndex)
+            switch (uiComboBox_SkipCells.SelectedIndex)
             {
                 case 0:
                     Status = false;

@@ -190,8 +190,8 @@ namespace BradaVex.Tests
                     try
                     {
                         // Read on load: the 16 cells of the values, no skipped cell.
-                        Assert.True(SerialLink.Until(() => dialog.TxtCellNum.Text == "16" && dialog.uiComboBox_ChapterJump.SelectedIndex == 0));
-                        dialog.uiComboBox_ChapterJump.SelectedIndex = 1;
+                        Assert.True(SerialLink.Until(() => dialog.TxtCellNum.Text == "16" && dialog.uiComboBox_SkipCells.SelectedIndex == 0));
+                        dialog.uiComboBox_SkipCells.SelectedIndex = 1;
                         dialog.CheckBoxs[4].Checked = false; // cell 5 skipped: 23 cells, mask FF FF EF
                         Call(dialog, "BtnSetCell_Click");
                         Assert.True(SerialLink.Until(() => link.Pack.Values.Get("par.120") == BitConverter.ToInt32(new byte[] { 23, 0xFF, 0xFF, 0xEF }, 0).ToString()));
@@ -199,10 +199,10 @@ namespace BradaVex.Tests
                         Call(dialog, "BtnGetCell_Click");
                         Assert.True(SerialLink.Until(() => !dialog.CheckBoxs[4].Checked && dialog.TxtCellNum.Text == "23"));
                         // A set on the first option (no mask), then on the second with the boxes untouched: their mask again.
-                        dialog.uiComboBox_ChapterJump.SelectedIndex = 0;
+                        dialog.uiComboBox_SkipCells.SelectedIndex = 0;
                         Call(dialog, "BtnSetCell_Click");
                         Assert.True(SerialLink.Until(() => link.Pack.Values.Get("par.120") == "23"));
-                        dialog.uiComboBox_ChapterJump.SelectedIndex = 1;
+                        dialog.uiComboBox_SkipCells.SelectedIndex = 1;
                         Call(dialog, "BtnSetCell_Click");
                         Assert.True(SerialLink.Until(() => link.Pack.Values.Get("par.120") == BitConverter.ToInt32(new byte[] { 23, 0xFF, 0xFF, 0xEF }, 0).ToString()));
                     }
