@@ -21,7 +21,7 @@ namespace BradaVex.Forms
             this.LabVol = new Sunny.UI.UIMarkLabel();
             this.lab_V = new Sunny.UI.UILabel();
             this.LabCur = new Sunny.UI.UIMarkLabel();
-            this.lab_E = new Sunny.UI.UILabel();
+            this.lab_A = new Sunny.UI.UILabel();
             this.uiMarkLabel3 = new Sunny.UI.UIMarkLabel();
             this.lab_SOC = new Sunny.UI.UILabel();
             this.uiMarkLabel4 = new Sunny.UI.UIMarkLabel();
@@ -193,7 +193,7 @@ namespace BradaVex.Forms
             this.LabVol.Name = "LabVol";
             this.lab_V.Name = "lab_V";
             this.LabCur.Name = "LabCur";
-            this.lab_E.Name = "lab_E";
+            this.lab_A.Name = "lab_A";
             this.uiMarkLabel3.Name = "uiMarkLabel3";
             this.lab_SOC.Name = "lab_SOC";
             this.uiMarkLabel4.Name = "uiMarkLabel4";
@@ -209,7 +209,7 @@ namespace BradaVex.Forms
             this.uiMarkLabel5.Text = "PACK_SN";
             this.uiMarkLabel9.Text = "MAC";
             System.Windows.Forms.Label[] captions = { this.LabVol, this.LabCur, this.uiMarkLabel3, this.uiMarkLabel4, this.uiMarkLabel5, this.LabUserCode, this.uiMarkLabel9 };
-            System.Windows.Forms.Label[] values = { this.lab_V, this.lab_E, this.lab_SOC, this.LabBmsSn, this.LabPackSn, this.LabBarCode, this.LabMAC };
+            System.Windows.Forms.Label[] values = { this.lab_V, this.lab_A, this.lab_SOC, this.LabBmsSn, this.LabPackSn, this.LabBarCode, this.LabMAC };
             for (int i = 0; i < captions.Length; i++)
             {
                 this.tableLayoutPanel6.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 100F / captions.Length));

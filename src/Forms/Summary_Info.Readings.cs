@@ -56,7 +56,7 @@ namespace BradaVex.Forms
             {
                 lab_V.Text = Program.bms_rev_basic_info.TotalVol.ToString("f2") + "V";
             }
-            lab_E.Text = Program.bms_rev_basic_info.TotalCur.ToString("f2") + "A";
+            lab_A.Text = Program.bms_rev_basic_info.TotalCur.ToString("f2") + "A";
             DataGridView_Basic_Info.Rows[0].Cells[1].Value = Program.bms_rev_basic_info.BatStatus;
 
             // Derived on every refresh from the received extremes. For example, MaxVol 3350 and

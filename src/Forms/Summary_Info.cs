@@ -68,7 +68,7 @@ namespace BradaVex.Forms
         private Sunny.UI.UIMarkLabel LabCur;
         private Sunny.UI.UIMarkLabel uiMarkLabel3;
         private Sunny.UI.UILabel lab_V;
-        private Sunny.UI.UILabel lab_E;
+        private Sunny.UI.UILabel lab_A;
         private Sunny.UI.UILabel lab_SOC;
         private Sunny.UI.UIMarkLabel uiMarkLabel4;
         private Sunny.UI.UILabel LabPackSn;
