@@ -148,7 +148,7 @@ namespace BradaVex.Forms
         /// language does not alter this table. The number of entries also sets the number of rows
         /// in the basic-info grid.
         /// </summary>
-        private readonly string[] Basic_Item_Vol_CH =
+        private readonly string[] Basic_Item_Info_CH =
             {
             BradaVex.Class.Language.SelectLanguage("S_电池状态"),BradaVex.Class.Language.SelectLanguage("S_单体串数"),BradaVex.Class.Language.SelectLanguage("S_单体压差"),BradaVex.Class.Language.SelectLanguage("S_最大温差"),
             BradaVex.Class.Language.SelectLanguage("S_循环次数"),BradaVex.Class.Language.SelectLanguage("S_当前容量"),BradaVex.Class.Language.SelectLanguage("S_设计容量"),BradaVex.Class.Language.SelectLanguage("S_软件版本"),
@@ -159,7 +159,7 @@ namespace BradaVex.Forms
             BradaVex.Class.Language.SelectLanguage("S_最小单体位置"),BradaVex.Class.Language.SelectLanguage("S_最大温度位置"),
             BradaVex.Class.Language.SelectLanguage("S_最小温度位置"),"TotalVol1","TotalVol2","SIM卡识别状态","4G联网状态","CSQ","GPS卫星数","时间同步标志","06帧预留",
             BradaVex.Class.Language.SelectLanguage("S_硬件版本")};
-        private readonly string[] Basic_Item_Vol_EN =
+        private readonly string[] Basic_Item_Info_EN =
             {
             "Total Voltage:","Total Current:","Battery Status:","Cell Numbers:","Cell VolDiff:","Max TempDiff:","CycleTimes:","Current Capacity:","Design Capacity:","Software Version:","Hardware Version:","BMS_SN:",
             "PACK_SN:","PCB Batch:","Manufacturers:","Model:","Factory Mode:"};
@@ -284,7 +284,7 @@ namespace BradaVex.Forms
             // Each row holds three name/value pairs, so this is a rounded-up division: the 34
             // names give (34 + 2) / 3 = 12 rows, and the last row holds a single name. The loop
             // below indexes Rows[row] and depends on these rows already existing.
-            this.DataGridView_Basic_Info.Rows.Add((Basic_Item_Vol_CH.Length + 2) / 3);
+            this.DataGridView_Basic_Info.Rows.Add((Basic_Item_Info_CH.Length + 2) / 3);
             this.DataGridView_Basic_Info.AllowUserToResizeColumns = false;
             this.DataGridView_Basic_Info.AllowUserToResizeRows = false;
             this.DataGridView_Basic_Info.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
@@ -298,11 +298,11 @@ namespace BradaVex.Forms
             DistributeColumnWidths(DataGridView_Basic_Info, 1, 1, 1, 1, 1, 1);
             int col_num = 0;
             int row = 0;
-            for (int i = 0; i < Basic_Item_Vol_CH.Length; i++)
+            for (int i = 0; i < Basic_Item_Info_CH.Length; i++)
             {
                 // Names go only into the even columns 0, 2 and 4, and col_num++ * 2 advances after
                 // use. The odd columns stay free for the matching values.
-                this.DataGridView_Basic_Info.Rows[row].Cells[col_num++ * 2].Value = Basic_Item_Vol_CH[i];
+                this.DataGridView_Basic_Info.Rows[row].Cells[col_num++ * 2].Value = Basic_Item_Info_CH[i];
                 if (col_num == 3)
                 {
                     row++;
