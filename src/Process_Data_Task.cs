@@ -968,13 +968,13 @@ namespace BradaVex
                                                         NameTemp[i] = CAN_StructTemp.CAN_Data[1 + i];
                                                     }
 
-                                                    Program.bms_rev_basic_info.isGetAllDataDic[CAN_StructTemp.CAN_Data[0]] = NameTemp;
+                                                    Program.bms_rev_basic_info.GetAllDataDic[CAN_StructTemp.CAN_Data[0]] = NameTemp;
                                                     
                                                     Console.WriteLine(CAN_StructTemp.CAN_Data[0]);
                                                 }
                                                 break;
                                             case 0x683:
-                                                    Program.bms_rev_basic_info.isGetAllIndex = CAN_StructTemp.CAN_Data[0];
+                                                    Program.bms_rev_basic_info.GetAllIndex = CAN_StructTemp.CAN_Data[0];
                                                     Program.bms_rev_basic_info.isGetAllData = true;
                                                break;
                                             case 0x684://MAC地址：

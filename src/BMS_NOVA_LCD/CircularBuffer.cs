@@ -1491,7 +1491,7 @@ namespace BMS_NOVA_LCD
                         for (int i = 0; i < 128; i++)
                         {
 
-                            Program.bms_rev_basic_info.isGetAllDataList.Add(cmd[i + 6]);
+                            Program.bms_rev_basic_info.GetAllDataList.Add(cmd[i + 6]);
                         }
                         Program.bms_rev_basic_info.isGetAllData = true;
 

@@ -249,13 +249,13 @@ namespace BradaVex.Forms
         public ParVersion SetParVersion = new ParVersion();
 
         public bool isGetAllData = false;
-        public int isGetAllIndex = -1;
-        public List<byte> isGetAllDataList = new List<byte>();
+        public int GetAllIndex = -1;
+        public List<byte> GetAllDataList = new List<byte>();
         /// <summary>
         /// Keyed by int, so adding a duplicate key with Add throws, while setting it through the
         /// indexer replaces the stored bytes.
         /// </summary>
-        public Dictionary<int, byte[]> isGetAllDataDic = new Dictionary<int, byte[]>();
+        public Dictionary<int, byte[]> GetAllDataDic = new Dictionary<int, byte[]>();
         public string Self1 = "";
         public string Self2 = "";
         public bool isOldPool = false;
@@ -545,7 +545,7 @@ namespace BradaVex.Forms
                 BatchVersion = "";
                 Design_Capacity = 0;
                 // isOldPool is cleared, but the other fields in the MQTT region are not reset
-                // here: GetParVersion, isGetAllDataList, isGetAllDataDic, Self1 and Self2.
+                // here: GetParVersion, GetAllDataList, GetAllDataDic, Self1 and Self2.
                 isOldPool = false;
             }
             catch { }

@@ -69,13 +69,13 @@ namespace BradaVex.Forms
 
         /// <summary>
         /// Requests the groups one by one, each reply within 1 s (CircularBuffer appends its 128 bytes
-        /// to isGetAllDataList and raises isGetAllData), then saves the bytes to path. Background
+        /// to GetAllDataList and raises isGetAllData), then saves the bytes to path. Background
         /// polling pauses meanwhile. False when a group does not answer or the file can't be written.
         /// </summary>
         public bool ReadAll(string path)
         {
             Program.global_data._485isSend = false;
-            Program.bms_rev_basic_info.isGetAllDataList.Clear();
+            Program.bms_rev_basic_info.GetAllDataList.Clear();
             bool ok = true;
             for (int i = 0; i < GroupCount && ok; i++)
             {
@@ -84,7 +84,7 @@ namespace BradaVex.Forms
                 ok = SpinWait.SpinUntil(() => Program.bms_rev_basic_info.isGetAllData, 1000);
             }
             Program.global_data._485isSend = true;
-            ok = ok && Save.SaveListToBinFile(path, Program.bms_rev_basic_info.isGetAllDataList);
+            ok = ok && Save.SaveListToBinFile(path, Program.bms_rev_basic_info.GetAllDataList);
             if (ok) Process_CAN_Data.uIPage.ShowSuccessTip(Language.SelectLanguage("CAN_成功提示"), 2000);
             else Process_CAN_Data.uIPage.ShowErrorTip(Language.SelectLanguage("CAN_失败提示"), 2000);
             return ok;
