@@ -647,7 +647,7 @@ namespace BradaVex
                                                                         Class.TaskUpdateControlStatus.UpdateUIComboBox(CellOverCellSet.cellOverCellSet.uiComboBox_SkipCells, 0);
 
                                                                     }
-                                                                    if (CellOverCellSet.cellOverCellSet.Status)
+                                                                    if (CellOverCellSet.cellOverCellSet.SkipCells)
                                                                     {
                                                                         int Temp = CAN_StructTemp.CAN_Data[4] << 16 | CAN_StructTemp.CAN_Data[5] << 8 | CAN_StructTemp.CAN_Data[6];
                                                                         for (int i = 0; i < 24; i++)

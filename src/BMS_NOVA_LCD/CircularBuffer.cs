@@ -1254,7 +1254,7 @@ namespace BMS_NOVA_LCD
                                     {
                                         Class.TaskUpdateControlStatus.UpdateUIComboBox(Forms.CellOverCellSet.cellOverCellSet.uiComboBox_SkipCells, 0);
                                     }
-                                    if (Forms.CellOverCellSet.cellOverCellSet.Status)
+                                    if (Forms.CellOverCellSet.cellOverCellSet.SkipCells)
                                     {
                                         int cellMask = cmd[6] << 16 | cmd[7] << 8 | cmd[8];
                                         for (int i = 4; i < 24; i++)

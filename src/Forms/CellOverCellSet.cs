@@ -15,7 +15,7 @@ namespace BradaVex.Forms
     public partial class CellOverCellSet : Form
     {
         public static CellOverCellSet cellOverCellSet;
-        private bool _Status;
+        private bool _SkipCells;
         public List<CheckBox> CheckBoxs = new List<CheckBox>();
         private byte[] cellMask = new byte[3];
         public CellOverCellSet()
@@ -146,15 +146,15 @@ namespace BradaVex.Forms
             Program.global_data._485isSend = true;
             Process_RS485_Data.isDatail_Info_Update = false;
         }
-        public bool Status
+        public bool SkipCells
         {
             get
             {
-                return _Status;
+                return _SkipCells;
             }
             set
             {
-                _Status = value;
+                _SkipCells = value;
 
                 TaskUpdateControlStatus.UpdateEnable(panel1, value);
             }
@@ -162,7 +162,7 @@ namespace BradaVex.Forms
         private async void BtnSetCell_Click(object sender, EventArgs e)
         {
             // The first option sends an empty mask; the boxes' mask in cellMask is kept for the second.
-            byte[] mask = Status ? cellMask : new byte[3];
+            byte[] mask = SkipCells ? cellMask : new byte[3];
 
             switch (Program.global_data.Upper_Connect_Style)
             {
@@ -271,10 +271,10 @@ namespace BradaVex.Forms
             switch (uiComboBox_SkipCells.SelectedIndex)
             {
                 case 0:
-                    Status = false;
+                    SkipCells = false;
                     break;
                 case 1:
-                    Status = true;
+                    SkipCells = true;
                     break;
             }
         }
