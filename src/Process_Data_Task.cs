@@ -640,14 +640,14 @@ namespace BradaVex
                                                                   string.Format("{0}", CAN_StructTemp.CAN_Data[3]));
                                                                     if (CAN_StructTemp.CAN_Data[6] != 0)
                                                                     {
-                                                                        Class.TaskUpdateControlStatus.UpdateUIComboBox(CellOverCellSet.cellOverCellSet.uiComboBox_ChapterJump, 1);
+                                                                        Class.TaskUpdateControlStatus.UpdateUIComboBox(CellOverCellSet.cellOverCellSet.uiComboBox_SkipCells, 1);
                                                                     }
                                                                     else
                                                                     {
-                                                                        Class.TaskUpdateControlStatus.UpdateUIComboBox(CellOverCellSet.cellOverCellSet.uiComboBox_ChapterJump, 0);
+                                                                        Class.TaskUpdateControlStatus.UpdateUIComboBox(CellOverCellSet.cellOverCellSet.uiComboBox_SkipCells, 0);
 
                                                                     }
-                                                                    if (CellOverCellSet.cellOverCellSet.Status)
+                                                                    if (CellOverCellSet.cellOverCellSet.SkipCells)
                                                                     {
                                                                         int cellMask = CAN_StructTemp.CAN_Data[4] << 16 | CAN_StructTemp.CAN_Data[5] << 8 | CAN_StructTemp.CAN_Data[6];
                                                                         for (int i = 0; i < 24; i++)
@@ -968,13 +968,13 @@ namespace BradaVex
                                                         NameTemp[i] = CAN_StructTemp.CAN_Data[1 + i];
                                                     }
 
-                                                    Program.bms_rev_basic_info.isGetAllDataDic[CAN_StructTemp.CAN_Data[0]] = NameTemp;
+                                                    Program.bms_rev_basic_info.GetAllDataDic[CAN_StructTemp.CAN_Data[0]] = NameTemp;
                                                     
                                                     Console.WriteLine(CAN_StructTemp.CAN_Data[0]);
                                                 }
                                                 break;
                                             case 0x683:
-                                                    Program.bms_rev_basic_info.isGetAllIndex = CAN_StructTemp.CAN_Data[0];
+                                                    Program.bms_rev_basic_info.GetAllIndex = CAN_StructTemp.CAN_Data[0];
                                                     Program.bms_rev_basic_info.isGetAllData = true;
                                                break;
                                             case 0x684://MAC地址：

@@ -440,7 +440,7 @@ namespace BMS_NOVA_LCD
             Program.bms_rev_basic_info.BalanceStatus = (uint)(cmd[offset + 1] << 24 | cmd[offset + 2] << 16 | cmd[offset + 3] << 8 | cmd[offset + 4]);
             offset = offset + 4;
             //保留
-            Program.bms_rev_basic_info.Revers06 = (cmd[offset + 1] << 24 | cmd[offset + 2] << 16 | cmd[offset + 3] << 8 | cmd[offset + 4]);
+            Program.bms_rev_basic_info.Reserved06 = (cmd[offset + 1] << 24 | cmd[offset + 2] << 16 | cmd[offset + 3] << 8 | cmd[offset + 4]);
 
         }
         /// <summary>
@@ -1248,13 +1248,13 @@ namespace BMS_NOVA_LCD
                                     Class.TaskUpdateControlStatus.UpdateUITextBox(Forms.CellOverCellSet.cellOverCellSet.TxtCellNum, $"{cmd[5]}");
                                     if (cmd[8] != 0)
                                     {
-                                        Class.TaskUpdateControlStatus.UpdateUIComboBox(Forms.CellOverCellSet.cellOverCellSet.uiComboBox_ChapterJump, 1);
+                                        Class.TaskUpdateControlStatus.UpdateUIComboBox(Forms.CellOverCellSet.cellOverCellSet.uiComboBox_SkipCells, 1);
                                     }
                                     else
                                     {
-                                        Class.TaskUpdateControlStatus.UpdateUIComboBox(Forms.CellOverCellSet.cellOverCellSet.uiComboBox_ChapterJump, 0);
+                                        Class.TaskUpdateControlStatus.UpdateUIComboBox(Forms.CellOverCellSet.cellOverCellSet.uiComboBox_SkipCells, 0);
                                     }
-                                    if (Forms.CellOverCellSet.cellOverCellSet.Status)
+                                    if (Forms.CellOverCellSet.cellOverCellSet.SkipCells)
                                     {
                                         int cellMask = cmd[6] << 16 | cmd[7] << 8 | cmd[8];
                                         for (int i = 4; i < 24; i++)
@@ -1490,7 +1490,7 @@ namespace BMS_NOVA_LCD
                         for (int i = 0; i < 128; i++)
                         {
 
-                            Program.bms_rev_basic_info.isGetAllDataList.Add(cmd[i + 6]);
+                            Program.bms_rev_basic_info.GetAllDataList.Add(cmd[i + 6]);
                         }
                         Program.bms_rev_basic_info.isGetAllData = true;
 

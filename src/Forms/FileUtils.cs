@@ -249,13 +249,13 @@ namespace BradaVex.Forms
         public ParVersion SetParVersion = new ParVersion();
 
         public bool isGetAllData = false;
-        public int isGetAllIndex = -1;
-        public List<byte> isGetAllDataList = new List<byte>();
+        public int GetAllIndex = -1;
+        public List<byte> GetAllDataList = new List<byte>();
         /// <summary>
         /// Keyed by int, so adding a duplicate key with Add throws, while setting it through the
         /// indexer replaces the stored bytes.
         /// </summary>
-        public Dictionary<int, byte[]> isGetAllDataDic = new Dictionary<int, byte[]>();
+        public Dictionary<int, byte[]> GetAllDataDic = new Dictionary<int, byte[]>();
         public string Self1 = "";
         public string Self2 = "";
         public bool isOldPool = false;
@@ -428,17 +428,17 @@ namespace BradaVex.Forms
         {
             try
             {
-                // summary_Info_Par may not have been created yet; without this check the loop
+                // summary_Info may not have been created yet; without this check the loop
                 // would throw and the catch would skip the whole reset.
-                if (Summary_Info.summary_Info_Par != null)
+                if (Summary_Info.summary_Info != null)
                 {
-                    // The loop bound comes from isAloneNormal alone, so isTempNormal must be at
+                    // The loop bound comes from isCellAbnormal alone, so isTempAbnormal must be at
                     // least as long. If it is shorter, the index throws partway through the loop
                     // and the rest of the reset is skipped.
-                    for (int i = 0; i < Summary_Info.summary_Info_Par.isAloneNormal.Length; i++)
+                    for (int i = 0; i < Summary_Info.summary_Info.isCellAbnormal.Length; i++)
                     {
-                        Summary_Info.summary_Info_Par.isAloneNormal[i] = false;
-                        Summary_Info.summary_Info_Par.isTempNormal[i] = false;
+                        Summary_Info.summary_Info.isCellAbnormal[i] = false;
+                        Summary_Info.summary_Info.isTempAbnormal[i] = false;
                     }
                 }
                 PCB_Batch = ""; Software_version = 0;
@@ -545,7 +545,7 @@ namespace BradaVex.Forms
                 BatchVersion = "";
                 Design_Capacity = 0;
                 // isOldPool is cleared, but the other fields in the MQTT region are not reset
-                // here: GetParVersion, isGetAllDataList, isGetAllDataDic, Self1 and Self2.
+                // here: GetParVersion, GetAllDataList, GetAllDataDic, Self1 and Self2.
                 isOldPool = false;
             }
             catch { }
@@ -622,7 +622,7 @@ namespace BradaVex.Forms
         public int Accumulative_Charging_Capacity = 0;   //累计正数量
         public float Design_Capacity = 0;    //设计容量
         public string PCB_Batch;//PCB批次和生产时间
-        public int Revers06 = 0;
+        public int Reserved06 = 0;
     }
 
     public class ParVersion

@@ -12,7 +12,7 @@ namespace BradaVex.Forms
 {
     public partial class Summary_Info : Sunny.UI.UIPage
     {
-        public static Summary_Info summary_Info_Par;
+        public static Summary_Info summary_Info;
         private List<Label> alarmList;
         private BindingSource bindingSource1;
         private Sunny.UI.UIGroupBox uiGroupBox6;
@@ -68,7 +68,7 @@ namespace BradaVex.Forms
         private Sunny.UI.UIMarkLabel LabCur;
         private Sunny.UI.UIMarkLabel uiMarkLabel3;
         private Sunny.UI.UILabel lab_V;
-        private Sunny.UI.UILabel lab_E;
+        private Sunny.UI.UILabel lab_A;
         private Sunny.UI.UILabel lab_SOC;
         private Sunny.UI.UIMarkLabel uiMarkLabel4;
         private Sunny.UI.UILabel LabPackSn;
@@ -108,19 +108,19 @@ namespace BradaVex.Forms
         private Label alarmInfo17;
         private Label alarmInfo16;
         private Label alarmInfo23;
-        public void UpdateLabeBackground(Label lab, Color color)
+        public void UpdateLabelBackground(Label label, Color color)
         {
             // Invoke blocks the calling thread until the UI thread has applied the colour. A
             // caller that holds a lock the UI thread is waiting on will deadlock.
-            if (lab.InvokeRequired)
+            if (label.InvokeRequired)
             {
                 // 在控件的线程中调用此方法  
-                lab.Invoke(new Action<Label, Color>(UpdateLabeBackground), lab, color);
+                label.Invoke(new Action<Label, Color>(UpdateLabelBackground), label, color);
             }
             else
             {
                 // 在这里可以直接更新控件  
-                lab.BackColor = color;
+                label.BackColor = color;
             }
         }
 
@@ -129,8 +129,8 @@ namespace BradaVex.Forms
         /// The arrays are fixed at 255 entries, so any index from 0 to 254 is valid without
         /// resizing.
         /// </summary>
-        public bool[] isAloneNormal = new bool[255];
-        public bool[] isTempNormal = new bool[255];
+        public bool[] isCellAbnormal = new bool[255];
+        public bool[] isTempAbnormal = new bool[255];
 
         /// <summary>
         /// The label count here (42) differs from the size of Basic_Item_Temp (40).
@@ -148,7 +148,7 @@ namespace BradaVex.Forms
         /// language does not alter this table. The number of entries also sets the number of rows
         /// in the basic-info grid.
         /// </summary>
-        private readonly string[] Basic_Item_Vol_CH =
+        private readonly string[] Basic_Item_Info_CH =
             {
             BradaVex.Class.Language.SelectLanguage("S_电池状态"),BradaVex.Class.Language.SelectLanguage("S_单体串数"),BradaVex.Class.Language.SelectLanguage("S_单体压差"),BradaVex.Class.Language.SelectLanguage("S_最大温差"),
             BradaVex.Class.Language.SelectLanguage("S_循环次数"),BradaVex.Class.Language.SelectLanguage("S_当前容量"),BradaVex.Class.Language.SelectLanguage("S_设计容量"),BradaVex.Class.Language.SelectLanguage("S_软件版本"),
@@ -159,7 +159,7 @@ namespace BradaVex.Forms
             BradaVex.Class.Language.SelectLanguage("S_最小单体位置"),BradaVex.Class.Language.SelectLanguage("S_最大温度位置"),
             BradaVex.Class.Language.SelectLanguage("S_最小温度位置"),"TotalVol1","TotalVol2","SIM卡识别状态","4G联网状态","CSQ","GPS卫星数","时间同步标志","06帧预留",
             BradaVex.Class.Language.SelectLanguage("S_硬件版本")};
-        private readonly string[] Basic_Item_Vol_EN =
+        private readonly string[] Basic_Item_Info_EN =
             {
             "Total Voltage:","Total Current:","Battery Status:","Cell Numbers:","Cell VolDiff:","Max TempDiff:","CycleTimes:","Current Capacity:","Design Capacity:","Software Version:","Hardware Version:","BMS_SN:",
             "PACK_SN:","PCB Batch:","Manufacturers:","Model:","Factory Mode:"};
@@ -219,7 +219,7 @@ namespace BradaVex.Forms
             // The page exposes itself through this static field before InitializeComponent runs,
             // so it always points at the most recently constructed page, even while its controls
             // are still being built.
-            summary_Info_Par = this;
+            summary_Info = this;
 
             InitializeComponent();
 
@@ -237,11 +237,11 @@ namespace BradaVex.Forms
             // Labels are looked up by name, so the designer must contain alarmInfo1 up to
             // alarmInfoN, where N is the length of Basic_Item_Alarm_CH (23 here). The search is
             // recursive because the labels sit inside nested layout panels. If one is missing,
-            // Find returns an empty array and labl[0] throws.
+            // Find returns an empty array and found[0] throws.
             for (int i = 0; i < Basic_Item_Alarm_CH.Length; i++)
             {
-                var labl = this.Controls.Find("alarmInfo" + (i + 1).ToString(), true);
-                alarmList.Add((Label)labl[0]);
+                var found = this.Controls.Find("alarmInfo" + (i + 1).ToString(), true);
+                alarmList.Add((Label)found[0]);
             }
 
             // This loop fills the labels in list order, so alarmInfoK shows entry K-1. The table
@@ -284,7 +284,7 @@ namespace BradaVex.Forms
             // Each row holds three name/value pairs, so this is a rounded-up division: the 34
             // names give (34 + 2) / 3 = 12 rows, and the last row holds a single name. The loop
             // below indexes Rows[row] and depends on these rows already existing.
-            this.DataGridView_Basic_Info.Rows.Add((Basic_Item_Vol_CH.Length + 2) / 3);
+            this.DataGridView_Basic_Info.Rows.Add((Basic_Item_Info_CH.Length + 2) / 3);
             this.DataGridView_Basic_Info.AllowUserToResizeColumns = false;
             this.DataGridView_Basic_Info.AllowUserToResizeRows = false;
             this.DataGridView_Basic_Info.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
@@ -298,11 +298,11 @@ namespace BradaVex.Forms
             DistributeColumnWidths(DataGridView_Basic_Info, 1, 1, 1, 1, 1, 1);
             int col_num = 0;
             int row = 0;
-            for (int i = 0; i < Basic_Item_Vol_CH.Length; i++)
+            for (int i = 0; i < Basic_Item_Info_CH.Length; i++)
             {
                 // Names go only into the even columns 0, 2 and 4, and col_num++ * 2 advances after
                 // use. The odd columns stay free for the matching values.
-                this.DataGridView_Basic_Info.Rows[row].Cells[col_num++ * 2].Value = Basic_Item_Vol_CH[i];
+                this.DataGridView_Basic_Info.Rows[row].Cells[col_num++ * 2].Value = Basic_Item_Info_CH[i];
                 if (col_num == 3)
                 {
                     row++;
