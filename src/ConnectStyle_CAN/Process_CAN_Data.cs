@@ -140,9 +140,9 @@ namespace BradaVex.ConnectStyle_CAN
 
         public void CAN_Send_Thread()//线程创建
         {
-            // The loop runs only while isDonliading is true. Once the flag is cleared, the thread
+            // The loop runs only while isCanPolling is true. Once the flag is cleared, the thread
             // returns and must be recreated through FuncThreadSendData.
-            while (Program.global_data.isDonliading)//升级不发送查询命令
+            while (Program.global_data.isCanPolling)//升级不发送查询命令
             {
                 if (Program.global_data.CAN_Data_Set_Item == CAN_Set_Item.Normal_Send_Mode)
                 {

@@ -174,7 +174,7 @@ namespace BradaVex.Forms
 
         public string canDownlodingStatus = "此处显示固件更新进度";
         public string canDownlodingFile = "";
-        public bool isDonliading = true;
+        public bool isCanPolling = true;
         public int fileStart = 0;
         public int Firmware_Self_Maximum = 0;//建立任务栏实时显示两种任务进度
         public int Firmware_Self_Minimum = 0;//建立任务栏实时显示两种任务进度
